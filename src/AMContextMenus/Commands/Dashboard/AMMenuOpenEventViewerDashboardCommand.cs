@@ -1,0 +1,40 @@
+using System;
+using System.Collections.Generic;
+using System.Threading.Tasks;
+using BraviDor.UI.Controls.Properties;
+using BraviDor.UI.Data;
+using BraviDor.Data;
+using System.Diagnostics;
+using System.Linq;
+
+namespace BraviDor.UI.Controls.AMContextMenus.Commands.Dashboard
+{
+    public class AMMenuOpenEventViewerDashboardCommand : AMMenuAbstractCommand
+    {
+        private readonly List<Guid> ids;
+
+        public AMMenuOpenEventViewerDashboardCommand(List<Guid> ids)
+        {
+            this.ids = ids;
+        }
+
+        /// <summary>
+        /// Starts one Event Viewer process per selected computer, pointed at it by UNC name.
+        /// </summary>
+        public override async Task Execute()
+        {
+            foreach (var id in ids)
+            {
+                var computer = UIDataController.Controller.Environment.Computers.SingleOrDefault(c => c.Id == id);
+
+                // An id with no matching computer makes computer null, and this line throws.
+                Process.Start(Environment.ExpandEnvironmentVariables(@"%windir%\system32\eventvwr.exe"), $@"\\{computer.Name}");
+            }
+        }
+
+        public override void UnExecute()
+        {
+            throw new System.NotImplementedException();
+        }
+    }
+}

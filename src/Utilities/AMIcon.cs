@@ -1,0 +1,46 @@
+using System;
+using System.Collections.Generic;
+using System.Runtime.InteropServices;
+using System.Drawing;
+
+namespace BraviDor.UI.Controls.Utilities
+{
+    /// <summary>
+    /// Icon retrival with DLLImports
+    /// </summary>
+    public static partial class AMIcon
+    {
+        [DllImport("shell32.dll", CharSet = CharSet.Auto)]
+        private static extern int ExtractIconEx(string lpszFile, int nIconIndex,
+                            IntPtr[] phIconLarge, IntPtr[] phIconSmall, int nIcons);
+
+        [DllImport("User32.dll", SetLastError = true)]
+        private static extern int DestroyIcon(IntPtr hIcon);
+
+        /// <summary>
+        /// Reads icons at index 0, 1, 2… until ExtractIcon returns null, so an empty list means no
+        /// icon at index 0. Any failure is wrapped in a single exception.
+        /// </summary>
+        public static List<Icon> ExtractIcons(string path, bool large)
+        {
+            try
+            {
+                List<Icon> result = new List<Icon>();
+                Icon icon;
+                int i = 0;
+
+                while ((icon = ExtractIcon(path, i, large)) != null)
+                {
+                    result.Add(icon);
+                    i++;
+                }
+
+                return result;
+            }
+            catch (Exception ex)
+            {
+                throw new Exception("Could not extract icons.", ex);
+            }
+        }
+    }
+}
