@@ -1,0 +1,24 @@
+using System;
+
+namespace BraviDor.Data.Exceptions
+{
+    /// <summary>
+    /// Thrown when an object that is asked for does not exist.
+    /// </summary>
+    public class ObjectNotFoundException : Exception
+    {
+        public ObjectNotFoundException()
+        {
+        }
+
+        public ObjectNotFoundException(string message)
+            : base(message)
+        {
+        }
+
+        public ObjectNotFoundException(string message, Exception innerException)
+            : base(message, innerException)
+        {
+        }
+    }
+}

@@ -1,0 +1,24 @@
+using System;
+
+namespace BraviDor.Data.FileLocking
+{
+    /// <summary>
+    /// Thrown when an object cannot be changed because someone else holds its lock.
+    /// </summary>
+    public class FileLockedException : Exception
+    {
+        public FileLockedException()
+        {
+        }
+
+        public FileLockedException(string message)
+            : base(message)
+        {
+        }
+
+        public FileLockedException(string message, Exception innerException)
+            : base(message, innerException)
+        {
+        }
+    }
+}

@@ -1,0 +1,27 @@
+using System;
+
+namespace BraviDor.Data.Types
+{
+    /// <summary>
+    /// Value of a "file" setting: a path (it may hold %VARIABLES%) and the filter offered by the
+    /// file dialog.
+    /// </summary>
+    public class File : ICloneable
+    {
+        public Guid Id { get; set; }
+
+        public string Path { get; set; } = string.Empty;
+
+        public string ExtensionFilter { get; set; } = string.Empty;
+
+        public object Clone()
+        {
+            return new File
+            {
+                Id = Id,
+                Path = Path,
+                ExtensionFilter = ExtensionFilter
+            };
+        }
+    }
+}

@@ -1,0 +1,23 @@
+using System;
+
+namespace BraviDor.Data.Types
+{
+    /// <summary>
+    /// Value of a "folder" setting: a path that may hold %VARIABLES%.
+    /// </summary>
+    public class Folder : ICloneable
+    {
+        public Guid Id { get; set; }
+
+        public string Path { get; set; } = string.Empty;
+
+        public object Clone()
+        {
+            return new Folder
+            {
+                Id = Id,
+                Path = Path
+            };
+        }
+    }
+}

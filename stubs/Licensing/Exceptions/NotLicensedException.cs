@@ -1,0 +1,24 @@
+// Stand-in for the licence reader library: one of the exceptions it throws when a licence is
+// refused.
+namespace BraviDor.Licensing.AMLicenseReader.Exceptions
+{
+    /// <summary>
+    /// Thrown when there is no valid licence.
+    /// </summary>
+    public class NotLicensedException : AmLicenseException
+    {
+        public NotLicensedException()
+        {
+        }
+
+        public NotLicensedException(string message)
+            : base(message)
+        {
+        }
+
+        public NotLicensedException(string message, Exception innerException)
+            : base(message, innerException)
+        {
+        }
+    }
+}
