@@ -201,8 +201,6 @@ namespace BraviDor.UI.Controls
             this.Controls.Add(this.radPanelImportContent);
             this.Name = "AMBrowseImportDialog";
             this.Text = "Select Archive";
-            this.Controls.SetChildIndex(this.radPanelFileToBrowse, 0);
-            this.Controls.SetChildIndex(this.radPanelProgress, 0);
             this.Controls.SetChildIndex(this.radPanelImportContent, 0);
             ((System.ComponentModel.ISupportInitialize)(this.radPanelImportContent)).EndInit();
             this.radPanelImportContent.ResumeLayout(false);

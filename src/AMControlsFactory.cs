@@ -10,6 +10,7 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.Threading.Tasks;
 using System.Windows.Forms;
+using Environment = BraviDor.Data.Environment;
 
 namespace BraviDor.UI.Controls
 {
@@ -768,7 +769,7 @@ namespace BraviDor.UI.Controls
                 Location = new Point(0, 0),
                 Name = "actionSetTreeView",
                 Size = new Size(258, 500),
-                Value = new KeyValuePair<Data.Plugin, Package>(plugin, package),
+                Value = new KeyValuePair<BraviDor.Data.Plugin, Package>(plugin, package),
                 TabIndex = 0
             };
             return actionSetTreeView;

@@ -7,6 +7,7 @@ using System.Drawing;
 using System.Data;
 using System.Linq;
 using System.Windows.Forms;
+using Telerik.WinControls;
 using Telerik.WinControls.UI;
 using BraviDor.Data;
 using BraviDor.UI.Data;

@@ -1,5 +1,6 @@
 using System;
 using System.Windows.Forms;
+using Timer = System.Windows.Forms.Timer;
 using BraviDor.Data.FileLocking;
 using BraviDor.UI.Controls.AMControllers;
 using Telerik.WinControls.UI;

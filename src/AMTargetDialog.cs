@@ -46,7 +46,7 @@ namespace BraviDor.UI.Controls
             nameTextBox.Text = target.Name == string.Empty ? "" : target.Name;
             iconTextBox.Text = target.Icon == string.Empty ? "" : target.Icon;
             startMenuTextBox.Text = target.StartMenuLocation == string.Empty ? "" : target.StartMenuLocation;
-            targetFileSettingValueControl1.Value = target.TargetFile ?? new File();
+            targetFileSettingValueControl1.Value = target.TargetFile ?? new BraviDor.Data.Types.File();
             // A missing file or folder becomes an empty instance, so the controls never receive
             // null.
             workDirSettingValueControl.Value = target.Workdir ?? new Folder();

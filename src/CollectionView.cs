@@ -1,7 +1,7 @@
 using BraviDor.Data;
 using BraviDor.Data.VersionObservers;
 using BraviDor.UI.Controls.AMContextMenus;
-using BraviDor.UI.Controls.AMContextMenus.AMDelegates;
+using static BraviDor.UI.Controls.AMContextMenus.AMDelegates;
 using BraviDor.UI.Controls.AMControllers;
 using BraviDor.UI.Controls.AMControllers.AMControllerInterfaces;
 using BraviDor.UI.Controls.AMControllers.Synchronization;
@@ -21,6 +21,7 @@ using Telerik.WinControls;
 using Telerik.WinControls.UI;
 using Telerik.WinControls.UI.Docking;
 using Collection = BraviDor.Data.Collection;
+using AMMenuItem = BraviDor.UI.Controls.AMContextMenus.AMMenuItem;
 
 namespace BraviDor.UI.Controls
 {

@@ -3,7 +3,6 @@
 using System;
 using System.Diagnostics;
 using System.Windows.Forms;
-using BraviDor.UI.Common.Properties;
 using BraviDor.UI.Controls.Properties;
 
 #endregion

@@ -14,7 +14,7 @@ namespace BraviDor.UI.Controls
     /// package level. Two controls are kept: the original, as loaded, and the current one shown in
     /// the panel; they are the same object only when the loaded variable was already overridden.
     /// </summary>
-    public class PackageComponentSettingDecorator : UserControl, ICustomControl, IWidthEqualization, IPluginSettingsDecorator
+    public class PackageComponentSettingDecorator : UserControl, ICustomControl, IWidthEqualization, IPluginSettingsDecorator, IDisposable
     {
 
         private bool isSetup;

@@ -14,6 +14,7 @@ using BraviDor.UI.Data;
 using BraviDor.UI.Entities;
 using Telerik.WinControls;
 using Telerik.WinControls.UI;
+using AMMenuItem = BraviDor.UI.Controls.AMContextMenus.AMMenuItem;
 
 namespace BraviDor.UI.Controls
 {

@@ -270,7 +270,7 @@ namespace BraviDor.UI.Controls
             // shows all settings, and an unchecked one shows only configured settings.
             foreach (IPluginSettingsDecorator control in _controls)
             {
-                control.SettingShowMode = checkBoxUnconfigured.Checked ? SettingShowMode.ShowAll : SettingShowMode.ShowConfigured;
+                control.SettingShowMode = checkBoxUnconfigured.Checked ? SettingShowMode.All : SettingShowMode.Configured;
             }
 
             // The group control is looked up by the name produced by nameof, which does not depend

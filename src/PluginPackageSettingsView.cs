@@ -275,7 +275,7 @@ namespace BraviDor.UI.Controls
 			// otherwise. Unchecking hides rows that show default values.
 			foreach (IPluginSettingsDecorator ipsd in _controls)
 			{
-				ipsd.SettingShowMode = checkBoxUnconfigured.Checked ? SettingShowMode.ShowControl : SettingShowMode.HideControl;
+				ipsd.SettingShowMode = checkBoxUnconfigured.Checked ? SettingShowMode.All : SettingShowMode.Configured;
 			}
 
 			// The lookup is by control name and not recursive, so it only finds a group control

@@ -16,6 +16,7 @@ using BraviDor.UI.Entities;
 using Telerik.WinControls;
 using Telerik.WinControls.UI;
 using Image = System.Drawing.Image;
+using AMMenuItem = BraviDor.UI.Data.AMMenuItem;
 
 namespace BraviDor.UI.Controls
 {

@@ -40,7 +40,7 @@ public class VariableGroupControl<T> : UserControl, IDisposable
         // The resolver gets the default group name as it is at construction. Changing
         // DefaultVariableGroupName later does not reach it, but it does change removal lookup and
         // ordering.
-        SetGroupNameResolutionStrategy(new DefaultVariableDisplayGroupResolver(defaultGroupName: DefaultVariableGroupName));
+        SetGroupNameResolutionStrategy(new DefaultVariableDisplayGroupResolver(defaultVariableGroupName: DefaultVariableGroupName));
     }
 
     #endregion

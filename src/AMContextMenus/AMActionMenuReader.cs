@@ -12,7 +12,7 @@ namespace BraviDor.UI.Controls.AMContextMenus
         /// <summary>
         /// The event-map key is the location with "-" and the Guid appended.
         /// </summary>
-        public static IList<AMMenuCommandView> ReadEventMapSpecificAMCommands(string location, Guid eventMapId, object[] parameters)
+        public static IList<AMMenuCommandView> ReadEventMapSpecificAMCommands(string location, Guid eventMapId, params object[] parameters)
         {
             return ReadAMCommands($"{location}-{eventMapId}", parameters);
         }
@@ -21,7 +21,7 @@ namespace BraviDor.UI.Controls.AMContextMenus
         /// Returns an empty list when the document is missing or its root is not Actions; read
         /// errors are shown and give what was gathered.
         /// </summary>
-        public static IList<AMMenuCommandView> ReadAMCommands(string location, object[] parameters)
+        public static IList<AMMenuCommandView> ReadAMCommands(string location, params object[] parameters)
         {
             var commands = new List<AMMenuCommandView>();
 

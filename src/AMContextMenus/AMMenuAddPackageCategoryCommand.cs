@@ -6,7 +6,6 @@ using BraviDor.Data;
 using BraviDor.UI.Controls.AMContextMenus.Commands;
 using BraviDor.UI.Controls.AMControllers;
 using BraviDor.UI.Controls.AMDialogs;
-using BraviDor.UI.Controls.AMObjectTree;
 using BraviDor.UI.Data;
 
 namespace BraviDor.UI.Controls.AMContextMenus

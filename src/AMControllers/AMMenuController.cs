@@ -7,7 +7,6 @@ using System.Resources;
 using System.Threading.Tasks;
 using System.Windows.Forms;
 using BraviDor.Data;
-using BraviDor.Data.ErrorHandling;
 using BraviDor.Data.Exceptions;
 using BraviDor.Data.FileLocking;
 using BraviDor.Data.Types;
@@ -24,6 +23,7 @@ using BraviDor.UI.Data;
 using BraviDor.UI.Entities;
 using Telerik.WinControls.UI;
 using Resources = BraviDor.UI.Controls.Properties.Resources;
+using AMMenuItem = BraviDor.UI.Data.AMMenuItem;
 
 namespace BraviDor.UI.Controls.AMControllers
 {
@@ -130,7 +130,7 @@ namespace BraviDor.UI.Controls.AMControllers
             {
                 if (_navigationMenu != null) return _navigationMenu;
                 _navigationMenu = AMControlsFactory.CreateNavigationMenu();
-                _menuControl.Controls.Add(_navigationMenu);
+                _menuControl.Controls.Add((Control)_navigationMenu);
 
                 return _navigationMenu;
             }
@@ -1094,6 +1094,75 @@ namespace BraviDor.UI.Controls.AMControllers
             UIDataController.Controller.Manager.RemoveLock(lockableObject);
             StatusBar.Clear();
             Controller.LockContentsPanel(false);
+        }
+
+        /// <summary>
+        /// Saves the layer; false when another user holds its lock (the message is shown). A
+        /// save tells the version observers, as it raises the layer's version.
+        /// </summary>
+        public bool EditLayer(Layer layer)
+        {
+            var saved = false;
+            RunILockableMethod(id => saved = UIDataController.Controller.Manager.EditLayer(layer), layer.Id);
+            if (saved) _versionObservable.NotifyObservers();
+            return saved;
+        }
+
+        /// <summary>
+        /// Saves the collection; false when another user holds its lock (the message is shown). A
+        /// save tells the version observers, as it raises the collection's version.
+        /// </summary>
+        public bool EditCollection(Collection collection)
+        {
+            var saved = false;
+            RunILockableMethod(id => saved = UIDataController.Controller.Manager.EditCollection(collection), collection.Id);
+            if (saved) _versionObservable.NotifyObservers();
+            return saved;
+        }
+
+        /// <summary>
+        /// Saves the package; false when another user holds its lock (the message is shown). A
+        /// save tells the version observers, as it raises the package's version.
+        /// </summary>
+        public bool EditPackage(Package package)
+        {
+            var saved = false;
+            RunILockableMethod(id => saved = UIDataController.Controller.Manager.EditPackage(package), package.Id);
+            if (saved) _versionObservable.NotifyObservers();
+            return saved;
+        }
+
+        /// <summary>
+        /// Deletes the package; false when it is gone already or another user holds its lock (the
+        /// message is shown).
+        /// </summary>
+        public bool DeletePackage(Guid packageId)
+        {
+            var deleted = false;
+            RunILockableMethod(id => deleted = UIDataController.Controller.Manager.DeletePackage(id), packageId);
+            return deleted;
+        }
+
+        /// <summary>
+        /// Deletes the collection; false when it is gone already or another user holds its lock
+        /// (the message is shown).
+        /// </summary>
+        public bool DeleteCollection(Guid collectionId)
+        {
+            var deleted = false;
+            RunILockableMethod(id => deleted = UIDataController.Controller.Manager.DeleteCollection(id), collectionId);
+            return deleted;
+        }
+
+        /// <summary>
+        /// Deletes the layer; false when it is gone already or another user holds its lock (the
+        /// message is shown).
+        /// </summary>
+        public bool DeleteLayer(Guid layerId)
+        {
+            var deleted = false;
+            RunILockableMethod(id => deleted = UIDataController.Controller.Manager.DeleteLayer(id), layerId);
+            return deleted;
         }
 
         /// <summary>

@@ -2,7 +2,6 @@ using System;
 using System.Windows;
 using System.Windows.Forms;
 using BraviDor.UI.Controls.AMControllers.AMControllerInterfaces;
-using BraviDor.UI.Controls.AMControllers.AMControllerInterfaces.AMControllerMenuItems;
 using BraviDor.UI.Controls.AMWizards;
 using Point = System.Drawing.Point;
 

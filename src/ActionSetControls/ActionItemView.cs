@@ -67,7 +67,7 @@ namespace BraviDor.UI.Controls.ActionSetControls
                                                                                AMControlsFactory.
                                                                                    CreateVariableControl(
                                                                                        actionItemVariable,
-                                                                                       showAccessLevel: false)))
+                                                                                       filterButtonVisible: false)))
                     {
                         // Each control starts with a preferred name width of 100; EqualizeWidth
                         // later lifts every control's minimum to the largest preferred width.

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
 using System.Windows.Forms;
+using Timer = System.Windows.Forms.Timer;
 using Telerik.WinControls;
 using Telerik.WinControls.UI;
 using BraviDor.UI.Controls.AMContextMenus;
@@ -11,6 +12,7 @@ using BraviDor.UI.Entities;
 using BraviDor.UI.Controls.AMControllers;
 using BraviDor.UI.Controls.AMControllers.AMControllerInterfaces;
 using BraviDor.Data.FileLocking;
+using AMMenuItem = BraviDor.UI.Data.AMMenuItem;
 
 namespace BraviDor.UI.Controls.NavigationMenu
 {

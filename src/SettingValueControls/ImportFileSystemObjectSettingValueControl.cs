@@ -1,7 +1,6 @@
 using AM.Data.Entities.Types;
 using AM.Data.Types;
 using AM.Data.WellKnown;
-using BraviDor.UI.Controls.Abstract;
 using BraviDor.UI.Data;
 using System;
 using System.Collections.Generic;

@@ -5,7 +5,7 @@ namespace BraviDor.UI.Controls.SettingValueControls
     using System.ComponentModel;
     using System.Linq;
     using System.Windows.Forms;
-    using Data.Types;
+    using BraviDor.Data.Types;
     using Telerik.WinControls.Primitives;
     using Telerik.WinControls.UI;
     using Entities;

@@ -12,7 +12,6 @@ using BraviDor.Data.Entities;
 using BraviDor.UI.Common;
 using BraviDor.UI.Controls.AMContextMenus;
 using BraviDor.UI.Controls.AMContextMenus.Commands;
-using BraviDor.UI.Controls.AMContextMenus.Interfaces;
 using BraviDor.UI.Controls.AMControllers;
 using BraviDor.UI.Controls.Properties;
 using BraviDor.UI.Controls.Utilities;

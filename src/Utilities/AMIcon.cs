@@ -42,5 +42,27 @@ namespace BraviDor.UI.Controls.Utilities
                 throw new Exception("Could not extract icons.", ex);
             }
         }
+
+        /// <summary>
+        /// The icon at the index, large or small, through ExtractIconEx; null when the file has no
+        /// icon at that index. The native handle is copied into the Icon and then destroyed.
+        /// </summary>
+        private static Icon ExtractIcon(string path, int index, bool large)
+        {
+            var handles = new IntPtr[1];
+            var count = large
+                ? ExtractIconEx(path, index, handles, null, 1)
+                : ExtractIconEx(path, index, null, handles, 1);
+            if (count <= 0 || handles[0] == IntPtr.Zero) return null;
+
+            try
+            {
+                return (Icon)Icon.FromHandle(handles[0]).Clone();
+            }
+            finally
+            {
+                DestroyIcon(handles[0]);
+            }
+        }
     }
 }

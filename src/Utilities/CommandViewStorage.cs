@@ -12,12 +12,11 @@ using BraviDor.UI.Controls.AMContextMenus.Commands.CollectionCommands;
 using BraviDor.UI.Controls.AMContextMenus.Commands.Dashboard;
 using BraviDor.UI.Controls.AMContextMenus.Commands.LayerCommands;
 using BraviDor.UI.Controls.AMContextMenus.Commands.PackageCommands;
-using BraviDor.UI.Controls.AMContextMenus.Commands.PlaylistCommands;
 using BraviDor.UI.Controls.AMControllers;
-using BraviDor.UI.Controls.Collections_controls;
 using BraviDor.UI.Controls.Properties;
 using BraviDor.UI.Controls.UserTargetedLayer_controls;
 using BraviDor.UI.Data;
+using AMMenuItem = BraviDor.UI.Data.AMMenuItem;
 
 // ReSharper disable PossibleMultipleEnumeration
 

@@ -6,7 +6,6 @@ using BraviDor.Data;
 using BraviDor.Data.BusinessObjects;
 using BraviDor.Data.WellKnown;
 using BraviDor.Licensing.AMLicenseReader.Exceptions;
-using BraviDor.UI.Common.CommonUI;
 using BraviDor.UI.Controls.AMWizards.DtapWizControllers;
 using BraviDor.UI.Controls.Properties;
 using BraviDor.UI.Controls.SettingValueControls;
@@ -385,7 +384,7 @@ namespace BraviDor.UI.Controls.VariableControls
             var pathNames = System.Collections.Specialized.CollectionsUtil.CreateCaseInsensitiveHashtable();
 
             foreach(EnvironmentVariableTarget item in Enum.GetValues(typeof(EnvironmentVariableTarget)))
-                foreach (System.Collections.DictionaryEntry env in Environment.GetEnvironmentVariables(item))
+                foreach (System.Collections.DictionaryEntry env in System.Environment.GetEnvironmentVariables(item))
                 {
                     // Machine-level entries whose value is exactly "SYSTEM" are skipped.
                     if(item == EnvironmentVariableTarget.Machine && ((string)env.Value) == "SYSTEM")

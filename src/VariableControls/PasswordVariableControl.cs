@@ -23,7 +23,7 @@ namespace BraviDor.UI.Controls.VariableControls
             OnChanged(e);
         }
         
-        public override Data.IVariable Value
+        public override BraviDor.Data.IVariable Value
         {
             get
             {

@@ -19,7 +19,7 @@ namespace BraviDor.UI.Controls.VariableControls
             tableSettingValueControl.Changed += TableSettingValueControlOnChanged;
         }
 
-        public override Data.IVariable Value
+        public override BraviDor.Data.IVariable Value
         {
             get
             {

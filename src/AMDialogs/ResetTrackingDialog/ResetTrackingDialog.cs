@@ -27,7 +27,7 @@ public class ResetTrackingDialog : AMForm
 
     private const int LeftRowMargin = 20;
     public const string InstallDate = "InstallDate";
-    private readonly Data.Computer _computer;
+    private readonly BraviDor.Data.Computer _computer;
     private readonly List<TrackingDataItem> _registryKeysToDelete;
     private string _currentColumnName;
     private GridViewTemplate _pluginTemplate;
@@ -40,7 +40,7 @@ public class ResetTrackingDialog : AMForm
 
     #region Constructor
 
-    public ResetTrackingDialog(Data.Computer computer)
+    public ResetTrackingDialog(BraviDor.Data.Computer computer)
     {
         InitializeComponent();
         Icon = Resources.AMGUI;
@@ -774,7 +774,7 @@ public class ResetTrackingDialog : AMForm
                         // A failure to read the last write time is ignored. InstallDate then keeps
                         // its default value, and the package is still listed.
                         DateTime date =
-                            Data.Registry.GetLastWriteTime(keyRoot.Name,
+                            BraviDor.Data.Registry.GetLastWriteTime(keyRoot.Name,
                                                            _computer.Name);
                         packageItem.InstallDate = date;
                     }
@@ -898,7 +898,7 @@ public class ResetTrackingDialog : AMForm
     }
 
     private static RegistryKey GetParent(RegistryKey value,
-                                         Data.Computer computer)
+                                         BraviDor.Data.Computer computer)
     {
         int s = value.Name.IndexOf("\\");
         int i = value.Name.LastIndexOf("\\");

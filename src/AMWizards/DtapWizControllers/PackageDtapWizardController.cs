@@ -4,7 +4,6 @@ using BraviDor.Data.Types;
 using BraviDor.UI.Common.AMWizard;
 using BraviDor.UI.Common.Entities;
 using BraviDor.UI.Controls.AMControllers;
-using BraviDor.UI.Controls.AMLogger;
 using BraviDor.UI.Controls.AMWizards.AMWizardPageTracker;
 using BraviDor.UI.Controls.AMWizards.DtapWizViews;
 using BraviDor.UI.Controls.Properties;

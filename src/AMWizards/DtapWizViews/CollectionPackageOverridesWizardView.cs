@@ -46,7 +46,7 @@ namespace BraviDor.UI.Controls.AMWizards.DtapWizViews
       var packageList = TrackObject.ChildItems.Where(obj => { return obj.Selected && obj is UiDtapLayerTrackObject; })
                                               .SelectMany(c => c.ChildItems)
                                               .Union(TrackObject.ChildItems).Where(obj => { return obj.Selected && obj is UiDtapPackageTrackObject; })
-                                              .Cast<UiDtapPackageTrackObject>().Select(obj => obj.AmObject).Distinct().ToList();
+                                              .Cast<UiDtapPackageTrackObject>().Select(obj => (IAMObject)obj.AmObject).Distinct().ToList();
 
       //; update variables
       if (CallBackHandler.DtapController.NextEnvironment != null) {

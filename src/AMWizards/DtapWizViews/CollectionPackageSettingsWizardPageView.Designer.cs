@@ -1,4 +1,3 @@
-using BraviDor.UI.Controls.Common;
 
 namespace BraviDor.UI.Controls.AMWizards.DtapWizViews
 {

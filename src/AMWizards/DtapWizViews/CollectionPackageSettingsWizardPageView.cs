@@ -6,16 +6,13 @@ using BraviDor.Data;
 using BraviDor.Data.Types;
 using BraviDor.UI.Common;
 using BraviDor.UI.Controls.AMWizards.DtapWizControllers;
-using BraviDor.UI.Controls.AMWizards.Helpers;
-using BraviDor.UI.Controls.BusinessObjectUserControls;
-using BraviDor.UI.Controls.Common;
 using BraviDor.UI.Entities;
 
 namespace BraviDor.UI.Controls.AMWizards.DtapWizViews
 {
     public partial class CollectionPackageSettingsWizardPageView : BaseDtapWizardPage
     {
-        private readonly Data.Environment _environment;
+        private readonly BraviDor.Data.Environment _environment;
 
         private UiDtapTrackObject TrackObject { get; set; }
 

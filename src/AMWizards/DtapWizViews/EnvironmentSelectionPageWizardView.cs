@@ -2,6 +2,7 @@ using BraviDor.Data;
 using System.Collections.Generic;
 using System.Drawing;
 using BraviDor.UI.Controls.AMWizards.DtapWizControllers;
+using Environment = BraviDor.Data.Environment;
 
 namespace BraviDor.UI.Controls.AMWizards.DtapWizViews
 {

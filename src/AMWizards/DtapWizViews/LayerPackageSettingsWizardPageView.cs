@@ -12,7 +12,7 @@ namespace BraviDor.UI.Controls.AMWizards.DtapWizViews
 {
     public partial class LayerPackageSettingsWizardPageView : BaseDtapWizardPage
     {
-        private readonly Data.Environment _environment;
+        private readonly BraviDor.Data.Environment _environment;
 
         private UiDtapTrackObject TrackObject { get; set; }
 

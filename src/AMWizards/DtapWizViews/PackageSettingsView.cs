@@ -11,14 +11,14 @@ using Telerik.WinControls.Primitives;
 
 namespace BraviDor.UI.Controls.AMWizards.DtapWizViews
 {
-    public class PackageSettingsView : UserControl, ICustomControl
+    public class PackageSettingsView : UserControl, ICustomControl, IDisposable
     {
         /// <summary>
         /// Assumes the track object wraps a Package; any other type makes the cast throw.
         /// </summary>
         private System.Guid PackageId => ((UiDtapTrackObject<Package>)this._packageTrackObject).AmObject.Id;
         private readonly UiDtapTrackObject _packageTrackObject;
-        private readonly Data.Environment _environment;
+        private readonly BraviDor.Data.Environment _environment;
         protected List<Control> _controls;
         private bool _isSetup;
         private bool disposed = false;
@@ -37,7 +37,7 @@ namespace BraviDor.UI.Controls.AMWizards.DtapWizViews
             ((Telerik.WinControls.UI.RadPanelElement)this.panelContent.GetChildAt(0)).Text = WizardMessages.DtapViewsPackageSettings_PanelContentText;
         }
 
-        public PackageSettingsView(Data.Environment environment, UiDtapPackageTrackObject packageTrackObject) : this()
+        public PackageSettingsView(BraviDor.Data.Environment environment, UiDtapPackageTrackObject packageTrackObject) : this()
         {
             this._packageTrackObject = packageTrackObject;
             this._environment = environment;

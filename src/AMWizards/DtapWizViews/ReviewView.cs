@@ -6,6 +6,7 @@ using BraviDor.UI.Entities;
 using BraviDor.UI.Data;
 using BraviDor.Utilities.Extensions;
 using BraviDor.UI.Controls.Properties;
+using BraviDor.UI.Controls.AMWizards.DtapWizControllers;
 #pragma warning disable VSTHRD100
 
 namespace BraviDor.UI.Controls.AMWizards.DtapWizViews

@@ -288,7 +288,7 @@ namespace BraviDor.Data
         }
 
         /// <summary>
-        /// True when the name is not empty and has none of the characters / \ [ ] : ; | = + * ? &lt; &gt; @ ".
+        /// True when the name has none of the characters / \ [ ] : ; | = + * ? &lt; &gt; @ " (an empty name is the dialogs' own concern).
         /// </summary>
         public bool ValidatePackageName(string name)
         {

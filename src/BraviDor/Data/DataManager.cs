@@ -158,6 +158,16 @@ namespace BraviDor.Data
             return LicenseReader.ReadLicense(path);
         }
 
+        /// <summary>
+        /// Installs a licence file as license.amlic in the central folder, once the licence reader
+        /// has read it; a licence the reader refuses is not installed.
+        /// </summary>
+        public void ApplyLicense(string path)
+        {
+            LicenseReader.ReadLicense(path);
+            System.IO.File.Copy(path, GetLicensePath(), true);
+        }
+
         private string GetLicensePath()
         {
             return System.IO.Path.Combine(GetCentralPath(), LicenseFileName);

@@ -77,5 +77,10 @@ namespace BraviDor.UI.Controls.AMContextMenus.Commands.Dashboard
                 _refresh.Invoke();
             }
         }
+
+        public override void UnExecute()
+        {
+            throw new NotImplementedException();
+        }
     }
 }

@@ -33,5 +33,10 @@ namespace BraviDor.UI.Controls.AMContextMenus.Commands.Dashboard
 				System.Diagnostics.Process.Start(startInfo);
 			}
 		}
+
+		public override void UnExecute()
+		{
+			throw new NotImplementedException();
+		}
 	}
 }

@@ -110,5 +110,10 @@ namespace BraviDor.UI.Controls.AMContextMenus.Commands.Dashboard
                     UIDataController.Controller.Manager.AddAuditingRecord(computer.Id, computer.Name, "Computer", _actionType);
             }
         }
+
+        public override void UnExecute()
+        {
+            throw new NotImplementedException();
+        }
     }
 }

@@ -41,7 +41,7 @@ namespace BraviDor.UI.Controls.AMContextMenus.Commands.Dashboard
                         UIDataController.Controller.Environment.Collections.First(c => c.Id == id).Name));
 
                 AMMessageBox.ShowWarningMessage(string.Format(Messages.AMMenuDashboardCommandExtensions_NoServiceAccount,
-                    string.Join(Environment.NewLine, collections)));
+                    string.Join(System.Environment.NewLine, collections)));
             }
 
             return !collectionIdsWithoutAdCredentials.Any();
@@ -59,7 +59,7 @@ namespace BraviDor.UI.Controls.AMContextMenus.Commands.Dashboard
                     WellKnown.Plugins.ActiveDirectory.Id,
                     Scope.Collection, collectionId);
 
-            var value = serviceAccountVariable?.Value as Credentials;
+            var value = serviceAccountVariable?.Value as BraviDor.Data.Types.Credentials;
 
             return (serviceAccountVariable?.Value != null &&
                     (string.IsNullOrEmpty(value?.UserName) || string.IsNullOrEmpty(value.Password)))

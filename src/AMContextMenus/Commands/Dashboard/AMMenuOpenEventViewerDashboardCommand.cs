@@ -28,7 +28,7 @@ namespace BraviDor.UI.Controls.AMContextMenus.Commands.Dashboard
                 var computer = UIDataController.Controller.Environment.Computers.SingleOrDefault(c => c.Id == id);
 
                 // An id with no matching computer makes computer null, and this line throws.
-                Process.Start(Environment.ExpandEnvironmentVariables(@"%windir%\system32\eventvwr.exe"), $@"\\{computer.Name}");
+                Process.Start(System.Environment.ExpandEnvironmentVariables(@"%windir%\system32\eventvwr.exe"), $@"\\{computer.Name}");
             }
         }
 

@@ -38,7 +38,7 @@ namespace BraviDor.UI.Controls.AMContextMenus.Commands.Dashboard
                 var folderPath =  await DataFilePath.GetLoggingFolder(computer.Name);
                 if (Directory.Exists(folderPath))
                 {
-                    Process.Start(Environment.ExpandEnvironmentVariables(@"%windir%\explorer.exe"), $@"{folderPath}");
+                    Process.Start(System.Environment.ExpandEnvironmentVariables(@"%windir%\explorer.exe"), $@"{folderPath}");
                 }
                 else
                 {

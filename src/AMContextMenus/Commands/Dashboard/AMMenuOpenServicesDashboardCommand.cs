@@ -28,7 +28,7 @@ namespace BraviDor.UI.Controls.AMContextMenus.Commands.Dashboard
                 var computer = UIDataController.Controller.Environment.Computers.SingleOrDefault(c => c.Id == id);
 
                 // Throws when the id has no matching computer, because computer is then null.
-                Process.Start(Environment.ExpandEnvironmentVariables(@"%windir%\system32\mmc.exe"), $@"services.msc /computer={computer.Name}");
+                Process.Start(System.Environment.ExpandEnvironmentVariables(@"%windir%\system32\mmc.exe"), $@"services.msc /computer={computer.Name}");
             }
         }
 

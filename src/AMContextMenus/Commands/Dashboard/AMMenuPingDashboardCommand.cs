@@ -29,7 +29,7 @@ namespace BraviDor.UI.Controls.AMContextMenus.Commands.Dashboard
                 // Unknown ids are skipped without a message.
                 if (computer != null)
                 {
-                    Process.Start(Environment.ExpandEnvironmentVariables(@"%windir%\system32\cmd.exe"),
+                    Process.Start(System.Environment.ExpandEnvironmentVariables(@"%windir%\system32\cmd.exe"),
                         $@"/c ping -4 {computer.Name}");
                 }
             }

@@ -59,7 +59,7 @@ namespace BraviDor.UI.Controls.AMContextMenus.Commands.Dashboard
                 // The credentials are taken from the service account of the collection that holds
                 // the computer.
                 var computerId = UIDataController.Controller.Environment.GetComputerCollectionId(ComputerName);
-                Credentials serviceAccount = UIDataController.Controller.Environment.GetServiceAccount(computerId);
+                BraviDor.Data.Types.Credentials serviceAccount = UIDataController.Controller.Environment.GetServiceAccount(computerId);
 
                 var password = serviceAccount.Password;
 

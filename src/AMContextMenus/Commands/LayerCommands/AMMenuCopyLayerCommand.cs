@@ -34,5 +34,10 @@ namespace BraviDor.UI.Controls.AMContextMenus.Commands.LayerCommands
 				Broadcast();
 			}
 		}
+
+		public override void UnExecute()
+		{
+			throw new NotImplementedException();
+		}
 	}
 }

@@ -96,5 +96,10 @@ namespace BraviDor.UI.Controls.AMContextMenus.Commands.PackageCommands
                 AMMessageBox.ShowErrorMessage(dbException.Message);
             }
         }
+
+        public override void UnExecute()
+        {
+            throw new NotImplementedException();
+        }
     }
 }

@@ -76,5 +76,10 @@ namespace BraviDor.UI.Controls.AMContextMenus.Commands.PackageCommands
                 Broadcast();
             }
         }
+
+        public override void UnExecute()
+        {
+            throw new NotImplementedException();
+        }
     }
 }

@@ -31,5 +31,10 @@ namespace BraviDor.UI.Controls.AMContextMenus.Commands.PackageCommands
                 }
             }
         }
+
+        public override void UnExecute()
+        {
+            throw new NotImplementedException();
+        }
     }
 }

@@ -32,5 +32,10 @@ namespace BraviDor.UI.Controls.AMContextMenus.Commands.PackageCommands
                 }
             }
         }
+
+        public override void UnExecute()
+        {
+            throw new NotImplementedException();
+        }
     }
 }

@@ -140,5 +140,10 @@ namespace BraviDor.UI.Controls.AMContextMenus.Commands.PackageCommands
 				throw new Exception(string.Format(Messages.AMMenuSetIconCommand_CouldNotGetIcon, fileName),exception);
 			}
 		}
+
+		public override void UnExecute()
+		{
+			throw new NotImplementedException();
+		}
 	}
 }

@@ -1,4 +1,3 @@
-using BraviDor.UI.Controls.AMWizards.Blueprint.Controllers.Strings;
 namespace BraviDor.UI.Controls.AMWizards.Blueprint.Controllers;
 
 using BraviDor.UI.Controls.AMWizards.Blueprint.Views;

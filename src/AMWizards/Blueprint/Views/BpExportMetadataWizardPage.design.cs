@@ -105,7 +105,7 @@ namespace BraviDor.UI.Controls.AMWizards.Blueprint.Views
     /// The page adds no checks of its own; the result comes only from the blueprint's metadata
     /// validation.
     /// </summary>
-    protected override Data.Validation.ValidationResult ValidatePage() {
+    protected override BraviDor.Data.Validation.ValidationResult ValidatePage() {
       var result = this.ActiveBlueprint.ValidateMetadata();
 
       return result;

@@ -13,7 +13,7 @@ namespace AM.Data.Utilities.Text
 
         public static bool IsValidPackageName(string name)
         {
-            return !string.IsNullOrWhiteSpace(name) && name.IndexOfAny(InvalidPackageNameCharacters) < 0;
+            return name == null || name.IndexOfAny(InvalidPackageNameCharacters) < 0;
         }
 
         public static bool SameName(string a, string b)

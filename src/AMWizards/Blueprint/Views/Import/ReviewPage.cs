@@ -143,7 +143,7 @@ namespace BraviDor.UI.Controls.AMWizards.Blueprint.Views.Import
         private void AddText(string name, string value)
         {
             this.richTextBoxContents.AppendText(name + "\t", AMColors.Color1());
-            this.richTextBoxContents.AppendText(value + Environment.NewLine);
+            this.richTextBoxContents.AppendText(value + System.Environment.NewLine);
         }
         /// <summary>
         /// The heading is written without a line break, so the first item lands on the heading's
@@ -157,7 +157,7 @@ namespace BraviDor.UI.Controls.AMWizards.Blueprint.Views.Import
             {
                 this.richTextBoxContents.AppendText("\t" + t.Item1);
                 this.richTextBoxContents.AppendText(" -> ", Color.DarkGray);
-                this.richTextBoxContents.AppendText(t.Item2 + Environment.NewLine, Color.DimGray);
+                this.richTextBoxContents.AppendText(t.Item2 + System.Environment.NewLine, Color.DimGray);
             }
         }
 
@@ -171,7 +171,7 @@ namespace BraviDor.UI.Controls.AMWizards.Blueprint.Views.Import
             Color? color = null)
         {
             this.richTextBoxContents.AppendText(
-                text + Environment.NewLine,
+                text + System.Environment.NewLine,
                 color ?? Color.Black,
                 fontStyle);
         }
