@@ -33,7 +33,7 @@ namespace BraviDor.UI
             StartPosition = FormStartPosition.Manual;
             Location = Point.Empty;
 
-            ActionMenu = new RadListView { Dock = DockStyle.Fill };
+            ActionMenu = new RadListView { Dock = DockStyle.Fill, ShowGroups = true, EnableCustomGrouping = true };
             _metaSplitter.Panel1.Controls.Add(ActionMenu);
 
             var center = new Panel { Dock = DockStyle.Fill };

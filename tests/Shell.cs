@@ -1,0 +1,252 @@
+using System.Collections.Concurrent;
+using System.Runtime.ExceptionServices;
+using BraviDor.Data;
+
+using BraviDor.UI.Controls.AMControllers;
+using BraviDor.UI.Data;
+using Telerik.WinControls.UI;
+
+namespace BraviDor.UI.Controls.Tests
+{
+    /// <summary>
+    /// The console as Program starts it, on a UI thread of its own, for the whole test run. Each
+    /// test starts with <see cref="Reset"/> (a fresh copy of the shipped environment, read in by the
+    /// console's own refresh) and runs its steps on the UI thread with <see cref="Run"/>. Modal
+    /// windows are answered by the handlers a test queues with <see cref="Answer{T}"/>; any other
+    /// modal window is recorded in <see cref="Seen"/> and closed with its default button.
+    /// </summary>
+    internal static class Shell
+    {
+        private static readonly Lazy<MainForm> Started = new Lazy<MainForm>(Start);
+        private static readonly ConcurrentQueue<Func<Form, bool>> Answers = new ConcurrentQueue<Func<Form, bool>>();
+        private static readonly HashSet<Form> Handled = new HashSet<Form>();
+
+        /// <summary>
+        /// The text of every modal window closed without a queued answer, oldest first.
+        /// </summary>
+        public static readonly List<string> Seen = new List<string>();
+
+        public static MainForm Form => Started.Value;
+
+        public static AMMenuController Controller => AMMenuController.Controller;
+
+        public static TestEnvironment Environment { get; private set; }
+
+        /// <summary>
+        /// Points the console at a fresh copy of the shipped environment and refreshes it, as the
+        /// toolbar's Refresh button does.
+        /// </summary>
+        public static TestEnvironment Reset()
+        {
+            var form = Form;
+            Environment?.Dispose();
+            Environment = new TestEnvironment();
+            while (Answers.TryDequeue(out _)) { }
+            Run(async () =>
+            {
+                Seen.Clear();
+                await Controller.RefreshEnvironment();
+                await Open("DashboardRootMenu");
+            });
+            return Environment;
+        }
+
+        /// <summary>
+        /// Runs <paramref name="steps"/> on the console's UI thread and waits for them.
+        /// </summary>
+        public static void Run(Func<Task> steps, int seconds = 60)
+        {
+            var done = new TaskCompletionSource<bool>();
+            Form.BeginInvoke(new Action(async () =>
+            {
+                try
+                {
+                    await steps();
+                    done.SetResult(true);
+                }
+                catch (Exception exception)
+                {
+                    done.SetException(exception);
+                }
+            }));
+            try
+            {
+                if (!done.Task.Wait(TimeSpan.FromSeconds(seconds)))
+                {
+                    throw new TimeoutException("The console did not finish the steps; open windows: " + string.Join(", ", OpenWindows()));
+                }
+            }
+            catch (AggregateException exception)
+            {
+                ExceptionDispatchInfo.Capture(exception.InnerException).Throw();
+            }
+        }
+
+        /// <summary>
+        /// Queues an answer for the next modal window of type <typeparamref name="T"/> (a window
+        /// whose type name is given, for internal ones), e.g. to fill a dialog and press its OK.
+        /// </summary>
+        public static void Answer<T>(Action<T> answer) where T : Form
+        {
+            Answers.Enqueue(form =>
+            {
+                if (!(form is T typed)) return false;
+                answer(typed);
+                return true;
+            });
+        }
+
+        /// <summary>
+        /// Queues the answer to the next message box: the button with that result is pressed.
+        /// </summary>
+        public static void AnswerMessage(DialogResult result)
+        {
+            Answers.Enqueue(form =>
+            {
+                if (form.GetType().Name != "RadMessageBoxForm") return false;
+                Seen.Add(TextOf(form));
+                form.DialogResult = result;
+                return true;
+            });
+        }
+
+        /// <summary>
+        /// Waits, with the message loop running, until <paramref name="condition"/> holds.
+        /// </summary>
+        public static async Task Until(Func<bool> condition, int seconds = 30)
+        {
+            var end = DateTime.Now.AddSeconds(seconds);
+            while (!condition())
+            {
+                if (DateTime.Now > end) throw new TimeoutException("A condition did not come true; open windows: " + string.Join(", ", OpenWindows()));
+                await Task.Delay(20);
+            }
+        }
+
+        /// <summary>
+        /// Clicks the tree node of the menu item with that key, as a user does, and waits until its
+        /// view is shown.
+        /// </summary>
+        public static async Task Open(string key)
+        {
+            var tree = Find<RadTreeView>(Form.MenuControl).First();
+            var node = Nodes(tree.Nodes).First(n => ((AMMenuItem)n.Tag).IdentificationKey == key);
+            if (tree.SelectedNode != node)
+            {
+                tree.SelectedNode = node;
+                await Until(() => Controller.CurrentMenuItem?.IdentificationKey == key || tree.SelectedNode != node);
+            }
+            await Until(() => !Form.LoadingControl.Visible && !Controller.IsLoading);
+        }
+
+        /// <summary>
+        /// Runs the command of the current tree item's context menu with that text, as a click on
+        /// the menu entry does, and waits until it has finished.
+        /// </summary>
+        public static async Task ContextCommand(string text)
+        {
+            var view = Controller.GetContextMenu(Controller.CurrentMenuItem).First(v => v.Text == text);
+            await view.Command.Execute();
+        }
+
+        /// <summary>
+        /// The menu item with that key in the current tree, or null.
+        /// </summary>
+        public static AMMenuItem Item(string key) => Controller.GetAllMenuItems().FirstOrDefault(i => i.IdentificationKey == key);
+
+        /// <summary>
+        /// The controls of type <typeparamref name="T"/> below <paramref name="root"/> (the content
+        /// panel when none is given).
+        /// </summary>
+        public static IEnumerable<T> Find<T>(Control root = null) where T : Control
+        {
+            foreach (Control child in (root ?? Form.ContentControl).Controls)
+            {
+                if (child is T match) yield return match;
+                foreach (var inner in Find<T>(child)) yield return inner;
+            }
+        }
+
+        public static IEnumerable<RadTreeNode> Nodes(IEnumerable<RadTreeNode> nodes)
+        {
+            foreach (var node in nodes)
+            {
+                yield return node;
+                foreach (var inner in Nodes(node.Nodes)) yield return inner;
+            }
+        }
+
+        private static MainForm Start()
+        {
+            MainForm form = null;
+            var ready = new ManualResetEventSlim();
+            Environment = new TestEnvironment();
+            var thread = new Thread(() =>
+            {
+                // As Program.Main does.
+                form = new MainForm();
+                AMMenuController.Controller.RegisterWindow(form);
+                AMActionMenuController.Controller.RegisterOutcomeMenu(form.ActionMenu);
+                AMMetaDataController.Controller.RegisterMetadataDispay(form);
+                AMMenuController.Controller.ShowMenu();
+                form.Shown += (sender, e) => ready.Set();
+                var answering = new System.Windows.Forms.Timer { Interval = 50 };
+                answering.Tick += (sender, e) => AnswerOpenWindows(form);
+                answering.Start();
+                Application.Run(form);
+            });
+            thread.SetApartmentState(ApartmentState.STA);
+            thread.IsBackground = true;
+            thread.Start();
+            ready.Wait(TimeSpan.FromSeconds(60));
+            return form;
+        }
+
+        private static void AnswerOpenWindows(Form main)
+        {
+            foreach (var form in Application.OpenForms.Cast<Form>().Where(f => f != main && f.Modal && f.Visible).ToList())
+            {
+                if (!Handled.Add(form)) continue;
+                form.FormClosed += (sender, e) => Handled.Remove(form);
+                var answered = false;
+                foreach (var answer in Answers.ToArray())
+                {
+                    if (answer(form))
+                    {
+                        answered = true;
+                        Dequeue(answer);
+                        break;
+                    }
+                }
+                if (!answered)
+                {
+                    Seen.Add(TextOf(form));
+                    if (form.AcceptButton != null) form.AcceptButton.PerformClick();
+                    else form.Close();
+                }
+            }
+        }
+
+        private static void Dequeue(Func<Form, bool> used)
+        {
+            var rest = Answers.Where(a => a != used).ToList();
+            while (Answers.TryDequeue(out _)) { }
+            foreach (var answer in rest) Answers.Enqueue(answer);
+        }
+
+        private static string TextOf(Control control)
+        {
+            var texts = new List<string>();
+            foreach (Control child in control.Controls)
+            {
+                if (!(child is ButtonBase) && !(child is RadButton) && !string.IsNullOrEmpty(child.Text)) texts.Add(child.Text);
+                var inner = TextOf(child);
+                if (inner.Length > 0) texts.Add(inner);
+            }
+            return string.Join(" ", texts);
+        }
+
+        private static IEnumerable<string> OpenWindows() =>
+            Application.OpenForms.Cast<Form>().Select(f => f.GetType().Name + " \"" + TextOf(f) + "\"");
+    }
+}
