@@ -150,6 +150,17 @@ namespace BraviDor.UI.Controls.Tests
         }
 
         /// <summary>
+        /// Clicks the entry of the action list on the right with that text, as a user does; the
+        /// command runs on (its click handler does not wait for it: wait for its effect).
+        /// </summary>
+        public static void Action(string text)
+        {
+            var item = Form.ActionMenu.Items.First(i => i.Text == text);
+            typeof(RadListView).GetMethod("RaiseItemMouseClick", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
+                .Invoke(Form.ActionMenu, new object[] { new ListViewItemEventArgs(item) });
+        }
+
+        /// <summary>
         /// The menu item with that key in the current tree, or null.
         /// </summary>
         public static AMMenuItem Item(string key) => Controller.GetAllMenuItems().FirstOrDefault(i => i.IdentificationKey == key);
