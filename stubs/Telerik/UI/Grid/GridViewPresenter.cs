@@ -38,6 +38,7 @@ namespace Telerik.WinControls.UI
         private bool _layoutPosted;
         private bool _heightsPosted;
         private bool _headerInvalidatePosted;
+        private int _headerRepaintPass = -1;
         private bool _scrollToCurrent;
         private int _updateCount;
         private int _syncing;
@@ -228,12 +229,15 @@ namespace Telerik.WinControls.UI
                 return;
             }
 
-            if (element is GridHeaderIndentCellElement && !_headerInvalidatePosted && _view.IsHandleCreated && _view.ColumnHeadersVisible)
+            // A change made while the paint that the last posted repaint caused formats its rows
+            // is already on the header (painted first): posting again would repaint for ever.
+            if (element is GridHeaderIndentCellElement && !_headerInvalidatePosted && _view.PaintPass != _headerRepaintPass && _view.IsHandleCreated && _view.ColumnHeadersVisible)
             {
                 _headerInvalidatePosted = true;
                 _view.BeginInvoke((MethodInvoker)(() =>
                 {
                     _headerInvalidatePosted = false;
+                    _headerRepaintPass = _view.PaintPass + 1;
                     _view.Invalidate(new Rectangle(0, 0, _view.Width, _view.ColumnHeadersHeight));
                 }));
             }

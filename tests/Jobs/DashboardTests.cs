@@ -1,0 +1,238 @@
+using System.IO;
+using System.Reflection;
+using AM.Data.WellKnown;
+using BraviDor.Data;
+using Credentials = BraviDor.Data.Types.Credentials;
+using BraviDor.UI.Data;
+using Telerik.WinControls.UI;
+using Xunit;
+
+namespace BraviDor.UI.Controls.Tests.Jobs
+{
+    /// <summary>
+    /// Jobs 81-104: the dashboard and the commands of its action list, on the computers of a
+    /// collection "Site": "localhost" (remote commands complete there) and "nowhere.invalid" (a
+    /// name that does not resolve). Windows programs are the stand-ins of stubs/bin, reached
+    /// through recording copies (see <see cref="Started"/>).
+    /// </summary>
+    public sealed class DashboardTests : IDisposable
+    {
+        private const string CheckBoxColumn = "CheckBoxColumn";
+
+        private readonly string _programs = Path.Combine(Path.GetTempPath(), "programs-" + Guid.NewGuid().ToString("N"));
+        private readonly string _path = System.Environment.GetEnvironmentVariable("PATH");
+        private readonly string _windir = System.Environment.GetEnvironmentVariable("windir");
+
+        public DashboardTests()
+        {
+            WriteRecordingPrograms();
+            System.Environment.SetEnvironmentVariable("PATH", _programs + Path.PathSeparator + _path);
+            System.Environment.SetEnvironmentVariable("windir", _programs);
+        }
+
+        public void Dispose()
+        {
+            System.Environment.SetEnvironmentVariable("PATH", _path);
+            System.Environment.SetEnvironmentVariable("windir", _windir);
+            DataFilePath.LoggingFolder = null;
+            Directory.Delete(_programs, true);
+        }
+
+        [Fact]
+        public void DashboardShowsEachCollectionWithItsComputers()
+        {
+            var computers = AddComputers(true, "localhost", "nowhere.invalid");
+            var site = computers["localhost"].CollectionId;
+            Report(computers["localhost"], "status", "Ready");
+            Report(computers["localhost"], "errors", "Disk full");
+            Report(computers["nowhere.invalid"], "status", "Installing\tpackages");
+            WriteMaintenance(site, "collection.xml", "Finished");
+            WriteMaintenance(site, computers["localhost"].Id + ".xml", "Failed");
+            Shell.Run(async () =>
+            {
+                var grid = await ShowDashboard();
+                var collection = grid.Rows.Single();
+                Assert.Equal(new object[] { "Site", 2, 1, 1, "Finished" },
+                    new[] { "Collection", "Computers", "Computers ready", "Computers with errors", "Maintenance status" }.Select(c => Text(collection.Cells[c].Value)));
+                Assert.Equal(new object[] { "Ready", 1, "Failed" }, Values(Row(grid, "localhost"), "Status", "Errors", "Computer maintenance status"));
+                Assert.Equal(new object[] { "Installingpackages", 0, "N/A" }, Values(Row(grid, "nowhere.invalid"), "Status", "Errors", "Computer maintenance status"));
+                Assert.Equal("Refresh in: 30", Shell.Form.BottomStatusStrip.Text);
+            });
+            Assert.Empty(Shell.Seen);
+        }
+
+        [Fact]
+        public void ClickingAComputerMakesItTheOnlyCheckedOneAndShowsItsMetrics()
+        {
+            var computers = AddComputers(true, "localhost", "nowhere.invalid");
+            var metrics = Path.Combine(MonitoringFolder(computers["localhost"]), "metrics.xml");
+            Directory.CreateDirectory(Path.GetDirectoryName(metrics));
+            File.WriteAllText(metrics, "<Metrics><Metric><Name>Free disk</Name><Value>12 GB</Value></Metric></Metrics>");
+            Shell.Run(async () =>
+            {
+                var grid = await ShowDashboard();
+                Row(grid, "nowhere.invalid").Cells[CheckBoxColumn].Value = true;
+                Click(grid, Row(grid, "localhost"), "ComputerName");
+                Assert.Equal(new object[] { true, false }, new[] { "localhost", "nowhere.invalid" }.Select(n => Row(grid, n).Cells[CheckBoxColumn].Value));
+                var list = Shell.Find<RadListView>().Single(l => l.Name == "radListViewMetrics");
+                await Shell.Until(() => list.Items.Count == 1);
+                Assert.Equal(new[] { "Free disk", "12 GB" }, new[] { list.Items[0][0], list.Items[0][1] });
+                Assert.All(Shell.Form.ActionMenu.Items, item => Assert.True(item.Enabled));
+            });
+        }
+
+        [Fact]
+        public void AutomaticRefreshCanBeTurnedOffAndOnAgain()
+        {
+            AddComputers(true, "localhost");
+            Shell.Run(async () =>
+            {
+                await ShowDashboard();
+                Settings("Disable Automatic Refresh");
+                Assert.Equal("Automatic refreshing disabled", Shell.Form.BottomStatusStrip.Text);
+                Settings("Enable automatic refresh");
+                Assert.Equal("Refresh in: 30", Shell.Form.BottomStatusStrip.Text);
+            });
+        }
+
+        [Fact]
+        public void CheckingSeveralComputersShowsTheMultipleSelectionLabel()
+        {
+            AddComputers(true, "localhost", "nowhere.invalid");
+            Shell.Run(async () =>
+            {
+                var grid = await ShowDashboard();
+                Row(grid, "localhost").Cells[CheckBoxColumn].Value = true;
+                Assert.False(Shell.Form.MultipleSelectionLabel.Visible);
+                Assert.All(Shell.Form.ActionMenu.Items, item => Assert.True(item.Enabled));
+                Row(grid, "nowhere.invalid").Cells[CheckBoxColumn].Value = true;
+                Assert.True(Shell.Form.MultipleSelectionLabel.Visible);
+                Row(grid, "localhost").Cells[CheckBoxColumn].Value = false;
+                Row(grid, "nowhere.invalid").Cells[CheckBoxColumn].Value = false;
+                Assert.False(Shell.Form.MultipleSelectionLabel.Visible);
+                Assert.All(Shell.Form.ActionMenu.Items, item => Assert.False(item.Enabled));
+            });
+        }
+
+        /// <summary>
+        /// Adds the collection "Site" (with a service account unless <paramref name="serviceAccount"/>
+        /// is false) and a computer of each name to the console's environment, on disk.
+        /// </summary>
+        private static Dictionary<string, Computer> AddComputers(bool serviceAccount, params string[] names)
+        {
+            Shell.Reset();
+            var manager = UIDataController.Controller.Manager;
+            var site = new Collection { Id = Guid.NewGuid(), Name = "Site" };
+            if (serviceAccount)
+            {
+                var variable = UIDataController.Controller.Environment.GetGlobalVariable(
+                    WellKnown.Plugins.ActiveDirectory.ServiceAccountVariable.Id, WellKnown.Plugins.ActiveDirectory.Id);
+                site.OverriddenVariables.Add(new OverriddenVariable(variable)
+                {
+                    Scope = Scope.Collection,
+                    ScopeElementId = site.Id,
+                    Value = new Credentials { UserName = @"DOMAIN\deploy", Password = "s3cret" }
+                });
+            }
+            manager.AddCollection(site);
+            var computers = names.ToDictionary(name => name, name => new Computer { Name = name, CollectionId = site.Id });
+            foreach (var computer in computers.Values)
+            {
+                manager.AddComputer(computer);
+            }
+            return computers;
+        }
+
+        /// <summary>
+        /// Reads the environment in again (the toolbar's Refresh) and waits for the dashboard's grid.
+        /// </summary>
+        private static async Task<RadGridView> ShowDashboard()
+        {
+            await Shell.Controller.RefreshEnvironment();
+            await Shell.Open("DashboardRootMenu");
+            var grid = Shell.Find<RadGridView>().Single();
+            await Shell.Until(() => grid.Visible);
+            return grid;
+        }
+
+        private static string MonitoringFolder(Computer computer) =>
+            Path.Combine(Shell.Environment.ShippedPath, "monitoring", "systems", computer.Id.ToString());
+
+        /// <summary>
+        /// Writes a status or error report of the computer's agent.
+        /// </summary>
+        private static void Report(Computer computer, string kind, string message, int minutesAgo = 0)
+        {
+            var folder = Path.Combine(MonitoringFolder(computer), kind);
+            Directory.CreateDirectory(folder);
+            var time = DateTime.UtcNow.AddMinutes(-minutesAgo).ToString("yyyy-MM-ddTHH:mm:ssZ");
+            File.WriteAllText(Path.Combine(folder, Guid.NewGuid() + ".xml"), $"<Entry><Time>{time}</Time><Message>{message}</Message></Entry>");
+        }
+
+        private static void WriteMaintenance(Guid collectionId, string file, string status)
+        {
+            var folder = Path.Combine(Shell.Environment.ShippedPath, "monitoring", "maintenance", collectionId.ToString());
+            Directory.CreateDirectory(folder);
+            File.WriteAllText(Path.Combine(folder, file), $"<MaintenanceStatus><Status>{status}</Status><DateTime>2024-01-01T10:00:00Z</DateTime></MaintenanceStatus>");
+        }
+
+        private static GridViewRowInfo Row(RadGridView grid, string computerName) =>
+            grid.Rows.SelectMany(r => r.ChildRows).Single(r => (string)r.Cells["ComputerName"].Value == computerName);
+
+        private static object[] Values(GridViewRowInfo row, params string[] columns) => columns.Select(c => Text(row.Cells[c].Value)).ToArray();
+
+        private static object Text(object value) => value is int ? value : value?.ToString();
+
+        /// <summary>
+        /// A click on a cell, as the grid raises it.
+        /// </summary>
+        private static void Click(RadGridView grid, GridViewRowInfo row, string column)
+        {
+            typeof(RadGridView).GetMethod("RaiseCellClick", BindingFlags.NonPublic | BindingFlags.Instance)
+                .Invoke(grid, new object[] { null, new GridViewCellEventArgs(row, row.Cells[column].ColumnInfo, null) });
+        }
+
+        /// <summary>
+        /// Opens the settings pop-out (a click on the toolbar's settings button), clicks its entry
+        /// with that text and closes it again (as a click outside does).
+        /// </summary>
+        private static void Settings(string text)
+        {
+            var click = typeof(Control).GetMethod("OnClick", BindingFlags.NonPublic | BindingFlags.Instance);
+            click.Invoke(Shell.Form.SettingsControl, new object[] { EventArgs.Empty });
+            var menu = Application.OpenForms.OfType<PopOutMenuForm>().Single(f => f.Visible);
+            click.Invoke(Shell.Find<PopOutMenuItem>(menu).Single(i => i.Text == text), new object[] { EventArgs.Empty });
+            menu.Hide();
+        }
+
+        /// <summary>
+        /// The programs started so far, one line each: the stand-in's name and its arguments in
+        /// brackets.
+        /// </summary>
+        private string[] Started()
+        {
+            var log = Path.Combine(_programs, "started.log");
+            return File.Exists(log) ? File.ReadAllLines(log) : new string[0];
+        }
+
+        /// <summary>
+        /// Copies of the stand-ins of stubs/bin that add what they print to started.log.
+        /// </summary>
+        private void WriteRecordingPrograms()
+        {
+            var stubs = new DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory);
+            while (!Directory.Exists(Path.Combine(stubs.FullName, "stubs", "bin")))
+            {
+                stubs = stubs.Parent;
+            }
+            var bin = Path.Combine(stubs.FullName, "stubs", "bin");
+            foreach (var program in Directory.GetFiles(bin, "*.exe", SearchOption.AllDirectories))
+            {
+                var copy = Path.Combine(_programs, program.Substring(bin.Length + 1));
+                Directory.CreateDirectory(Path.GetDirectoryName(copy));
+                File.WriteAllText(copy, $"#!/usr/bin/env bash\n\"{program}\" \"$@\" >> \"{Path.Combine(_programs, "started.log")}\"\n");
+                System.Diagnostics.Process.Start("chmod", $"+x \"{copy}\"").WaitForExit();
+            }
+        }
+    }
+}
