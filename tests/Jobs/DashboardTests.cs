@@ -114,6 +114,96 @@ namespace BraviDor.UI.Controls.Tests.Jobs
             });
         }
 
+        [Fact]
+        public void CommandsThatNeedTheServiceAccountWarnAndStopWithoutIt()
+        {
+            AddComputers(false, "localhost");
+            Shell.Run(async () =>
+            {
+                var grid = await ShowDashboard();
+                Tick(grid, "localhost");
+                Shell.Action("Drain logons");
+                await Shell.Until(() => Shell.Seen.Count > 0);
+            });
+            Assert.Contains("No service account is set for these collections:\n- Site", Shell.Seen.Single().Replace("\r", ""));
+            Assert.Empty(UIDataController.Controller.Manager.ReadAuditingRecords());
+            Assert.Empty(UIDataController.Controller.Manager.ReadNotificationFiles());
+        }
+
+        [Fact]
+        public void TestConnectionReportsEachCheckInANotification()
+        {
+            AddComputers(true, "localhost", "nowhere.invalid");
+            Shell.Run(async () =>
+            {
+                var grid = await ShowDashboard();
+                Tick(grid, "localhost");
+                Shell.Action("Test Connection");
+                await Shell.Until(() => Finished("localhost - Test Connection") != null);
+            });
+            var lines = Finished("localhost - Test Connection").GetOutputLines();
+            // No directory server answers here: the service account is not valid.
+            Assert.Equal(new[] { "Validating service account: Failed", "Testing Ping to localhost...: Success", "Testing Powershell remoting CredSSP...: Success" },
+                lines.Select(l => l.Task + ": " + l.Status));
+        }
+
+        [Fact]
+        public void ConnectToDesktopOrConsoleStartsTheRemoteDesktopClient()
+        {
+            AddComputers(true, "localhost", "nowhere.invalid");
+            Shell.Run(async () =>
+            {
+                var grid = await ShowDashboard();
+                Tick(grid, "localhost", "nowhere.invalid");
+                Shell.Action("Connect to Desktop");
+                await Shell.Until(() => Started().Length == 2);
+                Shell.Action("Connect to Console");
+                await Shell.Until(() => Started().Length == 4);
+            });
+            Assert.Equal(new[] { "mstsc.exe [/admin] [/v] [localhost]", "mstsc.exe [/admin] [/v] [nowhere.invalid]", "mstsc.exe [/v] [localhost]", "mstsc.exe [/v] [nowhere.invalid]" },
+                Started().OrderBy(line => line, StringComparer.Ordinal));
+            Assert.Empty(Shell.Seen);
+        }
+
+        [Fact]
+        public void OpenRemoteShellStartsPowerShellOnTheComputerWithTheServiceAccount()
+        {
+            AddComputers(true, "localhost");
+            Shell.Run(async () =>
+            {
+                var grid = await ShowDashboard();
+                Tick(grid, "localhost");
+                Shell.Action("Open remote shell");
+                await Shell.Until(() => Finished("localhost - Open Remote Shell") != null);
+            });
+            var notification = Finished("localhost - Open Remote Shell");
+            Assert.Empty(notification.GetErrorMessages());
+            Assert.Equal("Opening remote shell window", notification.GetOutputLines().Last().Task);
+            // Started as Mono splits a command line (like a shell).
+            var started = Started().Single();
+            Assert.StartsWith("powershell.exe [-NoExit] [-Command] ", started);
+            Assert.Contains("[DOMAIN\\deploy;", started);
+            Assert.EndsWith("Enter-PSSession] [-ComputerName] [localhost] [-Credential] [$myCredentials] [-Port] [5985] [-Authentication] [Credssp] [-ErrorAction] [Stop]", started);
+        }
+
+        [Fact]
+        public void LogonModesRunOnTheComputersAndAreAudited()
+        {
+            AddComputers(true, "localhost", "nowhere.invalid");
+            Shell.Run(async () =>
+            {
+                var grid = await ShowDashboard();
+                Tick(grid, "localhost", "nowhere.invalid");
+                Shell.Action("Drain logons");
+                await Shell.Until(() => Finished("localhost - Drain logons") != null && Finished("nowhere.invalid - Drain logons") != null);
+            });
+            Assert.Equal("Invoking command: import-module amclient;Enable-AMLogonsDrain", Finished("localhost - Drain logons").GetOutputLines()[3].Task);
+            Assert.Empty(Finished("localhost - Drain logons").GetErrorMessages());
+            Assert.Equal("Error connecting to nowhere.invalid", Finished("nowhere.invalid - Drain logons").GetErrorMessages().Single().Key);
+            Assert.Equal(new[] { "Computer localhost: Drain logons", "Computer nowhere.invalid: Drain logons" },
+                UIDataController.Controller.Manager.ReadAuditingRecords().Select(r => r.Change).OrderBy(c => c));
+        }
+
         /// <summary>
         /// Adds the collection "Site" (with a service account unless <paramref name="serviceAccount"/>
         /// is false) and a computer of each name to the console's environment, on disk.
@@ -182,6 +272,24 @@ namespace BraviDor.UI.Controls.Tests.Jobs
         private static object[] Values(GridViewRowInfo row, params string[] columns) => columns.Select(c => Text(row.Cells[c].Value)).ToArray();
 
         private static object Text(object value) => value is int ? value : value?.ToString();
+
+        /// <summary>
+        /// Ticks the check boxes of these computers.
+        /// </summary>
+        private static void Tick(RadGridView grid, params string[] computerNames)
+        {
+            foreach (var name in computerNames)
+            {
+                Row(grid, name).Cells[CheckBoxColumn].Value = true;
+            }
+        }
+
+        /// <summary>
+        /// The finished notification (background task) with that title, as the notifications list
+        /// keeps it, or null.
+        /// </summary>
+        private static INotificationAction Finished(string title) =>
+            UIDataController.Controller.Manager.ReadNotificationFiles().SingleOrDefault(n => n.Title == title);
 
         /// <summary>
         /// A click on a cell, as the grid raises it.

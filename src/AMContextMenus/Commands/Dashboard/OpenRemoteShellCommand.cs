@@ -64,7 +64,7 @@ namespace BraviDor.UI.Controls.AMContextMenus.Commands.Dashboard
                         $@"-NoExit -Command $securePassword = ConvertTo-SecureString ([System.Text.Encoding]::Unicode.GetString([System.Convert]::FromBase64String('{passwordUnObfuscated}'))) -AsPlainText -Force;" +
                         $@"$username = '{sa.UserName?.Replace("'", "''")}';" +
                         "$myCredentials = New-Object System.Management.Automation.PSCredential($username, $securePassword);" +
-                        $@"Enter-PSSession -ComputerName ""{ComputerName}"" -Credential $myCredentials -Port 5985 -Authentication Credssp -ErrorAction Stop""",
+                        $@"Enter-PSSession -ComputerName ""{ComputerName}"" -Credential $myCredentials -Port 5985 -Authentication Credssp -ErrorAction Stop",
                     UseShellExecute = false
                 };
                 // The shell runs in its own process and is not awaited. A successful status
