@@ -174,7 +174,7 @@ namespace BraviDor.UI.Controls.Tests.Jobs
                 var grid = await ShowDashboard();
                 Tick(grid, "localhost");
                 Shell.Action("Open remote shell");
-                await Shell.Until(() => Finished("localhost - Open Remote Shell") != null);
+                await Shell.Until(() => Finished("localhost - Open Remote Shell") != null && Started().Length == 1);
             });
             var notification = Finished("localhost - Open Remote Shell");
             Assert.Empty(notification.GetErrorMessages());
@@ -202,6 +202,97 @@ namespace BraviDor.UI.Controls.Tests.Jobs
             Assert.Equal("Error connecting to nowhere.invalid", Finished("nowhere.invalid - Drain logons").GetErrorMessages().Single().Key);
             Assert.Equal(new[] { "Computer localhost: Drain logons", "Computer nowhere.invalid: Drain logons" },
                 UIDataController.Controller.Manager.ReadAuditingRecords().Select(r => r.Change).OrderBy(c => c));
+        }
+
+        [Fact]
+        public void ShowLastLogFollowsTheLogOfTheComputerOrWarnsThatThereIsNone()
+        {
+            var computers = AddComputers(true, "localhost", "nowhere.invalid");
+            DataFilePath.LoggingFolder = Path.Combine(Shell.Environment.CentralPath, "logs", "{0}");
+            Directory.CreateDirectory(Path.Combine(Shell.Environment.CentralPath, "logs", "localhost"));
+            File.WriteAllText(Path.Combine(Shell.Environment.CentralPath, "logs", "localhost", "Startup.log"), "[2024-01-01 10:00:00] Installing Editor\n");
+            Shell.Run(async () =>
+            {
+                var grid = await ShowDashboard();
+                Tick(grid, "localhost", "nowhere.invalid");
+                Shell.Action("Show last log");
+                await Shell.Until(() => Shell.Seen.Count > 0 && Application.OpenForms.OfType<LogReaderForm>().Any());
+                var reader = Application.OpenForms.OfType<LogReaderForm>().Single();
+                var log = Shell.Find<RadGridView>(reader).Single();
+                await Shell.Until(() => log.Rows.Count == 1);
+                Assert.Equal("localhost - Log Reader", reader.Text);
+                Assert.Equal("Installing Editor", log.Rows[0].Cells["Message"].Value);
+                reader.Close();
+            });
+            Assert.Equal(new[] { "Unable to find log folder for computer: nowhere.invalid" }, Shell.Seen);
+        }
+
+        [Fact]
+        public void OpenLogFolderShowsTheFolderInTheFileExplorer()
+        {
+            AddComputers(true, "localhost");
+            DataFilePath.LoggingFolder = Path.Combine(Shell.Environment.CentralPath, "logs", "{0}");
+            Directory.CreateDirectory(Path.Combine(Shell.Environment.CentralPath, "logs", "localhost"));
+            Shell.Run(async () =>
+            {
+                var grid = await ShowDashboard();
+                Tick(grid, "localhost");
+                Shell.Action("Open log folder");
+                await Shell.Until(() => Started().Length == 1);
+            });
+            Assert.Equal($"explorer.exe [{Path.Combine(Shell.Environment.CentralPath, "logs", "localhost")}]", Started().Single());
+            Assert.Empty(Shell.Seen);
+        }
+
+        [Fact]
+        public void ShowErrorsListsTheErrorsTheAgentReported()
+        {
+            var computers = AddComputers(true, "localhost", "nowhere.invalid");
+            Report(computers["localhost"], "status", "Ready");
+            Report(computers["localhost"], "errors", "Disk full", 10);
+            Report(computers["localhost"], "errors", "Service stopped");
+            Shell.Run(async () =>
+            {
+                var grid = await ShowDashboard();
+                Tick(grid, "localhost");
+                Shell.Action("Show last error");
+                await Shell.Until(() => Application.OpenForms.OfType<AMDialogs.AMDisplayErrorsDialog>().Any());
+                var last = Application.OpenForms.OfType<AMDialogs.AMDisplayErrorsDialog>().Single();
+                Assert.Equal(new[] { "localhost : Last Error", "Service stopped" }, new[] { last.Text, Shell.Find<RichTextBox>(last).Single().Text });
+                last.Close();
+                Shell.Action("Show all errors");
+                await Shell.Until(() => Application.OpenForms.OfType<AMDialogs.AMDisplayErrorsDialog>().Any());
+                var all = Application.OpenForms.OfType<AMDialogs.AMDisplayErrorsDialog>().Single();
+                Assert.Equal(new[] { "localhost : All Errors", "Service stopped\nDisk full\n" }, new[] { all.Text, Shell.Find<RichTextBox>(all).Single().Text.Replace("\r", "") });
+                all.Close();
+                Row(grid, "localhost").Cells[CheckBoxColumn].Value = false;
+                Tick(grid, "nowhere.invalid");
+                Shell.Action("Show all errors");
+                await Shell.Until(() => Shell.Seen.Count > 0);
+            });
+            Assert.Equal(new[] { "Unable to find any error files for computer: nowhere.invalid" }, Shell.Seen);
+        }
+
+        [Fact]
+        public void ClearAllErrorsDeletesTheErrorReportsOnceConfirmed()
+        {
+            var computers = AddComputers(true, "localhost");
+            Report(computers["localhost"], "errors", "Disk full");
+            var errors = Path.Combine(MonitoringFolder(computers["localhost"]), "errors");
+            Shell.Run(async () =>
+            {
+                var grid = await ShowDashboard();
+                Tick(grid, "localhost");
+                Shell.AnswerMessage(DialogResult.No);
+                Shell.Action("Clear all errors");
+                await Shell.Until(() => Shell.Seen.Count == 1);
+                Assert.Single(Directory.GetFiles(errors));
+                Shell.AnswerMessage(DialogResult.Yes);
+                Shell.Action("Clear all errors");
+                await Shell.Until(() => (int)Row(grid, "localhost").Cells["Errors"].Value == 0);
+            });
+            Assert.Empty(Directory.GetFiles(errors));
+            Assert.Equal(new[] { "Are you sure you want to clear all error files?", "Are you sure you want to clear all error files?" }, Shell.Seen);
         }
 
         /// <summary>

@@ -45,10 +45,9 @@ namespace BraviDor.UI.Controls.AMContextMenus.Commands.Dashboard
                     {
                         // Path is <central>\<environment id>\monitoring\systems\<computer
                         // id>\errors.
-                        string errorFolderPath = string.Format("{0}\\{1}\\monitoring\\systems\\{2}\\errors",
-                                       UIDataController.Controller.Manager.GetCentralPath(),
-                                       UIDataController.Controller.Environment.Id,
-                                       computer.Id);
+                        string errorFolderPath = Path.Combine(UIDataController.Controller.Manager.GetCentralPath(),
+                                       UIDataController.Controller.Environment.Id.ToString(),
+                                       "monitoring", "systems", computer.Id.ToString(), "errors");
 
                         if (Directory.Exists(errorFolderPath))
                         {

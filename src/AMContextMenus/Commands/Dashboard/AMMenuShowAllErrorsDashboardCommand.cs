@@ -32,9 +32,8 @@ namespace BraviDor.UI.Controls.AMContextMenus.Commands.Dashboard
                 {
                     // A missing status folder on the central path is treated like a status with no
                     // errors.
-                    if (Directory.Exists(string.Format(@"{0}\{1}\monitoring\systems\{2}\status",
-                        UIDataController.Controller.Manager.GetCentralPath(),
-                        UIDataController.Controller.Environment.Id, computer.Id)))
+                    if (Directory.Exists(Path.Combine(UIDataController.Controller.Manager.GetCentralPath(),
+                        UIDataController.Controller.Environment.Id.ToString(), "monitoring", "systems", computer.Id.ToString(), "status")))
                     {
                         if (status.Errors.Any())
                         {

@@ -28,9 +28,8 @@ namespace BraviDor.UI.Controls.AMContextMenus.Commands.Dashboard
                 var noerrors = false;
                 var status = UIDataController.Controller.Manager.ReadComputerStatus(id);
                
-                if (Directory.Exists(string.Format(@"{0}\{1}\monitoring\systems\{2}\status",
-                    UIDataController.Controller.Manager.GetCentralPath(),
-                    UIDataController.Controller.Environment.Id, status.Id)))
+                if (Directory.Exists(Path.Combine(UIDataController.Controller.Manager.GetCentralPath(),
+                    UIDataController.Controller.Environment.Id.ToString(), "monitoring", "systems", status.Id.ToString(), "status")))
                 {
                     if (status.Errors.Any())
                     {
