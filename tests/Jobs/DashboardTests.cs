@@ -295,6 +295,149 @@ namespace BraviDor.UI.Controls.Tests.Jobs
             Assert.Equal(new[] { "Are you sure you want to clear all error files?", "Are you sure you want to clear all error files?" }, Shell.Seen);
         }
 
+        [Fact]
+        public void UpdateCommandsRunOnTheComputerWithoutAuditing()
+        {
+            AddComputers(true, "localhost");
+            var titles = new[] { "localhost - Update metrics", "localhost - Update Cache", "localhost - Invoke Maintenance" };
+            Shell.Run(async () =>
+            {
+                var grid = await ShowDashboard();
+                Tick(grid, "localhost");
+                Shell.Action("Update metrics");
+                Shell.Action("Update Cache");
+                Shell.Action("Invoke Maintenance");
+                await Shell.Until(() => titles.All(t => Finished(t) != null));
+            });
+            Assert.Equal(new[]
+            {
+                "Invoking command: import-module amclient -argumentlist (\"\",$true); Invoke-AMMonitoringFramework",
+                "Invoking command: import-module amclient;Update-AMCache",
+                "Invoking command: import-module amclient;powershell.exe -command {Import-Module AMClient; Invoke-AMEvent -name SystemMaintenance}"
+            }, titles.Select(t => Finished(t).GetOutputLines()[3].Task));
+            Assert.All(titles, t => Assert.Empty(Finished(t).GetErrorMessages()));
+            Assert.Empty(UIDataController.Controller.Manager.ReadAuditingRecords());
+        }
+
+        [Fact]
+        public void InitializeRunsTheEnvironmentsScriptOnTheComputerOnceConfirmed()
+        {
+            AddComputers(true, "localhost");
+            Shell.Run(async () =>
+            {
+                var grid = await ShowDashboard();
+                Tick(grid, "localhost");
+                Shell.AnswerMessage(DialogResult.Yes);
+                Shell.Action("Initialize without reboot");
+                await Shell.Until(() => Finished("localhost - Initialize AM") != null);
+            });
+            Assert.Equal(new[] { "Do you want to run \"Initialize AM\" on 1 computer?" }, Shell.Seen);
+            Assert.Equal($"Invoking command: {UIDataController.Controller.Environment.Path}\\Initialize-AM.ps1 -noreboot",
+                Finished("localhost - Initialize AM").GetOutputLines()[3].Task);
+        }
+
+        [Fact]
+        public void RebootsRunOnlyOnceConfirmedAndAreAudited()
+        {
+            AddComputers(true, "localhost", "nowhere.invalid");
+            Shell.Run(async () =>
+            {
+                var grid = await ShowDashboard();
+                Tick(grid, "localhost", "nowhere.invalid");
+                Shell.AnswerMessage(DialogResult.No);
+                Shell.Action("Regular reboot");
+                await Shell.Until(() => Shell.Seen.Count == 1);
+                Row(grid, "nowhere.invalid").Cells[CheckBoxColumn].Value = false;
+                Shell.AnswerMessage(DialogResult.Yes);
+                Shell.Action("Deployment reboot");
+                await Shell.Until(() => Finished("localhost - Deployment reboot") != null);
+            });
+            Assert.Equal(new[] { "Do you want to run \"Regular reboot\" on 2 computers?", "Do you want to run \"Deployment reboot\" on 1 computer?" }, Shell.Seen);
+            Assert.Equal("Invoking command: powershell.exe -command {import-module amclient;invoke-amevent -name reboot}",
+                Finished("localhost - Deployment reboot").GetOutputLines()[3].Task);
+            Assert.Single(UIDataController.Controller.Manager.ReadNotificationFiles());
+            Assert.Equal(new[] { "Computer localhost: Reboot" }, UIDataController.Controller.Manager.ReadAuditingRecords().Select(r => r.Change));
+        }
+
+        [Fact]
+        public void RunStartupStartsTheStartupTaskWithTheServiceAccountThenOpensTheLog()
+        {
+            AddComputers(true, "localhost");
+            Shell.Run(async () =>
+            {
+                var grid = await ShowDashboard();
+                Tick(grid, "localhost");
+                Shell.AnswerMessage(DialogResult.Yes);
+                Shell.Action("Run Startup");
+                await Shell.Until(() => Shell.Seen.Count == 2);
+            });
+            Assert.Equal("schtasks.exe [/S] [localhost] [/run] [/tn] [BraviDor\\BraviDor Startup] [/U] [DOMAIN\\deploy] [/P] [s3cret]", Started().Single());
+            // No log folder is known here, so the latest log cannot be shown.
+            Assert.Equal(new[] { "Do you want to run \"Startup\" on 1 computer?", "Unable to find log folder for computer: localhost" }, Shell.Seen);
+        }
+
+        [Fact]
+        public void ResetTrackingDataOpensADialogThatReadsTheComputersRegistry()
+        {
+            AddComputers(true, "localhost");
+            Shell.Run(async () =>
+            {
+                var grid = await ShowDashboard();
+                Tick(grid, "localhost");
+                Shell.Action("Reset tracking data");
+                await Shell.Until(() => Application.OpenForms.OfType<AMDialogs.ResetTrackingDialog.ResetTrackingDialog>().Any());
+                var dialog = Application.OpenForms.OfType<AMDialogs.ResetTrackingDialog.ResetTrackingDialog>().Single();
+                var tracking = Shell.Find<RadGridView>(dialog).First();
+                // The remote registry is not reachable from here.
+                await Shell.Until(() => tracking.TableElement.Text == "Error occured while connecting to remote registry.");
+                Assert.Equal("Reset tracking data for localhost", dialog.Text);
+                dialog.Close();
+            });
+            Assert.Empty(Shell.Seen);
+        }
+
+        [Fact]
+        public void ResetMaintenanceDeletesTheMaintenanceStateOfTheCollectionOnceConfirmed()
+        {
+            var computers = AddComputers(true, "localhost");
+            var site = computers["localhost"].CollectionId;
+            WriteMaintenance(site, "collection.xml", "Finished");
+            WriteMaintenance(site, computers["localhost"].Id + ".xml", "Finished");
+            Shell.Run(async () =>
+            {
+                var grid = await ShowDashboard();
+                Tick(grid, "localhost");
+                Shell.AnswerMessage(DialogResult.Yes);
+                Shell.Action("Reset Maintenance");
+                await Shell.Until(() => Row(grid, "localhost").Cells["Computer maintenance status"].Value.ToString() == "N/A");
+                Assert.Equal("N/A", grid.Rows[0].Cells["Maintenance status"].Value.ToString());
+            });
+            Assert.Equal(new[] { "Are you sure you want to reset maintenance for collection \"Site\"?" }, Shell.Seen);
+            Assert.False(Directory.Exists(Path.Combine(Shell.Environment.ShippedPath, "monitoring", "maintenance", site.ToString())));
+        }
+
+        [Fact]
+        public void CustomScriptActionsRunTheirScriptOnTheCheckedComputers()
+        {
+            var computers = AddComputers(true, "localhost");
+            var actions = Path.Combine(Shell.Environment.ShippedPath, "actions", "Dashboard");
+            Directory.CreateDirectory(actions);
+            File.WriteAllText(Path.Combine(actions, "actions.xml"),
+                @"<Actions><Action><Name>Collect logs</Name><Script>scripts\Collect.ps1</Script><PowerShellArguments>-NoProfile</PowerShellArguments></Action></Actions>");
+            Shell.Run(async () =>
+            {
+                var grid = await ShowDashboard();
+                Tick(grid, "localhost");
+                Assert.Equal("Custom scripts", Shell.Form.ActionMenu.Items.Single(i => i.Text == "Collect logs").Group.Text);
+                Shell.Action("Collect logs");
+                await Shell.Until(() => Started().Length == 1);
+            });
+            // Started as Mono splits a command line (like a shell).
+            var started = Started().Single();
+            Assert.StartsWith("powershell.exe [-NoProfile] [-command] [Import-Module '", started);
+            Assert.EndsWith($"-ArgumentList {TestEnvironment.ShippedId}; {Path.Combine(actions, "scripts", "Collect.ps1")} -objectids @('{computers["localhost"].Id}')]", started);
+        }
+
         /// <summary>
         /// Adds the collection "Site" (with a service account unless <paramref name="serviceAccount"/>
         /// is false) and a computer of each name to the console's environment, on disk.
