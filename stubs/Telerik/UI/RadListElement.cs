@@ -244,11 +244,13 @@ namespace Telerik.WinControls.UI
 
             _itemsChangedPending = false;
             ApplySort();
-            ItemsChanged?.Invoke(this, EventArgs.Empty);
+            // The index is brought up to date before ItemsChanged, so its handlers read no stale one.
             var newIndex = _selectedItems.Count > 0 ? _items.IndexOf(_selectedItems[0]) : -1;
-            if (newIndex != _selectedIndex)
+            var indexChanged = newIndex != _selectedIndex;
+            _selectedIndex = newIndex;
+            ItemsChanged?.Invoke(this, EventArgs.Empty);
+            if (indexChanged)
             {
-                _selectedIndex = newIndex;
                 SelectedIndexChanged?.Invoke(this, new PositionChangedEventArgs(newIndex));
             }
         }
