@@ -239,7 +239,7 @@ namespace BraviDor.UI.Controls
             // A null CollectionPackages list counts as no collection-level packages.
             if (importInfo.CollectionPackages != null && importInfo.CollectionPackages.Any(c => c.CollectionId == collectionInfo.Id))
             {
-                foreach (var package in importInfo.CollectionPackages.Where(c => c.CollectionId == collectionInfo.Id).Select(cp => importInfo.Packages.First(p => cp.CollectionId == p.Package.Id)))
+                foreach (var package in importInfo.CollectionPackages.Where(c => c.CollectionId == collectionInfo.Id).Select(cp => importInfo.Packages.First(p => cp.Id == p.Package.Id)))
                 {
                     AddPackageNode(package, node);
                 }
