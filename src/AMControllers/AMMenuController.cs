@@ -199,7 +199,10 @@ namespace BraviDor.UI.Controls.AMControllers
 
             NavigationsMenu.RemoveItemFromMenu(itemToBeRemoved);
 
-            RemoveItem(itemToBeRemoved, itemToBeRemoved);
+            foreach (var root in Menu.Items)
+            {
+                RemoveItem(root, itemToBeRemoved);
+            }
 
             await SelectItem(GetSelectedMenuItem());
         }
