@@ -352,7 +352,9 @@ namespace BraviDor.UI.Controls
 
 		private void ChangePluginTabsStyle()
 		{
-			var pluginTabs = pageViewMain.Pages.Where(p => p.Tag is PluginCollectionSettingsView);
+			// Configuration-category tabs hold the same view with no plugin of their own; they are
+			// left out.
+			var pluginTabs = pageViewMain.Pages.Where(p => p.Tag is PluginCollectionSettingsView view && UIDataController.Controller.Environment.Plugins.Any(plugin => plugin.Id == view.PluginId));
 			foreach (RadPageViewPage ptab in pluginTabs)
 			{
 				var pluginView = (PluginCollectionSettingsView)ptab.Tag;

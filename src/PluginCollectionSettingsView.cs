@@ -108,9 +108,8 @@ namespace BraviDor.UI.Controls
         }
 
         /// <summary>
-        /// Adds a second group of decorators sorted only by friendly name. These decorators are not
-        /// added to _controls, so Save, Revert, EqualizeWidth and the show-default toggle do not
-        /// touch them.
+        /// Adds a group of decorators sorted only by friendly name. They replace the tracked list,
+        /// so Save, Revert, EqualizeWidth and the show-default toggle work on them.
         /// </summary>
         public void AddGroupedVariables(IEnumerable<IVariable> groupedVariables, BraviDor.Data.Collection collection)
         {
@@ -118,6 +117,7 @@ namespace BraviDor.UI.Controls
             var triggersSettingDecorators = groupedVariables
                 .OrderBy(var => var.FriendlyName)
                 .Select(variable => AMControlsFactory.CreateCollectionComponentSettingDecorator(variable, collection)).Cast<Control>().ToList();
+            _controls = triggersSettingDecorators;
             var control = new VariableGroupControl<CollectionComponentSettingDecorator>
             {
                 Dock = DockStyle.Fill,
