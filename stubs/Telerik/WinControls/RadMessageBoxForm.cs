@@ -79,7 +79,11 @@ namespace Telerik.WinControls
                 CancelButton = cancel;
             }
 
-            var textSize = label.GetPreferredSize(new Size(MaxTextWidth, 0));
+            // Measured with word breaks and set as a fixed size, so long texts wrap (Mono's auto-sized
+            // label does not wrap at its maximum width).
+            var textSize = TextRenderer.MeasureText(label.Text, label.Font, new Size(MaxTextWidth, 0), TextFormatFlags.WordBreak);
+            label.AutoSize = false;
+            label.Size = textSize;
             var contentHeight = Math.Max(textSize.Height, iconImage?.Height ?? 0);
             var contentWidth = textLeft + Math.Max(textSize.Width, 0) + 12;
             var buttonsWidth = created.Count * 86 + 24;
