@@ -244,11 +244,14 @@ namespace Telerik.WinControls.UI
 
             _itemsChangedPending = false;
             ApplySort();
-            ItemsChanged?.Invoke(this, EventArgs.Empty);
+            // The selected position is settled before the control refills, so it never points
+            // past the items that are left.
             var newIndex = _selectedItems.Count > 0 ? _items.IndexOf(_selectedItems[0]) : -1;
-            if (newIndex != _selectedIndex)
+            var indexChanged = newIndex != _selectedIndex;
+            _selectedIndex = newIndex;
+            ItemsChanged?.Invoke(this, EventArgs.Empty);
+            if (indexChanged)
             {
-                _selectedIndex = newIndex;
                 SelectedIndexChanged?.Invoke(this, new PositionChangedEventArgs(newIndex));
             }
         }
