@@ -1,6 +1,7 @@
 using BraviDor.Data;
 using BraviDor.UI.Controls;
 using BraviDor.UI.Controls.AMControllers;
+using BraviDor.UI.Data.Properties;
 
 namespace BraviDor.UI
 {
@@ -18,6 +19,7 @@ namespace BraviDor.UI
             }
             Application.EnableVisualStyles();
             Application.SetCompatibleTextRenderingDefault(false);
+            Application.ThreadException += ShowThreadException;
 
             var form = new MainForm();
             AMMenuController.Controller.RegisterWindow(form);
@@ -33,7 +35,35 @@ namespace BraviDor.UI
                 System.Console.Error.WriteLine(exception.Message);
                 return;
             }
+            var saving = new ManualResetEventSlim();
+            Settings.Default.SettingsSaving += (sender, e) => saving.Set();
             Application.Run(form);
+
+            // The window's closing starts saving the preferences on a pool thread. Mono writes
+            // the settings file in place, so a save cut off by the end of the process would leave
+            // it empty and no later start could read it: the save is let finish first.
+            if (saving.Wait(TimeSpan.FromSeconds(5)))
+            {
+                lock (Settings.Default)
+                {
+                }
+            }
+        }
+
+        /// <summary>
+        /// An exception that escapes an event handler is shown in the unhandled-exception dialog,
+        /// and the console runs on unless the user quits, as Windows Forms does by default; Mono
+        /// would otherwise end the program.
+        /// </summary>
+        private static void ShowThreadException(object sender, ThreadExceptionEventArgs e)
+        {
+            using (var dialog = new ThreadExceptionDialog(e.Exception))
+            {
+                if (dialog.ShowDialog() == DialogResult.Abort)
+                {
+                    Application.Exit();
+                }
+            }
         }
     }
 }

@@ -21,5 +21,17 @@ namespace BraviDor.UI.Data.Properties
             get { return (bool)this[nameof(AutoDashboardRefresh)]; }
             set { this[nameof(AutoDashboardRefresh)] = value; }
         }
+
+        /// <summary>
+        /// Saves while holding this instance's lock, so that a save running on another thread
+        /// (the console saves on a pool thread as its window closes) can be waited for.
+        /// </summary>
+        public override void Save()
+        {
+            lock (this)
+            {
+                base.Save();
+            }
+        }
     }
 }
