@@ -6,7 +6,8 @@ namespace Telerik.WinControls.UI
 {
     /// <summary>
     /// Shows a text and an image over a fill (child 0) and a border (child 1, collapsed by default). It is the
-    /// main element of a <see cref="RadLabel"/>, and can stand alone, as in a status bar.
+    /// main element of a <see cref="RadLabel"/>, and can stand alone, as in a status bar. A text that starts with
+    /// &lt;html&gt; is shown without its tags.
     /// </summary>
     public class RadLabelElement : LightVisualElement
     {
@@ -28,6 +29,7 @@ namespace Telerik.WinControls.UI
             Children.Add(_labelFill);
             Children.Add(_labelBorder);
             TextAlignment = ContentAlignment.TopLeft;
+            DisableHTMLRendering = false;
         }
     }
 }
