@@ -59,22 +59,32 @@ namespace BraviDor.UI.Controls.Tests.Jobs
         }
 
         [Fact]
-        public void RefreshShowsWhatAnotherConsoleWroteAndKeepsTheCurrentItem()
+        public void RefreshShowsWhatAnotherConsoleWroteKeepsTheCurrentItemAndListsUnreadableFiles()
         {
             Shell.Reset();
             var utl = AddUtl("Users");
+            var broken = Path.Combine(Shell.Environment.ShippedPath, "config", "layers", Guid.NewGuid() + ".xml");
+            string listed = null;
+            Shell.Answer<DataLoadErrorForm>(form =>
+            {
+                listed = (string)Shell.Find<RadGridView>(form).Single().Rows.Single().Cells["Path"].Value;
+                form.Close();
+            });
             Shell.Run(async () =>
             {
                 await Shell.Controller.RefreshMenu();
                 await Shell.Open(utl.Id.ToString());
                 var layer = new Layer { Name = "FromElsewhere" };
                 Shell.Environment.Read().AddLayer(layer);
+                System.IO.File.WriteAllText(broken, "<layer");
 
                 ((RadButton)Shell.Form.RefreshEnvironmentControl).PerformClick();
-                await Shell.Until(() => Shell.Item(layer.Id.ToString()) != null && Shell.Form.RefreshEnvironmentControl.Enabled);
+                await Shell.Until(() => Shell.Item(layer.Id.ToString()) != null && listed != null);
+                await Shell.Until(() => Manager.GetCorruptedXmlFileList().Count == 0);
                 Assert.Equal("User Targeted Layers > Users", Shell.Form.DestinationControl.Text);
                 Assert.IsType<UserTargetedLayer_controls.UserTargetedLayerView>(Shell.Form.ContentControl.Controls.Cast<Control>().Single());
             });
+            Assert.Equal(broken, listed);
             Assert.Empty(Shell.Seen);
         }
 
