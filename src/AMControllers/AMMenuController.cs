@@ -199,10 +199,7 @@ namespace BraviDor.UI.Controls.AMControllers
 
             NavigationsMenu.RemoveItemFromMenu(itemToBeRemoved);
 
-            foreach (var root in Menu.Items)
-            {
-                RemoveItem(root, itemToBeRemoved);
-            }
+            Menu.Items.ForEach(rootItem => RemoveItem(rootItem, itemToBeRemoved));
 
             await SelectItem(GetSelectedMenuItem());
         }
