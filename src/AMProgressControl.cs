@@ -30,7 +30,7 @@ namespace BraviDor.UI.Controls
         /// </summary>
         public void ReportProgress(ProgressInfo progressInfo)
         {
-            InProgress = progressInfo.Completed;
+            InProgress = !progressInfo.Completed;
 
             var text = !progressInfo.Completed && !String.IsNullOrEmpty(ConstantLabel) ? ConstantLabel : progressInfo.Text;
             // Values above 100 are clamped before display. This also changes the passed

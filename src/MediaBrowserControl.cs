@@ -17,7 +17,7 @@ namespace BraviDor.UI.Controls
     public class MediaBrowserControl : UserControl, IMediaBrowser
     {
         private const string VendorColumnName = "Vendor";
-        private const string SoftwareColumnName = "Software";
+        private const string SoftwareColumnName = "SoftwareName";
         private const string VersionColumnName = "Version";
         private const string LanguageColumnName = "Language";
         private bool _refreshing;

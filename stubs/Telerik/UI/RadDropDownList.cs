@@ -16,6 +16,7 @@ namespace Telerik.WinControls.UI
         private readonly ComboBox _comboBox;
         private RadDropDownListElement _element;
         private bool _syncing;
+        private int _textChanges;
 
         /// <summary>
         /// Creates the drop-down list.
@@ -31,7 +32,11 @@ namespace Telerik.WinControls.UI
                     _element.SelectedIndex = _comboBox.SelectedIndex;
                 }
             };
-            _comboBox.TextChanged += (sender, e) => OnTextChanged(e);
+            _comboBox.TextChanged += (sender, e) =>
+            {
+                _textChanges++;
+                OnTextChanged(e);
+            };
             _element.ListElement.ItemsChanged += (sender, e) => FillComboBox();
             _element.SelectedIndexChanged += (sender, e) =>
             {
@@ -166,7 +171,15 @@ namespace Telerik.WinControls.UI
             {
                 if (_comboBox != null)
                 {
+                    // Mono's combo box does not raise TextChanged when the text names the item
+                    // already selected while its text was still empty; raise it here then.
+                    var before = _comboBox.Text;
+                    var changes = _textChanges;
                     _comboBox.Text = value;
+                    if (changes == _textChanges && _comboBox.Text != before)
+                    {
+                        OnTextChanged(EventArgs.Empty);
+                    }
                 }
                 else
                 {
