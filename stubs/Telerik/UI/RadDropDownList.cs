@@ -296,7 +296,8 @@ namespace Telerik.WinControls.UI
             try
             {
                 var index = _element.SelectedIndex;
-                if (_comboBox.Items.Count != _element.Items.Count)
+                // While the items change the element reports its new selection only afterwards.
+                if (_comboBox.Items.Count != _element.Items.Count || index >= _comboBox.Items.Count)
                 {
                     return;
                 }
