@@ -86,7 +86,7 @@ namespace BraviDor.UI.Controls.AMControllers
                 () =>
                 {
                     // Deletes the whole folder recursively and creates it again empty.
-                    var d = new System.IO.DirectoryInfo(UIDataController.Controller.Environment.Path + "\\monitoring\\Notifications");
+                    var d = new System.IO.DirectoryInfo(System.IO.Path.Combine(UIDataController.Controller.Environment.Path, "monitoring", "Notifications"));
                     d.Delete(true);
                     d.Create();
                 });
