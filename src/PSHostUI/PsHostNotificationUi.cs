@@ -46,7 +46,7 @@ namespace BraviDor.UI.Controls.PSHostUI
 
         /// <summary>
         /// A known percentage is put in front of the last line as "[NN%] ", replacing the one
-        /// put there before; it shows when the notification is next redrawn.
+        /// put there before, and shown at once.
         /// </summary>
         protected override void ShowProgress(ProgressRecord record)
         {
@@ -69,6 +69,7 @@ namespace BraviDor.UI.Controls.PSHostUI
             }
 
             lastLine.Task = $"[{record.PercentComplete:00}%] {task}";
+            _notificationAction.UpdateDisplay();
         }
     }
 }

@@ -93,6 +93,15 @@ namespace BraviDor.Data
             HandleUpdateDisplay?.Invoke(this, EventArgs.Empty);
         }
 
+        /// <summary>
+        /// Announces a change made to a line in place (e.g. a percentage put in front of the last
+        /// line), so an open progress dialog shows it at once.
+        /// </summary>
+        public void UpdateDisplay()
+        {
+            HandleUpdateDisplay?.Invoke(this, EventArgs.Empty);
+        }
+
         public void AddErrorMessage(string message, string caption)
         {
             lock (_sync)
