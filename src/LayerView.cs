@@ -808,6 +808,7 @@ namespace BraviDor.UI.Controls
             this.amDataGridViewPackages.ButtonRemoveClick += new System.EventHandler(this.AMListViewPackagesButtonRemoveClick);
             this.amDataGridViewPackages.ButtonReplaceClick += new System.EventHandler(this.AMListViewPackagesButtonReplaceClick);
             this.amDataGridViewPackages.UserDeletingRow += new Telerik.WinControls.UI.GridViewRowCancelEventHandler(this.AMDataGridViewPackagesUserDeletingRow);
+            this.amDataGridViewPackages.CellDoubleClick += new Telerik.WinControls.UI.GridViewCellEventHandler(this.AMDataGridViewPackagesCellDoubleClick);
             // 
             // LayerView
             // 

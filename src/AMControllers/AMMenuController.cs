@@ -199,7 +199,7 @@ namespace BraviDor.UI.Controls.AMControllers
 
             NavigationsMenu.RemoveItemFromMenu(itemToBeRemoved);
 
-            RemoveItem(itemToBeRemoved, itemToBeRemoved);
+            Menu.Items.ForEach(root => RemoveItem(root, itemToBeRemoved));
 
             await SelectItem(GetSelectedMenuItem());
         }
