@@ -312,7 +312,10 @@ namespace Telerik.WinControls.UI
             set => SetValue(BorderBottomColorProperty, value);
         }
 
-        /// <summary>Whether HTML-like markup in the text is ignored (the stand-in always draws plain text).</summary>
+        /// <summary>
+        /// Whether HTML-like markup in the text is drawn as written; when off, a text that starts with &lt;html&gt;
+        /// is drawn as its plain text (the markup's styling is not applied).
+        /// </summary>
         public bool DisableHTMLRendering { get; set; } = true;
 
         /// <summary>
@@ -323,7 +326,7 @@ namespace Telerik.WinControls.UI
             var children = base.MeasureOverride(availableSize);
             var content = ElementPainter.MeasureImageAndText(
                 Image,
-                DrawText ? Text : null,
+                DrawText ? GridViewCellPainter.PlainText(Text, !DisableHTMLRendering) : null,
                 Font,
                 TextImageRelation,
                 TextWrap,
@@ -378,7 +381,7 @@ namespace Telerik.WinControls.UI
                 content,
                 Image,
                 ImageAlignment,
-                DrawText ? Text : null,
+                DrawText ? GridViewCellPainter.PlainText(Text, !DisableHTMLRendering) : null,
                 Font,
                 ForeColor,
                 TextAlignment,

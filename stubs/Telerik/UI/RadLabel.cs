@@ -106,7 +106,7 @@ namespace Telerik.WinControls.UI
             var maxWidth = MaximumSize.Width > 0 ? MaximumSize.Width - padding.Horizontal : 0;
             var content = RenderingHelpers.ElementPainter.MeasureImageAndText(
                 _labelElement.Image,
-                Text,
+                GridViewCellPainter.PlainText(Text, !_labelElement.DisableHTMLRendering),
                 Font,
                 _labelElement.TextImageRelation,
                 _labelElement.TextWrap,

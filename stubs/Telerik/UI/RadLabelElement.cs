@@ -28,6 +28,7 @@ namespace Telerik.WinControls.UI
             Children.Add(_labelFill);
             Children.Add(_labelBorder);
             TextAlignment = ContentAlignment.TopLeft;
+            DisableHTMLRendering = false;
         }
     }
 }
