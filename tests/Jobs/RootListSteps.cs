@@ -40,6 +40,8 @@ namespace BraviDor.UI.Controls.Tests.Jobs
         /// </summary>
         public static void ClickCell(RadGridView grid, GridViewRowInfo row, string column, bool twice = false)
         {
+            // The grid lays out its rows from posted messages, done before a user can click.
+            Application.DoEvents();
             var presenter = Field(grid, "_presenter");
             var view = (DataGridView)Field(presenter, "_view");
             var rowIndex = ((Dictionary<GridViewRowInfo, int>)Field(presenter, "_displayIndex"))[row];
