@@ -1,5 +1,4 @@
 using System.IO;
-using System.Reflection;
 using BraviDor.Data;
 using BraviDor.UI.Controls.AMDialogs;
 using BraviDor.UI.Data;
@@ -101,7 +100,7 @@ namespace BraviDor.UI.Controls.Tests.Jobs
                 {
                     Type(d, "radPathTextBox", archive);
                     Ok(d);
-                    await Shell.Until(() => Shell.Seen.Count == 1 && d.OwnedForms.Length == 0 && Application.OpenForms.Count == 2);
+                    await MessagesClosed(1);
                     Click(d, "buttonCancel");
                 });
                 await Shell.ContextCommand("Import Layer");
@@ -123,7 +122,7 @@ namespace BraviDor.UI.Controls.Tests.Jobs
                 Answer<AMTextInputDialog>(async d =>
                 {
                     Enter(d, "taken");
-                    await Shell.Until(() => Shell.Seen.Count == 1);
+                    await MessagesClosed(1);
                     Enter(d, "New");
                 });
                 await Shell.ContextCommand("Rename Layer");

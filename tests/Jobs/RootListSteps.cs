@@ -93,6 +93,12 @@ namespace BraviDor.UI.Controls.Tests.Jobs
             Ok(dialog);
         }
 
+        /// <summary>
+        /// Waits until <paramref name="count"/> message boxes have been seen and none is open.
+        /// </summary>
+        public static Task MessagesClosed(int count) => Shell.Until(() =>
+            Shell.Seen.Count == count && !Application.OpenForms.Cast<Form>().Any(f => f.GetType().Name == "RadMessageBoxForm"));
+
         public static IEnumerable<T> Find<T>(Control root) where T : Control => Shell.Find<T>(root);
 
         private static object Field(object owner, string name)

@@ -95,7 +95,7 @@ namespace BraviDor.UI.Controls.Tests.Jobs
 
                 Shell.AnswerMessage(DialogResult.No);
                 ClickCell(grid, grid.Rows.Single(r => (string)r.Cells[0].Value == "Gone"), "utlayimage_3");
-                await Shell.Until(() => Shell.Seen.Count == 1);
+                await MessagesClosed(1);
                 Assert.Equal(2, Shell.Environment.Read().Environment.UserTargetedLayers.Count);
 
                 Shell.AnswerMessage(DialogResult.Yes);
