@@ -132,10 +132,10 @@ namespace Telerik.WinControls.UI
         /// <summary>The previous sibling as the tree shows it (sorted and filtered), or null.</summary>
         public RadTreeNode PrevNode => Sibling(-1);
 
-        /// <summary>Whether the check box is checked.</summary>
+        /// <summary>Whether the check box is checked (fully or, in tri-state mode, partly).</summary>
         public bool Checked
         {
-            get => _checkState == ToggleState.On;
+            get => _checkState != ToggleState.Off;
             set => CheckState = value ? ToggleState.On : ToggleState.Off;
         }
 

@@ -1,0 +1,92 @@
+using System.Reflection;
+using BraviDor.Data;
+using BraviDor.UI.Controls.AMWizards;
+using BraviDor.UI.Controls.AMWizards.DtapWizViews;
+using BraviDor.UI.Data;
+using Telerik.WinControls.UI;
+using Xunit;
+
+namespace BraviDor.UI.Controls.Tests.Jobs
+{
+    /// <summary>
+    /// Job 106: "Send to..." on a collection, layer or package walks the DTAP wizard and writes
+    /// the object into another environment of the same version.
+    /// </summary>
+    public class DtapTests
+    {
+        [Fact]
+        public void CollectionIsSentWithTheChildrenLeftTicked()
+        {
+            Shell.Reset();
+            var target = Shell.Environment.AddEnvironment("Test");
+            var manager = UIDataController.Controller.Manager;
+            var category = new PackageCategory { Name = "Tools" };
+            manager.AddPackageCategory(category);
+            var editor = new Package { Name = "Editor", PackageCategory = category };
+            var viewer = new Package { Name = "Viewer", PackageCategory = category };
+            manager.AddPackage(editor);
+            manager.AddPackage(viewer);
+            var layer = new Layer { Name = "Base", Packages = { new LayerPackage(editor, 1), new LayerPackage(viewer, 2) } };
+            manager.AddLayer(layer);
+            var site = new Collection { Name = "Site", EventMapId = new Guid("2dcd71be-e8c8-49ba-b72d-e2860ace470e"), Layers = { new CollectionLayer(layer, 1) } };
+            manager.AddCollection(site);
+            Exception failure = null;
+            Shell.Answer<WizardView>(wizard => Drive(wizard, async () =>
+            {
+                Assert.Equal("Test", Page<EnvironmentSelectionPageWizardView>(wizard).SelectedEnvironment.Name);
+                await Next<DtapContentsView>(wizard);
+                var tree = Shell.Find<RadTreeView>(Page<DtapContentsView>(wizard)).Single();
+                Shell.Nodes(tree.Nodes).Single(n => n.Text == "Viewer").Checked = false;
+                await Next<CollectionPackageSettingsWizardPageView>(wizard);
+                await Next<CollectionPackageOverridesWizardView>(wizard);
+                await Next<ReviewView>(wizard);
+                Shell.AnswerMessage(DialogResult.OK);
+                Click(wizard, "buttonFinish");
+            }, e => failure = e));
+            Shell.Run(async () =>
+            {
+                await Shell.Controller.RefreshMenu();
+                await Shell.Open(site.Id.ToString());
+                await Shell.ContextCommand("Send to...");
+            });
+            Assert.Null(failure);
+            Assert.Contains("Site was successfully sent to Test.", Shell.Seen);
+            var sent = Shell.Environment.Read(target).Environment;
+            Assert.Equal("Base", Assert.Single(Assert.Single(sent.Collections).Layers).Layer.Name);
+            Assert.Equal("Editor", Assert.Single(Assert.Single(sent.Layers).Packages).Package.Name);
+            Assert.Equal("Editor", Assert.Single(sent.Packages).Name);
+        }
+
+        /// <summary>
+        /// Runs the steps once the wizard is shown, on the UI thread, while its modal loop runs;
+        /// a failure is reported and closes the wizard.
+        /// </summary>
+        private static async void Drive(Form wizard, Func<Task> steps, Action<Exception> failed)
+        {
+            try
+            {
+                await Shell.Until(() => wizard.Visible);
+                await steps();
+            }
+            catch (Exception exception)
+            {
+                failed(exception);
+                wizard.Close();
+            }
+        }
+
+        private static T Page<T>(Form wizard) where T : Control => Shell.Find<T>(wizard).Single(p => p.Visible);
+
+        private static async Task Next<T>(Form wizard) where T : Control
+        {
+            Click(wizard, "buttonNext");
+            await Shell.Until(() => Shell.Find<T>(wizard).Any(p => p.Visible));
+            await Shell.Until(() => !Shell.Find<T>(wizard).Cast<IWizardPage>().Single(p => p.Content.Visible).IsBusy);
+        }
+
+        private static void Click(Form wizard, string button) => Field<RadButton>(wizard, button).PerformClick();
+
+        private static T Field<T>(object owner, string name) =>
+            (T)owner.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(owner);
+    }
+}
