@@ -28,9 +28,13 @@ namespace BraviDor.UI.Controls.Tests.Jobs
             manager.AddPackage(viewer);
             var layer = new Layer { Name = "Base", Packages = { new LayerPackage(editor, 1), new LayerPackage(viewer, 2) } };
             manager.AddLayer(layer);
+            var port = new Variable(editor.Id) { Name = "Port", FriendlyName = "Port", Value = "80", OverrideRules = { Scope.Component } };
+            manager.SaveVariable(port);
             var site = new Collection { Name = "Site", EventMapId = new Guid("2dcd71be-e8c8-49ba-b72d-e2860ace470e"), Layers = { new CollectionLayer(layer, 1) } };
             manager.AddCollection(site);
+            manager.SaveOverride(new OverriddenVariable(port) { Scope = Scope.Collection, ScopeElementId = site.Id, Value = "8080" });
             Exception failure = null;
+            var review = string.Empty;
             Shell.Answer<WizardView>(wizard => Drive(wizard, async () =>
             {
                 Assert.Equal("Test", Page<EnvironmentSelectionPageWizardView>(wizard).SelectedEnvironment.Name);
@@ -39,7 +43,14 @@ namespace BraviDor.UI.Controls.Tests.Jobs
                 Shell.Nodes(tree.Nodes).Single(n => n.Text == "Viewer").Checked = false;
                 await Next<CollectionPackageSettingsWizardPageView>(wizard);
                 await Next<CollectionPackageOverridesWizardView>(wizard);
+                // The user picks the package and discards the collection's override of its setting.
+                var packages = Field<RadListView>(Shell.Find<AMObjectListViewControl>(Page<CollectionPackageOverridesWizardView>(wizard)).Single(), "listViewObjects");
+                packages.SelectedItem = packages.Items.Single();
+                await Shell.Until(() => Shell.Find<CollectionComponentSettingDecorator>(wizard).Any());
+                Field<RadCheckBox>(Shell.Find<CollectionComponentSettingDecorator>(wizard).Single(), "checkBoxConfigured").Checked = false;
                 await Next<ReviewView>(wizard);
+                await Shell.Until(() => Shell.Find<RichTextBox>(Page<ReviewView>(wizard)).Single().Text.Contains("Editor"));
+                review = Shell.Find<RichTextBox>(Page<ReviewView>(wizard)).Single().Text;
                 Shell.AnswerMessage(DialogResult.OK);
                 Click(wizard, "buttonFinish");
             }, e => failure = e));
@@ -55,6 +66,9 @@ namespace BraviDor.UI.Controls.Tests.Jobs
             Assert.Equal("Base", Assert.Single(Assert.Single(sent.Collections).Layers).Layer.Name);
             Assert.Equal("Editor", Assert.Single(Assert.Single(sent.Layers).Packages).Package.Name);
             Assert.Equal("Editor", Assert.Single(sent.Packages).Name);
+            Assert.Contains("Port: 80 (override removed)", review);
+            Assert.DoesNotContain("Viewer", review);
+            Assert.Empty(sent.Collections[0].OverriddenVariables);
         }
 
         /// <summary>

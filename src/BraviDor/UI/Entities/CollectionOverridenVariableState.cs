@@ -1,17 +1,17 @@
 namespace BraviDor.UI.Entities
 {
     /// <summary>
-    /// What happened to a collection's override of a setting since it was shown: Add and Delete
-    /// are pending toggles of a collection view, New and Deleted what a wizard page reports, and
-    /// Unknown what a control that does not track overrides answers.
+    /// What happened to a collection's override of a setting since it was shown: a collection
+    /// view records a pending Add or Delete, which a wizard page reads as New or Deleted (the
+    /// same values), and Unknown is what a control that does not track overrides answers.
     /// </summary>
     public enum CollectionOverridenVariableState
     {
         Unknown,
         Unchanged,
         New,
-        Add,
-        Delete,
-        Deleted
+        Add = New,
+        Deleted,
+        Delete = Deleted
     }
 }
