@@ -1,8 +1,11 @@
+using System.IO;
 using System.Reflection;
 using BraviDor.Data;
 using BraviDor.UI.Controls.AMWizards;
 using BraviDor.UI.Controls.AMWizards.DtapWizViews;
+using BraviDor.UI.Controls.SettingValueControls;
 using BraviDor.UI.Data;
+using BraviDor.UI.Data.Dtap;
 using Telerik.WinControls.UI;
 using Xunit;
 
@@ -69,6 +72,69 @@ namespace BraviDor.UI.Controls.Tests.Jobs
             Assert.Contains("Port: 80 (override removed)", review);
             Assert.DoesNotContain("Viewer", review);
             Assert.Empty(sent.Collections[0].OverriddenVariables);
+        }
+
+        [Fact]
+        public void PackageSettingsStartFromTheTargetsValues()
+        {
+            Shell.Reset();
+            var target = Shell.Environment.AddEnvironment("Test");
+            var manager = UIDataController.Controller.Manager;
+            var category = new PackageCategory { Name = "Tools" };
+            manager.AddPackageCategory(category);
+            var editor = new Package { Name = "Editor", PackageCategory = category };
+            manager.AddPackage(editor);
+            var port = new Variable(editor.Id) { Name = "Port", FriendlyName = "Port", Value = "8080" };
+            manager.SaveVariable(port);
+            // Sent once before; since then the value has changed here.
+            var earlier = new DtapController { NextEnvironmentId = target };
+            earlier.InsertPackage(earlier.CurrentEnvironment.Packages.Single(p => p.Id == editor.Id));
+            port.Value = "80";
+            manager.SaveVariable(port);
+            Exception failure = null;
+            string shown = null, review = null;
+            Shell.Answer<WizardView>(wizard => Drive(wizard, async () =>
+            {
+                await Next<PackageSettingsWizardView>(wizard);
+                await Shell.Until(() => Shell.Find<StringSettingValueControl>(wizard).Any());
+                var value = Shell.Find<RadTextBox>(Shell.Find<StringSettingValueControl>(wizard).Single()).Single();
+                shown = value.Text;
+                value.Text = "9090";
+                await Next<ReviewView>(wizard);
+                await Shell.Until(() => Shell.Find<RichTextBox>(Page<ReviewView>(wizard)).Single().Text.Contains("Editor"));
+                review = Shell.Find<RichTextBox>(Page<ReviewView>(wizard)).Single().Text;
+                Shell.AnswerMessage(DialogResult.OK);
+                Click(wizard, "buttonFinish");
+            }, e => failure = e));
+            Shell.Run(async () =>
+            {
+                await Shell.Controller.RefreshMenu();
+                await Shell.Open(editor.Id.ToString());
+                await Shell.ContextCommand("Send to...");
+            });
+            Assert.Null(failure);
+            Assert.Equal("8080", shown);
+            Assert.Contains("Port: 8080 -> 9090", review);
+            Assert.Equal("9090", Shell.Environment.Read(target).Environment.GetGlobalVariable(port.Id, editor.Id).Value);
+            Assert.Equal("80", Shell.Environment.Read().Environment.GetGlobalVariable(port.Id, editor.Id).Value);
+        }
+
+        [Fact]
+        public void SendingIsRefusedWithoutAnEnvironmentOfTheSameVersion()
+        {
+            Shell.Reset();
+            var target = Shell.Environment.AddEnvironment("Test");
+            var file = Path.Combine(Shell.Environment.CentralPath, target.ToString(), "environment.xml");
+            System.IO.File.WriteAllText(file, System.IO.File.ReadAllText(file).Replace("1.0.0.0", "2.0.0.0"));
+            var layer = new Layer { Name = "Base" };
+            UIDataController.Controller.Manager.AddLayer(layer);
+            Shell.Run(async () =>
+            {
+                await Shell.Controller.RefreshMenu();
+                await Shell.Open(layer.Id.ToString());
+                await Shell.ContextCommand("Send to...");
+            });
+            Assert.Equal(new[] { "Environment selection requires updates: this Environment has version 1.0.0.0, but no available Environment has that version (the first one has version 2.0.0.0)." }, Shell.Seen);
         }
 
         /// <summary>
