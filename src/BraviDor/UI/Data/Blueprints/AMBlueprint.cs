@@ -45,15 +45,15 @@ namespace BraviDor.UI.Data.Blueprints
 
         #region Metadata
 
-        public string Name { get; set; }
+        public string Name { get; set; } = string.Empty;
 
-        public string Version { get; set; }
+        public string Version { get; set; } = string.Empty;
 
-        public string Author { get; set; }
+        public string Author { get; set; } = string.Empty;
 
-        public string Company { get; set; }
+        public string Company { get; set; } = string.Empty;
 
-        public string Description { get; set; }
+        public string Description { get; set; } = string.Empty;
 
         /// <summary>
         /// The archive file: where the blueprint is written, or where it was read from.

@@ -1,0 +1,129 @@
+using System.IO;
+using System.Reflection;
+using BraviDor.Data;
+using BraviDor.UI.Controls.AMControllers;
+using BraviDor.UI.Controls.AMWizards;
+using BraviDor.UI.Controls.AMWizards.Blueprint.Views;
+using BraviDor.UI.Data;
+using BraviDor.UI.Data.Blueprints;
+using Telerik.WinControls.UI;
+using Xunit;
+
+namespace BraviDor.UI.Controls.Tests.Jobs
+{
+    /// <summary>
+    /// Jobs 107-109: the blueprint wizards of the settings pop-out export collections to a
+    /// blueprint file, edit one, and import one into the environment.
+    /// </summary>
+    public class BlueprintWizardTests
+    {
+        [Fact]
+        public void ExportWritesTheChosenCollectionsToABlueprint()
+        {
+            Shell.Reset();
+            var site = AddCollection();
+            var location = Path.Combine(Shell.Environment.CentralPath, "office.amblp");
+            Exception failure = null;
+            Shell.Answer<WizardView>(wizard => Drive(wizard, async () =>
+            {
+                var metadata = Page<BpExportMetadataWizardPage>(wizard);
+                Type(Field<Control>(metadata, "textBoxName"), "Office");
+                Type(Field<Control>(metadata, "textBoxVersion"), "1.0");
+                Type(Field<Control>(metadata, "textBoxAuthor"), "Admin");
+                Type(Field<Control>(metadata, "fileBrowseEditorArchiveLocation"), location);
+                await Next<BpExportSelectCollectionsWizardPage>(wizard);
+                var tree = Shell.Find<RadTreeView>(Page<BpExportSelectCollectionsWizardPage>(wizard)).Single();
+                Shell.Nodes(tree.Nodes).Single(n => n.Text.StartsWith("Site")).Checked = true;
+                await Next<BpExportCollectionOrderWizardPage>(wizard);
+                await Next<BpExportPackageVariableWizardPage>(wizard);
+                await Next<BpExportVariableValueLinkWizardPage>(wizard);
+                await Next<BpExportReviewWizardPage>(wizard);
+                await Next<BpExportProgressWizardPage>(wizard);
+                await Next<FinishedPage>(wizard);
+                Click(wizard, "buttonFinish");
+            }, e => failure = e));
+            Shell.Run(async () =>
+            {
+                Settings("Blueprint Export");
+                await Task.Yield();
+            });
+            Assert.Null(failure);
+            Assert.Empty(Shell.Seen);
+            var blueprint = AMBlueprint.Load(location);
+            Assert.Equal(("Office", "1.0", "Admin"), (blueprint.Name, blueprint.Version, blueprint.Author));
+            Assert.Equal(site.Id, Assert.Single(blueprint.Collections).Id);
+        }
+
+        private static Collection AddCollection()
+        {
+            var manager = UIDataController.Controller.Manager;
+            var category = new PackageCategory { Name = "Tools" };
+            manager.AddPackageCategory(category);
+            var editor = new Package { Name = "Editor", PackageCategory = category };
+            manager.AddPackage(editor);
+            manager.SaveVariable(new Variable(editor.Id) { Name = "Port", FriendlyName = "Port", Value = "80" });
+            var layer = new Layer { Name = "Base", Packages = { new LayerPackage(editor, 1) } };
+            manager.AddLayer(layer);
+            var site = new Collection { Name = "Site", EventMapId = new Guid("2dcd71be-e8c8-49ba-b72d-e2860ace470e"), Layers = { new CollectionLayer(layer, 1) } };
+            manager.AddCollection(site);
+            return site;
+        }
+
+        /// <summary>
+        /// Clicks the entry of the settings pop-out with that text.
+        /// </summary>
+        private static void Settings(string text)
+        {
+            var item = Field<PopOutMenuForm>(AMSettingsMenuController.Controller, "_settingsMenu").Items.Single(i => i.Text == text);
+            typeof(Control).GetMethod("OnClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(item, new object[] { EventArgs.Empty });
+        }
+
+        /// <summary>
+        /// Runs the steps once the wizard is shown, on the UI thread, while its modal loop runs;
+        /// a failure is reported and closes the wizard.
+        /// </summary>
+        private static async void Drive(Form wizard, Func<Task> steps, Action<Exception> failed)
+        {
+            try
+            {
+                await Shell.Until(() => wizard.Visible);
+                await steps();
+            }
+            catch (Exception exception)
+            {
+                failed(exception);
+                wizard.Close();
+            }
+        }
+
+        private static T Page<T>(Form wizard) where T : Control => Shell.Find<T>(wizard).Single(p => p.Visible);
+
+        private static async Task Next<T>(Form wizard) where T : Control
+        {
+            Click(wizard, "buttonNext");
+            await Shell.Until(() => Shell.Find<T>(wizard).Any(p => p.Visible));
+            await Shell.Until(() => !Shell.Find<T>(wizard).Cast<IWizardPage>().Single(p => p.Content.Visible).IsBusy);
+        }
+
+        /// <summary>
+        /// Types the text into the box and leaves it (its bindings take the value).
+        /// </summary>
+        private static void Type(Control box, string text)
+        {
+            box.Text = text;
+            foreach (Binding binding in box.DataBindings) binding.WriteValue();
+        }
+
+        private static void Click(Form wizard, string button) => Field<RadButton>(wizard, button).PerformClick();
+
+        private static T Field<T>(object owner, string name)
+        {
+            for (var type = owner.GetType(); type != null; type = type.BaseType)
+            {
+                var field = type.GetField(name, BindingFlags.NonPublic | BindingFlags.Instance);
+                if (field != null) return (T)field.GetValue(owner);
+            }
+            throw new MissingFieldException(owner.GetType().Name, name);
+        }
+    }
+}
