@@ -54,6 +54,43 @@ namespace BraviDor.UI.Controls.Tests.Jobs
             Assert.Equal(site.Id, Assert.Single(blueprint.Collections).Id);
         }
 
+        [Fact]
+        public void EditorWritesTheOpenedBlueprintAgain()
+        {
+            Shell.Reset();
+            var site = AddCollection();
+            var location = Path.Combine(Shell.Environment.CentralPath, "office.amblp");
+            var exported = new AMBlueprint { Name = "Office", Version = "1.0", Location = location };
+            exported.UpdateCollections(new List<Collection> { site });
+            exported.GetBluePrintZipper().SaveToZip(new BraviDor.Data.Threading.AMProgress(_ => { }), System.Threading.CancellationToken.None);
+            Exception failure = null;
+            Shell.Answer<WizardView>(wizard => Drive(wizard, async () =>
+            {
+                var metadata = Page<BpExportMetadataWizardPage>(wizard);
+                Field<Control>(metadata, "saveToFileBrowseEditor").Text = location;
+                await Shell.Until(() => Field<Control>(metadata, "textBoxName").Text == "Office");
+                Type(Field<Control>(metadata, "textBoxVersion"), "1.1");
+                await Next<BpExportSelectCollectionsWizardPage>(wizard);
+                await Next<BpExportCollectionOrderWizardPage>(wizard);
+                await Next<BpExportPackageVariableWizardPage>(wizard);
+                await Next<BpExportVariableValueLinkWizardPage>(wizard);
+                await Next<BpExportReviewWizardPage>(wizard);
+                await Next<BpExportProgressWizardPage>(wizard);
+                await Next<FinishedPage>(wizard);
+                Click(wizard, "buttonFinish");
+            }, e => failure = e));
+            Shell.Run(async () =>
+            {
+                Settings("Blueprint Editor");
+                await Task.Yield();
+            });
+            Assert.Null(failure);
+            Assert.Empty(Shell.Seen);
+            var blueprint = AMBlueprint.Load(location);
+            Assert.Equal(("Office", "1.1"), (blueprint.Name, blueprint.Version));
+            Assert.Equal(site.Id, Assert.Single(blueprint.Collections).Id);
+        }
+
         private static Collection AddCollection()
         {
             var manager = UIDataController.Controller.Manager;
