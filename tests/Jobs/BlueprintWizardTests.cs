@@ -1,9 +1,12 @@
 using System.IO;
 using System.Reflection;
 using BraviDor.Data;
+using BraviDor.Data.Types;
 using BraviDor.UI.Controls.AMControllers;
 using BraviDor.UI.Controls.AMWizards;
 using BraviDor.UI.Controls.AMWizards.Blueprint.Views;
+using BraviDor.UI.Controls.AMWizards.Blueprint.Views.Import;
+using AssignMediaPage = BraviDor.UI.Controls.AMWizards.Blueprint.Views.Import.AssignMedia.Page;
 using BraviDor.UI.Data;
 using BraviDor.UI.Data.Blueprints;
 using Telerik.WinControls.UI;
@@ -91,6 +94,50 @@ namespace BraviDor.UI.Controls.Tests.Jobs
             Assert.Equal(site.Id, Assert.Single(blueprint.Collections).Id);
         }
 
+        [Fact]
+        public void ImportBringsBackTheBlueprintsObjectsAndFiles()
+        {
+            Shell.Reset();
+            var site = AddCollection();
+            var manager = UIDataController.Controller.Manager;
+            var editor = site.Layers[0].Layer.Packages[0].Package;
+            var source = Path.Combine(Shell.Environment.CentralPath, "setup.ini");
+            System.IO.File.WriteAllText(source, "[setup]");
+            var setup = manager.ImportFile(source, "*.ini", editor.Id);
+            manager.SaveVariable(new Variable(editor.Id) { Name = "Setup", Type = typeof(ImportedFile), Value = setup });
+            var location = Export(site);
+            manager.DeleteCollection(site.Id);
+            manager.DeleteLayer(site.Layers[0].Layer.Id);
+            manager.DeletePackage(editor.Id);
+            Exception failure = null;
+            Shell.Answer<WizardView>(wizard => Drive(wizard, async () =>
+            {
+                Type(Field<Control>(Page<SelectBlueprintFilePage>(wizard), "fileBrowseEditor"), location);
+                await Next<BlueprintFileInfoPage>(wizard);
+                await Next<ArchiveContentsPage>(wizard);
+                await Next<AssignMediaPage>(wizard);
+                await Next<AssignComputersPage>(wizard);
+                await Next<VariableValuesPage>(wizard);
+                await Next<ReviewPage>(wizard);
+                Field<RadCheckBox>(Page<ReviewPage>(wizard), "checkBoxDeploy").Checked = false;
+                await Next<BlueprintProgressPage>(wizard);
+                await Next<FinishedPage>(wizard);
+                Shell.AnswerMessage(DialogResult.Yes);
+                Click(wizard, "buttonFinish");
+            }, e => failure = e));
+            Shell.Run(async () =>
+            {
+                Settings("Blueprint Import");
+                // After OK the console refreshes the environment and tells the other consoles.
+                await Shell.Until(() => Shell.Item(site.Id.ToString()) != null && Shell.Form.RefreshEnvironmentControl.Enabled);
+            });
+            Assert.Null(failure);
+            var environment = Shell.Environment.Read().Environment;
+            Assert.Equal("Base", Assert.Single(Assert.Single(environment.Collections).Layers).Layer.Name);
+            Assert.Equal("Editor", Assert.Single(environment.Packages).Name);
+            Assert.Equal("[setup]", System.IO.File.ReadAllText(environment.GetImportedFilePath(setup)));
+        }
+
         private static Collection AddCollection()
         {
             var manager = UIDataController.Controller.Manager;
@@ -106,6 +153,14 @@ namespace BraviDor.UI.Controls.Tests.Jobs
             return site;
         }
 
+        private static string Export(Collection collection)
+        {
+            var blueprint = new AMBlueprint { Name = "Office", Version = "1.0", Location = Path.Combine(Shell.Environment.CentralPath, "office.amblp") };
+            blueprint.UpdateCollections(new List<Collection> { collection });
+            blueprint.GetBluePrintZipper().SaveToZip(new BraviDor.Data.Threading.AMProgress(_ => { }), System.Threading.CancellationToken.None);
+            return blueprint.Location;
+        }
+
         /// <summary>
         /// Clicks the entry of the settings pop-out with that text.
         /// </summary>
@@ -116,13 +171,15 @@ namespace BraviDor.UI.Controls.Tests.Jobs
         }
 
         /// <summary>
-        /// Runs the steps once the wizard is shown, on the UI thread, while its modal loop runs;
-        /// a failure is reported and closes the wizard.
+        /// Runs the steps once the wizard is shown, on the UI thread, while its modal loop runs
+        /// (not inside the harness's answering tick, which must go on answering the windows the
+        /// steps open); a failure is reported and closes the wizard.
         /// </summary>
         private static async void Drive(Form wizard, Func<Task> steps, Action<Exception> failed)
         {
             try
             {
+                await Task.Yield();
                 await Shell.Until(() => wizard.Visible);
                 await steps();
             }

@@ -138,13 +138,15 @@ namespace BraviDor.UI.Controls.Tests.Jobs
         }
 
         /// <summary>
-        /// Runs the steps once the wizard is shown, on the UI thread, while its modal loop runs;
-        /// a failure is reported and closes the wizard.
+        /// Runs the steps once the wizard is shown, on the UI thread, while its modal loop runs
+        /// (not inside the harness's answering tick, which must go on answering the windows the
+        /// steps open); a failure is reported and closes the wizard.
         /// </summary>
         private static async void Drive(Form wizard, Func<Task> steps, Action<Exception> failed)
         {
             try
             {
+                await Task.Yield();
                 await Shell.Until(() => wizard.Visible);
                 await steps();
             }

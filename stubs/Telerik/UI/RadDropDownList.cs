@@ -288,6 +288,12 @@ namespace Telerik.WinControls.UI
                     return;
                 }
 
+                if (index >= _comboBox.Items.Count)
+                {
+                    // The items were cleared before the element dropped its selection.
+                    index = -1;
+                }
+
                 if (_comboBox.SelectedIndex != index)
                 {
                     _comboBox.SelectedIndex = index;

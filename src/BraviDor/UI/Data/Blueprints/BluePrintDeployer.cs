@@ -143,10 +143,10 @@ namespace BraviDor.UI.Data.Blueprints
         private void ImportFile(ZipEntry entry)
         {
             var packageGuid = GetPackageGuidFromFilePath(entry.FileName);
-            var filesRootDirectory = string.Format("{0}\\{1}\\config", Registry.GetCentralPath(), UIDataController.Controller.Environment.Id);
+            var filesRootDirectory = Path.Combine(Registry.GetCentralPath(), UIDataController.Controller.Environment.Id.ToString(), "config");
             var packageRootDirectory = string.IsNullOrEmpty(packageGuid) ? filesRootDirectory
-                : string.Format("{0}\\{1}\\config\\packages\\{2}\\Files", UIDataController.Controller.Manager.GetCentralPath(), UIDataController.Controller.Environment.Id,
-                    packageGuid);
+                : Path.Combine(UIDataController.Controller.Manager.GetCentralPath(), UIDataController.Controller.Environment.Id.ToString(),
+                    "config", "packages", packageGuid, "Files");
 
             // Renaming the entry to its bare file name flattens any subfolders, so every file
             // lands directly in the package or config root.
