@@ -112,13 +112,7 @@ namespace BraviDor.UI.Controls.Tests.Jobs
             Exception failure = null;
             Shell.Answer<WizardView>(wizard => Drive(wizard, async () =>
             {
-                Type(Field<Control>(Page<SelectBlueprintFilePage>(wizard), "fileBrowseEditor"), location);
-                await Next<BlueprintFileInfoPage>(wizard);
-                await Next<ArchiveContentsPage>(wizard);
-                await Next<AssignMediaPage>(wizard);
-                await Next<AssignComputersPage>(wizard);
-                await Next<VariableValuesPage>(wizard);
-                await Next<ReviewPage>(wizard);
+                await ToReview(wizard, location);
                 Field<RadCheckBox>(Page<ReviewPage>(wizard), "checkBoxDeploy").Checked = false;
                 await Next<BlueprintProgressPage>(wizard);
                 await Next<FinishedPage>(wizard);
@@ -136,6 +130,34 @@ namespace BraviDor.UI.Controls.Tests.Jobs
             Assert.Equal("Base", Assert.Single(Assert.Single(environment.Collections).Layers).Layer.Name);
             Assert.Equal("Editor", Assert.Single(environment.Packages).Name);
             Assert.Equal("[setup]", System.IO.File.ReadAllText(environment.GetImportedFilePath(setup)));
+        }
+
+        [Fact]
+        public void DeployingStopsAtTheConnectivityChecks()
+        {
+            Shell.Reset();
+            var site = AddCollection();
+            var location = Export(site);
+            UIDataController.Controller.Manager.DeleteCollection(site.Id);
+            Exception failure = null;
+            Shell.Answer<WizardView>(wizard => Drive(wizard, async () =>
+            {
+                await ToReview(wizard, location);
+                // Deploying is ticked: this computer is checked first, and without CredSSP or a
+                // valid service account it fails.
+                await Next<ComputerConnectivityPage>(wizard);
+                Click(wizard, "buttonNext");
+                Assert.IsType<ComputerConnectivityPage>(Shell.Find<BaseWizardPage>(wizard).Single(p => p.Visible));
+                Click(wizard, "buttonCancel");
+            }, e => failure = e));
+            Shell.Run(async () =>
+            {
+                Settings("Blueprint Import");
+                await Task.Yield();
+            });
+            Assert.Null(failure);
+            Assert.Equal(new[] { "All Blueprint computers verified." }, Shell.Seen);
+            Assert.Empty(Shell.Environment.Read().Environment.Collections);
         }
 
         private static Collection AddCollection()
@@ -159,6 +181,20 @@ namespace BraviDor.UI.Controls.Tests.Jobs
             blueprint.UpdateCollections(new List<Collection> { collection });
             blueprint.GetBluePrintZipper().SaveToZip(new BraviDor.Data.Threading.AMProgress(_ => { }), System.Threading.CancellationToken.None);
             return blueprint.Location;
+        }
+
+        /// <summary>
+        /// Walks the import wizard with the blueprint file up to its review page.
+        /// </summary>
+        private static async Task ToReview(Form wizard, string location)
+        {
+            Type(Field<Control>(Page<SelectBlueprintFilePage>(wizard), "fileBrowseEditor"), location);
+            await Next<BlueprintFileInfoPage>(wizard);
+            await Next<ArchiveContentsPage>(wizard);
+            await Next<AssignMediaPage>(wizard);
+            await Next<AssignComputersPage>(wizard);
+            await Next<VariableValuesPage>(wizard);
+            await Next<ReviewPage>(wizard);
         }
 
         /// <summary>

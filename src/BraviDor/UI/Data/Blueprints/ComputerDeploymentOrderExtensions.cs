@@ -10,11 +10,14 @@ namespace BraviDor.UI.Data.Blueprints
     public static class ComputerDeploymentOrderExtensions
     {
         /// <summary>
-        /// One name per value, in value order, so that a list position converts to the value.
+        /// One name per deployment mode (the values up to AllParallel; First, Last and Any deploy
+        /// nothing, so a deployment would wait for ever on them), in value order, so that a list
+        /// position converts to the value.
         /// </summary>
         public static List<string> GetFriendlyNames()
         {
-            return Enum.GetValues(typeof(ComputerDeploymentOrder)).Cast<ComputerDeploymentOrder>().Select(GetFriendlyName).ToList();
+            return Enum.GetValues(typeof(ComputerDeploymentOrder)).Cast<ComputerDeploymentOrder>()
+                .Where(o => o <= ComputerDeploymentOrder.AllParallel).Select(GetFriendlyName).ToList();
         }
 
         public static string GetFriendlyName(this ComputerDeploymentOrder order)
