@@ -160,6 +160,46 @@ namespace BraviDor.UI.Controls.Tests.Jobs
             Assert.Empty(Shell.Environment.Read().Environment.Collections);
         }
 
+        [Fact]
+        public void CancellingTheEditorsSaveKeepsTheOpenedBlueprint()
+        {
+            Shell.Reset();
+            var site = AddCollection();
+            // Enough package files that the archive is still being written when the user cancels.
+            var files = Path.Combine(site.Layers[0].Layer.Packages[0].Package.Path, "Files");
+            Directory.CreateDirectory(files);
+            for (var i = 0; i < 1000; i++) System.IO.File.WriteAllText(Path.Combine(files, i + ".txt"), "");
+            var location = Export(site);
+            var written = System.IO.File.ReadAllBytes(location);
+            Exception failure = null;
+            Shell.Answer<WizardView>(wizard => Drive(wizard, async () =>
+            {
+                Field<Control>(Page<BpExportMetadataWizardPage>(wizard), "saveToFileBrowseEditor").Text = location;
+                await Shell.Until(() => Field<Control>(Page<BpExportMetadataWizardPage>(wizard), "textBoxName").Text == "Office");
+                await Next<BpExportSelectCollectionsWizardPage>(wizard);
+                await Next<BpExportCollectionOrderWizardPage>(wizard);
+                await Next<BpExportPackageVariableWizardPage>(wizard);
+                await Next<BpExportVariableValueLinkWizardPage>(wizard);
+                await Next<BpExportReviewWizardPage>(wizard);
+                Click(wizard, "buttonNext");
+                var stage = Field<Control>(Page<BpExportProgressWizardPage>(wizard), "statusUpdateStageLabel");
+                // "Do you want to stop the export?" is answered Yes while the archive is written.
+                Shell.Answer<Form>(box => Drive(box, async () =>
+                {
+                    await Shell.Until(() => stage.Text == "Writing the archive");
+                    box.DialogResult = DialogResult.Yes;
+                }, e => failure = e));
+                Click(wizard, "buttonCancel");
+            }, e => failure = e));
+            Shell.Run(async () =>
+            {
+                Settings("Blueprint Editor");
+                await Task.Delay(1000);
+            });
+            Assert.Null(failure);
+            Assert.Equal(written, System.IO.File.ReadAllBytes(location));
+        }
+
         private static Collection AddCollection()
         {
             var manager = UIDataController.Controller.Manager;

@@ -98,7 +98,7 @@ namespace BraviDor.UI.Controls.AMWizards.Blueprint.Views
             {
                 progress.CurrentCount = 0;
                 progress.Report("Canceled", true);
-                if (System.IO.File.Exists(ActiveBlueprint.Location))
+                if (System.IO.File.Exists(ActiveBlueprint.Location) && ActiveBlueprint.Location != ActiveBlueprint.SourcePath)
                 {
                     System.IO.File.Delete(ActiveBlueprint.Location);
                 }
