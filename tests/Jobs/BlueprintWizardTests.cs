@@ -6,6 +6,7 @@ using BraviDor.UI.Controls.AMControllers;
 using BraviDor.UI.Controls.AMWizards;
 using BraviDor.UI.Controls.AMWizards.Blueprint.Views;
 using BraviDor.UI.Controls.AMWizards.Blueprint.Views.Import;
+using BraviDor.UI.Controls.SettingValueControls;
 using AssignMediaPage = BraviDor.UI.Controls.AMWizards.Blueprint.Views.Import.AssignMedia.Page;
 using BraviDor.UI.Data;
 using BraviDor.UI.Data.Blueprints;
@@ -39,6 +40,10 @@ namespace BraviDor.UI.Controls.Tests.Jobs
                 Shell.Nodes(tree.Nodes).Single(n => n.Text.StartsWith("Site")).Checked = true;
                 await Next<BpExportCollectionOrderWizardPage>(wizard);
                 await Next<BpExportPackageVariableWizardPage>(wizard);
+                // The importer is to be asked for the package's setting.
+                var packages = Field<RadListView>(Shell.Find<AMObjectListViewControl>(Page<BpExportPackageVariableWizardPage>(wizard)).Single(), "listViewObjects");
+                packages.SelectedItem = packages.Items.Single();
+                Field<RadListView>(Page<BpExportPackageVariableWizardPage>(wizard), "listViewVariables").Items.Single(i => i.Text == "Port").Checked = true;
                 await Next<BpExportVariableValueLinkWizardPage>(wizard);
                 await Next<BpExportReviewWizardPage>(wizard);
                 await Next<BpExportProgressWizardPage>(wizard);
@@ -55,6 +60,7 @@ namespace BraviDor.UI.Controls.Tests.Jobs
             var blueprint = AMBlueprint.Load(location);
             Assert.Equal(("Office", "1.0", "Admin"), (blueprint.Name, blueprint.Version, blueprint.Author));
             Assert.Equal(site.Id, Assert.Single(blueprint.Collections).Id);
+            Assert.Equal("Port", blueprint.Packages.Single().GlobalVariables.Single(v => v.Variable.Id == Assert.Single(blueprint.VisibleVariableIds).Item1).Variable.Name);
         }
 
         [Fact]
@@ -105,14 +111,14 @@ namespace BraviDor.UI.Controls.Tests.Jobs
             System.IO.File.WriteAllText(source, "[setup]");
             var setup = manager.ImportFile(source, "*.ini", editor.Id);
             manager.SaveVariable(new Variable(editor.Id) { Name = "Setup", Type = typeof(ImportedFile), Value = setup });
-            var location = Export(site);
+            var location = Export(site, asked: "Port");
             manager.DeleteCollection(site.Id);
             manager.DeleteLayer(site.Layers[0].Layer.Id);
             manager.DeletePackage(editor.Id);
             Exception failure = null;
             Shell.Answer<WizardView>(wizard => Drive(wizard, async () =>
             {
-                await ToReview(wizard, location);
+                await ToReview(wizard, location, port: "8080");
                 Field<RadCheckBox>(Page<ReviewPage>(wizard), "checkBoxDeploy").Checked = false;
                 await Next<BlueprintProgressPage>(wizard);
                 await Next<FinishedPage>(wizard);
@@ -129,6 +135,7 @@ namespace BraviDor.UI.Controls.Tests.Jobs
             var environment = Shell.Environment.Read().Environment;
             Assert.Equal("Base", Assert.Single(Assert.Single(environment.Collections).Layers).Layer.Name);
             Assert.Equal("Editor", Assert.Single(environment.Packages).Name);
+            Assert.Equal("8080", Assert.Single(environment.Collections[0].OverriddenVariables, v => v.Name == "Port").Value);
             Assert.Equal("[setup]", System.IO.File.ReadAllText(environment.GetImportedFilePath(setup)));
         }
 
@@ -215,18 +222,28 @@ namespace BraviDor.UI.Controls.Tests.Jobs
             return site;
         }
 
-        private static string Export(Collection collection)
+        /// <summary>
+        /// Writes a blueprint of the collection that asks the importer for the package setting
+        /// named <paramref name="asked"/>, if any.
+        /// </summary>
+        private static string Export(Collection collection, string asked = null)
         {
             var blueprint = new AMBlueprint { Name = "Office", Version = "1.0", Location = Path.Combine(Shell.Environment.CentralPath, "office.amblp") };
             blueprint.UpdateCollections(new List<Collection> { collection });
+            foreach (var variable in blueprint.Packages.SelectMany(p => p.GlobalVariables).Where(v => v.Variable.Name == asked))
+            {
+                blueprint.AddVisibleVariable(variable.Variable.Id, variable.Variable.ParentId);
+            }
+
             blueprint.GetBluePrintZipper().SaveToZip(new BraviDor.Data.Threading.AMProgress(_ => { }), System.Threading.CancellationToken.None);
             return blueprint.Location;
         }
 
         /// <summary>
-        /// Walks the import wizard with the blueprint file up to its review page.
+        /// Walks the import wizard with the blueprint file up to its review page, giving the
+        /// setting the blueprint asks for, if any, the value <paramref name="port"/>.
         /// </summary>
-        private static async Task ToReview(Form wizard, string location)
+        private static async Task ToReview(Form wizard, string location, string port = null)
         {
             Type(Field<Control>(Page<SelectBlueprintFilePage>(wizard), "fileBrowseEditor"), location);
             await Next<BlueprintFileInfoPage>(wizard);
@@ -234,6 +251,12 @@ namespace BraviDor.UI.Controls.Tests.Jobs
             await Next<AssignMediaPage>(wizard);
             await Next<AssignComputersPage>(wizard);
             await Next<VariableValuesPage>(wizard);
+            if (port != null)
+            {
+                await Shell.Until(() => Shell.Find<StringSettingValueControl>(wizard).Any());
+                Shell.Find<RadTextBox>(Shell.Find<StringSettingValueControl>(wizard).Single()).Single().Text = port;
+            }
+
             await Next<ReviewPage>(wizard);
         }
 
