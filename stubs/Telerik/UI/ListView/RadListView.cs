@@ -436,8 +436,16 @@ namespace Telerik.WinControls.UI
             base.OnControlAdded(e);
             if (_canvas != null && e.Control != _canvas)
             {
-                // Controls put inside the list show over its items.
+                // Controls put inside the list show over its items; a see-through one goes behind
+                // them, since it would show the list's background only, not the items.
                 _canvas.SendToBack();
+                e.Control.BackColorChanged += (sender, args) =>
+                {
+                    if (((Control)sender).BackColor.A < 255)
+                    {
+                        ((Control)sender).SendToBack();
+                    }
+                };
             }
         }
 
