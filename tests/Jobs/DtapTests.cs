@@ -1,0 +1,174 @@
+using System.IO;
+using System.Reflection;
+using BraviDor.Data;
+using BraviDor.UI.Controls.AMWizards;
+using BraviDor.UI.Controls.AMWizards.DtapWizViews;
+using BraviDor.UI.Controls.SettingValueControls;
+using BraviDor.UI.Data;
+using BraviDor.UI.Data.Dtap;
+using Telerik.WinControls.UI;
+using Xunit;
+
+namespace BraviDor.UI.Controls.Tests.Jobs
+{
+    /// <summary>
+    /// Job 106: "Send to..." on a collection, layer or package walks the DTAP wizard and writes
+    /// the object into another environment of the same version.
+    /// </summary>
+    public class DtapTests
+    {
+        [Fact]
+        public void CollectionIsSentWithTheChildrenLeftTicked()
+        {
+            Shell.Reset();
+            var target = Shell.Environment.AddEnvironment("Test");
+            var manager = UIDataController.Controller.Manager;
+            var category = new PackageCategory { Name = "Tools" };
+            manager.AddPackageCategory(category);
+            var editor = new Package { Name = "Editor", PackageCategory = category };
+            var viewer = new Package { Name = "Viewer", PackageCategory = category };
+            manager.AddPackage(editor);
+            manager.AddPackage(viewer);
+            var layer = new Layer { Name = "Base", Packages = { new LayerPackage(editor, 1), new LayerPackage(viewer, 2) } };
+            manager.AddLayer(layer);
+            var port = new Variable(editor.Id) { Name = "Port", FriendlyName = "Port", Value = "80", OverrideRules = { Scope.Component } };
+            manager.SaveVariable(port);
+            var site = new Collection { Name = "Site", EventMapId = new Guid("2dcd71be-e8c8-49ba-b72d-e2860ace470e"), Layers = { new CollectionLayer(layer, 1) } };
+            manager.AddCollection(site);
+            manager.SaveOverride(new OverriddenVariable(port) { Scope = Scope.Collection, ScopeElementId = site.Id, Value = "8080" });
+            Exception failure = null;
+            var review = string.Empty;
+            Shell.Answer<WizardView>(wizard => Drive(wizard, async () =>
+            {
+                Assert.Equal("Test", Page<EnvironmentSelectionPageWizardView>(wizard).SelectedEnvironment.Name);
+                await Next<DtapContentsView>(wizard);
+                var tree = Shell.Find<RadTreeView>(Page<DtapContentsView>(wizard)).Single();
+                Shell.Nodes(tree.Nodes).Single(n => n.Text == "Viewer").Checked = false;
+                await Next<CollectionPackageSettingsWizardPageView>(wizard);
+                await Next<CollectionPackageOverridesWizardView>(wizard);
+                // The user picks the package and discards the collection's override of its setting.
+                var packages = Field<RadListView>(Shell.Find<AMObjectListViewControl>(Page<CollectionPackageOverridesWizardView>(wizard)).Single(), "listViewObjects");
+                packages.SelectedItem = packages.Items.Single();
+                await Shell.Until(() => Shell.Find<CollectionComponentSettingDecorator>(wizard).Any());
+                Field<RadCheckBox>(Shell.Find<CollectionComponentSettingDecorator>(wizard).Single(), "checkBoxConfigured").Checked = false;
+                await Next<ReviewView>(wizard);
+                await Shell.Until(() => Shell.Find<RichTextBox>(Page<ReviewView>(wizard)).Single().Text.Contains("Editor"));
+                review = Shell.Find<RichTextBox>(Page<ReviewView>(wizard)).Single().Text;
+                Shell.AnswerMessage(DialogResult.OK);
+                Click(wizard, "buttonFinish");
+            }, e => failure = e));
+            Shell.Run(async () =>
+            {
+                await Shell.Controller.RefreshMenu();
+                await Shell.Open(site.Id.ToString());
+                await Shell.ContextCommand("Send to...");
+            });
+            Assert.Null(failure);
+            Assert.Contains("Site was successfully sent to Test.", Shell.Seen);
+            var sent = Shell.Environment.Read(target).Environment;
+            Assert.Equal("Base", Assert.Single(Assert.Single(sent.Collections).Layers).Layer.Name);
+            Assert.Equal("Editor", Assert.Single(Assert.Single(sent.Layers).Packages).Package.Name);
+            Assert.Equal("Editor", Assert.Single(sent.Packages).Name);
+            Assert.Contains("Port: 80 (override removed)", review);
+            Assert.DoesNotContain("Viewer", review);
+            Assert.Empty(sent.Collections[0].OverriddenVariables);
+        }
+
+        [Fact]
+        public void PackageSettingsStartFromTheTargetsValues()
+        {
+            Shell.Reset();
+            var target = Shell.Environment.AddEnvironment("Test");
+            var manager = UIDataController.Controller.Manager;
+            var category = new PackageCategory { Name = "Tools" };
+            manager.AddPackageCategory(category);
+            var editor = new Package { Name = "Editor", PackageCategory = category };
+            manager.AddPackage(editor);
+            var port = new Variable(editor.Id) { Name = "Port", FriendlyName = "Port", Value = "8080" };
+            manager.SaveVariable(port);
+            // Sent once before; since then the value has changed here.
+            var earlier = new DtapController { NextEnvironmentId = target };
+            earlier.InsertPackage(earlier.CurrentEnvironment.Packages.Single(p => p.Id == editor.Id));
+            port.Value = "80";
+            manager.SaveVariable(port);
+            Exception failure = null;
+            string shown = null, review = null;
+            Shell.Answer<WizardView>(wizard => Drive(wizard, async () =>
+            {
+                await Next<PackageSettingsWizardView>(wizard);
+                await Shell.Until(() => Shell.Find<StringSettingValueControl>(wizard).Any());
+                var value = Shell.Find<RadTextBox>(Shell.Find<StringSettingValueControl>(wizard).Single()).Single();
+                shown = value.Text;
+                value.Text = "9090";
+                await Next<ReviewView>(wizard);
+                await Shell.Until(() => Shell.Find<RichTextBox>(Page<ReviewView>(wizard)).Single().Text.Contains("Editor"));
+                review = Shell.Find<RichTextBox>(Page<ReviewView>(wizard)).Single().Text;
+                Shell.AnswerMessage(DialogResult.OK);
+                Click(wizard, "buttonFinish");
+            }, e => failure = e));
+            Shell.Run(async () =>
+            {
+                await Shell.Controller.RefreshMenu();
+                await Shell.Open(editor.Id.ToString());
+                await Shell.ContextCommand("Send to...");
+            });
+            Assert.Null(failure);
+            Assert.Equal("8080", shown);
+            Assert.Contains("Port: 8080 -> 9090", review);
+            Assert.Equal("9090", Shell.Environment.Read(target).Environment.GetGlobalVariable(port.Id, editor.Id).Value);
+            Assert.Equal("80", Shell.Environment.Read().Environment.GetGlobalVariable(port.Id, editor.Id).Value);
+        }
+
+        [Fact]
+        public void SendingIsRefusedWithoutAnEnvironmentOfTheSameVersion()
+        {
+            Shell.Reset();
+            var target = Shell.Environment.AddEnvironment("Test");
+            var file = Path.Combine(Shell.Environment.CentralPath, target.ToString(), "environment.xml");
+            System.IO.File.WriteAllText(file, System.IO.File.ReadAllText(file).Replace("1.0.0.0", "2.0.0.0"));
+            var layer = new Layer { Name = "Base" };
+            UIDataController.Controller.Manager.AddLayer(layer);
+            Shell.Run(async () =>
+            {
+                await Shell.Controller.RefreshMenu();
+                await Shell.Open(layer.Id.ToString());
+                await Shell.ContextCommand("Send to...");
+            });
+            Assert.Equal(new[] { "Environment selection requires updates: this Environment has version 1.0.0.0, but no available Environment has that version (the first one has version 2.0.0.0)." }, Shell.Seen);
+        }
+
+        /// <summary>
+        /// Runs the steps once the wizard is shown, on the UI thread, while its modal loop runs
+        /// (not inside the harness's answering tick, which must go on answering the windows the
+        /// steps open); a failure is reported and closes the wizard.
+        /// </summary>
+        private static async void Drive(Form wizard, Func<Task> steps, Action<Exception> failed)
+        {
+            try
+            {
+                await Task.Yield();
+                await Shell.Until(() => wizard.Visible);
+                await steps();
+            }
+            catch (Exception exception)
+            {
+                failed(exception);
+                wizard.Close();
+            }
+        }
+
+        private static T Page<T>(Form wizard) where T : Control => Shell.Find<T>(wizard).Single(p => p.Visible);
+
+        private static async Task Next<T>(Form wizard) where T : Control
+        {
+            Click(wizard, "buttonNext");
+            await Shell.Until(() => Shell.Find<T>(wizard).Any(p => p.Visible));
+            await Shell.Until(() => !Shell.Find<T>(wizard).Cast<IWizardPage>().Single(p => p.Content.Visible).IsBusy);
+        }
+
+        private static void Click(Form wizard, string button) => Field<RadButton>(wizard, button).PerformClick();
+
+        private static T Field<T>(object owner, string name) =>
+            (T)owner.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(owner);
+    }
+}
