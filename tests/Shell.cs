@@ -18,7 +18,7 @@ namespace BraviDor.UI.Controls.Tests
     internal static class Shell
     {
         private static readonly Lazy<MainForm> Started = new Lazy<MainForm>(Start);
-        private static readonly ConcurrentQueue<Func<Form, bool>> Answers = new ConcurrentQueue<Func<Form, bool>>();
+        private static readonly ConcurrentQueue<(Func<Form, bool> Matches, Action<Form> Act)> Answers = new ConcurrentQueue<(Func<Form, bool>, Action<Form>)>();
         private static readonly HashSet<Form> Handled = new HashSet<Form>();
 
         /// <summary>
@@ -44,7 +44,10 @@ namespace BraviDor.UI.Controls.Tests
             while (Answers.TryDequeue(out _)) { }
             Run(async () =>
             {
+                // A refresh still under way (started by a job's import) would ignore this one.
+                await Until(() => Form.RefreshEnvironmentControl.Enabled);
                 Seen.Clear();
+                Find<RadTextBox>(Form.MenuControl).First().Text = string.Empty;
                 await Controller.RefreshEnvironment();
                 await Open("DashboardRootMenu");
             });
@@ -88,12 +91,7 @@ namespace BraviDor.UI.Controls.Tests
         /// </summary>
         public static void Answer<T>(Action<T> answer) where T : Form
         {
-            Answers.Enqueue(form =>
-            {
-                if (!(form is T typed)) return false;
-                answer(typed);
-                return true;
-            });
+            Answers.Enqueue((form => form is T, form => answer((T)form)));
         }
 
         /// <summary>
@@ -101,13 +99,11 @@ namespace BraviDor.UI.Controls.Tests
         /// </summary>
         public static void AnswerMessage(DialogResult result)
         {
-            Answers.Enqueue(form =>
+            Answers.Enqueue((form => form.GetType().Name == "RadMessageBoxForm", form =>
             {
-                if (form.GetType().Name != "RadMessageBoxForm") return false;
                 Seen.Add(TextOf(form));
                 form.DialogResult = result;
-                return true;
-            });
+            }));
         }
 
         /// <summary>
@@ -201,6 +197,8 @@ namespace BraviDor.UI.Controls.Tests
                 AMMetaDataController.Controller.RegisterMetadataDispay(form);
                 AMMenuController.Controller.ShowMenu();
                 form.Shown += (sender, e) => ready.Set();
+                // Program shows an exception that escapes an event handler; here it is recorded.
+                Application.ThreadException += (sender, e) => Seen.Add(e.Exception.Message);
                 var answering = new System.Windows.Forms.Timer { Interval = 50 };
                 answering.Tick += (sender, e) => AnswerOpenWindows(form);
                 answering.Start();
@@ -219,30 +217,26 @@ namespace BraviDor.UI.Controls.Tests
             {
                 if (!Handled.Add(form)) continue;
                 form.FormClosed += (sender, e) => Handled.Remove(form);
-                var answered = false;
-                foreach (var answer in Answers.ToArray())
-                {
-                    if (answer(form))
-                    {
-                        answered = true;
-                        Dequeue(answer);
-                        break;
-                    }
-                }
-                if (!answered)
-                {
-                    Seen.Add(TextOf(form));
-                    if (form.AcceptButton != null) form.AcceptButton.PerformClick();
-                    else form.Close();
-                }
+                // Answered from the message loop, not from this tick: a window the answer opens
+                // is then answered by the next tick.
+                main.BeginInvoke(new Action(() => AnswerWindow(form)));
             }
         }
 
-        private static void Dequeue(Func<Form, bool> used)
+        private static void AnswerWindow(Form form)
         {
-            var rest = Answers.Where(a => a != used).ToList();
-            while (Answers.TryDequeue(out _)) { }
-            foreach (var answer in rest) Answers.Enqueue(answer);
+            var answer = Answers.FirstOrDefault(a => a.Matches(form));
+            if (answer.Act != null)
+            {
+                var rest = Answers.Where(a => a != answer).ToList();
+                while (Answers.TryDequeue(out _)) { }
+                foreach (var other in rest) Answers.Enqueue(other);
+                answer.Act(form);
+                return;
+            }
+            Seen.Add(TextOf(form));
+            if (form.AcceptButton != null) form.AcceptButton.PerformClick();
+            else form.Close();
         }
 
         private static string TextOf(Control control)
