@@ -1,0 +1,202 @@
+using BraviDor.Data;
+using BraviDor.UI.Controls.AMDialogs;
+using BraviDor.UI.Data;
+using Telerik.WinControls.UI;
+using Xunit;
+
+namespace BraviDor.UI.Controls.Tests.Jobs
+{
+    /// <summary>
+    /// Jobs 45-59: packages, from the tree's context menu and the package view.
+    /// </summary>
+    public class PackageTests
+    {
+        private static DataManager Manager => UIDataController.Controller.Manager;
+
+        [Fact]
+        public void NewPackageIsAddedToTheCategoryItWasAskedFrom()
+        {
+            Shell.Reset();
+            var category = AddCategory("Tools");
+            Shell.Run(async () =>
+            {
+                await Shell.Controller.RefreshMenu();
+                await Shell.Open(category.Id.ToString());
+                Shell.Answer<AMPackageDialog>(d => { NameBox(d).Text = "Editor"; Click(d, "Add"); });
+                await Shell.ContextCommand("New Package");
+                Assert.NotNull(Shell.Item(UIDataController.Controller.Environment.Packages.Single().Id.ToString()));
+            });
+            Assert.Empty(Shell.Seen);
+            var package = Shell.Environment.Read().Environment.Packages.Single();
+            Assert.Equal("Editor", package.Name);
+            Assert.Equal(category.Id, package.PackageCategory.Id);
+        }
+
+        [Fact]
+        public void NewPackageNamedLikeOneInAnotherCategoryShowsTheErrorBox()
+        {
+            Shell.Reset();
+            AddPackage("Editor", AddCategory("Tools"));
+            var other = AddCategory("Office");
+            Shell.Run(async () =>
+            {
+                await Shell.Controller.RefreshMenu();
+                await Shell.Open(other.Id.ToString());
+                Shell.Answer<AMPackageDialog>(d => { NameBox(d).Text = "editor"; Click(d, "Add"); });
+                await Shell.ContextCommand("New Package");
+            });
+            Assert.Contains(Shell.Seen, text => text.Contains("already exists"));
+            Assert.Single(Shell.Environment.Read().Environment.Packages);
+        }
+
+        [Fact]
+        public void ImportedPackageArchiveLandsInTheCategory()
+        {
+            Shell.Reset();
+            var package = AddPackage("Editor");
+            var archive = Path.Combine(Shell.Environment.CentralPath, "editor.ampck");
+            var category = AddCategory("Tools");
+            Shell.Run(async () =>
+            {
+                await Manager.ExportAMData(package, archive, CancellationToken.None, false, null);
+                Manager.DeletePackage(package.Id);
+                await Shell.Controller.RefreshMenu();
+                await Shell.Open(category.Id.ToString());
+                Shell.Answer<AMBrowseImportDialog>(async d =>
+                {
+                    Shell.Find<RadTextBox>(d).First().Text = archive;
+                    Click(d, "Import");
+                    await Shell.Until(() => Shell.Find<RadTreeView>(d).First().Nodes.Count == 1);
+                    Click(d, "Import");
+                });
+                await Shell.ContextCommand("Import Package");
+                Assert.NotNull(Shell.Item(package.Id.ToString()));
+            });
+            Assert.Empty(Shell.Seen);
+            Assert.Equal(category.Id, Shell.Environment.Read().Environment.Packages.Single(p => p.Id == package.Id).PackageCategory.Id);
+        }
+
+        [Fact]
+        public void RenamedPackageKeepsItsNewNameInTreeAndStore()
+        {
+            Shell.Reset();
+            var package = AddPackage("Editor");
+            Shell.Run(async () =>
+            {
+                await Shell.Controller.RefreshMenu();
+                await Shell.Open(package.Id.ToString());
+                Shell.Answer<AMTextInputDialog>(d => { Shell.Find<RadTextBox>(d).First().Text = "Writer"; Click(d, "Rename"); });
+                await Shell.ContextCommand("Rename Package");
+                Assert.Equal("Writer", Shell.Item(package.Id.ToString()).Title);
+            });
+            Assert.Equal("Writer", Shell.Environment.Read().Environment.Packages.Single().Name);
+        }
+
+        [Fact]
+        public void RemovedPackageLeavesTreeStoreAndLayers()
+        {
+            Shell.Reset();
+            var package = AddPackage("Editor");
+            var layer = new Layer { Id = Guid.NewGuid(), Name = "Base", Packages = { new LayerPackage(package, 1) } };
+            Manager.AddLayer(layer);
+            Shell.Run(async () =>
+            {
+                await Shell.Controller.RefreshMenu();
+                await Shell.Open(package.Id.ToString());
+                Shell.AnswerMessage(DialogResult.Yes);
+                await Shell.ContextCommand("Remove Package");
+                Assert.False(InTree(package.Id));
+            });
+            var environment = Shell.Environment.Read().Environment;
+            Assert.Empty(environment.Packages);
+            Assert.Empty(environment.Layers.Single().Packages);
+            Assert.False(Directory.Exists(package.Path));
+        }
+
+        [Fact]
+        public void CopiedPackageGetsTheSuggestedNameAndIsSelected()
+        {
+            Shell.Reset();
+            var category = AddCategory("Tools");
+            var package = AddPackage("Editor", category);
+            File.WriteAllText(Path.Combine(package.Path, "icon.png"), "icon");
+            string suggested = null;
+            Shell.Run(async () =>
+            {
+                await Shell.Controller.RefreshMenu();
+                await Shell.Open(package.Id.ToString());
+                Shell.Answer<AMPackageDialog>(d => { suggested = NameBox(d).Text; Click(d, "Add"); });
+                await Shell.ContextCommand("Copy package");
+                Assert.Equal("Editor-Copy", Shell.Controller.CurrentMenuItem.Title);
+                Assert.Equal("Editor-Copy", suggested);
+            });
+            Assert.Empty(Shell.Seen);
+            var copy = Shell.Environment.Read().Environment.Packages.Single(p => p.Name == "Editor-Copy");
+            Assert.Equal(category.Id, copy.PackageCategory.Id);
+            Assert.True(File.Exists(Path.Combine(copy.Path, "icon.png")));
+        }
+
+        [Fact]
+        public void ExportedPackageArchiveListsThePackage()
+        {
+            Shell.Reset();
+            var package = AddPackage("Editor");
+            var archive = Path.Combine(Shell.Environment.CentralPath, "out");
+            Shell.Run(async () =>
+            {
+                await Shell.Controller.RefreshMenu();
+                await Shell.Open(package.Id.ToString());
+                Shell.Answer<AMBrowseDialog>(d => { Shell.Find<RadTextBox>(d).First().Text = archive; Click(d, "Export"); });
+                await Shell.ContextCommand("Export package");
+            });
+            Assert.Contains(Shell.Seen, text => text.Contains("Editor"));
+            Assert.Equal(package.Id, Manager.ReadImportManifest(archive + ".ampck").Packages.Single().Package.Id);
+        }
+
+        [Fact]
+        public void PackageMovesToTheCategoryPicked()
+        {
+            Shell.Reset();
+            var tools = AddCategory("Tools");
+            var office = AddCategory("Office");
+            var viewer = AddPackage("Viewer", tools);
+            Shell.Run(async () =>
+            {
+                await Shell.Controller.RefreshMenu();
+                await Shell.Open(viewer.Id.ToString());
+                Shell.Answer<AMPackageDialog>(d => { Pick(d, "Office"); Click(d, "OK"); });
+                await Shell.ContextCommand("Change Category");
+                Assert.Contains(Shell.Item(office.Id.ToString()).SubItems, i => i.IdentificationKey == viewer.Id.ToString());
+            });
+            Assert.Empty(Shell.Seen);
+            Assert.Equal(office.Id, Shell.Environment.Read().Environment.Packages.Single().PackageCategory.Id);
+        }
+
+        private static PackageCategory AddCategory(string name)
+        {
+            var category = new PackageCategory { Id = Guid.NewGuid(), Name = name };
+            Manager.AddPackageCategory(category);
+            return category;
+        }
+
+        private static Package AddPackage(string name, PackageCategory category = null)
+        {
+            var package = new Package { Id = Guid.NewGuid(), Name = name, PackageCategory = category };
+            Manager.AddPackage(package);
+            return package;
+        }
+
+        private static bool InTree(Guid id) =>
+            Shell.Nodes(Shell.Find<RadTreeView>(Shell.Form.MenuControl).First().Nodes).Any(n => ((AMMenuItem)n.Tag).IdentificationKey == id.ToString());
+
+        private static RadTextBox NameBox(Form dialog) => Shell.Find<RadTextBox>(dialog).First();
+
+        private static void Click(Form dialog, string button) => Shell.Find<RadButton>(dialog).First(b => b.Text == button).PerformClick();
+
+        private static void Pick(Form dialog, string node)
+        {
+            var tree = Shell.Find<RadTreeView>(dialog).First();
+            tree.SelectedNode = Shell.Nodes(tree.Nodes).First(n => n.Text == node);
+        }
+    }
+}
