@@ -159,10 +159,10 @@ namespace BraviDor.UI.Controls.AMDialogs
                 Version = this.dropDownListVersion.Text
             };
             string mediaFolder = UIDataController.Controller.Manager.GetMediaFolder(this.Media, this.MediaSourcePath);
-            // The last backslash-separated segment of the media folder must be an integer; for
+            // The last backslash- or slash-separated segment of the media folder must be an integer; for
             // "...\Media\3" Revision becomes 3, and a non-numeric segment makes Convert.ToInt32
             // throw before any file operation starts.
-            this.Revision = Convert.ToInt32(((IEnumerable<string>)mediaFolder.Split('\\')).Last<string>());
+            this.Revision = Convert.ToInt32(((IEnumerable<string>)mediaFolder.Split('\\', '/')).Last<string>());
             this.PerformFileOperations(this.MediaSourcePath, mediaFolder);
         }
 

@@ -45,10 +45,16 @@ namespace BraviDor.UI.Controls.Utilities
 
         /// <summary>
         /// The icon at the index, large or small, through ExtractIconEx; null when the file has no
-        /// icon at that index. The native handle is copied into the Icon and then destroyed.
+        /// icon at that index. The native handle is copied into the Icon and then destroyed. An .ico
+        /// file holds one icon (index 0), read as ExtractIconEx would, at the large or small size.
         /// </summary>
         private static Icon ExtractIcon(string path, int index, bool large)
         {
+            if (path.EndsWith(".ico", StringComparison.OrdinalIgnoreCase))
+            {
+                return index == 0 ? new Icon(path, large ? 32 : 16, large ? 32 : 16) : null;
+            }
+
             var handles = new IntPtr[1];
             var count = large
                 ? ExtractIconEx(path, index, handles, null, 1)

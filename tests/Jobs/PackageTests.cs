@@ -1,3 +1,6 @@
+using System.Drawing;
+using System.Drawing.Imaging;
+using System.Reflection;
 using BraviDor.Data;
 using BraviDor.UI.Controls.AMDialogs;
 using BraviDor.UI.Data;
@@ -172,6 +175,123 @@ namespace BraviDor.UI.Controls.Tests.Jobs
             Assert.Equal(office.Id, Shell.Environment.Read().Environment.Packages.Single().PackageCategory.Id);
         }
 
+        [Fact]
+        public void MediaRevisionPickedInTheBrowserIsAssigned()
+        {
+            Shell.Reset();
+            var package = AddPackage("Editor");
+            Shell.Run(async () =>
+            {
+                await AddMedia(2);
+                await Shell.Controller.RefreshMenu();
+                await Shell.Open(package.Id.ToString());
+                Shell.Answer<MediaBrowserDialog>(async d =>
+                {
+                    var medias = Named<RadListView>(d, "mediaListView");
+                    await Shell.Until(() => medias.Items.Count == 1);
+                    medias.SelectedItem = medias.Items[0];
+                    var revisions = Named<RadListView>(d, "revisionsListView");
+                    revisions.SelectedItem = revisions.Items.First(i => (int)i.Value == 2);
+                    Click(d, "OK");
+                });
+                await Shell.ContextCommand("Assign Media");
+            });
+            Assert.Empty(Shell.Seen);
+            var assigned = Shell.Environment.Read().Environment.Packages.Single().MediaRevision;
+            Assert.Equal(2, assigned.Revision);
+        }
+
+        [Fact]
+        public void RemovingTheAssignmentClearsThePackagesMedia()
+        {
+            Shell.Reset();
+            var package = AddPackage("Editor");
+            Shell.Run(async () =>
+            {
+                var media = await AddMedia(1);
+                package.MediaRevision = new MediaRevision(media.Id, 1);
+                Manager.EditPackage(package);
+                await Shell.Controller.RefreshMenu();
+                await Shell.Open(package.Id.ToString());
+                Shell.Answer<MediaBrowserDialog>(d => Click(d, "Remove assignment"));
+                await Shell.ContextCommand("Assign Media");
+            });
+            Assert.Empty(Shell.Seen);
+            Assert.True(MediaRevision.IsNullOrNotSet(Shell.Environment.Read().Environment.Packages.Single().MediaRevision));
+        }
+
+        [Fact]
+        public void ImportedMediaIsAssignedToThePackage()
+        {
+            Shell.Reset();
+            var package = AddPackage("Editor");
+            var source = Directory.CreateDirectory(Path.Combine(Shell.Environment.CentralPath, "setup")).FullName;
+            File.WriteAllText(Path.Combine(source, "setup.exe"), "setup");
+            Shell.Run(async () =>
+            {
+                await Shell.Controller.RefreshMenu();
+                await Shell.Open(package.Id.ToString());
+                Shell.Answer<AMImportMediaDialog>(d =>
+                {
+                    Named<RadDropDownList>(d, "dropDownListVendor").Text = "Vendor";
+                    Named<RadDropDownList>(d, "dropDownListSoftware").Text = "Editor";
+                    Named<RadDropDownList>(d, "dropDownListVersion").Text = "1.0";
+                    Named<RadDropDownList>(d, "dropDownListLanguage").Text = "EN";
+                    Named<RadTextBox>(d, "textboxSourcePath").Text = source;
+                    Click(d, "Import");
+                });
+                await Shell.ContextCommand("Import new media");
+            });
+            Assert.Empty(Shell.Seen);
+            var media = Manager.ReadMedia().Single();
+            Assert.Equal(media.Id, Shell.Environment.Read().Environment.Packages.Single().MediaRevision.MediaId);
+            Assert.True(File.Exists(Path.Combine(Manager.GetPackageMediaRevisionPath(new MediaRevision(media.Id, 1)), "setup.exe")));
+        }
+
+        [Fact]
+        public void ImageSetAsIconIsStoredAt16PixelsAndShownInTheTree()
+        {
+            Shell.Reset();
+            var package = AddPackage("Editor");
+            var image = Path.Combine(Shell.Environment.CentralPath, "big.png");
+            using (var bitmap = new Bitmap(32, 32)) bitmap.Save(image, ImageFormat.Png);
+            Shell.Run(async () =>
+            {
+                await Shell.Controller.RefreshMenu();
+                await Shell.Open(package.Id.ToString());
+                AnswerFile(image);
+                await Shell.ContextCommand("Set icon");
+                Assert.Equal(16, Node(package.Id).Image.Width);
+            });
+            Assert.Empty(Shell.Seen);
+            using (var icon = Image.FromFile(Path.Combine(package.Path, "icon.png"))) Assert.Equal(new Size(16, 16), icon.Size);
+        }
+
+        [Fact]
+        public void IconFilesGiveAnIconButProgramsShowTheyHaveNone()
+        {
+            Shell.Reset();
+            var package = AddPackage("Editor");
+            var ico = Path.Combine(Shell.Environment.CentralPath, "app.ico");
+            using (var bitmap = new Bitmap(16, 16))
+            using (var icon = Icon.FromHandle(bitmap.GetHicon()))
+            using (var file = File.Create(ico)) icon.Save(file);
+            var program = Path.Combine(Shell.Environment.CentralPath, "app.exe");
+            File.WriteAllText(program, "MZ");
+            Shell.Run(async () =>
+            {
+                await Shell.Controller.RefreshMenu();
+                await Shell.Open(package.Id.ToString());
+                AnswerFile(program);
+                await Shell.ContextCommand("Set icon");
+                Assert.False(File.Exists(Path.Combine(package.Path, "icon.png")));
+                AnswerFile(ico);
+                await Shell.ContextCommand("Set icon");
+            });
+            Assert.Equal(new[] { "Could not get an icon from the file " + program + "." }, Shell.Seen);
+            Assert.True(File.Exists(Path.Combine(package.Path, "icon.png")));
+        }
+
         private static PackageCategory AddCategory(string name)
         {
             var category = new PackageCategory { Id = Guid.NewGuid(), Name = name };
@@ -186,8 +306,37 @@ namespace BraviDor.UI.Controls.Tests.Jobs
             return package;
         }
 
+        private static async Task<MediaInfo> AddMedia(int revisions)
+        {
+            var media = new MediaInfo { Vendor = "Vendor", SoftwareName = "Editor", Version = "1.0", Language = "EN" };
+            var source = Path.Combine(Shell.Environment.CentralPath, "setup.iso");
+            File.WriteAllText(source, "setup");
+            for (var i = 0; i < revisions; i++)
+            {
+                await Manager.MoveFilesTask(source, Manager.GetMediaFolder(media, source), null, CancellationToken.None);
+            }
+            return media;
+        }
+
+        /// <summary>
+        /// Queues the answer to the next file dialog (the framework's own window): the path is typed
+        /// into its file name box and Open is pressed.
+        /// </summary>
+        private static void AnswerFile(string path) => Shell.Answer<Form>(form =>
+        {
+            const BindingFlags flags = BindingFlags.NonPublic | BindingFlags.Instance;
+            var dialog = form.GetType().GetField("owner", flags).GetValue(form);
+            ((ComboBox)typeof(FileDialog).GetField("fileNameComboBox", flags).GetValue(dialog)).Text = path;
+            ((Button)typeof(FileDialog).GetField("openSaveButton", flags).GetValue(dialog)).PerformClick();
+        });
+
+        private static RadTreeNode Node(Guid id) =>
+            Shell.Nodes(Shell.Find<RadTreeView>(Shell.Form.MenuControl).First().Nodes).First(n => ((AMMenuItem)n.Tag).IdentificationKey == id.ToString());
+
         private static bool InTree(Guid id) =>
             Shell.Nodes(Shell.Find<RadTreeView>(Shell.Form.MenuControl).First().Nodes).Any(n => ((AMMenuItem)n.Tag).IdentificationKey == id.ToString());
+
+        private static T Named<T>(Control root, string name) where T : Control => (T)root.Controls.Find(name, true).Single();
 
         private static RadTextBox NameBox(Form dialog) => Shell.Find<RadTextBox>(dialog).First();
 
