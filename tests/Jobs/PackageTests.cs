@@ -292,6 +292,41 @@ namespace BraviDor.UI.Controls.Tests.Jobs
             Assert.True(File.Exists(Path.Combine(package.Path, "icon.png")));
         }
 
+        [Fact]
+        public void OpenedPackageShowsItsTabsUnderALock()
+        {
+            Shell.Reset();
+            var package = AddPackage("Editor");
+            Shell.Run(async () =>
+            {
+                await Shell.Controller.RefreshMenu();
+                await Shell.Open(package.Id.ToString());
+                var tabs = Shell.Find<RadPageView>().First();
+                Assert.Equal(new[] { "Package", "Active Directory", "Deployment", "Maintenance" }, tabs.Pages.Select(p => p.Text));
+                Assert.StartsWith("Locked for editing by you.", Shell.Form.BottomStatusStrip.Text);
+                tabs.SelectedPage = tabs.Pages.Single(p => p.Text == "Deployment");
+                await Shell.Until(() => Shell.Find<PluginPackageActionsView>().Any() && Shell.Find<PluginPackageSettingsView>().Any());
+            });
+            Assert.Empty(Shell.Seen);
+        }
+
+        [Fact]
+        public void EditedPropertiesAreSavedWithTheSaveButton()
+        {
+            Shell.Reset();
+            var package = AddPackage("Editor");
+            Shell.Run(async () =>
+            {
+                await Shell.Controller.RefreshMenu();
+                await Shell.Open(package.Id.ToString());
+                var properties = await Shown<CustomPackagePropertyView>("Properties");
+                Named<RadTextBox>(properties, "descriptionTextBox").Text = "Writes text";
+                Save();
+            });
+            Assert.Empty(Shell.Seen);
+            Assert.Equal("Writes text", Shell.Environment.Read().Environment.Packages.Single().Description);
+        }
+
         private static PackageCategory AddCategory(string name)
         {
             var category = new PackageCategory { Id = Guid.NewGuid(), Name = name };
@@ -332,6 +367,19 @@ namespace BraviDor.UI.Controls.Tests.Jobs
 
         private static RadTreeNode Node(Guid id) =>
             Shell.Nodes(Shell.Find<RadTreeView>(Shell.Form.MenuControl).First().Nodes).First(n => ((AMMenuItem)n.Tag).IdentificationKey == id.ToString());
+
+        /// <summary>
+        /// Selects the sub-tab with that text in the open package's Package tab and returns its view.
+        /// </summary>
+        private static async Task<T> Shown<T>(string tab) where T : Control
+        {
+            await Shell.Until(() => Shell.Find<RadPageView>().Count() > 1);
+            var tabs = Shell.Find<RadPageView>().ElementAt(1);
+            tabs.SelectedPage = tabs.Pages.Single(p => p.Text == tab);
+            return Shell.Find<T>(tabs.SelectedPage).Single();
+        }
+
+        private static void Save() => ((RadButton)Shell.Form.SaveControl).PerformClick();
 
         private static bool InTree(Guid id) =>
             Shell.Nodes(Shell.Find<RadTreeView>(Shell.Form.MenuControl).First().Nodes).Any(n => ((AMMenuItem)n.Tag).IdentificationKey == id.ToString());
