@@ -327,6 +327,64 @@ namespace BraviDor.UI.Controls.Tests.Jobs
             Assert.Equal("Writes text", Shell.Environment.Read().Environment.Packages.Single().Description);
         }
 
+        [Fact]
+        public void CustomSettingAddedInTheDialogIsStoredOnSave()
+        {
+            Shell.Reset();
+            var package = AddPackage("Editor");
+            Shell.Run(async () =>
+            {
+                await Shell.Controller.RefreshMenu();
+                await Shell.Open(package.Id.ToString());
+                var settings = await Shown<CustomPackageSettingsView>("Settings");
+                await Shell.Until(() => Named<RadButton>(settings, "buttonAdd").Enabled);
+                Shell.Answer<CustomPackageSettingsDialog>(d =>
+                {
+                    Named<RadTextBox>(d, "textBoxShortName").Text = "Port";
+                    Named<RadTextBox>(d, "textBoxLongName").Text = "Port number";
+                    Shell.Find<RadTextBox>(Named<Control>(d, "panelValue")).Single().Text = "8080";
+                    Click(d, "Add");
+                    Click(d, "Close");
+                });
+                Named<RadButton>(settings, "buttonAdd").PerformClick();
+                Save();
+            });
+            Assert.Empty(Shell.Seen);
+            var manager = Shell.Environment.Read();
+            manager.ReadPrivateVariables(package.Id);
+            var variable = manager.Environment.Packages.Single().PrivateVariables.Single();
+            Assert.Equal(("Port", "Port number", "8080"), (variable.Name, variable.FriendlyName, (string)variable.Value));
+        }
+
+        [Fact]
+        public void CustomSettingsEditedMadeGlobalOrRemovedAreStoredSoOnSave()
+        {
+            Shell.Reset();
+            var package = AddPackage("Editor");
+            var port = new Variable(package.Id, VariableScope.Private) { Name = "Port", FriendlyName = "Port", Type = typeof(string), Value = "80" };
+            var host = new Variable(package.Id, VariableScope.Private) { Name = "Host", FriendlyName = "Host", Type = typeof(string), Value = "a" };
+            Manager.SaveVariable(port);
+            Manager.SaveVariable(host);
+            Shell.Run(async () =>
+            {
+                await Shell.Controller.RefreshMenu();
+                await Shell.Open(package.Id.ToString());
+                var settings = await Shown<CustomPackageSettingsView>("Settings");
+                await Shell.Until(() => Shell.Find<PackageCustomSettingDecorator>(settings).Count() == 2);
+                var rows = Shell.Find<PackageCustomSettingDecorator>(settings).ToDictionary(r => r.VariableControl.Value.Name);
+                Shell.Answer<CustomPackageSettingsDialog>(d => { Named<RadTextBox>(d, "textBoxLongName").Text = "Port number"; Click(d, "Save"); });
+                Named<RadButton>(rows["Port"], "buttonEdit").PerformClick();
+                Named<RadCheckBox>(rows["Port"], "checkBoxGlobal").Checked = true;
+                Named<RadButton>(rows["Host"], "buttonDelete").PerformClick();
+                Save();
+            });
+            Assert.Empty(Shell.Seen);
+            var manager = Shell.Environment.Read();
+            manager.ReadPrivateVariables(package.Id);
+            Assert.Empty(manager.Environment.Packages.Single().PrivateVariables);
+            Assert.Equal("Port number", manager.Environment.Variables.Single(v => v.ParentId == package.Id).FriendlyName);
+        }
+
         private static PackageCategory AddCategory(string name)
         {
             var category = new PackageCategory { Id = Guid.NewGuid(), Name = name };
