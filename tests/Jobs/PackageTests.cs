@@ -385,6 +385,45 @@ namespace BraviDor.UI.Controls.Tests.Jobs
             Assert.Equal("Port number", manager.Environment.Variables.Single(v => v.ParentId == package.Id).FriendlyName);
         }
 
+        [Fact]
+        public void PluginSettingOverriddenForThePackageIsStoredWithIt()
+        {
+            Shell.Reset();
+            var package = AddPackage("Editor");
+            Shell.Run(async () =>
+            {
+                await Shell.Controller.RefreshMenu();
+                await Shell.Open(package.Id.ToString());
+                var settings = await PluginTab<PluginPackageSettingsView>("Deployment", "Settings");
+                var row = Shell.Find<PackageComponentSettingDecorator>(settings).Single();
+                Named<AMCheckBox>(row, "checkBoxConfigured").Checked = true;
+                Shell.Find<RadTextBox>(row.VariableControl).First().Text = "90";
+                Save();
+            });
+            Assert.Empty(Shell.Seen);
+            var overridden = Shell.Environment.Read().Environment.Packages.Single().OverriddenVariables.Single();
+            Assert.Equal("90", overridden.Value);
+        }
+
+        [Fact]
+        public void OverrideNoLongerConfiguredIsRemovedFromThePackage()
+        {
+            Shell.Reset();
+            var package = AddPackage("Editor");
+            var timeout = UIDataController.Controller.Environment.Variables.Single(v => v.Name == "InstallTimeout");
+            Manager.SaveOverride(new OverriddenVariable(timeout) { Scope = Scope.Package, ScopeElementId = package.Id, Value = "90" });
+            Shell.Run(async () =>
+            {
+                await Shell.Controller.RefreshMenu();
+                await Shell.Open(package.Id.ToString());
+                var settings = await PluginTab<PluginPackageSettingsView>("Deployment", "Settings");
+                Named<AMCheckBox>(Shell.Find<PackageComponentSettingDecorator>(settings).Single(), "checkBoxConfigured").Checked = false;
+                Save();
+            });
+            Assert.Empty(Shell.Seen);
+            Assert.Empty(Shell.Environment.Read().Environment.Packages.Single().OverriddenVariables);
+        }
+
         private static PackageCategory AddCategory(string name)
         {
             var category = new PackageCategory { Id = Guid.NewGuid(), Name = name };
@@ -435,6 +474,19 @@ namespace BraviDor.UI.Controls.Tests.Jobs
             var tabs = Shell.Find<RadPageView>().ElementAt(1);
             tabs.SelectedPage = tabs.Pages.Single(p => p.Text == tab);
             return Shell.Find<T>(tabs.SelectedPage).Single();
+        }
+
+        /// <summary>
+        /// Selects the open package's plugin tab and its sub-tab with those texts and returns its view.
+        /// </summary>
+        private static async Task<T> PluginTab<T>(string plugin, string tab) where T : Control
+        {
+            var tabs = Shell.Find<RadPageView>().First();
+            tabs.SelectedPage = tabs.Pages.Single(p => p.Text == plugin);
+            await Shell.Until(() => Shell.Find<RadPageView>(tabs.SelectedPage).Any());
+            var inner = Shell.Find<RadPageView>(tabs.SelectedPage).First();
+            inner.SelectedPage = inner.Pages.Single(p => p.Text == tab);
+            return Shell.Find<T>(inner.SelectedPage).Single();
         }
 
         private static void Save() => ((RadButton)Shell.Form.SaveControl).PerformClick();
