@@ -2,6 +2,7 @@ using System.Drawing;
 using System.Drawing.Imaging;
 using System.Reflection;
 using BraviDor.Data;
+using BraviDor.UI.Controls.ActionSetControls;
 using BraviDor.UI.Controls.AMDialogs;
 using BraviDor.UI.Data;
 using Telerik.WinControls.UI;
@@ -424,6 +425,97 @@ namespace BraviDor.UI.Controls.Tests.Jobs
             Assert.Empty(Shell.Environment.Read().Environment.Packages.Single().OverriddenVariables);
         }
 
+        [Fact]
+        public void ActionSetWithAnItemAddedInTheActionsTabIsStored()
+        {
+            Shell.Reset();
+            var package = AddPackage("Editor");
+            Shell.Run(async () =>
+            {
+                await Shell.Controller.RefreshMenu();
+                await Shell.Open(package.Id.ToString());
+                var actions = await PluginTab<ActionSetTreeView>("Deployment", "Actions");
+                var add = Named<RadDropDownButton>(actions, "dropDownButtonAdd");
+                add.Items.Single(i => i.Text == "Action Set").PerformClick();
+                add.Items.Single(i => i.Text == "Run command").PerformClick();
+                var item = Shell.Find<ActionItemView>(Shell.Find<PluginPackageActionsView>().Single()).Single();
+                Shell.Find<RadTextBox>(Shell.Find<VariableControls.AbstractVariableControl>(item).First()).First().Text = "setup.cmd";
+                Save();
+            });
+            Assert.Empty(Shell.Seen);
+            var manager = Shell.Environment.Read();
+            manager.ReadActionItems(package.Id);
+            var set = manager.Environment.Packages.Single().ActionSets.Single();
+            Assert.Equal("Default action set", set.Name);
+            var stored = set.ActionItems.Single();
+            Assert.Equal("Run command", stored.ActionItemTemplate.Name);
+            Assert.Contains(manager.Environment.GetVariables(null, null, null, stored), v => (string)v.Value == "setup.cmd");
+        }
+
+        [Fact]
+        public void ActionSetCopiedToAnotherPackageKeepsItsItemWhileTheOriginalsItemIsRemoved()
+        {
+            Shell.Reset();
+            var source = AddPackage("Editor");
+            var original = AddActionSet(source).ActionItems.Single().Id;
+            var target = AddPackage("Viewer");
+            Shell.Run(async () =>
+            {
+                await Shell.Controller.RefreshMenu();
+                await Shell.Open(source.Id.ToString());
+                var tree = Named<RadTreeView>(await PluginTab<ActionSetTreeView>("Deployment", "Actions"), "treeView");
+                tree.SelectedNode = tree.Nodes.Single();
+                ContextMenu(tree, "&Copy");
+                tree.SelectedNode = tree.Nodes.Single().Nodes.Single();
+                ContextMenu(tree, "&Remove");
+                Save();
+                await Shell.Open(target.Id.ToString());
+                tree = Named<RadTreeView>(await PluginTab<ActionSetTreeView>("Deployment", "Actions"), "treeView");
+                tree.SelectedNode = null;
+                ContextMenu(tree, "&Paste");
+                Save();
+            });
+            Assert.Empty(Shell.Seen);
+            var manager = Shell.Environment.Read();
+            manager.ReadActionItems(source.Id);
+            manager.ReadActionItems(target.Id);
+            var packages = manager.Environment.Packages;
+            Assert.Empty(packages.Single(p => p.Id == source.Id).ActionSets.Single().ActionItems);
+            var copy = packages.Single(p => p.Id == target.Id).ActionSets.Single();
+            Assert.Equal("Install", copy.Name);
+            Assert.NotEqual(original, copy.ActionItems.Single().Id);
+        }
+
+        [Fact]
+        public void ActionSetRenamedAndItemMovedUpAreStored()
+        {
+            Shell.Reset();
+            var package = AddPackage("Editor");
+            var set = AddActionSet(package);
+            var msi = UIDataController.Controller.Environment.ActionItemTemplates.Single(t => t.Name == "Install MSI").CreateInstance(package.Id);
+            msi.ActionSetId = set.Id;
+            msi.OrderNumber = 1;
+            Manager.AddActionItem(package.Id, msi);
+            Shell.Run(async () =>
+            {
+                await Shell.Controller.RefreshMenu();
+                await Shell.Open(package.Id.ToString());
+                var actions = await PluginTab<ActionSetTreeView>("Deployment", "Actions");
+                var tree = Named<RadTreeView>(actions, "treeView");
+                tree.SelectedNode = tree.Nodes.Single().Nodes.Last();
+                Named<RadButton>(actions, "buttonUp").PerformClick();
+                tree.SelectedNode = tree.Nodes.Single();
+                Shell.Find<RadTextBox>(Shell.Find<ActionSetView>().Single()).First().Text = "Setup";
+                Save();
+            });
+            Assert.Empty(Shell.Seen);
+            var manager = Shell.Environment.Read();
+            manager.ReadActionItems(package.Id);
+            var stored = manager.Environment.Packages.Single().ActionSets.Single();
+            Assert.Equal("Setup", stored.Name);
+            Assert.Equal(new[] { "Install MSI", "Run command" }, stored.ActionItems.OrderBy(i => i.OrderNumber).Select(i => i.ActionItemTemplate.Name));
+        }
+
         private static PackageCategory AddCategory(string name)
         {
             var category = new PackageCategory { Id = Guid.NewGuid(), Name = name };
@@ -490,6 +582,30 @@ namespace BraviDor.UI.Controls.Tests.Jobs
         }
 
         private static void Save() => ((RadButton)Shell.Form.SaveControl).PerformClick();
+
+        /// <summary>
+        /// Gives the package a set "Install" of the Deployment plugin with one "Run command" item.
+        /// </summary>
+        private static ActionSet AddActionSet(Package package)
+        {
+            var environment = UIDataController.Controller.Environment;
+            var set = new ActionSet { Id = Guid.NewGuid(), Name = "Install", PluginId = environment.Plugins.Single(p => p.Name == "Deployment").Id, Enabled = true };
+            package.ActionSets.Add(set);
+            Manager.EditPackage(package);
+            var item = environment.ActionItemTemplates.Single(t => t.Name == "Run command").CreateInstance(package.Id);
+            item.ActionSetId = set.Id;
+            Manager.AddActionItem(package.Id, item);
+            return set;
+        }
+
+        /// <summary>
+        /// Opens the tree's context menu, as a right click does, and clicks its entry with that text.
+        /// </summary>
+        private static void ContextMenu(RadTreeView tree, string entry)
+        {
+            tree.RadContextMenu.Show(tree, Point.Empty);
+            tree.RadContextMenu.Items.Single(i => i.Text == entry).PerformClick();
+        }
 
         private static bool InTree(Guid id) =>
             Shell.Nodes(Shell.Find<RadTreeView>(Shell.Form.MenuControl).First().Nodes).Any(n => ((AMMenuItem)n.Tag).IdentificationKey == id.ToString());
