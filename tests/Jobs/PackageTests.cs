@@ -81,6 +81,30 @@ namespace BraviDor.UI.Controls.Tests.Jobs
         }
 
         [Fact]
+        public void LayerArchiveIsRefusedAsAPackageImport()
+        {
+            Shell.Reset();
+            var layer = new Layer { Id = Guid.NewGuid(), Name = "Base" };
+            Manager.AddLayer(layer);
+            var archive = Path.Combine(Shell.Environment.CentralPath, "base.amlay");
+            Shell.Run(async () =>
+            {
+                await Manager.ExportAMData(layer, archive, CancellationToken.None, false, null);
+                await Shell.Open("PackagesRootMenu");
+                Shell.Answer<AMBrowseImportDialog>(async d =>
+                {
+                    Shell.Find<RadTextBox>(d).First().Text = archive;
+                    Click(d, "Import");
+                    await Shell.Until(() => Shell.Seen.Any());
+                    d.Close();
+                });
+                await Shell.ContextCommand("Import Package");
+            });
+            Assert.Equal(new[] { "Selected archive is not valid." }, Shell.Seen);
+            Assert.Empty(Shell.Environment.Read().Environment.Packages);
+        }
+
+        [Fact]
         public void RenamedPackageKeepsItsNewNameInTreeAndStore()
         {
             Shell.Reset();
@@ -487,7 +511,7 @@ namespace BraviDor.UI.Controls.Tests.Jobs
         }
 
         [Fact]
-        public void ActionSetRenamedAndItemMovedUpAreStored()
+        public void ActionSetRenamedFilteredAndItemMovedUpAreStored()
         {
             Shell.Reset();
             var package = AddPackage("Editor");
@@ -505,14 +529,17 @@ namespace BraviDor.UI.Controls.Tests.Jobs
                 tree.SelectedNode = tree.Nodes.Single().Nodes.Last();
                 Named<RadButton>(actions, "buttonUp").PerformClick();
                 tree.SelectedNode = tree.Nodes.Single();
-                Shell.Find<RadTextBox>(Shell.Find<ActionSetView>().Single()).First().Text = "Setup";
+                var setView = Shell.Find<ActionSetView>().Single();
+                Shell.Find<RadTextBox>(setView).First().Text = "Setup";
+                Shell.Answer<FilterExpressionBuilderDialog>(d => { d.Expression = "Domain = 'lab'"; Click(d, "OK"); });
+                Named<RadButton>(setView, "buttonFilter").PerformClick();
                 Save();
             });
             Assert.Empty(Shell.Seen);
             var manager = Shell.Environment.Read();
             manager.ReadActionItems(package.Id);
             var stored = manager.Environment.Packages.Single().ActionSets.Single();
-            Assert.Equal("Setup", stored.Name);
+            Assert.Equal(("Setup", "Domain = 'lab'"), (stored.Name, stored.FilterExpression));
             Assert.Equal(new[] { "Install MSI", "Run command" }, stored.ActionItems.OrderBy(i => i.OrderNumber).Select(i => i.ActionItemTemplate.Name));
         }
 
