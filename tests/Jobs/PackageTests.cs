@@ -344,7 +344,7 @@ namespace BraviDor.UI.Controls.Tests.Jobs
             {
                 await Shell.Controller.RefreshMenu();
                 await Shell.Open(package.Id.ToString());
-                var properties = await Shown<CustomPackagePropertyView>("Properties");
+                var properties = await Tab<CustomPackagePropertyView>("Package", "Properties");
                 Named<RadTextBox>(properties, "descriptionTextBox").Text = "Writes text";
                 Save();
             });
@@ -361,7 +361,7 @@ namespace BraviDor.UI.Controls.Tests.Jobs
             {
                 await Shell.Controller.RefreshMenu();
                 await Shell.Open(package.Id.ToString());
-                var settings = await Shown<CustomPackageSettingsView>("Settings");
+                var settings = await Tab<CustomPackageSettingsView>("Package", "Settings");
                 await Shell.Until(() => Named<RadButton>(settings, "buttonAdd").Enabled);
                 Shell.Answer<CustomPackageSettingsDialog>(d =>
                 {
@@ -394,7 +394,7 @@ namespace BraviDor.UI.Controls.Tests.Jobs
             {
                 await Shell.Controller.RefreshMenu();
                 await Shell.Open(package.Id.ToString());
-                var settings = await Shown<CustomPackageSettingsView>("Settings");
+                var settings = await Tab<CustomPackageSettingsView>("Package", "Settings");
                 await Shell.Until(() => Shell.Find<PackageCustomSettingDecorator>(settings).Count() == 2);
                 var rows = Shell.Find<PackageCustomSettingDecorator>(settings).ToDictionary(r => r.VariableControl.Value.Name);
                 Shell.Answer<CustomPackageSettingsDialog>(d => { Named<RadTextBox>(d, "textBoxLongName").Text = "Port number"; Click(d, "Save"); });
@@ -419,7 +419,7 @@ namespace BraviDor.UI.Controls.Tests.Jobs
             {
                 await Shell.Controller.RefreshMenu();
                 await Shell.Open(package.Id.ToString());
-                var settings = await PluginTab<PluginPackageSettingsView>("Deployment", "Settings");
+                var settings = await Tab<PluginPackageSettingsView>("Deployment", "Settings");
                 var row = Shell.Find<PackageComponentSettingDecorator>(settings).Single();
                 Named<AMCheckBox>(row, "checkBoxConfigured").Checked = true;
                 Shell.Find<RadTextBox>(row.VariableControl).First().Text = "90";
@@ -441,7 +441,7 @@ namespace BraviDor.UI.Controls.Tests.Jobs
             {
                 await Shell.Controller.RefreshMenu();
                 await Shell.Open(package.Id.ToString());
-                var settings = await PluginTab<PluginPackageSettingsView>("Deployment", "Settings");
+                var settings = await Tab<PluginPackageSettingsView>("Deployment", "Settings");
                 Named<AMCheckBox>(Shell.Find<PackageComponentSettingDecorator>(settings).Single(), "checkBoxConfigured").Checked = false;
                 Save();
             });
@@ -458,7 +458,7 @@ namespace BraviDor.UI.Controls.Tests.Jobs
             {
                 await Shell.Controller.RefreshMenu();
                 await Shell.Open(package.Id.ToString());
-                var actions = await PluginTab<ActionSetTreeView>("Deployment", "Actions");
+                var actions = await Tab<ActionSetTreeView>("Deployment", "Actions");
                 var add = Named<RadDropDownButton>(actions, "dropDownButtonAdd");
                 add.Items.Single(i => i.Text == "Action Set").PerformClick();
                 add.Items.Single(i => i.Text == "Run command").PerformClick();
@@ -487,14 +487,14 @@ namespace BraviDor.UI.Controls.Tests.Jobs
             {
                 await Shell.Controller.RefreshMenu();
                 await Shell.Open(source.Id.ToString());
-                var tree = Named<RadTreeView>(await PluginTab<ActionSetTreeView>("Deployment", "Actions"), "treeView");
+                var tree = Named<RadTreeView>(await Tab<ActionSetTreeView>("Deployment", "Actions"), "treeView");
                 tree.SelectedNode = tree.Nodes.Single();
                 ContextMenu(tree, "&Copy");
                 tree.SelectedNode = tree.Nodes.Single().Nodes.Single();
                 ContextMenu(tree, "&Remove");
                 Save();
                 await Shell.Open(target.Id.ToString());
-                tree = Named<RadTreeView>(await PluginTab<ActionSetTreeView>("Deployment", "Actions"), "treeView");
+                tree = Named<RadTreeView>(await Tab<ActionSetTreeView>("Deployment", "Actions"), "treeView");
                 tree.SelectedNode = null;
                 ContextMenu(tree, "&Paste");
                 Save();
@@ -524,7 +524,7 @@ namespace BraviDor.UI.Controls.Tests.Jobs
             {
                 await Shell.Controller.RefreshMenu();
                 await Shell.Open(package.Id.ToString());
-                var actions = await PluginTab<ActionSetTreeView>("Deployment", "Actions");
+                var actions = await Tab<ActionSetTreeView>("Deployment", "Actions");
                 var tree = Named<RadTreeView>(actions, "treeView");
                 tree.SelectedNode = tree.Nodes.Single().Nodes.Last();
                 Named<RadButton>(actions, "buttonUp").PerformClick();
@@ -585,23 +585,12 @@ namespace BraviDor.UI.Controls.Tests.Jobs
             Shell.Nodes(Shell.Find<RadTreeView>(Shell.Form.MenuControl).First().Nodes).First(n => ((AMMenuItem)n.Tag).IdentificationKey == id.ToString());
 
         /// <summary>
-        /// Selects the sub-tab with that text in the open package's Package tab and returns its view.
+        /// Selects the open package's tab and its sub-tab with those texts and returns its view.
         /// </summary>
-        private static async Task<T> Shown<T>(string tab) where T : Control
-        {
-            await Shell.Until(() => Shell.Find<RadPageView>().Count() > 1);
-            var tabs = Shell.Find<RadPageView>().ElementAt(1);
-            tabs.SelectedPage = tabs.Pages.Single(p => p.Text == tab);
-            return Shell.Find<T>(tabs.SelectedPage).Single();
-        }
-
-        /// <summary>
-        /// Selects the open package's plugin tab and its sub-tab with those texts and returns its view.
-        /// </summary>
-        private static async Task<T> PluginTab<T>(string plugin, string tab) where T : Control
+        private static async Task<T> Tab<T>(string page, string tab) where T : Control
         {
             var tabs = Shell.Find<RadPageView>().First();
-            tabs.SelectedPage = tabs.Pages.Single(p => p.Text == plugin);
+            tabs.SelectedPage = tabs.Pages.Single(p => p.Text == page);
             await Shell.Until(() => Shell.Find<RadPageView>(tabs.SelectedPage).Any());
             var inner = Shell.Find<RadPageView>(tabs.SelectedPage).First();
             inner.SelectedPage = inner.Pages.Single(p => p.Text == tab);
