@@ -283,7 +283,9 @@ namespace Telerik.WinControls.UI
             try
             {
                 var index = _element.SelectedIndex;
-                if (_comboBox.Items.Count != _element.Items.Count)
+                // While the items change, the element's index may still point past them; the
+                // selection change that follows shows the index it settles on.
+                if (_comboBox.Items.Count != _element.Items.Count || index >= _comboBox.Items.Count)
                 {
                     return;
                 }
