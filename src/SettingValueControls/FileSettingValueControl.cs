@@ -114,9 +114,9 @@ public partial class FileSettingValueControl : UserControl, IValueControl
                 openFileDialog.InitialDirectory = valueFolderPath;
 
                 textBoxValue.TextChanged -= TextBoxValueTextChanged;
-                // The prefix is cut by length and leading backslashes are trimmed, so with media
+                // The prefix is cut by length and leading backslashes (or slashes) are trimmed, so with media
                 // folder C:\M and value C:\M\a\b.txt the box shows a\b.txt.
-                textBoxValue.Text = valueFolderPath.Remove(0, _packageMediaRevisionPath.Count()).TrimStart('\\');
+                textBoxValue.Text = valueFolderPath.Remove(0, _packageMediaRevisionPath.Count()).TrimStart('\\', '/');
                 textBoxValue.TextChanged += TextBoxValueTextChanged;
             }
         }
@@ -171,7 +171,7 @@ public partial class FileSettingValueControl : UserControl, IValueControl
         if(_mediaRevisionSet && !string.IsNullOrEmpty(fullPath) && path.ToLower().Contains(_packageMediaRevisionPath.ToLower()))
         {
             textBoxValue.TextChanged -= TextBoxValueTextChanged;
-            textBoxValue.Text = fullPath.Remove(0, _packageMediaRevisionPath.Count()).TrimStart('\\');
+            textBoxValue.Text = fullPath.Remove(0, _packageMediaRevisionPath.Count()).TrimStart('\\', '/');
             textBoxValue.TextChanged += TextBoxValueTextChanged;
             return;
         }
@@ -191,7 +191,7 @@ public partial class FileSettingValueControl : UserControl, IValueControl
             
             if(_mediaRevisionSet && !string.IsNullOrEmpty(fullPath) && textBoxValue.Text.ToLower().Contains(_packageMediaRevisionPath.ToLower()))
             {
-                return fullPath.Remove(0, _packageMediaRevisionPath.Count()).TrimStart('\\');
+                return fullPath.Remove(0, _packageMediaRevisionPath.Count()).TrimStart('\\', '/');
             }
         }
         

@@ -92,8 +92,8 @@ namespace BraviDor.UI.Controls.SettingValueControls
 					// Strips the revision prefix by length, not by position: this assumes the
 					// match found by Contains starts at index 0. Example: revision "C:\Media\R1"
 					// (11 chars) and path "C:\Media\R1\Tools" give "Tools" once the leading
-					// backslash is trimmed.
-					textBoxValue.Text = path.Remove(0, _packageMediaRevisionPath.Count()).TrimStart('\\');
+					// backslash (or slash) is trimmed.
+					textBoxValue.Text = path.Remove(0, _packageMediaRevisionPath.Count()).TrimStart('\\', '/');
 					textBoxValue.TextChanged+=TextBoxValueTextChanged;
 				}
 			}
@@ -142,7 +142,7 @@ namespace BraviDor.UI.Controls.SettingValueControls
 				path.ToLower().Contains(_packageMediaRevisionPath.ToLower()))
 			{
 				var relativePath =
-						expandedPath.Remove(0, _packageMediaRevisionPath.Count()).TrimStart('\\');
+						expandedPath.Remove(0, _packageMediaRevisionPath.Count()).TrimStart('\\', '/');
 				textBoxValue.TextChanged-=TextBoxValueTextChanged;
 				textBoxValue.Text = relativePath;
 				textBoxValue.TextChanged+=TextBoxValueTextChanged;
@@ -161,7 +161,7 @@ namespace BraviDor.UI.Controls.SettingValueControls
 			if (_mediaRevisionSet && !String.IsNullOrEmpty(expandedPath) &&
 				textBoxValue.Text.ToLower().Contains(_packageMediaRevisionPath.ToLower()))
 			{
-				return expandedPath.Remove(0, _packageMediaRevisionPath.Count()).TrimStart('\\');
+				return expandedPath.Remove(0, _packageMediaRevisionPath.Count()).TrimStart('\\', '/');
 			}
 			return textBoxValue.Text;
 		}

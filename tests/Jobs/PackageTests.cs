@@ -557,7 +557,7 @@ namespace BraviDor.UI.Controls.Tests.Jobs
             return package;
         }
 
-        private static async Task<MediaInfo> AddMedia(int revisions)
+        internal static async Task<MediaInfo> AddMedia(int revisions)
         {
             var media = new MediaInfo { Vendor = "Vendor", SoftwareName = "Editor", Version = "1.0", Language = "EN" };
             var source = Path.Combine(Shell.Environment.CentralPath, "setup.iso");
@@ -571,12 +571,13 @@ namespace BraviDor.UI.Controls.Tests.Jobs
 
         /// <summary>
         /// Queues the answer to the next file dialog (the framework's own window): the path is typed
-        /// into its file name box and Open is pressed.
+        /// into its file name box and Open is pressed; <paramref name="seen"/> gets the dialog first.
         /// </summary>
-        private static void AnswerFile(string path) => Shell.Answer<Form>(form =>
+        internal static void AnswerFile(string path, Action<FileDialog> seen = null) => Shell.Answer<Form>(form =>
         {
             const BindingFlags flags = BindingFlags.NonPublic | BindingFlags.Instance;
-            var dialog = form.GetType().GetField("owner", flags).GetValue(form);
+            var dialog = (FileDialog)form.GetType().GetField("owner", flags).GetValue(form);
+            seen?.Invoke(dialog);
             ((ComboBox)typeof(FileDialog).GetField("fileNameComboBox", flags).GetValue(dialog)).Text = path;
             ((Button)typeof(FileDialog).GetField("openSaveButton", flags).GetValue(dialog)).PerformClick();
         });
@@ -587,7 +588,7 @@ namespace BraviDor.UI.Controls.Tests.Jobs
         /// <summary>
         /// Selects the open package's tab and its sub-tab with those texts and returns its view.
         /// </summary>
-        private static async Task<T> Tab<T>(string page, string tab) where T : Control
+        internal static async Task<T> Tab<T>(string page, string tab) where T : Control
         {
             var tabs = Shell.Find<RadPageView>().First();
             tabs.SelectedPage = tabs.Pages.Single(p => p.Text == page);
@@ -597,7 +598,7 @@ namespace BraviDor.UI.Controls.Tests.Jobs
             return Shell.Find<T>(inner.SelectedPage).Single();
         }
 
-        private static void Save() => ((RadButton)Shell.Form.SaveControl).PerformClick();
+        internal static void Save() => ((RadButton)Shell.Form.SaveControl).PerformClick();
 
         /// <summary>
         /// Gives the package a set "Install" of the Deployment plugin with one "Run command" item.
@@ -626,11 +627,11 @@ namespace BraviDor.UI.Controls.Tests.Jobs
         private static bool InTree(Guid id) =>
             Shell.Nodes(Shell.Find<RadTreeView>(Shell.Form.MenuControl).First().Nodes).Any(n => ((AMMenuItem)n.Tag).IdentificationKey == id.ToString());
 
-        private static T Named<T>(Control root, string name) where T : Control => (T)root.Controls.Find(name, true).Single();
+        internal static T Named<T>(Control root, string name) where T : Control => (T)root.Controls.Find(name, true).Single();
 
         private static RadTextBox NameBox(Form dialog) => Shell.Find<RadTextBox>(dialog).First();
 
-        private static void Click(Form dialog, string button) => Shell.Find<RadButton>(dialog).First(b => b.Text == button).PerformClick();
+        internal static void Click(Form dialog, string button) => Shell.Find<RadButton>(dialog).First(b => b.Text == button).PerformClick();
 
         private static void Pick(Form dialog, string node)
         {

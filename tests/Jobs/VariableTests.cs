@@ -4,6 +4,7 @@ using BraviDor.UI.Controls.VariableControls;
 using BraviDor.UI.Data;
 using Telerik.WinControls.UI;
 using Xunit;
+using static BraviDor.UI.Controls.Tests.Jobs.PackageTests;
 using File = BraviDor.Data.Types.File;
 
 namespace BraviDor.UI.Controls.Tests.Jobs
@@ -60,11 +61,101 @@ namespace BraviDor.UI.Controls.Tests.Jobs
             Assert.Equal("other", ((AMPassword)stored[6].Value).Password);
         }
 
+        [Fact]
+        public void TypingTwoPercentSignsInsertsAPickedVariable()
+        {
+            Shell.Reset();
+            var package = AddPackage();
+            AddVariable(package, "Setup", "run ");
+            AddVariable(package, "Port", "80");
+            List<string> offered = null;
+            Shell.Run(async () =>
+            {
+                var box = Shell.Find<RadTextBox>((await Rows(package))[0]).First();
+                Shell.Answer<AMDialogs.VariableBrowserDialog>(d =>
+                {
+                    var list = Shell.Find<RadListView>(d).Single();
+                    offered = list.Items.Select(i => (string)i.Key).ToList();
+                    list.SelectedItem = list.Items.Single(i => (string)i.Key == "Port");
+                    Click(d, "Select");
+                });
+                box.SelectionStart = box.Text.Length;
+                box.AppendText("%%");
+                Assert.Equal("run %Port%", box.Text);
+                Save();
+            });
+            Assert.Equal(new[] { "Port" }, offered);
+            Assert.Equal("run %Port%", Stored(package)[0].Value);
+        }
+
+        [Fact]
+        public void FileBrowsedInThePackagesMediaIsStoredRelativeToIt()
+        {
+            Shell.Reset();
+            var package = AddPackage();
+            AddVariable(package, "Setup", new File());
+            string shownFrom = null;
+            string revision = null;
+            Shell.Run(async () =>
+            {
+                var media = await AddMedia(1);
+                package.MediaRevision = new MediaRevision(media.Id, 1);
+                Manager.EditPackage(package);
+                revision = Manager.GetPackageMediaRevisionPath(package.MediaRevision);
+                var row = (await Rows(package))[0];
+                AnswerFile(Path.Combine(revision, "setup.iso"), dialog => shownFrom = dialog.InitialDirectory);
+                Named<RadButton>(row, "buttonBrowse").PerformClick();
+                Assert.Equal("setup.iso", Named<RadTextBox>(row, "textBoxValue").Text);
+                Save();
+                Named<RadButton>(row, "buttonFile").PerformClick();
+            });
+            Assert.Equal(revision, shownFrom);
+            Assert.Equal("setup.iso", ((File)Stored(package)[0].Value).Path);
+            Assert.Empty(Shell.Seen);
+        }
+
+        [Fact]
+        public void FolderValueOpensInExplorer()
+        {
+            Shell.Reset();
+            var package = AddPackage();
+            AddVariable(package, "Tools", new Folder { Path = Shell.Environment.CentralPath });
+            var path = System.Environment.GetEnvironmentVariable("PATH");
+            System.Environment.SetEnvironmentVariable("PATH", StandIns() + Path.PathSeparator + path);
+            try
+            {
+                Shell.Run(async () => Named<RadButton>((await Rows(package))[0], "buttonFolder").PerformClick());
+            }
+            finally
+            {
+                System.Environment.SetEnvironmentVariable("PATH", path);
+            }
+            Assert.Empty(Shell.Seen);
+        }
+
         private static Package AddPackage()
         {
             var package = new Package { Id = Guid.NewGuid(), Name = "Editor" };
             Manager.AddPackage(package);
             return package;
+        }
+
+        /// <summary>
+        /// The folder of the Windows programs' stand-ins (stubs/bin), which the start command puts
+        /// first on PATH.
+        /// </summary>
+        private static string StandIns()
+        {
+            var folder = new DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory);
+            while (!Directory.Exists(Path.Combine(folder.FullName, "stubs", "bin"))) folder = folder.Parent;
+            return Path.Combine(folder.FullName, "stubs", "bin");
+        }
+
+        private static Variable AddVariable(Package package, string name, object value)
+        {
+            var variable = new Variable(package.Id, VariableScope.Private) { Name = name, FriendlyName = name, Type = value.GetType(), Value = value, DisplayOrderNumber = package.PrivateVariables.Count + 1 };
+            Manager.SaveVariable(variable);
+            return variable;
         }
 
         /// <summary>
@@ -74,12 +165,7 @@ namespace BraviDor.UI.Controls.Tests.Jobs
         {
             await Shell.Controller.RefreshEnvironment();
             await Shell.Open(package.Id.ToString());
-            var tabs = Shell.Find<RadPageView>().First();
-            tabs.SelectedPage = tabs.Pages.Single(p => p.Text == "Package");
-            await Shell.Until(() => Shell.Find<RadPageView>(tabs.SelectedPage).Any());
-            var inner = Shell.Find<RadPageView>(tabs.SelectedPage).First();
-            inner.SelectedPage = inner.Pages.Single(p => p.Text == "Settings");
-            var view = Shell.Find<CustomPackageSettingsView>(inner.SelectedPage).Single();
+            var view = await Tab<CustomPackageSettingsView>("Package", "Settings");
             await Shell.Until(() => Shell.Find<PackageCustomSettingDecorator>(view).Any());
             return Shell.Find<PackageCustomSettingDecorator>(view).OrderBy(r => r.VariableControl.Value.DisplayOrderNumber).ToList();
         }
@@ -94,10 +180,5 @@ namespace BraviDor.UI.Controls.Tests.Jobs
             return manager.Environment.Packages.Single(p => p.Id == package.Id).PrivateVariables.OrderBy(v => v.DisplayOrderNumber).ToList();
         }
 
-        private static T Named<T>(Control root, string name) where T : Control => (T)root.Controls.Find(name, true).Single();
-
-        private static void Click(Form dialog, string button) => Shell.Find<RadButton>(dialog).First(b => b.Text == button).PerformClick();
-
-        private static void Save() => ((RadButton)Shell.Form.SaveControl).PerformClick();
     }
 }
