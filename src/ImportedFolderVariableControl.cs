@@ -47,7 +47,7 @@ public partial class ImportedFolderVariableControl : VariableControls.AbstractVa
 		Value.Value = UIDataController.Controller.Manager.ImportFolder(newFilePath, ((ImportedFileSystemObject)(ImportedFolder)Value.Value).PackageGuid);
 		// Reassigning Value reruns the setter to rebind the editor and baseline to the new import.
 		Value = Value;
-		System.IO.File.Delete(newFilePath);
+		System.IO.Directory.Delete(newFilePath, true);
 	}
 
 	public override void UndoOverride()
@@ -56,7 +56,7 @@ public partial class ImportedFolderVariableControl : VariableControls.AbstractVa
 		if (AMMessageBox.ShowConfirmationMessage("Removing override will remove the associated file. Do you wish to keep the file?", MessageBoxButtons.YesNo) != DialogResult.Yes)
 		{
 			string importedFolderPath = UIDataController.Controller.Environment.GetImportedFolderPath((ImportedFolder)Value.Value);
-			System.IO.File.Delete(importedFolderPath);
+			System.IO.Directory.Delete(importedFolderPath, true);
 		}
 	}
 

@@ -133,6 +133,75 @@ namespace BraviDor.UI.Controls.Tests.Jobs
             Assert.Empty(Shell.Seen);
         }
 
+        [Fact]
+        public void FileImportedIntoThePackageIsStoredAndRemovedWithIt()
+        {
+            Shell.Reset();
+            var package = AddPackage();
+            AddVariable(package, "Installer", new ImportedFile());
+            var source = Path.Combine(Shell.Environment.CentralPath, "setup.msi");
+            System.IO.File.WriteAllText(source, "msi");
+            string imported = null;
+            Shell.Run(async () =>
+            {
+                var row = (await Rows(package))[0];
+                AnswerFile(source);
+                Named<RadButton>(row, "buttonBrowse").PerformClick();
+                Save();
+                imported = UIDataController.Controller.Environment.GetImportedFilePath((ImportedFile)row.VariableControl.Value.Value);
+                Assert.Equal("msi", System.IO.File.ReadAllText(imported));
+                Shell.AnswerMessage(DialogResult.Yes);
+                Named<RadButton>(row, "buttonRemove").PerformClick();
+                Save();
+            });
+            Assert.False(System.IO.File.Exists(imported));
+            Assert.Equal(Guid.Empty, ((ImportedFile)Stored(package)[0].Value).Id);
+            Assert.Single(Shell.Seen);
+        }
+
+        [Fact]
+        public void ImportedFolderOverriddenForACollectionGetsItsOwnCopyWhichGoesWithAnUnsavedOverride()
+        {
+            Shell.Reset();
+            var package = AddPackage();
+            var source = Directory.CreateDirectory(Path.Combine(Shell.Environment.CentralPath, "tools")).FullName;
+            System.IO.File.WriteAllText(Path.Combine(source, "tool.cmd"), "tool");
+            Manager.SaveVariable(new Variable(package.Id, VariableScope.Global)
+            {
+                Name = "Tools", FriendlyName = "Tools", Type = typeof(ImportedFolder), Value = Manager.ImportFolder(source, package.Id), OverrideRules = { Scope.Collection }
+            });
+            var collection = new Collection { Id = Guid.NewGuid(), Name = "Office", EventMapId = UIDataController.Controller.Environment.EventMap.First().Id };
+            collection.Packages.Add(new CollectionPackage(package, 1));
+            Manager.AddCollection(collection);
+            string copy = null;
+            Shell.Run(async () =>
+            {
+                await Shell.Controller.RefreshEnvironment();
+                await Shell.Open(collection.Id.ToString());
+                var tabs = Shell.Find<RadPageView>().First();
+                tabs.SelectedPage = tabs.Pages.Single(p => p.Text == "Package Settings");
+                var packages = Named<RadListView>(tabs.SelectedPage, "listViewPackages");
+                await Shell.Until(() => packages.Items.Count == 1);
+                packages.SelectedItem = packages.Items.Single();
+                await Shell.Until(() => Shell.Find<CollectionComponentSettingDecorator>(tabs.SelectedPage).Any());
+                var row = Shell.Find<CollectionComponentSettingDecorator>(tabs.SelectedPage).Single();
+                var configured = Named<RadCheckBox>(row, "checkBoxConfigured");
+                configured.Checked = true;
+                copy = UIDataController.Controller.Environment.GetImportedFolderPath((ImportedFolder)row.VariableControl.Value.Value);
+                Assert.True(System.IO.File.Exists(Path.Combine(copy, "tool.cmd")));
+                Shell.AnswerMessage(DialogResult.No);
+                configured.Checked = false;
+                Assert.False(Directory.Exists(copy));
+                configured.Checked = true;
+                Save();
+                copy = UIDataController.Controller.Environment.GetImportedFolderPath((ImportedFolder)row.VariableControl.Value.Value);
+            });
+            Assert.Single(Shell.Seen);
+            var overridden = Shell.Environment.Read().Environment.Collections.Single().OverriddenVariables.Single();
+            Assert.Equal(copy, UIDataController.Controller.Environment.GetImportedFolderPath((ImportedFolder)overridden.Value));
+            Assert.True(System.IO.File.Exists(Path.Combine(copy, "tool.cmd")));
+        }
+
         private static Package AddPackage()
         {
             var package = new Package { Id = Guid.NewGuid(), Name = "Editor" };
