@@ -578,8 +578,13 @@ namespace BraviDor.UI.Controls.Tests.Jobs
             const BindingFlags flags = BindingFlags.NonPublic | BindingFlags.Instance;
             var dialog = (FileDialog)form.GetType().GetField("owner", flags).GetValue(form);
             seen?.Invoke(dialog);
-            ((ComboBox)typeof(FileDialog).GetField("fileNameComboBox", flags).GetValue(dialog)).Text = path;
-            ((Button)typeof(FileDialog).GetField("openSaveButton", flags).GetValue(dialog)).PerformClick();
+            var name = (ComboBox)typeof(FileDialog).GetField("fileNameComboBox", flags).GetValue(dialog);
+            var open = (Button)typeof(FileDialog).GetField("openSaveButton", flags).GetValue(dialog);
+            // The folder first (the dialog may stand in a folder that no longer exists), then the file.
+            name.Text = Path.GetDirectoryName(path);
+            open.PerformClick();
+            name.Text = path;
+            open.PerformClick();
         });
 
         private static RadTreeNode Node(Guid id) =>

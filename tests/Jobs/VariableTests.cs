@@ -202,6 +202,117 @@ namespace BraviDor.UI.Controls.Tests.Jobs
             Assert.True(System.IO.File.Exists(Path.Combine(copy, "tool.cmd")));
         }
 
+        [Fact]
+        public void DirectoryObjectPickedIsStored()
+        {
+            Shell.Reset();
+            var package = AddPackage();
+            AddVariable(package, "Server", new ActiveDirectoryObject { Types = BraviDor.Data.Plugins.ActiveDirectory.ObjectTypes.Computers });
+            string title = null;
+            Shell.Run(async () =>
+            {
+                var row = (await Rows(package))[0];
+                Shell.Answer<Form>(picker =>
+                {
+                    title = picker.Text;
+                    Shell.Find<TextBox>(picker).Single().Text = "LAB\\pc2";
+                    Shell.Find<Button>(picker).Single(b => b.Text == "OK").PerformClick();
+                });
+                Named<RadButton>(row, "buttonBrowse").PerformClick();
+                Assert.Equal("LAB\\pc2", Named<RadTextBox>(row, "textBoxValue").Text);
+                Save();
+            });
+            Assert.Equal("Select Computers", title);
+            Assert.Equal("LAB\\pc2", ((ActiveDirectoryObject)Stored(package)[0].Value).GetName());
+        }
+
+        [Fact]
+        public void FilteredValuesAreRefusedWithoutALicence()
+        {
+            Shell.Reset();
+            var package = AddPackage();
+            AddVariable(package, "Port", "80");
+            Shell.Run(async () => Named<RadButton>((await Rows(package))[0], "buttonFilters").PerformClick());
+            Assert.Equal(new[] { "You are not licensed to use this feature." }, Shell.Seen);
+            Assert.Empty(Stored(package)[0].VariableFilters);
+        }
+
+        [Fact]
+        public void ItemsAddedToAndRemovedFromAnEditableListAreStored()
+        {
+            Shell.Reset();
+            var package = AddPackage();
+            AddVariable(package, "Servers", new EditableList<string> { Items = { "a" } });
+            Shell.Run(async () =>
+            {
+                var row = (await Rows(package))[0];
+                Shell.Answer<AMTextInputDialog>(d => { Shell.Find<RadTextBox>(d).Single().Text = "b"; Click(d, "OK"); });
+                Named<RadButton>(row, "addButton").PerformClick();
+                var list = Named<RadListView>(row, "radListView");
+                list.SelectedItem = list.Items.Single(i => (string)i.DataBoundItem == "a");
+                Shell.AnswerMessage(DialogResult.Yes);
+                Named<RadButton>(row, "removeButton").PerformClick();
+                Save();
+            });
+            Assert.Equal(new[] { "b" }, ((EditableList<string>)Stored(package)[0].Value).Items);
+        }
+
+        [Fact]
+        public void TargetAddedInTheTargetDialogJoinsTheTargetList()
+        {
+            // A target list has no editor of its own in a settings row (nor a save): it is edited
+            // in the setting's edit dialog.
+            Shell.Reset();
+            var package = AddPackage();
+            AddVariable(package, "Shortcuts", new EditableList<Target>());
+            Target target = null;
+            Shell.Run(async () =>
+            {
+                var row = (await Rows(package))[0];
+                Shell.Answer<CustomPackageSettingsDialog>(edit =>
+                {
+                    Shell.Answer<AMTargetDialog>(d =>
+                    {
+                        Named<RadTextBox>(d, "nameTextBox").Text = "Editor";
+                        Named<RadTextBox>(Named<Control>(d, "targetFileSettingValueControl1"), "textBoxValue").Text = "/opt/editor/editor.exe";
+                        Click(d, "OK");
+                    });
+                    // The target dialog opens after this answer returns, so that it is answered too.
+                    edit.BeginInvoke(new Action(() =>
+                    {
+                        Named<RadButton>(edit, "addButton").PerformClick();
+                        Click(edit, "Save");
+                    }));
+                });
+                Named<RadButton>(row, "buttonEdit").PerformClick();
+                target = ((EditableList<Target>)row.VariableControl.Value.Value).Items.Single();
+            });
+            Assert.Empty(Shell.Seen);
+            Assert.Equal(("Editor", "/opt/editor/editor.exe"), (target.Name, target.TargetFile.Path));
+        }
+
+        [Fact]
+        public void TableRowsAreAddedButNotUnderAPropertyNameItHasAlready()
+        {
+            Shell.Reset();
+            var package = AddPackage();
+            AddVariable(package, "Properties", new Table { Items = { { "Port", "80" } } });
+            Shell.Run(async () =>
+            {
+                var grid = Named<RadGridView>((await Rows(package))[0], "radGridViewItems");
+                var newRow = grid.MasterView.TableAddNewRow;
+                newRow.Cells[0].Value = "port";
+                newRow.EndAddNewRow();
+                newRow.Cells[0].Value = "Host";
+                newRow.Cells[1].Value = "lab";
+                newRow.EndAddNewRow();
+                Save();
+            });
+            Assert.Equal(new[] { "Table already contains property \"port\"." }, Shell.Seen.Distinct());
+            var stored = ((Table)Stored(package)[0].Value).Items;
+            Assert.Equal(new[] { "Port=80", "Host=lab" }, stored.Select(i => i.Key + "=" + i.Value));
+        }
+
         private static Package AddPackage()
         {
             var package = new Package { Id = Guid.NewGuid(), Name = "Editor" };

@@ -5,7 +5,9 @@ namespace BraviDor.Data.Types
     /// <summary>
     /// Value of a "file" setting: a path (it may hold %VARIABLES%) and the filter offered by the
     /// file dialog.
+    /// Serializable, as the designer stores an empty one in a form's resources.
     /// </summary>
+    [Serializable]
     public class File : ICloneable
     {
         public Guid Id { get; set; }

@@ -4,7 +4,9 @@ namespace BraviDor.Data.Types
 {
     /// <summary>
     /// Value of a "folder" setting: a path that may hold %VARIABLES%.
+    /// Serializable, as the designer stores an empty one in a form's resources.
     /// </summary>
+    [Serializable]
     public class Folder : ICloneable
     {
         public Guid Id { get; set; }
