@@ -246,6 +246,29 @@ namespace BraviDor.UI.Controls.Tests.Jobs
         }
 
         [Fact]
+        public void AssignMediaFromThePackageViewWithUnsavedEditsStopsAtTheLicenceCheck()
+        {
+            Shell.Reset();
+            var package = AddPackage("Editor");
+            Shell.Run(async () =>
+            {
+                await Shell.Controller.RefreshMenu();
+                await Shell.Open(package.Id.ToString());
+                var properties = await Tab<CustomPackagePropertyView>("Package", "Properties");
+                Named<RadTextBox>(properties, "descriptionTextBox").Text = "Writes text";
+                Shell.AnswerMessage(DialogResult.Yes);
+                Shell.Action("Assign Media");
+                await Shell.Until(() => Shell.Seen.Count == 2);
+                await Task.Delay(500);
+                Assert.Equal("Writes text", Named<RadTextBox>(properties, "descriptionTextBox").Text);
+            });
+            Assert.Equal(2, Shell.Seen.Count);
+            Assert.Equal("Do you want to save changes?", Shell.Seen[0]);
+            Assert.Contains("licen", Shell.Seen[1]);
+            Assert.Equal("", Shell.Environment.Read().Environment.Packages.Single().Description);
+        }
+
+        [Fact]
         public void ImportedMediaIsAssignedToThePackage()
         {
             Shell.Reset();

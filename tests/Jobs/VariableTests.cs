@@ -51,6 +51,7 @@ namespace BraviDor.UI.Controls.Tests.Jobs
                 Named<RadRadioButton>(rows[1], "radioButtonFalse").IsChecked = true;
                 Named<RadTextBox>(rows[5], "textBoxUserValue").Text = "LAB\\deploy";
                 Shell.Find<RadTextBox>(rows[6]).First().Text = "other";
+                Shell.Find<RadDropDownList>(rows[4]).Single().SelectedIndex = 1;
                 Save();
             });
             Assert.Empty(Shell.Seen);
@@ -59,6 +60,7 @@ namespace BraviDor.UI.Controls.Tests.Jobs
             Assert.Equal(false, stored[1].Value);
             Assert.Equal(("LAB\\deploy", "secret"), (((Credentials)stored[5].Value).UserName, ((Credentials)stored[5].Value).Password));
             Assert.Equal("other", ((AMPassword)stored[6].Value).Password);
+            Assert.Equal("b", ((BraviDor.Data.Types.List)stored[4].Value).Value);
         }
 
         [Fact]
