@@ -1,4 +1,5 @@
 using System.Collections.Concurrent;
+using System.Reflection;
 using System.Runtime.ExceptionServices;
 using BraviDor.Data;
 
@@ -105,6 +106,24 @@ namespace BraviDor.UI.Controls.Tests
                 form.DialogResult = result;
             }));
         }
+
+        /// <summary>
+        /// Queues the answer to the next file dialog (the framework's own window): the path is typed
+        /// into its file name box and Open is pressed; <paramref name="seen"/> gets the dialog first.
+        /// </summary>
+        public static void AnswerFile(string path, Action<FileDialog> seen = null) => Answer<Form>(form =>
+        {
+            const BindingFlags flags = BindingFlags.NonPublic | BindingFlags.Instance;
+            var dialog = (FileDialog)form.GetType().GetField("owner", flags).GetValue(form);
+            seen?.Invoke(dialog);
+            var name = (ComboBox)typeof(FileDialog).GetField("fileNameComboBox", flags).GetValue(dialog);
+            var open = (Button)typeof(FileDialog).GetField("openSaveButton", flags).GetValue(dialog);
+            // The folder first (the dialog may stand in a folder that no longer exists), then the file.
+            name.Text = Path.GetDirectoryName(path);
+            open.PerformClick();
+            name.Text = path;
+            open.PerformClick();
+        });
 
         /// <summary>
         /// Waits, with the message loop running, until <paramref name="condition"/> holds.

@@ -238,11 +238,7 @@ namespace BraviDor.UI.Controls.Tests.Jobs
                         f.DialogResult = DialogResult.OK;
                     });
                     Click(d, "buttonImportFromAd");
-                    Shell.Answer<Form>(f =>
-                    {
-                        Shell.Find<ComboBox>(f).First(c => c.GetType() == typeof(ComboBox) && c.Text != "CSV files").Text = csv;
-                        Shell.Find<Button>(f).First(b => b.Text == "Open").PerformClick();
-                    });
+                    Shell.AnswerFile(csv);
                     Shell.Answer<ImportComputerListDialog>(PressOk);
                     Click(d, "buttonImportComputers");
                     Click(d, "moveRightAllButton");

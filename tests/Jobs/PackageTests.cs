@@ -307,7 +307,7 @@ namespace BraviDor.UI.Controls.Tests.Jobs
             {
                 await Shell.Controller.RefreshMenu();
                 await Shell.Open(package.Id.ToString());
-                AnswerFile(image);
+                Shell.AnswerFile(image);
                 await Shell.ContextCommand("Set icon");
                 Assert.Equal(16, Node(package.Id).Image.Width);
             });
@@ -330,10 +330,10 @@ namespace BraviDor.UI.Controls.Tests.Jobs
             {
                 await Shell.Controller.RefreshMenu();
                 await Shell.Open(package.Id.ToString());
-                AnswerFile(program);
+                Shell.AnswerFile(program);
                 await Shell.ContextCommand("Set icon");
                 Assert.False(File.Exists(Path.Combine(package.Path, "icon.png")));
-                AnswerFile(ico);
+                Shell.AnswerFile(ico);
                 await Shell.ContextCommand("Set icon");
             });
             Assert.Equal(new[] { "Could not get an icon from the file " + program + "." }, Shell.Seen);
@@ -591,24 +591,6 @@ namespace BraviDor.UI.Controls.Tests.Jobs
             }
             return media;
         }
-
-        /// <summary>
-        /// Queues the answer to the next file dialog (the framework's own window): the path is typed
-        /// into its file name box and Open is pressed; <paramref name="seen"/> gets the dialog first.
-        /// </summary>
-        internal static void AnswerFile(string path, Action<FileDialog> seen = null) => Shell.Answer<Form>(form =>
-        {
-            const BindingFlags flags = BindingFlags.NonPublic | BindingFlags.Instance;
-            var dialog = (FileDialog)form.GetType().GetField("owner", flags).GetValue(form);
-            seen?.Invoke(dialog);
-            var name = (ComboBox)typeof(FileDialog).GetField("fileNameComboBox", flags).GetValue(dialog);
-            var open = (Button)typeof(FileDialog).GetField("openSaveButton", flags).GetValue(dialog);
-            // The folder first (the dialog may stand in a folder that no longer exists), then the file.
-            name.Text = Path.GetDirectoryName(path);
-            open.PerformClick();
-            name.Text = path;
-            open.PerformClick();
-        });
 
         private static RadTreeNode Node(Guid id) =>
             Shell.Nodes(Shell.Find<RadTreeView>(Shell.Form.MenuControl).First().Nodes).First(n => ((AMMenuItem)n.Tag).IdentificationKey == id.ToString());

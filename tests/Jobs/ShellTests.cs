@@ -289,12 +289,7 @@ namespace BraviDor.UI.Controls.Tests.Jobs
             // they open can be answered in turn.
             Shell.Answer<LicenseManagerForm>(form => form.BeginInvoke(new Action(() =>
             {
-                Shell.Answer<Form>(dialog =>
-                {
-                    // The file name box is the empty one (the other shows the file types).
-                    Shell.Find<ComboBox>(dialog).Single(c => c.GetType() == typeof(ComboBox) && c.Text.Length == 0).Text = file;
-                    Shell.Find<Button>(dialog).Single(b => b.Text == "Open").PerformClick();
-                });
+                Shell.AnswerFile(file);
                 try
                 {
                     Shell.Find<RadButton>(form).Single(b => b.Name == "buttonLoadLicense").PerformClick();

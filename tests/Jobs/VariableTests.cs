@@ -105,7 +105,7 @@ namespace BraviDor.UI.Controls.Tests.Jobs
                 Manager.EditPackage(package);
                 revision = Manager.GetPackageMediaRevisionPath(package.MediaRevision);
                 var row = (await Rows(package))[0];
-                AnswerFile(Path.Combine(revision, "setup.iso"), dialog => shownFrom = dialog.InitialDirectory);
+                Shell.AnswerFile(Path.Combine(revision, "setup.iso"), dialog => shownFrom = dialog.InitialDirectory);
                 Named<RadButton>(row, "buttonBrowse").PerformClick();
                 Assert.Equal("setup.iso", Named<RadTextBox>(row, "textBoxValue").Text);
                 Save();
@@ -147,7 +147,7 @@ namespace BraviDor.UI.Controls.Tests.Jobs
             Shell.Run(async () =>
             {
                 var row = (await Rows(package))[0];
-                AnswerFile(source);
+                Shell.AnswerFile(source);
                 Named<RadButton>(row, "buttonBrowse").PerformClick();
                 Save();
                 imported = UIDataController.Controller.Environment.GetImportedFilePath((ImportedFile)row.VariableControl.Value.Value);
