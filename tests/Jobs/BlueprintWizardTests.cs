@@ -40,9 +40,7 @@ namespace BraviDor.UI.Controls.Tests.Jobs
                 Shell.Nodes(tree.Nodes).Single(n => n.Text.StartsWith("Site")).Checked = true;
                 await Next<BpExportCollectionOrderWizardPage>(wizard);
                 await Next<BpExportPackageVariableWizardPage>(wizard);
-                // The importer is to be asked for the package's setting.
-                var packages = Field<RadListView>(Shell.Find<AMObjectListViewControl>(Page<BpExportPackageVariableWizardPage>(wizard)).Single(), "listViewObjects");
-                packages.SelectedItem = packages.Items.Single();
+                // The first package's settings show at once: the importer is to be asked for its setting.
                 Field<RadListView>(Page<BpExportPackageVariableWizardPage>(wizard), "listViewVariables").Items.Single(i => i.Text == "Port").Checked = true;
                 await Next<BpExportVariableValueLinkWizardPage>(wizard);
                 await Next<BpExportReviewWizardPage>(wizard);

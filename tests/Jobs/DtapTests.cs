@@ -45,10 +45,9 @@ namespace BraviDor.UI.Controls.Tests.Jobs
                 var tree = Shell.Find<RadTreeView>(Page<DtapContentsView>(wizard)).Single();
                 Shell.Nodes(tree.Nodes).Single(n => n.Text == "Viewer").Checked = false;
                 await Next<CollectionPackageSettingsWizardPageView>(wizard);
+                await Shell.Until(() => Shell.Find<PackageSettingsView>(Page<CollectionPackageSettingsWizardPageView>(wizard)).Any());
                 await Next<CollectionPackageOverridesWizardView>(wizard);
-                // The user picks the package and discards the collection's override of its setting.
-                var packages = Field<RadListView>(Shell.Find<AMObjectListViewControl>(Page<CollectionPackageOverridesWizardView>(wizard)).Single(), "listViewObjects");
-                packages.SelectedItem = packages.Items.Single();
+                // The package's overrides show at once (the first package is current); the user discards the collection's.
                 await Shell.Until(() => Shell.Find<CollectionComponentSettingDecorator>(wizard).Any());
                 Field<RadCheckBox>(Shell.Find<CollectionComponentSettingDecorator>(wizard).Single(), "checkBoxConfigured").Checked = false;
                 await Next<ReviewView>(wizard);

@@ -121,7 +121,7 @@ namespace Telerik.WinControls.UI
             set => ProcessSelection(value >= 0 && value < _items.Count ? _items[value] : null, false, null);
         }
 
-        /// <summary>The data the items are made from (a list; a binding list keeps them in step), or null.</summary>
+        /// <summary>The data the items are made from (a list; a binding list keeps them in step), or null; binding makes the first item current.</summary>
         public object DataSource
         {
             get => _dataSource;
@@ -947,6 +947,17 @@ namespace Telerik.WinControls.UI
             finally
             {
                 EndUpdate();
+            }
+
+            // As the library's currency manager does, a bound list makes its first shown item current
+            // (and selected) when no item is, raising the selection events.
+            if (_currentItem == null)
+            {
+                var first = GetShownGroups().SelectMany(pair => pair.Value).FirstOrDefault();
+                if (first != null)
+                {
+                    ProcessSelection(first, false, null);
+                }
             }
 
             ListViewControl?.RaiseBindingCompleted();
