@@ -328,9 +328,9 @@ namespace BraviDor.UI.Controls.Tests.Jobs
             Shell.Run(async () =>
             {
                 await Prepare(rds.Id);
-                Assert.Equal(new[] { "Layers", "Packages", "Computers", "Active Directory", "Deployment", "Maintenance", "Package Settings" }, Tabs());
+                Assert.Equal(new[] { "Layers", "Packages", "Computers", "Active Directory", "Deployment", "Maintenance", "Package Settings", "Scheduling" }, Tabs());
                 await Shell.Open(golden.Id.ToString());
-                Assert.Equal(new[] { "Layers", "Packages", "Computers", "Active Directory", "Deployment", "Hypervisor", "Imaging", "Maintenance", "Package Settings" }, Tabs());
+                Assert.Equal(new[] { "Layers", "Packages", "Computers", "Active Directory", "Deployment", "Hypervisor", "Imaging", "Maintenance", "Package Settings", "Scheduling" }, Tabs());
                 await Shell.Open("CollectionsRootMenu");
             });
             Assert.Empty(Shell.Seen);
@@ -486,22 +486,18 @@ namespace BraviDor.UI.Controls.Tests.Jobs
         {
             Shell.Reset();
             var collection = AddCollection("Servers", Rds);
-            foreach (var variable in Manager.Environment.Variables.Where(v => v.ParentId == WellKnown.Plugins.Maintenance.Id))
-            {
-                variable.ConfigurationCategory = new ConfigurationCategory("Scheduling");
-            }
             Shell.Run(async () =>
             {
+                // The shipped Maintenance schedule setting has the category "Scheduling".
                 await Prepare(collection.Id);
-                Assert.Equal("Scheduling", Tabs().Last());
                 await SelectTab("Scheduling");
                 var view = Shell.Find<PluginCollectionSettingsView>(Pages().SelectedPage).Single();
-                var time = Shell.Find<CollectionComponentSettingDecorator>(view).Single(r => r.Value.Name == "ScheduleTime");
-                Configured(time).Checked = true;
-                Shell.Find<RadTextBox>(time.VariableControl).First().Text = "04:00";
+                var schedule = Shell.Find<CollectionComponentSettingDecorator>(view).Single();
+                Configured(schedule).Checked = true;
+                Shell.Find<RadDropDownList>(schedule.VariableControl).First().SelectedIndex = 1;
                 Shell.Controller.SaveChanges();
             });
-            Assert.Equal("04:00", OnDisk(collection.Id).OverriddenVariables.Single().Value);
+            Assert.Equal("Daily", ((BraviDor.Data.Types.List)OnDisk(collection.Id).OverriddenVariables.Single().Value).Value);
             Assert.Equal(new[] { "Run the background configuration on the computers of this collection to apply the changed settings." }, Shell.Seen);
         }
 
