@@ -376,6 +376,7 @@ namespace BraviDor.UI.Controls.Tests.Jobs
             {
                 await Prepare(collection.Id);
                 await SelectTab("Packages");
+                await Shell.Until(() => Shell.Find<RadGridView>(Shell.Find<CollectionPackagesView>().Single()).First().DataSource != null);
                 Shell.Answer<AMPackageDialog>(d =>
                 {
                     foreach (var node in Shell.Nodes(Shell.Find<RadTreeView>(d).First().Nodes).Where(n => n.Tag is Package))
@@ -467,9 +468,12 @@ namespace BraviDor.UI.Controls.Tests.Jobs
             {
                 await Prepare(collection.Id);
                 await SelectTab("Package Settings");
+                // The packages, and then the chosen one's settings, load in the background.
                 var list = Shell.Find<RadListView>(Shell.Find<CollectionPackagesSettingsView>().Single()).First();
+                await Shell.Until(() => list.Items.Count == 1);
                 list.SelectedItem = list.Items.Single();
                 list.CurrentItem = list.Items.Single();
+                await Shell.Until(() => Shell.Find<PackageCollectionSettingsView>().Any(v => Shell.Find<CollectionComponentSettingDecorator>(v).Any()));
                 var row = Shell.Find<CollectionComponentSettingDecorator>(Shell.Find<PackageCollectionSettingsView>().Single()).Single();
                 Configured(row).Checked = true;
                 Shell.Find<RadTextBox>(row.VariableControl).First().Text = "8080";

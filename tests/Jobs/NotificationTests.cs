@@ -116,7 +116,8 @@ namespace BraviDor.UI.Controls.Tests.Jobs
 
                 var tile = Title(action).Parent.Parent;
                 tile.Children[0].PerformClick();
-                await Shell.Until(() => Shell.Environment.Read().ReadNotificationFiles().Single().ItemIsRead);
+                // A file being rewritten is left out of a read, so the read is repeated until it holds.
+                await Shell.Until(() => Shell.Environment.Read().ReadNotificationFiles().Select(n => n.ItemIsRead).SequenceEqual(new[] { true }));
                 await Shell.Until(() => !Shell.Form.NotificationsLabel.Visible);
             });
         }
@@ -131,7 +132,8 @@ namespace BraviDor.UI.Controls.Tests.Jobs
                 await OpenNotifications();
                 Start(action);
                 action.SetFinish();
-                await Shell.Until(() => File.Exists(Path.Combine(Folder, action.Id + ".xml")));
+                // The task is listed in the background: Clear all is enabled once it is.
+                await Shell.Until(() => File.Exists(Path.Combine(Folder, action.Id + ".xml")) && List.Items.Count == 1);
 
                 // The pop-out's buttons follow the list when it is opened.
                 ((RadButton)Shell.Form.NotificationsControl).PerformClick();
@@ -170,7 +172,12 @@ namespace BraviDor.UI.Controls.Tests.Jobs
             var clear = Button(NotificationsForm, "btnClearAll");
             if (clear.Enabled)
             {
+                // The files are deleted in the background; a file of the test's own marks when.
+                var marker = Path.Combine(Folder, "clearing");
+                Directory.CreateDirectory(Folder);
+                File.WriteAllText(marker, string.Empty);
                 clear.PerformClick();
+                await Shell.Until(() => !File.Exists(marker) && Directory.Exists(Folder));
             }
 
             await Shell.Until(() => List.Items.Count == 0);
