@@ -346,6 +346,8 @@ namespace BraviDor.UI.Controls.Tests.Jobs
             Shell.Run(async () =>
             {
                 await Prepare(collection.Id);
+                // The view opens on the tab last chosen by the user, maybe in another test.
+                await SelectTab("Layers");
                 var view = Shell.Find<CollectionLayersView>().Single();
                 Shell.Answer<AMLayerDialog>(d =>
                 {
