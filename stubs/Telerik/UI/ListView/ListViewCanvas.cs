@@ -20,15 +20,11 @@ namespace Telerik.WinControls.UI
         private const int CheckSize = 13;
         private const int ResizeMargin = 4;
 
-        private static readonly Color SelectionFill = Color.FromArgb(209, 232, 255);
-        private static readonly Color SelectionBorder = Color.FromArgb(102, 167, 232);
-        private static readonly Color InactiveSelectionFill = Color.FromArgb(229, 229, 229);
         private static readonly Color GroupFill = Color.FromArgb(240, 240, 240);
 
         private readonly RadListView _owner;
         private readonly List<Entry> _entries = new List<Entry>();
         private readonly Dictionary<ListViewDataItem, Entry> _entryOfItem = new Dictionary<ListViewDataItem, Entry>();
-        private bool _layoutDirty = true;
         private int _laidOutWidth = -1;
         private ListViewDataItem _hoverItem;
         private ListViewDataItem _pressedItem;
@@ -40,10 +36,6 @@ namespace Telerik.WinControls.UI
         private bool _lasso;
         private Rectangle _lassoRect;
         private List<ListViewDataItem> _lassoBase;
-        private bool _dragging;
-        private object _dropTarget;
-        private bool _canDrop;
-        private TextBox _editor;
         private ListViewDataItem _editItem;
         private ListViewDetailColumn _editColumn;
 
@@ -63,28 +55,11 @@ namespace Telerik.WinControls.UI
 
         private bool IsDetails => List.ViewType == ListViewType.DetailsView;
 
-        private int HeaderHeight => IsDetails && List.ShowColumnHeaders ? List.HeaderHeight : 0;
+        /// <inheritdoc />
+        protected override int HeaderHeight => IsDetails && List.ShowColumnHeaders ? List.HeaderHeight : 0;
 
-        /// <summary>
-        /// Marks the layout stale; it is rebuilt before the next paint or hit test.
-        /// </summary>
-        public void MarkLayoutDirty()
-        {
-            _layoutDirty = true;
-        }
-
-        /// <summary>
-        /// Repaints, laying the items out again first when asked.
-        /// </summary>
-        public void RefreshView(bool layout)
-        {
-            if (layout)
-            {
-                _layoutDirty = true;
-            }
-
-            Invalidate();
-        }
+        /// <inheritdoc />
+        protected override RadDragDropService DragService => List.DragDropService;
 
         /// <summary>
         /// Scrolls a shown item into view.
@@ -108,7 +83,7 @@ namespace Telerik.WinControls.UI
         /// item shows), a column header cell, or the layout element over empty space and group headers; null
         /// outside the items' area.
         /// </summary>
-        public RadElement ElementAt(Point point)
+        public override RadElement ElementAt(Point point)
         {
             if (!ViewRectangle.Contains(point))
             {
@@ -137,7 +112,7 @@ namespace Telerik.WinControls.UI
         public void BeginEdit()
         {
             var item = List.CurrentItem;
-            if (!List.AllowEdit || item == null || _editor != null)
+            if (!List.AllowEdit || item == null || Editor != null)
             {
                 return;
             }
@@ -159,44 +134,14 @@ namespace Telerik.WinControls.UI
             }
 
             _editItem = item;
-            _editor = new TextBox { Text = text ?? string.Empty, Bounds = rect, Font = item.Font ?? Font };
-            _editor.KeyDown += EditorKeyDown;
-            _editor.LostFocus += (sender, e) => EndEdit(true);
-            Controls.Add(_editor);
-            _editor.Focus();
-            _editor.SelectAll();
-        }
-
-        /// <summary>
-        /// Ends editing, keeping the edit unless <paramref name="commit"/> is false; a kept edit raises ItemEdited.
-        /// </summary>
-        public void EndEdit(bool commit)
-        {
-            var editor = _editor;
-            if (editor == null)
-            {
-                return;
-            }
-
-            _editor = null;
-            var item = _editItem;
-            _editItem = null;
-            if (commit && item != null && item.Owner == List)
-            {
-                List.SetEditedValue(item, _editColumn, editor.Text);
-                _owner.RaiseItemEdited(new ListViewItemEditedEventArgs(item, editor.Text));
-            }
-
-            Controls.Remove(editor);
-            editor.Dispose();
-            Focus();
+            ShowEditor(new TextBox { Text = text ?? string.Empty, Bounds = rect, Font = item.Font ?? Font });
         }
 
         /// <inheritdoc />
         protected override void OnResize(EventArgs e)
         {
             base.OnResize(e);
-            _layoutDirty = true;
+            LayoutDirty = true;
         }
 
         /// <inheritdoc />
@@ -208,7 +153,7 @@ namespace Telerik.WinControls.UI
                 EnsureLayout();
                 var g = e.Graphics;
                 var list = List;
-                g.Clear(list.BackColor.IsEmpty || list.BackColor.A == 0 ? BackColor : list.BackColor);
+                PaintBackground(g, list.BackColor);
                 var view = ViewRectangle;
                 var headerHeight = HeaderHeight;
                 var itemsArea = new Rectangle(0, headerHeight, view.Width, Math.Max(0, view.Height - headerHeight));
@@ -264,22 +209,16 @@ namespace Telerik.WinControls.UI
                     }
                 }
 
-                if (_dragging && ItemOf(_dropTarget) is ListViewDataItem target && _entryOfItem.TryGetValue(target, out var targetEntry))
+                if (IsDragging && ListViewDragDropService.ItemOf(DropTarget) is ListViewDataItem target && _entryOfItem.TryGetValue(target, out var targetEntry))
                 {
                     var rect = ToView(targetEntry.Bounds);
-                    using (var pen = new Pen(_canDrop ? SelectionBorder : Color.IndianRed, 2))
+                    using (var pen = new Pen(CanDrop ? SelectionBorder : Color.IndianRed, 2))
                     {
                         g.DrawLine(pen, rect.Left, rect.Top, rect.Right, rect.Top);
                     }
                 }
 
-                if (FillsParent && list.DrawBorder && list.BorderWidth > 0)
-                {
-                    using (var pen = new Pen(list.BorderColor, list.BorderWidth))
-                    {
-                        g.DrawRectangle(pen, 0, 0, ClientSize.Width - 1, ClientSize.Height - 1);
-                    }
-                }
+                PaintBorder(g, list);
             }
             finally
             {
@@ -290,7 +229,7 @@ namespace Telerik.WinControls.UI
         /// <inheritdoc />
         protected override void OnMouseDown(MouseEventArgs e)
         {
-            if (_editor != null)
+            if (Editor != null)
             {
                 EndEdit(true);
             }
@@ -384,7 +323,7 @@ namespace Telerik.WinControls.UI
                 return;
             }
 
-            if (_dragging)
+            if (IsDragging)
             {
                 UpdateDrag(e.Location);
                 return;
@@ -401,24 +340,16 @@ namespace Telerik.WinControls.UI
                 Cursor = Cursors.Default;
             }
 
-            if (_pressedItem == null || e.Button != MouseButtons.Left || !List.AllowDragDrop)
-            {
-                return;
-            }
-
-            var drag = SystemInformation.DragSize;
-            if (Math.Abs(e.X - _pressPoint.X) < drag.Width && Math.Abs(e.Y - _pressPoint.Y) < drag.Height)
+            if (_pressedItem == null || e.Button != MouseButtons.Left || !List.AllowDragDrop || !IsDragMove(_pressPoint, e.Location))
             {
                 return;
             }
 
             var item = _pressedItem;
             _pressedItem = null;
-            if (_entryOfItem.TryGetValue(item, out var entry) && List.DragDropService.Start(PlaceItem(entry)))
+            if (_entryOfItem.TryGetValue(item, out var entry))
             {
-                _dragging = true;
-                Capture = true;
-                UpdateDrag(e.Location);
+                StartDrag(PlaceItem(entry), e.Location);
             }
         }
 
@@ -442,7 +373,7 @@ namespace Telerik.WinControls.UI
                 return;
             }
 
-            if (_dragging)
+            if (IsDragging)
             {
                 FinishDrag(true);
                 return;
@@ -475,28 +406,11 @@ namespace Telerik.WinControls.UI
         }
 
         /// <inheritdoc />
-        protected override void OnMouseCaptureChanged(EventArgs e)
-        {
-            base.OnMouseCaptureChanged(e);
-            if (_dragging && !Capture)
-            {
-                FinishDrag(false);
-            }
-        }
-
-        /// <inheritdoc />
         protected override void OnKeyDown(KeyEventArgs e)
         {
             base.OnKeyDown(e);
             if (e.Handled)
             {
-                return;
-            }
-
-            if (_dragging && e.KeyCode == Keys.Escape)
-            {
-                FinishDrag(false);
-                e.Handled = true;
                 return;
             }
 
@@ -568,19 +482,6 @@ namespace Telerik.WinControls.UI
             list.ProcessSelection(items[target], false, shift ? RangeTo(items[target]) : null);
         }
 
-        private static ListViewDataItem ItemOf(object element)
-        {
-            switch (element)
-            {
-                case BaseListViewVisualItem visualItem:
-                    return visualItem.Data;
-                case DetailListViewDataCellElement cell:
-                    return cell.Row;
-                default:
-                    return null;
-            }
-        }
-
         private int CheckWidth => List.ShowCheckBoxes ? CheckColumnWidth : 0;
 
         private Rectangle ToView(Rectangle content)
@@ -597,14 +498,14 @@ namespace Telerik.WinControls.UI
         private void EnsureLayout()
         {
             var width = ViewRectangle.Width;
-            if (!_layoutDirty && width == _laidOutWidth)
+            if (!LayoutDirty && width == _laidOutWidth)
             {
                 return;
             }
 
             for (var pass = 0; pass < 3; pass++)
             {
-                _layoutDirty = false;
+                LayoutDirty = false;
                 _laidOutWidth = width;
                 LayoutEntries(width);
                 width = ViewRectangle.Width;
@@ -973,59 +874,42 @@ namespace Telerik.WinControls.UI
             Invalidate();
         }
 
-        private void UpdateDrag(Point location)
+        /// <inheritdoc />
+        protected override void OnEditEnded(string text, bool commit)
         {
-            object target = null;
-            if (ClientRectangle.Contains(location))
+            var item = _editItem;
+            _editItem = null;
+            if (commit && item != null && item.Owner == List)
             {
-                var element = ElementAt(location);
-                while (element != null && !(element is DetailListViewCellElement) && !(element is BaseListViewVisualItem) && !(element is BaseListViewElement))
-                {
-                    element = element.Parent;
-                }
-
-                target = element ?? List.ViewElement;
-                var view = ViewRectangle;
-                if (location.Y < HeaderHeight + 8)
-                {
-                    VerticalValue -= 10;
-                }
-                else if (location.Y > view.Bottom - 8)
-                {
-                    VerticalValue += 10;
-                }
+                List.SetEditedValue(item, _editColumn, text);
+                _owner.RaiseItemEdited(new ListViewItemEditedEventArgs(item, text));
             }
-
-            _dropTarget = target;
-            _canDrop = List.DragDropService.CanDropOn(target);
-            Cursor = _canDrop ? Cursors.Default : Cursors.No;
-            Invalidate();
         }
 
-        private void FinishDrag(bool drop)
+        /// <summary>
+        /// The item element or details cell under the point, or the view element over empty space.
+        /// </summary>
+        protected override object DropTargetAt(Point location)
         {
-            if (!_dragging)
+            var element = ElementAt(location);
+            while (element != null && !(element is DetailListViewCellElement) && !(element is BaseListViewVisualItem) && !(element is BaseListViewElement))
             {
-                return;
+                element = element.Parent;
             }
 
-            _dragging = false;
-            var target = _dropTarget;
-            var canDrop = _canDrop;
-            _dropTarget = null;
-            _canDrop = false;
-            Capture = false;
-            Cursor = Cursors.Default;
-            if (drop && canDrop)
-            {
-                List.DragDropService.DropOn(target);
-            }
-            else
-            {
-                List.DragDropService.Stop();
-            }
+            return element ?? List.ViewElement;
+        }
 
-            Invalidate();
+        /// <inheritdoc />
+        protected override bool CanDropOn(object target)
+        {
+            return List.DragDropService.CanDropOn(target);
+        }
+
+        /// <inheritdoc />
+        protected override void DropOn(object target)
+        {
+            List.DragDropService.DropOn(target);
         }
 
         private void PaintItem(Graphics g, Entry entry, Rectangle rect)
@@ -1036,15 +920,7 @@ namespace Telerik.WinControls.UI
             if (list.ShowCheckBoxes)
             {
                 var check = new Rectangle(rect.X + (CheckColumnWidth - CheckSize) / 2, rect.Y + (rect.Height - CheckSize) / 2, CheckSize, CheckSize);
-                var buttonState = item.Enabled ? ButtonState.Normal : ButtonState.Inactive;
-                if (item.CheckState == ToggleState.Indeterminate)
-                {
-                    ControlPaint.DrawMixedCheckBox(g, check, buttonState | ButtonState.Checked);
-                }
-                else
-                {
-                    ControlPaint.DrawCheckBox(g, check, item.CheckState == ToggleState.On ? buttonState | ButtonState.Checked : buttonState);
-                }
+                DrawCheckBox(g, check, item.CheckState, item.Enabled);
             }
 
             var itemRect = new Rectangle(rect.X + checkWidth, rect.Y, Math.Max(0, rect.Width - checkWidth), rect.Height);
@@ -1174,20 +1050,6 @@ namespace Telerik.WinControls.UI
             using (var pen = new Pen(Color.FromArgb(210, 210, 210)))
             {
                 g.DrawLine(pen, 0, headerHeight - 1, view.Width, headerHeight - 1);
-            }
-        }
-
-        private void EditorKeyDown(object sender, KeyEventArgs e)
-        {
-            if (e.KeyCode == Keys.Enter)
-            {
-                EndEdit(true);
-                e.Handled = true;
-            }
-            else if (e.KeyCode == Keys.Escape)
-            {
-                EndEdit(false);
-                e.Handled = true;
             }
         }
 

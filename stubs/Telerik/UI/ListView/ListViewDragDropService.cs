@@ -59,7 +59,10 @@ namespace Telerik.WinControls.UI
             _owner.SelectedItem = dragged;
         }
 
-        private static ListViewDataItem ItemOf(object target)
+        /// <summary>
+        /// The item of a hit target: the item of an item element or of a details-view data cell, else null.
+        /// </summary>
+        internal static ListViewDataItem ItemOf(object target)
         {
             switch (target)
             {

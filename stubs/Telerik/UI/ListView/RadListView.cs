@@ -20,7 +20,6 @@ namespace Telerik.WinControls.UI
         private readonly ListViewCanvas _canvas;
         private RadListViewElement _listViewElement;
         private RadScrollBarElement _hookedScrollBar;
-        private bool _syncingScroll;
 
         /// <summary>
         /// Creates an empty list.
@@ -398,12 +397,7 @@ namespace Telerik.WinControls.UI
         /// <inheritdoc />
         protected override RadElement HitTestElement(Point location)
         {
-            if (_canvas == null || !_canvas.Visible || !_canvas.Bounds.Contains(location))
-            {
-                return null;
-            }
-
-            return _canvas.ElementAt(new Point(location.X - _canvas.Left, location.Y - _canvas.Top));
+            return _canvas?.ElementAtControlPoint(location);
         }
 
         /// <inheritdoc />
@@ -583,42 +577,15 @@ namespace Telerik.WinControls.UI
 
         private void MirrorScrollBars()
         {
-            if (_syncingScroll || _hookedScrollBar == null)
+            if (_hookedScrollBar != null)
             {
-                return;
-            }
-
-            _syncingScroll = true;
-            try
-            {
-                var range = _canvas.VerticalRange;
-                _hookedScrollBar.Maximum = range.Maximum;
-                _hookedScrollBar.LargeChange = range.LargeChange;
-                _hookedScrollBar.SmallChange = Math.Max(1, _listViewElement.ItemSize.Height);
-                _hookedScrollBar.Value = _canvas.VerticalValue;
-            }
-            finally
-            {
-                _syncingScroll = false;
+                _canvas.MirrorVerticalBar(_hookedScrollBar, Math.Max(1, _listViewElement.ItemSize.Height));
             }
         }
 
         private void ScrollFromElement(object sender, EventArgs e)
         {
-            if (_syncingScroll || _canvas == null)
-            {
-                return;
-            }
-
-            _syncingScroll = true;
-            try
-            {
-                _canvas.VerticalValue = _hookedScrollBar.Value;
-            }
-            finally
-            {
-                _syncingScroll = false;
-            }
+            _canvas?.ScrollFromBar(_hookedScrollBar);
         }
     }
 }

@@ -17,7 +17,6 @@ namespace Telerik.WinControls.UI
     {
         private readonly TreeViewCanvas _canvas;
         private RadTreeViewElement _treeViewElement;
-        private bool _syncingScroll;
 
         /// <summary>
         /// Creates an empty tree.
@@ -27,8 +26,8 @@ namespace Telerik.WinControls.UI
             _canvas = new TreeViewCanvas(this) { BackColor = Color.White };
             HostControl(_canvas);
             _canvas.PreviewKeyDown += (sender, e) => OnPreviewKeyDown(e);
-            _canvas.Scrolled += (sender, e) => MirrorScrollBars();
-            _treeViewElement.VScrollBar.ValueChanged += (sender, e) => ScrollFromElement();
+            _canvas.Scrolled += (sender, e) => _canvas.MirrorVerticalBar(_treeViewElement.VScrollBar, null);
+            _treeViewElement.VScrollBar.ValueChanged += (sender, e) => _canvas.ScrollFromBar(_treeViewElement.VScrollBar);
         }
 
         /// <summary>Handles an event about a node.</summary>
@@ -334,12 +333,7 @@ namespace Telerik.WinControls.UI
         /// <inheritdoc />
         protected override RadElement HitTestElement(Point location)
         {
-            if (_canvas == null || !_canvas.Visible || !_canvas.Bounds.Contains(location))
-            {
-                return null;
-            }
-
-            return _canvas.ElementAt(new Point(location.X - _canvas.Left, location.Y - _canvas.Top));
+            return _canvas?.ElementAtControlPoint(location);
         }
 
         /// <inheritdoc />
@@ -429,46 +423,6 @@ namespace Telerik.WinControls.UI
         internal void RaiseContextMenuOpening(TreeViewContextMenuOpeningEventArgs e)
         {
             ContextMenuOpening?.Invoke(this, e);
-        }
-
-        private void MirrorScrollBars()
-        {
-            if (_syncingScroll)
-            {
-                return;
-            }
-
-            _syncingScroll = true;
-            try
-            {
-                var bar = _treeViewElement.VScrollBar;
-                var range = _canvas.VerticalRange;
-                bar.Maximum = range.Maximum;
-                bar.LargeChange = range.LargeChange;
-                bar.Value = _canvas.VerticalValue;
-            }
-            finally
-            {
-                _syncingScroll = false;
-            }
-        }
-
-        private void ScrollFromElement()
-        {
-            if (_syncingScroll || _canvas == null)
-            {
-                return;
-            }
-
-            _syncingScroll = true;
-            try
-            {
-                _canvas.VerticalValue = _treeViewElement.VScrollBar.Value;
-            }
-            finally
-            {
-                _syncingScroll = false;
-            }
         }
     }
 }

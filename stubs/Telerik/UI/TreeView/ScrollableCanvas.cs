@@ -1,21 +1,37 @@
 // Stand-in for Telerik UI for WinForms: the owner-drawn, scrolling surface that trees and list views paint on.
 using System.Drawing;
 using System.Windows.Forms;
+using Telerik.WinControls.Enumerations;
 
 namespace Telerik.WinControls.UI
 {
     /// <summary>
     /// A control that paints content larger than itself and scrolls it with native scroll bars shown as
     /// needed. Subclasses report the content size with <see cref="SetContentSize"/> and paint with
-    /// <see cref="ScrollOffset"/> taken off.
+    /// <see cref="ScrollOffset"/> taken off. It also runs what trees and list views share: the stale-layout
+    /// flag, the in-place text editor, item drags with their drop target, and the selection colours.
     /// </summary>
     internal abstract class ScrollableCanvas : Control
     {
+        /// <summary>The fill of selected content while the surface has focus.</summary>
+        protected static readonly Color SelectionFill = Color.FromArgb(209, 232, 255);
+
+        /// <summary>The border of selected content while the surface has focus, and of drop targets.</summary>
+        protected static readonly Color SelectionBorder = Color.FromArgb(102, 167, 232);
+
+        /// <summary>The fill of selected content while the surface has no focus.</summary>
+        protected static readonly Color InactiveSelectionFill = Color.FromArgb(229, 229, 229);
+
         private readonly VScrollBar _vBar;
         private readonly HScrollBar _hBar;
         private Size _contentSize;
         private int _topReserved;
         private bool _updatingBars;
+        private bool _mirroringBar;
+        private TextBox _editor;
+        private bool _dragging;
+        private object _dropTarget;
+        private bool _canDrop;
 
         /// <summary>
         /// Creates the surface and its (hidden) scroll bars.
@@ -83,6 +99,282 @@ namespace Telerik.WinControls.UI
             set => _hBar.Value = Clamp(value, _hBar);
         }
 
+        /// <summary>Whether the layout is stale; it is rebuilt before the next paint or hit test.</summary>
+        protected bool LayoutDirty { get; set; } = true;
+
+        /// <summary>The height of a band at the top that does not scroll (column headers); none by default.</summary>
+        protected virtual int HeaderHeight => 0;
+
+        /// <summary>The text box of a running edit, or null.</summary>
+        protected TextBox Editor => _editor;
+
+        /// <summary>Whether a drag runs.</summary>
+        protected bool IsDragging => _dragging;
+
+        /// <summary>The element the running drag would drop on.</summary>
+        protected object DropTarget => _dropTarget;
+
+        /// <summary>Whether the running drag may drop on <see cref="DropTarget"/>.</summary>
+        protected bool CanDrop => _canDrop;
+
+        /// <summary>The drag-and-drop service of the owning control.</summary>
+        protected abstract RadDragDropService DragService { get; }
+
+        /// <summary>
+        /// Marks the layout stale; it is rebuilt before the next paint or hit test.
+        /// </summary>
+        public void MarkLayoutDirty()
+        {
+            LayoutDirty = true;
+        }
+
+        /// <summary>
+        /// Repaints, rebuilding the layout first when asked.
+        /// </summary>
+        public void RefreshView(bool layout)
+        {
+            if (layout)
+            {
+                LayoutDirty = true;
+            }
+
+            Invalidate();
+        }
+
+        /// <summary>
+        /// The element under a point of the owning control, or null where the surface is hidden or does not
+        /// reach.
+        /// </summary>
+        public RadElement ElementAtControlPoint(Point location)
+        {
+            if (!Visible || !Bounds.Contains(location))
+            {
+                return null;
+            }
+
+            return ElementAt(new Point(location.X - Left, location.Y - Top));
+        }
+
+        /// <summary>
+        /// The element under a point of the surface, or null outside the content's area.
+        /// </summary>
+        public abstract RadElement ElementAt(Point point);
+
+        /// <summary>
+        /// Ends editing, keeping the edit unless <paramref name="commit"/> is false.
+        /// </summary>
+        public void EndEdit(bool commit)
+        {
+            var editor = _editor;
+            if (editor == null)
+            {
+                return;
+            }
+
+            _editor = null;
+            OnEditEnded(editor.Text, commit);
+            Controls.Remove(editor);
+            editor.Dispose();
+            Focus();
+        }
+
+        /// <summary>
+        /// Shows the vertical scroll state on a scroll bar element that mirrors the surface, with the given
+        /// small change (null keeps the bar's).
+        /// </summary>
+        internal void MirrorVerticalBar(RadScrollBarElement bar, int? smallChange)
+        {
+            if (_mirroringBar)
+            {
+                return;
+            }
+
+            _mirroringBar = true;
+            try
+            {
+                var range = VerticalRange;
+                bar.Maximum = range.Maximum;
+                bar.LargeChange = range.LargeChange;
+                if (smallChange.HasValue)
+                {
+                    bar.SmallChange = smallChange.Value;
+                }
+
+                bar.Value = VerticalValue;
+            }
+            finally
+            {
+                _mirroringBar = false;
+            }
+        }
+
+        /// <summary>
+        /// Scrolls to the value of a scroll bar element that mirrors the surface (moved by code).
+        /// </summary>
+        internal void ScrollFromBar(RadScrollBarElement bar)
+        {
+            if (_mirroringBar)
+            {
+                return;
+            }
+
+            _mirroringBar = true;
+            try
+            {
+                VerticalValue = bar.Value;
+            }
+            finally
+            {
+                _mirroringBar = false;
+            }
+        }
+
+        /// <summary>
+        /// Draws a two- or three-state check box.
+        /// </summary>
+        protected static void DrawCheckBox(Graphics g, Rectangle check, ToggleState checkState, bool enabled)
+        {
+            var state = enabled ? ButtonState.Normal : ButtonState.Inactive;
+            if (checkState == ToggleState.Indeterminate)
+            {
+                ControlPaint.DrawMixedCheckBox(g, check, state | ButtonState.Checked);
+            }
+            else
+            {
+                ControlPaint.DrawCheckBox(g, check, checkState == ToggleState.On ? state | ButtonState.Checked : state);
+            }
+        }
+
+        /// <summary>
+        /// Whether the mouse, held down since <paramref name="pressPoint"/>, moved far enough to start a drag.
+        /// </summary>
+        protected static bool IsDragMove(Point pressPoint, Point location)
+        {
+            var drag = SystemInformation.DragSize;
+            return Math.Abs(location.X - pressPoint.X) >= drag.Width || Math.Abs(location.Y - pressPoint.Y) >= drag.Height;
+        }
+
+        /// <summary>
+        /// Clears the surface with the element's back colour, or its own where the element has none.
+        /// </summary>
+        protected void PaintBackground(Graphics g, Color elementBackColor)
+        {
+            g.Clear(elementBackColor.IsEmpty || elementBackColor.A == 0 ? BackColor : elementBackColor);
+        }
+
+        /// <summary>
+        /// Draws the element's border around the surface when it covers its control's whole client area.
+        /// </summary>
+        protected void PaintBorder(Graphics g, LightVisualElement element)
+        {
+            if (FillsParent && element.DrawBorder && element.BorderWidth > 0)
+            {
+                using (var pen = new Pen(element.BorderColor, element.BorderWidth))
+                {
+                    g.DrawRectangle(pen, 0, 0, ClientSize.Width - 1, ClientSize.Height - 1);
+                }
+            }
+        }
+
+        /// <summary>
+        /// Shows an editor over the content and focuses it: Enter keeps the edit, Escape drops it, and leaving
+        /// the editor keeps it.
+        /// </summary>
+        protected void ShowEditor(TextBox editor)
+        {
+            _editor = editor;
+            editor.KeyDown += EditorKeyDown;
+            editor.LostFocus += (sender, e) => EndEdit(true);
+            Controls.Add(editor);
+            editor.Focus();
+            editor.SelectAll();
+        }
+
+        /// <summary>
+        /// Called when an edit ends, after the editor was let go: keeps the edited text when
+        /// <paramref name="commit"/> is true.
+        /// </summary>
+        protected abstract void OnEditEnded(string text, bool commit);
+
+        /// <summary>
+        /// Starts dragging the given element when the drag service allows it.
+        /// </summary>
+        protected void StartDrag(object dragInstance, Point location)
+        {
+            if (DragService.Start(dragInstance))
+            {
+                _dragging = true;
+                Capture = true;
+                UpdateDrag(location);
+            }
+        }
+
+        /// <summary>
+        /// Finds the drop target under the mouse, scrolls near the top and bottom edges, and asks whether the
+        /// target takes the drop.
+        /// </summary>
+        protected void UpdateDrag(Point location)
+        {
+            object target = null;
+            if (ClientRectangle.Contains(location))
+            {
+                target = DropTargetAt(location);
+                var view = ViewRectangle;
+                if (location.Y < HeaderHeight + 8)
+                {
+                    VerticalValue -= 10;
+                }
+                else if (location.Y > view.Bottom - 8)
+                {
+                    VerticalValue += 10;
+                }
+            }
+
+            _dropTarget = target;
+            _canDrop = CanDropOn(target);
+            Cursor = _canDrop ? Cursors.Default : Cursors.No;
+            Invalidate();
+        }
+
+        /// <summary>
+        /// Ends the running drag: drops on the target when <paramref name="drop"/> is true and the target takes
+        /// it, else stops the drag.
+        /// </summary>
+        protected void FinishDrag(bool drop)
+        {
+            if (!_dragging)
+            {
+                return;
+            }
+
+            _dragging = false;
+            var target = _dropTarget;
+            var canDrop = _canDrop;
+            _dropTarget = null;
+            _canDrop = false;
+            Capture = false;
+            Cursor = Cursors.Default;
+            if (drop && canDrop)
+            {
+                DropOn(target);
+            }
+            else
+            {
+                DragService.Stop();
+            }
+
+            Invalidate();
+        }
+
+        /// <summary>The element a drag over a point of the surface would drop on.</summary>
+        protected abstract object DropTargetAt(Point location);
+
+        /// <summary>Whether the dragged element may drop on the target.</summary>
+        protected abstract bool CanDropOn(object target);
+
+        /// <summary>Drops the dragged element on the target.</summary>
+        protected abstract void DropOn(object target);
+
         /// <summary>
         /// Sets the size of the content; the scroll bars show when it does not fit. <paramref name="topReserved"/>
         /// is a band at the top that does not scroll vertically (a header).
@@ -131,6 +423,29 @@ namespace Telerik.WinControls.UI
         {
             base.OnResize(e);
             UpdateBars();
+        }
+
+        /// <inheritdoc />
+        protected override void OnMouseCaptureChanged(EventArgs e)
+        {
+            base.OnMouseCaptureChanged(e);
+            if (_dragging && !Capture)
+            {
+                FinishDrag(false);
+            }
+        }
+
+        /// <summary>
+        /// Raises KeyDown; Escape then stops a running drag.
+        /// </summary>
+        protected override void OnKeyDown(KeyEventArgs e)
+        {
+            base.OnKeyDown(e);
+            if (!e.Handled && _dragging && e.KeyCode == Keys.Escape)
+            {
+                FinishDrag(false);
+                e.Handled = true;
+            }
         }
 
         /// <inheritdoc />
@@ -248,6 +563,20 @@ namespace Telerik.WinControls.UI
             {
                 Invalidate();
                 Scrolled?.Invoke(this, EventArgs.Empty);
+            }
+        }
+
+        private void EditorKeyDown(object sender, KeyEventArgs e)
+        {
+            if (e.KeyCode == Keys.Enter)
+            {
+                EndEdit(true);
+                e.Handled = true;
+            }
+            else if (e.KeyCode == Keys.Escape)
+            {
+                EndEdit(false);
+                e.Handled = true;
             }
         }
 

@@ -18,20 +18,11 @@ namespace Telerik.WinControls.UI
         private const int CheckSize = 13;
         private const int ImageGap = 3;
 
-        private static readonly Color SelectionFill = Color.FromArgb(209, 232, 255);
-        private static readonly Color SelectionBorder = Color.FromArgb(102, 167, 232);
-        private static readonly Color InactiveSelectionFill = Color.FromArgb(229, 229, 229);
-
         private readonly RadTreeView _owner;
         private readonly List<Row> _rows = new List<Row>();
         private readonly Dictionary<RadTreeNode, Row> _rowOfNode = new Dictionary<RadTreeNode, Row>();
-        private bool _layoutDirty = true;
         private RadTreeNode _pressedNode;
         private Point _pressPoint;
-        private bool _dragging;
-        private object _dropTarget;
-        private bool _canDrop;
-        private TextBox _editor;
         private RadTreeNode _editNode;
 
         /// <summary>
@@ -53,26 +44,8 @@ namespace Telerik.WinControls.UI
 
         private RadTreeViewElement Tree => _owner.TreeViewElement;
 
-        /// <summary>
-        /// Marks the node rows stale; they are rebuilt before the next paint or hit test.
-        /// </summary>
-        public void MarkLayoutDirty()
-        {
-            _layoutDirty = true;
-        }
-
-        /// <summary>
-        /// Repaints, rebuilding the rows first when asked.
-        /// </summary>
-        public void RefreshView(bool layout)
-        {
-            if (layout)
-            {
-                _layoutDirty = true;
-            }
-
-            Invalidate();
-        }
+        /// <inheritdoc />
+        protected override RadDragDropService DragService => Tree.DragDropService;
 
         /// <summary>
         /// Scrolls a shown node into view.
@@ -95,7 +68,7 @@ namespace Telerik.WinControls.UI
         /// The element of the node under a point of the canvas (placed over the node's row, in the control's
         /// coordinates), the tree element over empty space, or null outside the nodes' area.
         /// </summary>
-        public RadElement ElementAt(Point point)
+        public override RadElement ElementAt(Point point)
         {
             if (!ViewRectangle.Contains(point))
             {
@@ -117,7 +90,7 @@ namespace Telerik.WinControls.UI
         public void BeginEdit()
         {
             var node = Tree.SelectedNode;
-            if (!Tree.AllowEdit || node == null || _editor != null)
+            if (!Tree.AllowEdit || node == null || Editor != null)
             {
                 return;
             }
@@ -132,41 +105,12 @@ namespace Telerik.WinControls.UI
             var bounds = ContentBounds(row);
             bounds.Offset(-ScrollOffset.X, row.Top - ScrollOffset.Y);
             _editNode = node;
-            _editor = new TextBox
+            ShowEditor(new TextBox
             {
                 Text = node.Text,
                 Font = node.Font ?? Font,
                 Bounds = new Rectangle(bounds.X, bounds.Y, Math.Max(80, ViewRectangle.Width - bounds.X - 2), bounds.Height)
-            };
-            _editor.KeyDown += EditorKeyDown;
-            _editor.LostFocus += (sender, e) => EndEdit(true);
-            Controls.Add(_editor);
-            _editor.Focus();
-            _editor.SelectAll();
-        }
-
-        /// <summary>
-        /// Ends editing a node's text, keeping the edited text unless <paramref name="commit"/> is false.
-        /// </summary>
-        public void EndEdit(bool commit)
-        {
-            var editor = _editor;
-            if (editor == null)
-            {
-                return;
-            }
-
-            _editor = null;
-            var node = _editNode;
-            _editNode = null;
-            if (commit && node != null)
-            {
-                node.Text = editor.Text;
-            }
-
-            Controls.Remove(editor);
-            editor.Dispose();
-            Focus();
+            });
         }
 
         /// <inheritdoc />
@@ -175,7 +119,7 @@ namespace Telerik.WinControls.UI
             EnsureLayout();
             var g = e.Graphics;
             var tree = Tree;
-            g.Clear(tree.BackColor.IsEmpty || tree.BackColor.A == 0 ? BackColor : tree.BackColor);
+            PaintBackground(g, tree.BackColor);
             var offset = ScrollOffset;
             var view = ViewRectangle;
             var font = Font;
@@ -199,29 +143,23 @@ namespace Telerik.WinControls.UI
                 }
             }
 
-            if (_dragging && _dropTarget is TreeNodeElement targetElement && _rowOfNode.TryGetValue(targetElement.Data, out var targetRow))
+            if (IsDragging && DropTarget is TreeNodeElement targetElement && _rowOfNode.TryGetValue(targetElement.Data, out var targetRow))
             {
                 var rect = ContentBounds(targetRow);
                 rect.Offset(-offset.X, targetRow.Top - offset.Y);
-                using (var pen = new Pen(_canDrop ? SelectionBorder : Color.IndianRed) { DashStyle = DashStyle.Dash })
+                using (var pen = new Pen(CanDrop ? SelectionBorder : Color.IndianRed) { DashStyle = DashStyle.Dash })
                 {
                     g.DrawRectangle(pen, rect.X, rect.Y, rect.Width - 1, rect.Height - 1);
                 }
             }
 
-            if (FillsParent && tree.DrawBorder && tree.BorderWidth > 0)
-            {
-                using (var pen = new Pen(tree.BorderColor, tree.BorderWidth))
-                {
-                    g.DrawRectangle(pen, 0, 0, ClientSize.Width - 1, ClientSize.Height - 1);
-                }
-            }
+            PaintBorder(g, tree);
         }
 
         /// <inheritdoc />
         protected override void OnMouseDown(MouseEventArgs e)
         {
-            if (_editor != null)
+            if (Editor != null)
             {
                 EndEdit(true);
             }
@@ -269,19 +207,13 @@ namespace Telerik.WinControls.UI
         protected override void OnMouseMove(MouseEventArgs e)
         {
             base.OnMouseMove(e);
-            if (_dragging)
+            if (IsDragging)
             {
                 UpdateDrag(e.Location);
                 return;
             }
 
-            if (_pressedNode == null || e.Button != MouseButtons.Left || !Tree.AllowDragDrop)
-            {
-                return;
-            }
-
-            var drag = SystemInformation.DragSize;
-            if (Math.Abs(e.X - _pressPoint.X) < drag.Width && Math.Abs(e.Y - _pressPoint.Y) < drag.Height)
+            if (_pressedNode == null || e.Button != MouseButtons.Left || !Tree.AllowDragDrop || !IsDragMove(_pressPoint, e.Location))
             {
                 return;
             }
@@ -294,12 +226,7 @@ namespace Telerik.WinControls.UI
                 return;
             }
 
-            if (Tree.DragDropService.BeginDrag(PlaceElement(row)))
-            {
-                _dragging = true;
-                Capture = true;
-                UpdateDrag(e.Location);
-            }
+            StartDrag(PlaceElement(row), e.Location);
         }
 
         /// <inheritdoc />
@@ -307,7 +234,7 @@ namespace Telerik.WinControls.UI
         {
             base.OnMouseUp(e);
             _pressedNode = null;
-            if (_dragging)
+            if (IsDragging)
             {
                 FinishDrag(true);
                 return;
@@ -327,28 +254,11 @@ namespace Telerik.WinControls.UI
         }
 
         /// <inheritdoc />
-        protected override void OnMouseCaptureChanged(EventArgs e)
-        {
-            base.OnMouseCaptureChanged(e);
-            if (_dragging && !Capture)
-            {
-                FinishDrag(false);
-            }
-        }
-
-        /// <inheritdoc />
         protected override void OnKeyDown(KeyEventArgs e)
         {
             base.OnKeyDown(e);
             if (e.Handled)
             {
-                return;
-            }
-
-            if (_dragging && e.KeyCode == Keys.Escape)
-            {
-                FinishDrag(false);
-                e.Handled = true;
                 return;
             }
 
@@ -478,53 +388,35 @@ namespace Telerik.WinControls.UI
             }
         }
 
-        private void UpdateDrag(Point location)
+        /// <inheritdoc />
+        protected override void OnEditEnded(string text, bool commit)
         {
-            object target = null;
-            if (ClientRectangle.Contains(location))
+            var node = _editNode;
+            _editNode = null;
+            if (commit && node != null)
             {
-                target = ElementAt(location) ?? Tree;
-                var view = ViewRectangle;
-                if (location.Y < view.Top + 8)
-                {
-                    VerticalValue -= 10;
-                }
-                else if (location.Y > view.Bottom - 8)
-                {
-                    VerticalValue += 10;
-                }
+                node.Text = text;
             }
-
-            _dropTarget = target;
-            _canDrop = Tree.DragDropService.CanDropOn(target);
-            Cursor = _canDrop ? Cursors.Default : Cursors.No;
-            Invalidate();
         }
 
-        private void FinishDrag(bool drop)
+        /// <summary>
+        /// The node element under the point, or the tree element over empty space.
+        /// </summary>
+        protected override object DropTargetAt(Point location)
         {
-            if (!_dragging)
-            {
-                return;
-            }
+            return ElementAt(location) ?? Tree;
+        }
 
-            _dragging = false;
-            var target = _dropTarget;
-            var canDrop = _canDrop;
-            _dropTarget = null;
-            _canDrop = false;
-            Capture = false;
-            Cursor = Cursors.Default;
-            if (drop && canDrop)
-            {
-                Tree.DragDropService.DropOn(target);
-            }
-            else
-            {
-                Tree.DragDropService.CancelDrag();
-            }
+        /// <inheritdoc />
+        protected override bool CanDropOn(object target)
+        {
+            return Tree.DragDropService.CanDropOn(target);
+        }
 
-            Invalidate();
+        /// <inheritdoc />
+        protected override void DropOn(object target)
+        {
+            Tree.DragDropService.DropOn(target);
         }
 
         private TreeNodeElement PlaceElement(Row row)
@@ -610,12 +502,12 @@ namespace Telerik.WinControls.UI
 
         private void EnsureLayout()
         {
-            if (!_layoutDirty)
+            if (!LayoutDirty)
             {
                 return;
             }
 
-            _layoutDirty = false;
+            LayoutDirty = false;
             _rows.Clear();
             _rowOfNode.Clear();
             var width = 0;
@@ -734,18 +626,14 @@ namespace Telerik.WinControls.UI
             if (HasCheckBox(node))
             {
                 var check = new Rectangle(x0 + 2, midY - CheckSize / 2, CheckSize, CheckSize);
-                var state = node.Enabled ? ButtonState.Normal : ButtonState.Inactive;
                 if (node.CheckType == CheckType.RadioButton)
                 {
+                    var state = node.Enabled ? ButtonState.Normal : ButtonState.Inactive;
                     ControlPaint.DrawRadioButton(g, check, node.CheckState == ToggleState.On ? state | ButtonState.Checked : state);
-                }
-                else if (node.CheckState == ToggleState.Indeterminate)
-                {
-                    ControlPaint.DrawMixedCheckBox(g, check, state | ButtonState.Checked);
                 }
                 else
                 {
-                    ControlPaint.DrawCheckBox(g, check, node.CheckState == ToggleState.On ? state | ButtonState.Checked : state);
+                    DrawCheckBox(g, check, node.CheckState, node.Enabled);
                 }
 
                 x0 += CheckSize + 4;
@@ -753,7 +641,7 @@ namespace Telerik.WinControls.UI
 
             var content = new Rectangle(x0, y, row.ContentWidth, Math.Max(1, height - 1));
             var selected = tree.SelectedNode == node || tree.SelectedNodes.Contains(node);
-            if (selected && (Focused || _editor != null || !tree.HideSelection))
+            if (selected && (Focused || Editor != null || !tree.HideSelection))
             {
                 using (var brush = new SolidBrush(Focused ? SelectionFill : InactiveSelectionFill))
                 {
@@ -806,20 +694,6 @@ namespace Telerik.WinControls.UI
             var attributes = new System.Drawing.Imaging.ImageAttributes();
             attributes.SetColorMatrix(matrix);
             return attributes;
-        }
-
-        private void EditorKeyDown(object sender, KeyEventArgs e)
-        {
-            if (e.KeyCode == Keys.Enter)
-            {
-                EndEdit(true);
-                e.Handled = true;
-            }
-            else if (e.KeyCode == Keys.Escape)
-            {
-                EndEdit(false);
-                e.Handled = true;
-            }
         }
 
         private sealed class Row

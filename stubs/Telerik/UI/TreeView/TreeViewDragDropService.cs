@@ -25,14 +25,6 @@ namespace Telerik.WinControls.UI
         public RadTreeViewElement Owner => _owner;
 
         /// <summary>
-        /// Starts dragging a node element; returns whether the drag runs (PreviewDragStart may refuse it).
-        /// </summary>
-        internal bool BeginDrag(TreeNodeElement element)
-        {
-            return Start(element);
-        }
-
-        /// <summary>
         /// Asks whether the dragged node may be dropped on the target (a node element, the tree element, or null
         /// outside the tree).
         /// </summary>
@@ -52,14 +44,6 @@ namespace Telerik.WinControls.UI
             {
                 MoveNode(dragged, target);
             }
-        }
-
-        /// <summary>
-        /// Ends a drag without a drop.
-        /// </summary>
-        internal void CancelDrag()
-        {
-            Stop();
         }
 
         private bool DefaultCanDrop(object target)
