@@ -133,6 +133,28 @@ namespace Telerik.WinControls.RenderingHelpers
             bool wrap,
             bool enabled)
         {
+            DrawImageAndText(graphics, rect, image, image?.Size ?? Size.Empty, ImageTextGap, imageAlignment, text, font, foreColor, textAlignment, relation, wrap, enabled);
+        }
+
+        /// <summary>
+        /// Draws an image at the given size and a text in a rectangle, <paramref name="gap"/> pixels apart,
+        /// placed per the relation and aligned per the alignments.
+        /// </summary>
+        internal static void DrawImageAndText(
+            Graphics graphics,
+            Rectangle rect,
+            Image image,
+            Size imageSize,
+            int gap,
+            ContentAlignment imageAlignment,
+            string text,
+            Font font,
+            Color foreColor,
+            ContentAlignment textAlignment,
+            TextImageRelation relation,
+            bool wrap,
+            bool enabled)
+        {
             if (rect.Width <= 0 || rect.Height <= 0)
             {
                 return;
@@ -143,24 +165,23 @@ namespace Telerik.WinControls.RenderingHelpers
             var textRect = rect;
             if (image != null)
             {
-                var imageSize = image.Size;
                 switch (hasText ? relation : TextImageRelation.Overlay)
                 {
                     case TextImageRelation.ImageBeforeText:
                         imageRect = Align(new Rectangle(rect.X, rect.Y, imageSize.Width, rect.Height), imageSize, VerticalOnly(imageAlignment));
-                        textRect = new Rectangle(imageRect.Right + ImageTextGap, rect.Y, Math.Max(0, rect.Right - imageRect.Right - ImageTextGap), rect.Height);
+                        textRect = new Rectangle(imageRect.Right + gap, rect.Y, Math.Max(0, rect.Right - imageRect.Right - gap), rect.Height);
                         break;
                     case TextImageRelation.TextBeforeImage:
                         imageRect = Align(new Rectangle(rect.Right - imageSize.Width, rect.Y, imageSize.Width, rect.Height), imageSize, VerticalOnly(imageAlignment));
-                        textRect = new Rectangle(rect.X, rect.Y, Math.Max(0, imageRect.Left - ImageTextGap - rect.X), rect.Height);
+                        textRect = new Rectangle(rect.X, rect.Y, Math.Max(0, imageRect.Left - gap - rect.X), rect.Height);
                         break;
                     case TextImageRelation.ImageAboveText:
                         imageRect = Align(new Rectangle(rect.X, rect.Y, rect.Width, imageSize.Height), imageSize, HorizontalOnly(imageAlignment));
-                        textRect = new Rectangle(rect.X, imageRect.Bottom + ImageTextGap, rect.Width, Math.Max(0, rect.Bottom - imageRect.Bottom - ImageTextGap));
+                        textRect = new Rectangle(rect.X, imageRect.Bottom + gap, rect.Width, Math.Max(0, rect.Bottom - imageRect.Bottom - gap));
                         break;
                     case TextImageRelation.TextAboveImage:
                         imageRect = Align(new Rectangle(rect.X, rect.Bottom - imageSize.Height, rect.Width, imageSize.Height), imageSize, HorizontalOnly(imageAlignment));
-                        textRect = new Rectangle(rect.X, rect.Y, rect.Width, Math.Max(0, imageRect.Top - ImageTextGap - rect.Y));
+                        textRect = new Rectangle(rect.X, rect.Y, rect.Width, Math.Max(0, imageRect.Top - gap - rect.Y));
                         break;
                     default:
                         imageRect = Align(rect, imageSize, imageAlignment);

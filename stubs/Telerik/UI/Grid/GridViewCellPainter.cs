@@ -195,46 +195,10 @@ namespace Telerik.WinControls.UI
             bool wrap,
             bool enabled)
         {
-            if (rect.Width <= 0 || rect.Height <= 0)
-            {
-                return;
-            }
-
-            var hasText = !string.IsNullOrEmpty(text);
-            var textRect = rect;
-            if (image != null)
-            {
-                var size = FitImage(image.Size, rect.Size);
-                Rectangle imageRect;
-                switch (hasText ? relation : TextImageRelation.Overlay)
-                {
-                    case TextImageRelation.ImageBeforeText:
-                        imageRect = ElementPainter.Align(new Rectangle(rect.X, rect.Y, size.Width, rect.Height), size, VerticalOnly(imageAlignment));
-                        textRect = new Rectangle(imageRect.Right + 4, rect.Y, Math.Max(0, rect.Right - imageRect.Right - 4), rect.Height);
-                        break;
-                    case TextImageRelation.TextBeforeImage:
-                        imageRect = ElementPainter.Align(new Rectangle(rect.Right - size.Width, rect.Y, size.Width, rect.Height), size, VerticalOnly(imageAlignment));
-                        textRect = new Rectangle(rect.X, rect.Y, Math.Max(0, imageRect.Left - 4 - rect.X), rect.Height);
-                        break;
-                    default:
-                        imageRect = ElementPainter.Align(rect, size, imageAlignment);
-                        break;
-                }
-
-                if (enabled)
-                {
-                    graphics.DrawImage(image, imageRect);
-                }
-                else
-                {
-                    ControlPaint.DrawImageDisabled(graphics, image, imageRect.X, imageRect.Y, Color.Transparent);
-                }
-            }
-
-            if (hasText && textRect.Width > 0 && textRect.Height > 0)
-            {
-                TextRenderer.DrawText(graphics, text, font, textRect, enabled ? foreColor : SystemColors.GrayText, ElementPainter.GetTextFormatFlags(textAlignment, wrap));
-            }
+            // Cells place image and text side by side only; a stacked relation draws them over each other.
+            var sideBySide = relation == TextImageRelation.ImageBeforeText || relation == TextImageRelation.TextBeforeImage;
+            var imageSize = image != null ? FitImage(image.Size, rect.Size) : Size.Empty;
+            ElementPainter.DrawImageAndText(graphics, rect, image, imageSize, 4, imageAlignment, text, font, foreColor, textAlignment, sideBySide ? relation : TextImageRelation.Overlay, wrap, enabled);
         }
 
         /// <summary>The plain text of an element's text: HTML-like markup is stripped when the element renders it.</summary>
@@ -278,23 +242,6 @@ namespace Telerik.WinControls.UI
 
             var width = Math.Max(1, image.Width * area.Height / image.Height);
             return new Size(width, area.Height);
-        }
-
-        private static ContentAlignment VerticalOnly(ContentAlignment alignment)
-        {
-            switch (alignment)
-            {
-                case ContentAlignment.TopLeft:
-                case ContentAlignment.TopCenter:
-                case ContentAlignment.TopRight:
-                    return ContentAlignment.TopLeft;
-                case ContentAlignment.BottomLeft:
-                case ContentAlignment.BottomCenter:
-                case ContentAlignment.BottomRight:
-                    return ContentAlignment.BottomLeft;
-                default:
-                    return ContentAlignment.MiddleLeft;
-            }
         }
     }
 }
