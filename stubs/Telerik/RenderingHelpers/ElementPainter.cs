@@ -11,6 +11,12 @@ namespace Telerik.WinControls.RenderingHelpers
     public static class ElementPainter
     {
         private const int ImageTextGap = 3;
+        private const ContentAlignment AnyTop = ContentAlignment.TopLeft | ContentAlignment.TopCenter | ContentAlignment.TopRight;
+        private const ContentAlignment AnyMiddle = ContentAlignment.MiddleLeft | ContentAlignment.MiddleCenter | ContentAlignment.MiddleRight;
+        private const ContentAlignment AnyBottom = ContentAlignment.BottomLeft | ContentAlignment.BottomCenter | ContentAlignment.BottomRight;
+        private const ContentAlignment AnyLeft = ContentAlignment.TopLeft | ContentAlignment.MiddleLeft | ContentAlignment.BottomLeft;
+        private const ContentAlignment AnyCenter = ContentAlignment.TopCenter | ContentAlignment.MiddleCenter | ContentAlignment.BottomCenter;
+        private const ContentAlignment AnyRight = ContentAlignment.TopRight | ContentAlignment.MiddleRight | ContentAlignment.BottomRight;
 
         /// <summary>
         /// Fills a rectangle with one colour, or with a vertical gradient of two for a non-solid style.
@@ -211,27 +217,9 @@ namespace Telerik.WinControls.RenderingHelpers
         public static TextFormatFlags GetTextFormatFlags(ContentAlignment alignment, bool wrap)
         {
             var flags = TextFormatFlags.NoPrefix | (wrap ? TextFormatFlags.WordBreak : TextFormatFlags.SingleLine | TextFormatFlags.EndEllipsis);
-            switch (alignment)
-            {
-                case ContentAlignment.TopLeft:
-                    return flags | TextFormatFlags.Top | TextFormatFlags.Left;
-                case ContentAlignment.TopCenter:
-                    return flags | TextFormatFlags.Top | TextFormatFlags.HorizontalCenter;
-                case ContentAlignment.TopRight:
-                    return flags | TextFormatFlags.Top | TextFormatFlags.Right;
-                case ContentAlignment.MiddleCenter:
-                    return flags | TextFormatFlags.VerticalCenter | TextFormatFlags.HorizontalCenter;
-                case ContentAlignment.MiddleRight:
-                    return flags | TextFormatFlags.VerticalCenter | TextFormatFlags.Right;
-                case ContentAlignment.BottomLeft:
-                    return flags | TextFormatFlags.Bottom | TextFormatFlags.Left;
-                case ContentAlignment.BottomCenter:
-                    return flags | TextFormatFlags.Bottom | TextFormatFlags.HorizontalCenter;
-                case ContentAlignment.BottomRight:
-                    return flags | TextFormatFlags.Bottom | TextFormatFlags.Right;
-                default:
-                    return flags | TextFormatFlags.VerticalCenter | TextFormatFlags.Left;
-            }
+            var vertical = (alignment & AnyTop) != 0 ? TextFormatFlags.Top : (alignment & AnyBottom) != 0 ? TextFormatFlags.Bottom : TextFormatFlags.VerticalCenter;
+            var horizontal = (alignment & AnyCenter) != 0 ? TextFormatFlags.HorizontalCenter : (alignment & AnyRight) != 0 ? TextFormatFlags.Right : TextFormatFlags.Left;
+            return flags | vertical | horizontal;
         }
 
         /// <summary>
@@ -239,77 +227,28 @@ namespace Telerik.WinControls.RenderingHelpers
         /// </summary>
         public static Rectangle Align(Rectangle rect, Size size, ContentAlignment alignment)
         {
-            int x;
-            int y;
-            switch (alignment)
-            {
-                case ContentAlignment.TopCenter:
-                case ContentAlignment.MiddleCenter:
-                case ContentAlignment.BottomCenter:
-                    x = rect.X + (rect.Width - size.Width) / 2;
-                    break;
-                case ContentAlignment.TopRight:
-                case ContentAlignment.MiddleRight:
-                case ContentAlignment.BottomRight:
-                    x = rect.Right - size.Width;
-                    break;
-                default:
-                    x = rect.X;
-                    break;
-            }
-
-            switch (alignment)
-            {
-                case ContentAlignment.MiddleLeft:
-                case ContentAlignment.MiddleCenter:
-                case ContentAlignment.MiddleRight:
-                    y = rect.Y + (rect.Height - size.Height) / 2;
-                    break;
-                case ContentAlignment.BottomLeft:
-                case ContentAlignment.BottomCenter:
-                case ContentAlignment.BottomRight:
-                    y = rect.Bottom - size.Height;
-                    break;
-                default:
-                    y = rect.Y;
-                    break;
-            }
-
+            var x = rect.X + Offset(rect.Width - size.Width, alignment, AnyCenter, AnyRight);
+            var y = rect.Y + Offset(rect.Height - size.Height, alignment, AnyMiddle, AnyBottom);
             return new Rectangle(x, y, size.Width, size.Height);
+        }
+
+        /// <summary>
+        /// How far into the spare room along one axis an aligned size starts: none at the start, half in the
+        /// middle, all of it at the end.
+        /// </summary>
+        private static int Offset(int room, ContentAlignment alignment, ContentAlignment middle, ContentAlignment end)
+        {
+            return (alignment & end) != 0 ? room : (alignment & middle) != 0 ? room / 2 : 0;
         }
 
         private static ContentAlignment VerticalOnly(ContentAlignment alignment)
         {
-            switch (alignment)
-            {
-                case ContentAlignment.TopLeft:
-                case ContentAlignment.TopCenter:
-                case ContentAlignment.TopRight:
-                    return ContentAlignment.TopLeft;
-                case ContentAlignment.BottomLeft:
-                case ContentAlignment.BottomCenter:
-                case ContentAlignment.BottomRight:
-                    return ContentAlignment.BottomLeft;
-                default:
-                    return ContentAlignment.MiddleLeft;
-            }
+            return (alignment & AnyTop) != 0 ? ContentAlignment.TopLeft : (alignment & AnyBottom) != 0 ? ContentAlignment.BottomLeft : ContentAlignment.MiddleLeft;
         }
 
         private static ContentAlignment HorizontalOnly(ContentAlignment alignment)
         {
-            switch (alignment)
-            {
-                case ContentAlignment.TopLeft:
-                case ContentAlignment.MiddleLeft:
-                case ContentAlignment.BottomLeft:
-                    return ContentAlignment.TopLeft;
-                case ContentAlignment.TopRight:
-                case ContentAlignment.MiddleRight:
-                case ContentAlignment.BottomRight:
-                    return ContentAlignment.TopRight;
-                default:
-                    return ContentAlignment.TopCenter;
-            }
+            return (alignment & AnyLeft) != 0 ? ContentAlignment.TopLeft : (alignment & AnyRight) != 0 ? ContentAlignment.TopRight : ContentAlignment.TopCenter;
         }
 
         private static void FillStrip(Graphics graphics, Color color, RectangleF strip)
