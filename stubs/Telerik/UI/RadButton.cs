@@ -11,7 +11,7 @@ namespace Telerik.WinControls.UI
     /// collapsed border gives a flat button. As an <see cref="IButtonControl"/> it serves as a form's
     /// AcceptButton or CancelButton, and a click sets the form's DialogResult to <see cref="DialogResult"/>.
     /// </summary>
-    public class RadButton : RadControl, IButtonControl
+    public class RadButton : HostedButtonControl, IButtonControl
     {
         private readonly Button _button;
         private RadButtonElement _buttonElement;
@@ -34,34 +34,6 @@ namespace Telerik.WinControls.UI
         /// <summary>The result a click gives the form.</summary>
         public DialogResult DialogResult { get; set; }
 
-        /// <summary>The image.</summary>
-        public Image Image
-        {
-            get => _buttonElement.Image;
-            set => _buttonElement.Image = value;
-        }
-
-        /// <summary>Where the image sits.</summary>
-        public ContentAlignment ImageAlignment
-        {
-            get => _buttonElement.ImageAlignment;
-            set => _buttonElement.ImageAlignment = value;
-        }
-
-        /// <summary>Where the text sits.</summary>
-        public ContentAlignment TextAlignment
-        {
-            get => _buttonElement.TextAlignment;
-            set => _buttonElement.TextAlignment = value;
-        }
-
-        /// <summary>How image and text are placed against each other.</summary>
-        public TextImageRelation TextImageRelation
-        {
-            get => _buttonElement.TextImageRelation;
-            set => _buttonElement.TextImageRelation = value;
-        }
-
         /// <summary>The size the image is drawn at; empty keeps its own size.</summary>
         public Size ImageScalingSize
         {
@@ -74,7 +46,7 @@ namespace Telerik.WinControls.UI
         }
 
         /// <inheritdoc />
-        protected override Size DefaultSize => new Size(110, 24);
+        private protected override RadButtonElement Element => _buttonElement;
 
         /// <summary>
         /// Shows or drops the look of the form's default button.
@@ -121,14 +93,6 @@ namespace Telerik.WinControls.UI
         }
 
         /// <inheritdoc />
-        protected override void OnTextChanged(EventArgs e)
-        {
-            base.OnTextChanged(e);
-            _button.Text = Text;
-            _buttonElement.Text = Text;
-        }
-
-        /// <inheritdoc />
         protected override void OnElementPropertyChanged(RadElement element, RadPropertyChangedEventArgs e)
         {
             base.OnElementPropertyChanged(element, e);
@@ -145,15 +109,7 @@ namespace Telerik.WinControls.UI
             _button.ImageAlign = element.ImageAlignment;
             _button.TextAlign = element.TextAlignment;
             _button.TextImageRelation = element.TextImageRelation;
-            if (!element.BackColor.IsEmpty)
-            {
-                _button.BackColor = element.BackColor;
-            }
-
-            if (element.HasLocalValue(VisualElement.ForeColorProperty))
-            {
-                _button.ForeColor = element.ForeColor;
-            }
+            ApplyColors();
 
             if (element.HasLocalValue(VisualElement.FontProperty))
             {

@@ -12,7 +12,7 @@ namespace Telerik.WinControls.UI
     /// lives in <see cref="ButtonElement"/> (GetChildAt(0)) and <see cref="ToggleStateChanged"/> reports each
     /// change, whether made by a click or in code.
     /// </summary>
-    public class RadToggleButton : RadControl
+    public class RadToggleButton : HostedButtonControl
     {
         private readonly ButtonBase _native;
         private RadToggleButtonElement _buttonElement;
@@ -91,39 +91,11 @@ namespace Telerik.WinControls.UI
             }
         }
 
-        /// <summary>The image.</summary>
-        public Image Image
-        {
-            get => _buttonElement.Image;
-            set => _buttonElement.Image = value;
-        }
-
-        /// <summary>Where the image sits.</summary>
-        public ContentAlignment ImageAlignment
-        {
-            get => _buttonElement.ImageAlignment;
-            set => _buttonElement.ImageAlignment = value;
-        }
-
-        /// <summary>Where the text sits.</summary>
-        public ContentAlignment TextAlignment
-        {
-            get => _buttonElement.TextAlignment;
-            set => _buttonElement.TextAlignment = value;
-        }
-
-        /// <summary>How image and text are placed against each other.</summary>
-        public TextImageRelation TextImageRelation
-        {
-            get => _buttonElement.TextImageRelation;
-            set => _buttonElement.TextImageRelation = value;
-        }
-
         /// <summary>The native control that does the clicking.</summary>
         protected ButtonBase NativeButton => _native;
 
         /// <inheritdoc />
-        protected override Size DefaultSize => new Size(110, 24);
+        private protected override RadButtonElement Element => _buttonElement;
 
         /// <summary>
         /// Creates the native control: a check box shown as a button.
@@ -156,14 +128,6 @@ namespace Telerik.WinControls.UI
         }
 
         /// <inheritdoc />
-        protected override void OnTextChanged(EventArgs e)
-        {
-            base.OnTextChanged(e);
-            _native.Text = Text;
-            _buttonElement.Text = Text;
-        }
-
-        /// <inheritdoc />
         protected override void OnElementPropertyChanged(RadElement element, RadPropertyChangedEventArgs e)
         {
             base.OnElementPropertyChanged(element, e);
@@ -184,15 +148,7 @@ namespace Telerik.WinControls.UI
                 _native.TextAlign = element.TextAlignment;
             }
 
-            if (!element.BackColor.IsEmpty)
-            {
-                _native.BackColor = element.BackColor;
-            }
-
-            if (element.HasLocalValue(VisualElement.ForeColorProperty))
-            {
-                _native.ForeColor = element.ForeColor;
-            }
+            ApplyColors();
         }
 
         private void ReadNativeState()
