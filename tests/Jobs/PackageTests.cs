@@ -443,6 +443,7 @@ namespace BraviDor.UI.Controls.Tests.Jobs
                 await Shell.Controller.RefreshMenu();
                 await Shell.Open(package.Id.ToString());
                 var settings = await Tab<PluginPackageSettingsView>("Deployment", "Settings");
+                await Shell.Until(() => Shell.Find<PackageComponentSettingDecorator>(settings).Any());
                 var row = Shell.Find<PackageComponentSettingDecorator>(settings).Single();
                 Named<AMCheckBox>(row, "checkBoxConfigured").Checked = true;
                 Shell.Find<RadTextBox>(row.VariableControl).First().Text = "90";
@@ -465,6 +466,7 @@ namespace BraviDor.UI.Controls.Tests.Jobs
                 await Shell.Controller.RefreshMenu();
                 await Shell.Open(package.Id.ToString());
                 var settings = await Tab<PluginPackageSettingsView>("Deployment", "Settings");
+                await Shell.Until(() => Shell.Find<PackageComponentSettingDecorator>(settings).Any());
                 Named<AMCheckBox>(Shell.Find<PackageComponentSettingDecorator>(settings).Single(), "checkBoxConfigured").Checked = false;
                 Save();
             });
