@@ -90,11 +90,6 @@ namespace BraviDor.UI.Controls
         [Browsable(false)]
         public RadPanel ButtonsPanel => panelButtons;
 
-        /// <summary>
-        /// Whether the view is between BeginSetup and EndSetup.
-        /// </summary>
-        protected bool IsSetup => _isSetup;
-
         #endregion
 
         #region Methods

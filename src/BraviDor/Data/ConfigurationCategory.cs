@@ -9,10 +9,6 @@ namespace BraviDor.Data
     [Serializable]
     public class ConfigurationCategory
     {
-        public ConfigurationCategory()
-        {
-        }
-
         public ConfigurationCategory(string name)
         {
             Name = name;

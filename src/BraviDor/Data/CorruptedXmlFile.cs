@@ -7,10 +7,6 @@ namespace BraviDor.Data
     /// </summary>
     public class CorruptedXmlFile
     {
-        public CorruptedXmlFile()
-        {
-        }
-
         public CorruptedXmlFile(string path, Exception exception)
         {
             Path = path;

@@ -7,10 +7,6 @@ namespace BraviDor.Data
     /// </summary>
     public class MediaRevision
     {
-        public MediaRevision()
-        {
-        }
-
         public MediaRevision(Guid mediaId, int revision)
         {
             MediaId = mediaId;

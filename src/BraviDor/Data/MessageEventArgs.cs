@@ -7,10 +7,6 @@ namespace BraviDor.Data
     /// </summary>
     public class MessageEventArgs : EventArgs
     {
-        public MessageEventArgs()
-        {
-        }
-
         public MessageEventArgs(string message, string caption)
         {
             Message = message;

@@ -15,14 +15,6 @@ namespace BraviDor.Data.Entities
     /// </summary>
     internal static class ObjectXml
     {
-        public static XElement EnvironmentToElement(Environment environment)
-        {
-            return new XElement("Environment",
-                new XAttribute("Id", environment.Id),
-                new XAttribute("Name", environment.Name ?? string.Empty),
-                new XAttribute("Version", (environment.Version ?? new AMVersion()).ToString()));
-        }
-
         public static void ReadEnvironment(XElement element, Environment environment)
         {
             environment.Name = (string)element.Attribute("Name") ?? string.Empty;
@@ -235,13 +227,6 @@ namespace BraviDor.Data.Entities
             }
 
             return package;
-        }
-
-        public static XElement PluginToElement(Plugin plugin)
-        {
-            return new XElement("Plugin",
-                new XAttribute("Id", plugin.Id),
-                new XAttribute("Name", plugin.Name ?? string.Empty));
         }
 
         public static Plugin PluginFromElement(XElement element)

@@ -7,10 +7,6 @@ namespace BraviDor.Data.Exceptions
     /// </summary>
     public class FailedExportException : Exception
     {
-        public FailedExportException()
-        {
-        }
-
         public FailedExportException(string message)
             : base(message)
         {

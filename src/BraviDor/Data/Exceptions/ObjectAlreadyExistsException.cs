@@ -7,17 +7,8 @@ namespace BraviDor.Data.Exceptions
     /// </summary>
     public class ObjectAlreadyExistsException : Exception
     {
-        public ObjectAlreadyExistsException()
-        {
-        }
-
         public ObjectAlreadyExistsException(string message)
             : base(message)
-        {
-        }
-
-        public ObjectAlreadyExistsException(string message, Exception innerException)
-            : base(message, innerException)
         {
         }
     }

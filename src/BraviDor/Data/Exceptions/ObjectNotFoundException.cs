@@ -7,17 +7,8 @@ namespace BraviDor.Data.Exceptions
     /// </summary>
     public class ObjectNotFoundException : Exception
     {
-        public ObjectNotFoundException()
-        {
-        }
-
         public ObjectNotFoundException(string message)
             : base(message)
-        {
-        }
-
-        public ObjectNotFoundException(string message, Exception innerException)
-            : base(message, innerException)
         {
         }
     }

@@ -8,10 +8,6 @@ namespace BraviDor.Data.FileLocking
     /// </summary>
     public class FileLockMessage
     {
-        public FileLockMessage()
-        {
-        }
-
         public FileLockMessage(FileLockMessageEnumeration lockSettings, TimeSpan timeOutDuration, string owner)
         {
             LockSettings = lockSettings;

@@ -7,17 +7,8 @@ namespace BraviDor.Data.FileLocking
     /// </summary>
     public class FileLockedException : Exception
     {
-        public FileLockedException()
-        {
-        }
-
         public FileLockedException(string message)
             : base(message)
-        {
-        }
-
-        public FileLockedException(string message, Exception innerException)
-            : base(message, innerException)
         {
         }
     }

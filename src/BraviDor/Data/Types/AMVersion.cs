@@ -9,10 +9,6 @@ namespace BraviDor.Data.Types
     /// </summary>
     public class AMVersion : IComparable<AMVersion>, ICloneable
     {
-        public AMVersion()
-        {
-        }
-
         public AMVersion(int major, int minor, int build, int revision)
         {
             Major = major;

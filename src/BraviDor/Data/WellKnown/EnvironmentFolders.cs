@@ -64,11 +64,6 @@ namespace BraviDor.Data.WellKnown
             return System.IO.Path.Combine(environmentPath, Config, Packages, packageId.ToString());
         }
 
-        public static string PluginFolder(string environmentPath, Guid pluginId)
-        {
-            return System.IO.Path.Combine(environmentPath, Config, Plugins, pluginId.ToString());
-        }
-
         public static string ActionSetFolder(string componentFolder, Guid actionSetId)
         {
             return System.IO.Path.Combine(componentFolder, Actions, actionSetId.ToString());

@@ -7,18 +7,5 @@ namespace BraviDor.Data.BusinessObjects.Exceptions
     /// </summary>
     public class CommunicationException : Exception
     {
-        public CommunicationException()
-        {
-        }
-
-        public CommunicationException(string message)
-            : base(message)
-        {
-        }
-
-        public CommunicationException(string message, Exception innerException)
-            : base(message, innerException)
-        {
-        }
     }
 }

@@ -15,10 +15,6 @@ namespace BraviDor.UI.Data.Collections
         private ListSortDirection _sortDirection;
         private PropertyDescriptor _sortProperty;
 
-        public SortableBindingList()
-        {
-        }
-
         public SortableBindingList(IList<T> list) : base(list)
         {
         }
