@@ -657,38 +657,15 @@ namespace BraviDor.UI.Data.Blueprints
             }
 
             var existing = environment.Packages.FirstOrDefault(p => p.Id == package.Id);
-            var oldGlobals = environment.GetGlobalVariables(package.Id);
             if (existing != null)
             {
                 manager.TryLockConditions(existing);
-                var folder = EnvironmentFolders.PackageFolder(environment.Path, package.Id);
-                DeleteFolder(Path.Combine(folder, EnvironmentFolders.Actions));
-                DeleteFile(Path.Combine(folder, EnvironmentFolders.PrivateVariablesFile));
             }
 
             package.PrivateVariablesLoaded = true;
             package.ActionSetsLoaded = true;
-            manager.EditPackage(package);
-
             var globals = uiPackage.GlobalVariables.Select(v => v.VariableWithDefaultValue()).ToList();
-            foreach (var old in oldGlobals.Where(o => globals.All(g => g.Id != o.Id)))
-            {
-                manager.DeleteVariable(old);
-            }
-
-            foreach (var variable in globals)
-            {
-                manager.SaveVariable(variable);
-            }
-
-            var firstPrivate = package.PrivateVariables.FirstOrDefault();
-            if (firstPrivate != null)
-            {
-                // Storing one private variable writes all of them.
-                manager.SaveVariable(firstPrivate);
-            }
-
-            manager.SaveActionItems(package.Id);
+            PackageTransfer.Write(manager, package, globals, existing != null);
 
             var icon = Path.Combine(package.Path, Component.IconFileName);
             if (uiPackage.IconData != null)
@@ -916,22 +893,6 @@ namespace BraviDor.UI.Data.Blueprints
             }
 
             PackageCategories = PackageCategories.Where(c => categoryIds.Contains(c.Id)).ToList();
-        }
-
-        private static void DeleteFolder(string folder)
-        {
-            if (Directory.Exists(folder))
-            {
-                Directory.Delete(folder, true);
-            }
-        }
-
-        private static void DeleteFile(string file)
-        {
-            if (System.IO.File.Exists(file))
-            {
-                System.IO.File.Delete(file);
-            }
         }
 
         #endregion

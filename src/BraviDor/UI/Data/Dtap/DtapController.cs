@@ -7,7 +7,9 @@ using AM.Data.Utilities.Text;
 using BraviDor.Data;
 using BraviDor.Data.Entities;
 using BraviDor.Data.Exceptions;
+using BraviDor.Data.Factories;
 using BraviDor.Data.Utilities;
+using BraviDor.Data.Variables;
 using BraviDor.Data.WellKnown;
 
 namespace BraviDor.UI.Data.Dtap
@@ -137,9 +139,9 @@ namespace BraviDor.UI.Data.Dtap
                     continue;
                 }
 
-                variable.Value = CloneValue(target.Value);
+                variable.Value = VariableValues.Clone(target.Value);
                 variable.VariableFilters = (target.VariableFilters ?? new List<VariableFilter>())
-                    .Select(f => new VariableFilter(variable, f.FilterExpression, CloneValue(f.Value), f.Priority))
+                    .Select(f => new VariableFilter(variable, f.FilterExpression, VariableValues.Clone(f.Value), f.Priority))
                     .ToList();
             }
         }
@@ -178,9 +180,7 @@ namespace BraviDor.UI.Data.Dtap
 
             InsertCategory(package.PackageCategory);
 
-            var targetFolder = EnvironmentFolders.PackageFolder(NextEnvironment.Path, package.Id);
             var existing = NextEnvironment.Packages.FirstOrDefault(p => p.Id == package.Id);
-            var oldGlobals = NextEnvironment.GetGlobalVariables(package.Id);
             // The checks of EditPackage are made first, so nothing of the target is removed
             // when the package cannot be written.
             if (existing != null)
@@ -195,29 +195,7 @@ namespace BraviDor.UI.Data.Dtap
 
             // Action sets, items and imported files are written anew, so none of the target's
             // stay behind.
-            DeleteFolder(Path.Combine(targetFolder, EnvironmentFolders.Actions));
-            DeleteFile(Path.Combine(targetFolder, EnvironmentFolders.PrivateVariablesFile));
-
-            next.EditPackage(package);
-
-            foreach (var old in oldGlobals.Where(o => globals.All(g => g.Id != o.Id)))
-            {
-                next.DeleteVariable(old);
-            }
-
-            foreach (var variable in globals)
-            {
-                next.SaveVariable(variable);
-            }
-
-            var firstPrivate = package.PrivateVariables.FirstOrDefault();
-            if (firstPrivate != null)
-            {
-                // Storing one private variable writes all of them.
-                next.SaveVariable(firstPrivate);
-            }
-
-            next.SaveActionItems(package.Id);
+            PackageTransfer.Write(next, package, globals, true);
             CopyPackageFiles(sourceFolder, package.Path);
         }
 
@@ -297,8 +275,8 @@ namespace BraviDor.UI.Data.Dtap
             }
 
             var targetFiles = Path.Combine(targetFolder, EnvironmentFolders.Files);
-            DeleteFolder(targetFiles);
-            CopyFolder(Path.Combine(sourceFolder, EnvironmentFolders.Files), targetFiles);
+            PackageTransfer.DeleteFolder(targetFiles);
+            Copies.CopyFolder(Path.Combine(sourceFolder, EnvironmentFolders.Files), targetFiles);
 
             var sourceIcon = Path.Combine(sourceFolder, Component.IconFileName);
             var targetIcon = Path.Combine(targetFolder, Component.IconFileName);
@@ -308,48 +286,8 @@ namespace BraviDor.UI.Data.Dtap
             }
             else
             {
-                DeleteFile(targetIcon);
+                PackageTransfer.DeleteFile(targetIcon);
             }
-        }
-
-        private static void CopyFolder(string source, string target)
-        {
-            if (!Directory.Exists(source))
-            {
-                return;
-            }
-
-            Directory.CreateDirectory(target);
-            foreach (var file in Directory.GetFiles(source))
-            {
-                System.IO.File.Copy(file, Path.Combine(target, Path.GetFileName(file)), true);
-            }
-
-            foreach (var folder in Directory.GetDirectories(source))
-            {
-                CopyFolder(folder, Path.Combine(target, Path.GetFileName(folder)));
-            }
-        }
-
-        private static void DeleteFolder(string folder)
-        {
-            if (Directory.Exists(folder))
-            {
-                Directory.Delete(folder, true);
-            }
-        }
-
-        private static void DeleteFile(string file)
-        {
-            if (System.IO.File.Exists(file))
-            {
-                System.IO.File.Delete(file);
-            }
-        }
-
-        private static object CloneValue(object value)
-        {
-            return value is ICloneable cloneable && !(value is string) ? cloneable.Clone() : value;
         }
 
         private static List<BraviDor.Data.Environment> ReadAvailableEnvironments(Guid currentId)
