@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Text.RegularExpressions;
+using BraviDor.Data.Factories;
 
 namespace BraviDor.Data
 {
@@ -49,7 +50,7 @@ namespace BraviDor.Data
             var strippedPath = Path.Combine(folder, strippedName);
             if (Directory.Exists(path))
             {
-                CopyDirectory(path, strippedPath);
+                Copies.CopyFolder(path, strippedPath);
             }
             else if (System.IO.File.Exists(path))
             {
@@ -57,20 +58,6 @@ namespace BraviDor.Data
             }
 
             return strippedPath;
-        }
-
-        private static void CopyDirectory(string source, string target)
-        {
-            Directory.CreateDirectory(target);
-            foreach (var file in Directory.GetFiles(source))
-            {
-                System.IO.File.Copy(file, Path.Combine(target, Path.GetFileName(file)), true);
-            }
-
-            foreach (var directory in Directory.GetDirectories(source))
-            {
-                CopyDirectory(directory, Path.Combine(target, Path.GetFileName(directory)));
-            }
         }
     }
 }
