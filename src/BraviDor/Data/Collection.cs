@@ -10,41 +10,8 @@ namespace BraviDor.Data
     /// layers and packages, the settings overridden for it and the rule that adds computers to it.
     /// Collections nest through <see cref="Parent"/>.
     /// </summary>
-    public class Collection : IAMObject, ILockable, IMetadataContainer
+    public class Collection : NestedObject<Collection>, ILockable, IMetadataContainer
     {
-        private Guid _parentId;
-        private Collection _parent;
-
-        public Guid Id { get; set; }
-
-        public string Name { get; set; } = string.Empty;
-
-        /// <summary>
-        /// The id of <see cref="Parent"/>; Guid.Empty for a top-level collection.
-        /// </summary>
-        public Guid ParentId
-        {
-            get => _parent?.Id ?? _parentId;
-            set
-            {
-                _parentId = value;
-                if (_parent != null && _parent.Id != value)
-                {
-                    _parent = null;
-                }
-            }
-        }
-
-        public Collection Parent
-        {
-            get => _parent;
-            set
-            {
-                _parent = value;
-                _parentId = value?.Id ?? Guid.Empty;
-            }
-        }
-
         /// <summary>
         /// The collection type: an event map of the environment.
         /// </summary>
@@ -71,10 +38,5 @@ namespace BraviDor.Data
         public List<OverriddenVariable> ObsoleteOverriddenVariables { get; set; } = new List<OverriddenVariable>();
 
         public Metadata Metadata { get; set; } = new Metadata();
-
-        public override string ToString()
-        {
-            return Name;
-        }
     }
 }
