@@ -26,17 +26,10 @@ namespace BraviDor.Data
         {
             Id = variable.Id;
             ParentId = variable.ParentId;
-            Name = variable.Name;
-            FriendlyName = variable.FriendlyName;
-            Description = variable.Description;
             Type = variable.Type;
             Value = VariableValues.Clone(variable.Value);
-            VariableDisplayGroup = variable.VariableDisplayGroup;
-            DisplayOrderNumber = variable.DisplayOrderNumber;
-            ConfigurationCategory = variable.ConfigurationCategory;
             VariableFilters = (variable.VariableFilters ?? new List<VariableFilter>()).Select(filter => (VariableFilter)filter.Clone()).ToList();
-            OverrideRules = variable.OverrideRules == null ? new List<Scope>() : new List<Scope>(variable.OverrideRules);
-            VariableScope = variable.VariableScope;
+            Describe(variable);
         }
 
         public Scope Scope { get; set; }
