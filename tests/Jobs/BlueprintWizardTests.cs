@@ -151,6 +151,9 @@ namespace BraviDor.UI.Controls.Tests.Jobs
                 // Deploying is ticked: this computer is checked first, and without CredSSP or a
                 // valid service account it fails.
                 await Next<ComputerConnectivityPage>(wizard);
+                // The checks run in the background; the user waits until they are done.
+                var page = Page<ComputerConnectivityPage>(wizard);
+                await Shell.Until(() => Field<RadListView>(page, "listViewComputers").Items.Count > 0 && Field<RadButton>(page, "buttonCheckConnectivity").Enabled);
                 Click(wizard, "buttonNext");
                 Assert.IsType<ComputerConnectivityPage>(Shell.Find<BaseWizardPage>(wizard).Single(p => p.Visible));
                 Click(wizard, "buttonCancel");
