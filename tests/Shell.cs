@@ -47,6 +47,13 @@ namespace BraviDor.UI.Controls.Tests
             {
                 // A refresh still under way (started by a job's import) would ignore this one.
                 await Until(() => Form.RefreshEnvironmentControl.Enabled);
+                // A window an earlier test left open beside its dialog (a warning box) is closed,
+                // and the pop-outs hidden, as a user would before the next task.
+                foreach (var open in Application.OpenForms.Cast<Form>().Where(f => f != Form && f.Visible).ToList())
+                {
+                    if (open is PopOutMenuForm || open is AMDialogs.NotificationsForm) open.Hide();
+                    else open.Close();
+                }
                 Seen.Clear();
                 Find<RadTextBox>(Form.MenuControl).First().Text = string.Empty;
                 await Controller.RefreshEnvironment();
