@@ -275,7 +275,7 @@ namespace BraviDor.UI.Controls.Tests.Jobs
         /// (not inside the harness's answering tick, which must go on answering the windows the
         /// steps open); a failure is reported and closes the wizard.
         /// </summary>
-        private static async void Drive(Form wizard, Func<Task> steps, Action<Exception> failed)
+        internal static async void Drive(Form wizard, Func<Task> steps, Action<Exception> failed)
         {
             try
             {
@@ -290,9 +290,9 @@ namespace BraviDor.UI.Controls.Tests.Jobs
             }
         }
 
-        private static T Page<T>(Form wizard) where T : Control => Shell.Find<T>(wizard).Single(p => p.Visible);
+        internal static T Page<T>(Form wizard) where T : Control => Shell.Find<T>(wizard).Single(p => p.Visible);
 
-        private static async Task Next<T>(Form wizard) where T : Control
+        internal static async Task Next<T>(Form wizard) where T : Control
         {
             Click(wizard, "buttonNext");
             await Shell.Until(() => Shell.Find<T>(wizard).Any(p => p.Visible));
@@ -308,9 +308,9 @@ namespace BraviDor.UI.Controls.Tests.Jobs
             foreach (Binding binding in box.DataBindings) binding.WriteValue();
         }
 
-        private static void Click(Form wizard, string button) => Field<RadButton>(wizard, button).PerformClick();
+        internal static void Click(Form wizard, string button) => Field<RadButton>(wizard, button).PerformClick();
 
-        private static T Field<T>(object owner, string name)
+        internal static T Field<T>(object owner, string name)
         {
             for (var type = owner.GetType(); type != null; type = type.BaseType)
             {

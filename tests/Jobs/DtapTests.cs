@@ -1,5 +1,4 @@
 using System.IO;
-using System.Reflection;
 using BraviDor.Data;
 using BraviDor.UI.Controls.AMWizards;
 using BraviDor.UI.Controls.AMWizards.DtapWizViews;
@@ -8,6 +7,7 @@ using BraviDor.UI.Data;
 using BraviDor.UI.Data.Dtap;
 using Telerik.WinControls.UI;
 using Xunit;
+using static BraviDor.UI.Controls.Tests.Jobs.BlueprintWizardTests;
 
 namespace BraviDor.UI.Controls.Tests.Jobs
 {
@@ -135,39 +135,5 @@ namespace BraviDor.UI.Controls.Tests.Jobs
             });
             Assert.Equal(new[] { "Environment selection requires updates: this Environment has version 1.0.0.0, but no available Environment has that version (the first one has version 2.0.0.0)." }, Shell.Seen);
         }
-
-        /// <summary>
-        /// Runs the steps once the wizard is shown, on the UI thread, while its modal loop runs
-        /// (not inside the harness's answering tick, which must go on answering the windows the
-        /// steps open); a failure is reported and closes the wizard.
-        /// </summary>
-        private static async void Drive(Form wizard, Func<Task> steps, Action<Exception> failed)
-        {
-            try
-            {
-                await Task.Yield();
-                await Shell.Until(() => wizard.Visible);
-                await steps();
-            }
-            catch (Exception exception)
-            {
-                failed(exception);
-                wizard.Close();
-            }
-        }
-
-        private static T Page<T>(Form wizard) where T : Control => Shell.Find<T>(wizard).Single(p => p.Visible);
-
-        private static async Task Next<T>(Form wizard) where T : Control
-        {
-            Click(wizard, "buttonNext");
-            await Shell.Until(() => Shell.Find<T>(wizard).Any(p => p.Visible));
-            await Shell.Until(() => !Shell.Find<T>(wizard).Cast<IWizardPage>().Single(p => p.Content.Visible).IsBusy);
-        }
-
-        private static void Click(Form wizard, string button) => Field<RadButton>(wizard, button).PerformClick();
-
-        private static T Field<T>(object owner, string name) =>
-            (T)owner.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(owner);
     }
 }
