@@ -3,22 +3,19 @@
 namespace CubicOrange.Windows.Forms.ActiveDirectory
 {
     /// <summary>
-    /// A picked object: its name, its path (WinNT://DOMAIN/name, or WinNT://name when no domain
-    /// was given) and its class (user, group or computer).
+    /// A picked object: its name and its path (WinNT://DOMAIN/name, or WinNT://name when no
+    /// domain was given).
     /// </summary>
     public class DirectoryObject
     {
-        public DirectoryObject(string name, string path, string schemaClassName)
+        public DirectoryObject(string name, string path)
         {
             Name = name;
             Path = path;
-            SchemaClassName = schemaClassName;
         }
 
         public string Name { get; }
 
         public string Path { get; }
-
-        public string SchemaClassName { get; }
     }
 }

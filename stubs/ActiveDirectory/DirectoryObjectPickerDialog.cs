@@ -39,24 +39,10 @@ namespace CubicOrange.Windows.Forms.ActiveDirectory
                 {
                     return DialogResult.Cancel;
                 }
-                var schemaClassName = ToSchemaClassName(form.ObjectType);
                 _selectedObjects = form.Names
-                    .Select(name => new DirectoryObject(name, "WinNT://" + name.Replace('\\', '/'), schemaClassName))
+                    .Select(name => new DirectoryObject(name, "WinNT://" + name.Replace('\\', '/')))
                     .ToArray();
                 return DialogResult.OK;
-            }
-        }
-
-        private static string ToSchemaClassName(ObjectTypes objectType)
-        {
-            switch (objectType)
-            {
-                case ObjectTypes.Users:
-                    return "user";
-                case ObjectTypes.Groups:
-                    return "group";
-                default:
-                    return "computer";
             }
         }
     }

@@ -9,7 +9,6 @@ namespace CubicOrange.Windows.Forms.ActiveDirectory
     {
         private static readonly ObjectTypes[] SingleTypes = { ObjectTypes.Users, ObjectTypes.Groups, ObjectTypes.Computers };
 
-        private readonly ComboBox _typeList;
         private readonly TextBox _namesBox;
 
         public DirectoryObjectPickerForm(ObjectTypes allowedObjectTypes, bool multiSelect)
@@ -29,15 +28,15 @@ namespace CubicOrange.Windows.Forms.ActiveDirectory
             ClientSize = new Size(420, multiSelect ? 250 : 130);
 
             var typeLabel = new Label { Text = "Object type:", Location = new Point(12, 15), AutoSize = true };
-            _typeList = new ComboBox
+            var typeList = new ComboBox
             {
                 DropDownStyle = ComboBoxStyle.DropDownList,
                 Location = new Point(110, 12),
                 Width = 298,
                 Enabled = types.Length > 1
             };
-            _typeList.Items.AddRange(types.Cast<object>().ToArray());
-            _typeList.SelectedIndex = 0;
+            typeList.Items.AddRange(types.Cast<object>().ToArray());
+            typeList.SelectedIndex = 0;
 
             var namesLabel = new Label
             {
@@ -68,7 +67,7 @@ namespace CubicOrange.Windows.Forms.ActiveDirectory
                 AcceptButton = okButton;
             }
 
-            Controls.AddRange(new Control[] { typeLabel, _typeList, namesLabel, _namesBox, okButton, cancelButton });
+            Controls.AddRange(new Control[] { typeLabel, typeList, namesLabel, _namesBox, okButton, cancelButton });
             ActiveControl = _namesBox;
         }
 
@@ -79,7 +78,5 @@ namespace CubicOrange.Windows.Forms.ActiveDirectory
             .Select(line => line.Trim())
             .Where(line => line.Length > 0)
             .ToList();
-
-        public ObjectTypes ObjectType => (ObjectTypes)_typeList.SelectedItem;
     }
 }

@@ -3,22 +3,16 @@
 namespace System.Management.Automation
 {
     /// <summary>
-    /// The activity under way, its status and how far it has come (-1 when unknown).
+    /// The activity under way and how far it has come (-1 when unknown).
     /// </summary>
     public class ProgressRecord
     {
         public ProgressRecord(int activityId, string activity, string statusDescription)
         {
-            ActivityId = activityId;
             Activity = activity;
-            StatusDescription = statusDescription;
         }
 
-        public int ActivityId { get; }
-
         public string Activity { get; set; }
-
-        public string StatusDescription { get; set; }
 
         public int PercentComplete { get; set; } = -1;
     }

@@ -31,11 +31,6 @@ namespace BraviDor.PowerShellHost
             _dialog = owner as AMProgressDialog;
         }
 
-        /// <summary>
-        /// The dialog has no console, so there is no low-level interface.
-        /// </summary>
-        public override PSHostRawUserInterface RawUI => null;
-
         public override void Write(string value)
         {
             lock (_pendingText)

@@ -7,17 +7,8 @@ namespace BraviDor.Licensing.AMLicenseReader.Exceptions
     /// </summary>
     public class AmLicenseException : Exception
     {
-        public AmLicenseException()
-        {
-        }
-
         public AmLicenseException(string message)
             : base(message)
-        {
-        }
-
-        public AmLicenseException(string message, Exception innerException)
-            : base(message, innerException)
         {
         }
     }

@@ -7,17 +7,8 @@ namespace BraviDor.Licensing.AMLicenseReader.Exceptions
     /// </summary>
     public class GracePeriodException : AmLicenseException
     {
-        public GracePeriodException()
-        {
-        }
-
         public GracePeriodException(string message)
             : base(message)
-        {
-        }
-
-        public GracePeriodException(string message, Exception innerException)
-            : base(message, innerException)
         {
         }
     }

@@ -7,17 +7,8 @@ namespace BraviDor.Licensing.AMLicenseReader.Exceptions
     /// </summary>
     public class LicenseExpiringException : AmLicenseException
     {
-        public LicenseExpiringException()
-        {
-        }
-
         public LicenseExpiringException(string message)
             : base(message)
-        {
-        }
-
-        public LicenseExpiringException(string message, Exception innerException)
-            : base(message, innerException)
         {
         }
     }

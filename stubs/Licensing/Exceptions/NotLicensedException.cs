@@ -7,17 +7,8 @@ namespace BraviDor.Licensing.AMLicenseReader.Exceptions
     /// </summary>
     public class NotLicensedException : AmLicenseException
     {
-        public NotLicensedException()
-        {
-        }
-
         public NotLicensedException(string message)
             : base(message)
-        {
-        }
-
-        public NotLicensedException(string message, Exception innerException)
-            : base(message, innerException)
         {
         }
     }

@@ -7,11 +7,6 @@ namespace System.Management.Automation.Host
     /// </summary>
     public abstract class PSHostUserInterface
     {
-        /// <summary>
-        /// The low-level console of the host; null when the host has none.
-        /// </summary>
-        public abstract PSHostRawUserInterface RawUI { get; }
-
         public abstract void Write(string value);
 
         public abstract void Write(ConsoleColor foregroundColor, ConsoleColor backgroundColor, string value);

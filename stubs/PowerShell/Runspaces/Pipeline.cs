@@ -4,11 +4,8 @@ namespace System.Management.Automation.Runspaces
 {
     public sealed class Pipeline
     {
-        internal Pipeline(Runspace runspace)
+        internal Pipeline()
         {
-            Runspace = runspace;
         }
-
-        public Runspace Runspace { get; }
     }
 }

@@ -20,8 +20,6 @@ namespace System.Management.Automation.Runspaces
             RunspaceStateInfo = new RunspaceStateInfo(RunspaceState.BeforeOpen);
         }
 
-        public event EventHandler<RunspaceStateEventArgs> StateChanged;
-
         public WSManConnectionInfo ConnectionInfo { get; }
 
         public RunspaceStateInfo RunspaceStateInfo { get; private set; }
@@ -34,7 +32,6 @@ namespace System.Management.Automation.Runspaces
         /// <exception cref="PSRemotingTransportException">The computer name does not resolve.</exception>
         public void Open()
         {
-            SetState(new RunspaceStateInfo(RunspaceState.Opening));
             var computerName = ConnectionInfo.ComputerName;
             try
             {
@@ -47,27 +44,20 @@ namespace System.Management.Automation.Runspaces
                 {
                     TransportMessage = transportMessage
                 };
-                SetState(new RunspaceStateInfo(RunspaceState.Broken, failure));
+                RunspaceStateInfo = new RunspaceStateInfo(RunspaceState.Broken);
                 throw failure;
             }
-            SetState(new RunspaceStateInfo(RunspaceState.Opened));
+            RunspaceStateInfo = new RunspaceStateInfo(RunspaceState.Opened);
         }
 
         public void Close()
         {
-            SetState(new RunspaceStateInfo(RunspaceState.Closing));
-            SetState(new RunspaceStateInfo(RunspaceState.Closed));
+            RunspaceStateInfo = new RunspaceStateInfo(RunspaceState.Closed);
         }
 
         public Pipeline CreatePipeline()
         {
-            return new Pipeline(this);
-        }
-
-        private void SetState(RunspaceStateInfo stateInfo)
-        {
-            RunspaceStateInfo = stateInfo;
-            StateChanged?.Invoke(this, new RunspaceStateEventArgs(stateInfo));
+            return new Pipeline();
         }
     }
 }

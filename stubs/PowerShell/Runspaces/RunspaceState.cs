@@ -5,10 +5,8 @@ namespace System.Management.Automation.Runspaces
     public enum RunspaceState
     {
         BeforeOpen,
-        Opening,
         Opened,
         Closed,
-        Closing,
         Broken
     }
 }

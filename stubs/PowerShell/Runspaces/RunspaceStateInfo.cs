@@ -1,17 +1,13 @@
-// Stand-in for PowerShell (System.Management.Automation.Runspaces): the state of a runspace and,
-// when it broke, why.
+// Stand-in for PowerShell (System.Management.Automation.Runspaces): the state of a runspace.
 namespace System.Management.Automation.Runspaces
 {
     public sealed class RunspaceStateInfo
     {
-        public RunspaceStateInfo(RunspaceState state, Exception reason = null)
+        public RunspaceStateInfo(RunspaceState state)
         {
             State = state;
-            Reason = reason;
         }
 
         public RunspaceState State { get; }
-
-        public Exception Reason { get; }
     }
 }

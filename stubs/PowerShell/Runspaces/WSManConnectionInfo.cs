@@ -3,26 +3,22 @@
 namespace System.Management.Automation.Runspaces
 {
     /// <summary>
-    /// The computer, port and credentials of a WSMan connection.
+    /// The computer and credentials of a WSMan connection.
     /// </summary>
     public sealed class WSManConnectionInfo
     {
         public WSManConnectionInfo(Uri uri)
         {
             ComputerName = uri.Host;
-            Port = uri.Port;
         }
 
         public WSManConnectionInfo(bool useSsl, string computerName, int port, string appName, string shellUri, PSCredential credential)
         {
             ComputerName = computerName;
-            Port = port;
             Credential = credential;
         }
 
         public string ComputerName { get; }
-
-        public int Port { get; }
 
         public PSCredential Credential { get; }
 
