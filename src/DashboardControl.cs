@@ -185,7 +185,7 @@ namespace BraviDor.UI.Controls
             List<ListViewDataItem> items = new List<ListViewDataItem>();
             try
             {
-                RegistryKey trackingKey = RegistryKey.OpenRemoteBaseKey(RegistryHive.LocalMachine, computerName).OpenSubKey("Software\\BraviDor\\Tracking", RegistryKeyPermissionCheck.ReadWriteSubTree,
+                RegistryKey trackingKey = RemoteRegistry.OpenRemoteBaseKey(RegistryHive.LocalMachine, computerName).OpenSubKey("Software\\BraviDor\\Tracking", RegistryKeyPermissionCheck.ReadWriteSubTree,
                         RegistryRights.Delete | RegistryRights.EnumerateSubKeys | RegistryRights.Notify | RegistryRights.QueryValues | RegistryRights.ReadPermissions);
                 if (trackingKey != null)
                 {
@@ -707,11 +707,11 @@ namespace BraviDor.UI.Controls
                 try
                 {
                     // Times out after 5000 ms. A name that cannot be resolved throws PingException
-                    // and counts as unreachable.
+                    // (SocketException under Mono) and counts as unreachable.
                     var reply = ping.Send(computerName, 5000);
                     return reply != null && reply.Status == IPStatus.Success;
                 }
-                catch (PingException)
+                catch (Exception exception) when (exception is PingException or System.Net.Sockets.SocketException)
                 {
                     return false;
                 }

@@ -20,6 +20,10 @@ namespace BraviDor.UI.Controls.Tests.Jobs
     public sealed class DashboardTests : IDisposable
     {
         private const string CheckBoxColumn = "CheckBoxColumn";
+        private const string TrackingKey = @"Software\BraviDor\Tracking";
+
+        private readonly List<string> _tracked = new List<string>();
+        private string _addedKey;
 
         private readonly string _programs = Path.Combine(Path.GetTempPath(), "programs-" + Guid.NewGuid().ToString("N"));
         private readonly string _path = System.Environment.GetEnvironmentVariable("PATH");
@@ -38,6 +42,8 @@ namespace BraviDor.UI.Controls.Tests.Jobs
             System.Environment.SetEnvironmentVariable("windir", _windir);
             DataFilePath.LoggingFolder = null;
             Directory.Delete(_programs, true);
+            _tracked.ForEach(id => Microsoft.Win32.Registry.LocalMachine.DeleteSubKeyTree(TrackingKey + "\\" + id, false));
+            if (_addedKey != null) Microsoft.Win32.Registry.LocalMachine.DeleteSubKeyTree(_addedKey, false);
         }
 
         [Fact]
@@ -64,9 +70,10 @@ namespace BraviDor.UI.Controls.Tests.Jobs
         }
 
         [Fact]
-        public void ClickingAComputerMakesItTheOnlyCheckedOneAndShowsItsMetrics()
+        public void ClickingAComputerMakesItTheOnlyCheckedOneAndShowsItsMetricsAndTracking()
         {
             var computers = AddComputers(true, "localhost", "nowhere.invalid");
+            Track("Editor", "Installed");
             var metrics = Path.Combine(MonitoringFolder(computers["localhost"]), "metrics.xml");
             Directory.CreateDirectory(Path.GetDirectoryName(metrics));
             File.WriteAllText(metrics, "<Metrics><Metric><Name>Free disk</Name><Value>12 GB</Value></Metric></Metrics>");
@@ -80,6 +87,10 @@ namespace BraviDor.UI.Controls.Tests.Jobs
                 await Shell.Until(() => list.Items.Count == 1);
                 Assert.Equal(new[] { "Free disk", "12 GB" }, new[] { list.Items[0][0], list.Items[0][1] });
                 Assert.All(Shell.Form.ActionMenu.Items, item => Assert.True(item.Enabled));
+                var packages = Shell.Find<RadListView>().Single(l => l.Name == "radListPackages");
+                await Shell.Until(() => packages.Items.Any(item => (string)item[1] == "    Editor plugin" && (string)item[2] == "Installed"));
+                Click(grid, Row(grid, "nowhere.invalid"), "ComputerName");
+                await Shell.Until(() => Shell.Find<RadLabel>(packages).Single().Text == "Host is not available...");
             });
         }
 
@@ -379,22 +390,33 @@ namespace BraviDor.UI.Controls.Tests.Jobs
         }
 
         [Fact]
-        public void ResetTrackingDataOpensADialogThatReadsTheComputersRegistry()
+        public void ResetTrackingDataDeletesTheTickedKeysFromTheComputersRegistry()
         {
-            AddComputers(true, "localhost");
+            AddComputers(true, "localhost", "nowhere.invalid");
+            var editor = Track("Editor", "Installed");
+            var viewer = Track("Viewer", "Failed");
             Shell.Run(async () =>
             {
                 var grid = await ShowDashboard();
-                Tick(grid, "localhost");
+                Tick(grid, "localhost", "nowhere.invalid");
                 Shell.Action("Reset tracking data");
-                await Shell.Until(() => Application.OpenForms.OfType<AMDialogs.ResetTrackingDialog.ResetTrackingDialog>().Any());
-                var dialog = Application.OpenForms.OfType<AMDialogs.ResetTrackingDialog.ResetTrackingDialog>().Single();
+                await Shell.Until(() => Application.OpenForms.OfType<AMDialogs.ResetTrackingDialog.ResetTrackingDialog>().Count() == 2);
+                var dialogs = Application.OpenForms.OfType<AMDialogs.ResetTrackingDialog.ResetTrackingDialog>().ToDictionary(d => d.Text);
+                var unreachable = Shell.Find<RadGridView>(dialogs["Reset tracking data for nowhere.invalid"]).First();
+                await Shell.Until(() => unreachable.TableElement.Text == "Error pinging nowhere.invalid.");
+                var dialog = dialogs["Reset tracking data for localhost"];
                 var tracking = Shell.Find<RadGridView>(dialog).First();
-                // The remote registry is not reachable from here.
-                await Shell.Until(() => tracking.TableElement.Text == "Error occured while connecting to remote registry.");
-                Assert.Equal("Reset tracking data for localhost", dialog.Text);
-                dialog.Close();
+                await Shell.Until(() => tracking.Rows.Count >= 2);
+                Shell.Find<RadTextBox>(dialog).Single().Text = "Edit";
+                // Ticked as the grid does it: the cell's value, then ValueChanged with the cell.
+                var selected = tracking.MasterTemplate.ChildRows.Single().Cells["Selected"];
+                selected.Value = true;
+                typeof(RadGridView).GetMethod("RaiseValueChanged", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(tracking, new object[] { selected });
+                Shell.Find<RadButton>(dialog).Single(b => b.Text == "Reset").PerformClick();
+                dialogs["Reset tracking data for nowhere.invalid"].Close();
             });
+            Assert.Null(Microsoft.Win32.Registry.LocalMachine.OpenSubKey(TrackingKey + "\\" + editor));
+            Assert.NotNull(Microsoft.Win32.Registry.LocalMachine.OpenSubKey(TrackingKey + "\\" + viewer));
             Assert.Empty(Shell.Seen);
         }
 
@@ -479,6 +501,30 @@ namespace BraviDor.UI.Controls.Tests.Jobs
             var grid = Shell.Find<RadGridView>().Single();
             await Shell.Until(() => grid.Visible);
             return grid;
+        }
+
+        /// <summary>
+        /// Writes the tracking key of a package with one plugin key (the one the reset dialog reads)
+        /// into this machine's registry, which the remote registry stand-in gives localhost; Dispose
+        /// deletes it again, with the keys above it that were missing. Returns the package id.
+        /// </summary>
+        private string Track(string packageName, string pluginStatus)
+        {
+            var machine = Microsoft.Win32.Registry.LocalMachine;
+            if (_tracked.Count == 0)
+            {
+                _addedKey = new[] { @"Software\BraviDor", TrackingKey }.FirstOrDefault(key => machine.OpenSubKey(key) == null);
+            }
+            var id = Guid.NewGuid().ToString();
+            _tracked.Add(id);
+            using (var package = machine.CreateSubKey(TrackingKey + "\\" + id))
+            using (var plugin = package.CreateSubKey("2933a65d-1b32-4600-b288-325fa550f2f4"))
+            {
+                package.SetValue("Name", packageName);
+                plugin.SetValue("Name", packageName + " plugin");
+                plugin.SetValue("Status", pluginStatus);
+            }
+            return id;
         }
 
         private static string MonitoringFolder(Computer computer) =>

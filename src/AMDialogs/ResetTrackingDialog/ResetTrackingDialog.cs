@@ -674,7 +674,7 @@ public class ResetTrackingDialog : AMForm
                     OutputInfo(
                                $"Ping to {_computer.Name} succeeded. Attempting to read remote registry.");
                 }
-                catch (PingException)
+                catch (Exception exception) when (exception is PingException or System.Net.Sockets.SocketException)
                 {
                     OutputInfo($"Error pinging {_computer.Name}.");
                     return false;
@@ -683,7 +683,7 @@ public class ResetTrackingDialog : AMForm
 
             //This will thrown an exception if we can't access it.
             RegistryKey rainbase =
-                RegistryKey.OpenRemoteBaseKey(RegistryHive.
+                RemoteRegistry.OpenRemoteBaseKey(RegistryHive.
                                                       LocalMachine,
                                               _computer.Name);
 
@@ -737,7 +737,7 @@ public class ResetTrackingDialog : AMForm
     private bool ReadRemoteRegistry()
     {
         RegistryKey rainbase =
-            RegistryKey.OpenRemoteBaseKey(RegistryHive.LocalMachine,
+            RemoteRegistry.OpenRemoteBaseKey(RegistryHive.LocalMachine,
                                           _computer.Name);
         RegistryKey rkey = rainbase.OpenSubKey(
                                                @"Software\BraviDor\Tracking",
@@ -803,7 +803,7 @@ public class ResetTrackingDialog : AMForm
             if (_registryKeysToDelete.Count > 0)
             {
                 RegistryKey rainbase =
-                    RegistryKey.OpenRemoteBaseKey(RegistryHive.
+                    RemoteRegistry.OpenRemoteBaseKey(RegistryHive.
                                                           LocalMachine,
                                                   _computer.Name);
                 RegistryKey rkey = rainbase.OpenSubKey(
@@ -908,7 +908,7 @@ public class ResetTrackingDialog : AMForm
         string parentName = value.Name.Substring(s + 1, i - s);
 
         RegistryKey rainbase =
-            RegistryKey.OpenRemoteBaseKey(RegistryHive.LocalMachine,
+            RemoteRegistry.OpenRemoteBaseKey(RegistryHive.LocalMachine,
                                           computer.Name);
         RegistryKey rkey =
             rainbase.OpenSubKey(parentName, true);
