@@ -1,6 +1,6 @@
-// Stands in, for GetLastWriteTime, for reading the registry of a remote Windows computer, which
-// these machines cannot reach: the time is reported as unknown (DateTime.MinValue, the value an
-// item keeps when the time cannot be read).
+// Stands in, for GetLastWriteTime, for reading a key's last write time from the registry of a
+// managed computer, which Mono's registry does not give: the time is reported as unknown
+// (DateTime.MinValue, the value an item keeps when the time cannot be read).
 using System;
 using System.Configuration;
 
