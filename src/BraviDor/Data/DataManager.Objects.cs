@@ -263,7 +263,8 @@ namespace BraviDor.Data
 
         /// <summary>
         /// Adds a new package with its own folder. Throws <see cref="ObjectAlreadyExistsException"/>
-        /// when a package with this name (any case) or id exists.
+        /// when a package with this id, or one of the same category with this name (any case),
+        /// exists.
         /// </summary>
         public void AddPackage(Package package)
         {
@@ -297,8 +298,9 @@ namespace BraviDor.Data
 
         /// <summary>
         /// Stores the package as it is in memory (with its action sets, once read) and raises its
-        /// version. Throws <see cref="ObjectAlreadyExistsException"/> when another package has its
-        /// name, and <see cref="FileLocking.FileLockedException"/> when another user holds its lock.
+        /// version. Throws <see cref="ObjectAlreadyExistsException"/> when another package of its
+        /// category has its name, and <see cref="FileLocking.FileLockedException"/> when another
+        /// user holds its lock.
         /// </summary>
         public bool EditPackage(Package package)
         {
@@ -306,9 +308,9 @@ namespace BraviDor.Data
             {
                 var environment = RequireEnvironment();
                 TryLockConditions(package);
-                if (environment.Packages.Any(p => p.Id != package.Id && NameRules.SameName(p.Name, package.Name)))
+                if (environment.Packages.Any(p => p.Id != package.Id && SameCategory(p, package) && NameRules.SameName(p.Name, package.Name)))
                 {
-                    throw new ObjectAlreadyExistsException($"A package named '{package.Name}' already exists.");
+                    throw new ObjectAlreadyExistsException($"A package named '{package.Name}' already exists in this category.");
                 }
 
                 // A package of another environment is taken over: its folder becomes the one of
@@ -498,10 +500,18 @@ namespace BraviDor.Data
                 throw new ObjectAlreadyExistsException($"A package with id {package.Id} already exists.");
             }
 
-            if (environment.Packages.Any(p => NameRules.SameName(p.Name, package.Name)))
+            if (environment.Packages.Any(p => SameCategory(p, package) && NameRules.SameName(p.Name, package.Name)))
             {
-                throw new ObjectAlreadyExistsException($"A package named '{package.Name}' already exists.");
+                throw new ObjectAlreadyExistsException($"A package named '{package.Name}' already exists in this category.");
             }
+        }
+
+        /// <summary>
+        /// True when both packages are in the same category, or both in none.
+        /// </summary>
+        private static bool SameCategory(Package a, Package b)
+        {
+            return (a.PackageCategory?.Id ?? Guid.Empty) == (b.PackageCategory?.Id ?? Guid.Empty);
         }
 
         private static void ReplacePackageReferences(Environment environment, Package package)
