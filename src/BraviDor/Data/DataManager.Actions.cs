@@ -226,11 +226,16 @@ namespace BraviDor.Data
         }
 
         /// <summary>
-        /// Writes an item into the folder of its set; a file of the same item left in another set
-        /// (the item was moved) is removed.
+        /// Writes an item into the folder of its set; the same item left in another set (the item
+        /// was moved) is removed, from that set and its folder.
         /// </summary>
         private static void WriteActionItem(Component component, ActionItem item)
         {
+            foreach (var set in component.ActionSets.Where(s => s.Id != item.ActionSetId && s.ActionItems.Any(i => i.Id == item.Id)))
+            {
+                set.ActionItems = Without(set.ActionItems, i => i.Id == item.Id);
+            }
+
             var file = EnvironmentFolders.ActionItemFile(component.Path, item.ActionSetId, item.Id);
             XmlFiles.Save(file, ObjectXml.ActionItemToElement(item));
             var actionsFolder = System.IO.Path.Combine(component.Path, EnvironmentFolders.Actions);
