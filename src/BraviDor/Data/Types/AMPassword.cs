@@ -9,6 +9,15 @@ namespace BraviDor.Data.Types
     {
         public string Password { get; set; } = string.Empty;
 
+        /// <summary>
+        /// A fixed mask when a password is set, nothing when none is: the password is never shown
+        /// as text.
+        /// </summary>
+        public override string ToString()
+        {
+            return string.IsNullOrEmpty(Password) ? string.Empty : "********";
+        }
+
         public object Clone()
         {
             return new AMPassword

@@ -62,6 +62,14 @@ namespace BraviDor.Data.Types
             return name.Substring(equals + 1, Math.Min(end, name.Length) - equals - 1).Replace("\\,", ",");
         }
 
+        /// <summary>
+        /// The name shown for the object (<see cref="GetName"/>).
+        /// </summary>
+        public override string ToString()
+        {
+            return GetName();
+        }
+
         public object Clone()
         {
             return new ActiveDirectoryObject

@@ -11,6 +11,14 @@ namespace BraviDor.Data.Types
 
         public string Password { get; set; } = string.Empty;
 
+        /// <summary>
+        /// The user name only: the password is never shown as text.
+        /// </summary>
+        public override string ToString()
+        {
+            return UserName;
+        }
+
         public object Clone()
         {
             return new Credentials

@@ -12,6 +12,14 @@ namespace BraviDor.Data.Types
         public List<T> Items { get; set; } = new List<T>();
 
         /// <summary>
+        /// The entries, comma separated (a target by its name), as the list shows them.
+        /// </summary>
+        public override string ToString()
+        {
+            return string.Join(", ", Items ?? new List<T>());
+        }
+
+        /// <summary>
         /// Copies the list; entries that can be cloned (targets) are cloned too.
         /// </summary>
         public object Clone()

@@ -16,6 +16,14 @@ namespace BraviDor.Data.Types
 
         public string ExtensionFilter { get; set; } = string.Empty;
 
+        /// <summary>
+        /// The path, as the file box shows it.
+        /// </summary>
+        public override string ToString()
+        {
+            return Path;
+        }
+
         public object Clone()
         {
             return new File

@@ -13,6 +13,14 @@ namespace BraviDor.Data.Types
 
         public string Path { get; set; } = string.Empty;
 
+        /// <summary>
+        /// The path, as the folder box shows it.
+        /// </summary>
+        public override string ToString()
+        {
+            return Path;
+        }
+
         public object Clone()
         {
             return new Folder

@@ -17,6 +17,15 @@ namespace BraviDor.Data.Types
 
         public GroupScope GroupScope { get; set; }
 
+        /// <summary>
+        /// The group name between its prefix and suffix, with its scope, e.g.
+        /// "GG_Editors_RW (Global)".
+        /// </summary>
+        public override string ToString()
+        {
+            return $"{Prefix}{Name}{Suffix} ({GroupScope})";
+        }
+
         public object Clone()
         {
             return new Group

@@ -19,6 +19,14 @@ namespace BraviDor.Data.Types
         public Guid PackageGuid { get; set; }
 
         /// <summary>
+        /// The stored name, as the import box shows it.
+        /// </summary>
+        public override string ToString()
+        {
+            return Name ?? string.Empty;
+        }
+
+        /// <summary>
         /// A copy of the same kind (file or folder); every member is a value or a text.
         /// </summary>
         public object Clone()

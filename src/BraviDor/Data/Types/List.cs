@@ -12,6 +12,14 @@ namespace BraviDor.Data.Types
 
         public List<string> PossibleValues { get; set; } = new List<string>();
 
+        /// <summary>
+        /// The chosen value, as the choice box shows it.
+        /// </summary>
+        public override string ToString()
+        {
+            return Value;
+        }
+
         public object Clone()
         {
             return new List

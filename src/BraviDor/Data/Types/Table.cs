@@ -10,6 +10,14 @@ namespace BraviDor.Data.Types
     {
         public TableRowDataList Items { get; set; } = new TableRowDataList();
 
+        /// <summary>
+        /// The rows as "property=value", comma separated.
+        /// </summary>
+        public override string ToString()
+        {
+            return Items == null ? string.Empty : string.Join(", ", Items.Select(row => row.Key + "=" + row.Value));
+        }
+
         public object Clone()
         {
             var copy = new Table();

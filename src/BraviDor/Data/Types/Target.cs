@@ -20,6 +20,14 @@ namespace BraviDor.Data.Types
 
         public Folder Workdir { get; set; }
 
+        /// <summary>
+        /// The shortcut's name, as the target list shows it.
+        /// </summary>
+        public override string ToString()
+        {
+            return Name;
+        }
+
         public object Clone()
         {
             return new Target
