@@ -119,6 +119,41 @@ namespace BraviDor.UI.Controls.Tests.Jobs
         }
 
         [Fact]
+        public void ChangedListAndFileValuesShowAsTextInTheReview()
+        {
+            Shell.Reset();
+            Shell.Environment.AddEnvironment("Test");
+            var manager = UIDataController.Controller.Manager;
+            var editor = new Package { Name = "Editor" };
+            manager.AddPackage(editor);
+            manager.SaveVariable(new Variable(editor.Id) { Name = "Mode", FriendlyName = "Mode", Type = typeof(BraviDor.Data.Types.List), Value = new BraviDor.Data.Types.List { Value = "quiet", PossibleValues = { "quiet", "full" } } });
+            manager.SaveVariable(new Variable(editor.Id) { Name = "Setup", FriendlyName = "Setup", Type = typeof(BraviDor.Data.Types.File), Value = new BraviDor.Data.Types.File { Path = "setup.exe" } });
+            Exception failure = null;
+            string review = null;
+            Shell.Answer<WizardView>(wizard => Drive(wizard, async () =>
+            {
+                await Next<PackageSettingsWizardView>(wizard);
+                await Shell.Until(() => Shell.Find<FileSettingValueControl>(wizard).Any());
+                Shell.Find<RadDropDownList>(Shell.Find<ListSettingValueControl>(wizard).Single()).Single().SelectedIndex = 1;
+                Shell.Find<RadTextBox>(Shell.Find<FileSettingValueControl>(wizard).Single()).First().Text = "install.exe";
+                await Next<ReviewView>(wizard);
+                await Shell.Until(() => Shell.Find<RichTextBox>(Page<ReviewView>(wizard)).Single().Text.Contains("Editor"));
+                review = Shell.Find<RichTextBox>(Page<ReviewView>(wizard)).Single().Text;
+                Shell.AnswerMessage(DialogResult.OK);
+                Click(wizard, "buttonFinish");
+            }, e => failure = e));
+            Shell.Run(async () =>
+            {
+                await Shell.Controller.RefreshMenu();
+                await Shell.Open(editor.Id.ToString());
+                await Shell.ContextCommand("Send to...");
+            });
+            Assert.Null(failure);
+            Assert.Contains("Mode: quiet -> full", review);
+            Assert.Contains("Setup: setup.exe -> install.exe", review);
+        }
+
+        [Fact]
         public void SendingIsRefusedWithoutAnEnvironmentOfTheSameVersion()
         {
             Shell.Reset();

@@ -37,15 +37,14 @@ namespace BraviDor.UI.Controls.Tests.Jobs
         }
 
         [Fact]
-        public void NewPackageNamedLikeOneInAnotherCategoryShowsTheErrorBox()
+        public void NewPackageNamedLikeAnotherWithoutCategoryShowsTheErrorBox()
         {
             Shell.Reset();
-            AddPackage("Editor", AddCategory("Tools"));
-            var other = AddCategory("Office");
+            AddPackage("Editor");
             Shell.Run(async () =>
             {
                 await Shell.Controller.RefreshMenu();
-                await Shell.Open(other.Id.ToString());
+                await Shell.Open("PackagesRootMenu");
                 Shell.Answer<AMPackageDialog>(d => { NameBox(d).Text = "editor"; Click(d, "Add"); });
                 await Shell.ContextCommand("New Package");
             });
@@ -165,6 +164,23 @@ namespace BraviDor.UI.Controls.Tests.Jobs
         }
 
         [Fact]
+        public void PackageCopiedIntoAnotherCategoryMayKeepItsName()
+        {
+            Shell.Reset();
+            var package = AddPackage("Editor", AddCategory("Tools"));
+            var office = AddCategory("Office");
+            Shell.Run(async () =>
+            {
+                await Shell.Controller.RefreshMenu();
+                await Shell.Open(package.Id.ToString());
+                Shell.Answer<AMPackageDialog>(d => { NameBox(d).Text = "editor"; Pick(d, "Office"); Click(d, "Add"); });
+                await Shell.ContextCommand("Copy package");
+            });
+            Assert.Empty(Shell.Seen);
+            Assert.Equal(office.Id, Shell.Environment.Read().Environment.Packages.Single(p => p.Name == "editor").PackageCategory.Id);
+        }
+
+        [Fact]
         public void ExportedPackageArchiveListsThePackage()
         {
             Shell.Reset();
@@ -198,6 +214,24 @@ namespace BraviDor.UI.Controls.Tests.Jobs
             });
             Assert.Empty(Shell.Seen);
             Assert.Equal(office.Id, Shell.Environment.Read().Environment.Packages.Single().PackageCategory.Id);
+        }
+
+        [Fact]
+        public void PackageIsNotMovedIntoACategoryHoldingItsName()
+        {
+            Shell.Reset();
+            var tools = AddCategory("Tools");
+            var viewer = AddPackage("Viewer", tools);
+            AddPackage("viewer", AddCategory("Office"));
+            Shell.Run(async () =>
+            {
+                await Shell.Controller.RefreshMenu();
+                await Shell.Open(viewer.Id.ToString());
+                Shell.Answer<AMPackageDialog>(d => { Pick(d, "Office"); Click(d, "OK"); });
+                await Shell.ContextCommand("Change Category");
+            });
+            Assert.Equal(new[] { "Package with this name already exists in other category" }, Shell.Seen);
+            Assert.Equal(tools.Id, Shell.Environment.Read().Environment.Packages.Single(p => p.Id == viewer.Id).PackageCategory.Id);
         }
 
         [Fact]
@@ -533,6 +567,36 @@ namespace BraviDor.UI.Controls.Tests.Jobs
             var copy = packages.Single(p => p.Id == target.Id).ActionSets.Single();
             Assert.Equal("Install", copy.Name);
             Assert.NotEqual(original, copy.ActionItems.Single().Id);
+        }
+
+        [Fact]
+        public void ActionItemCutIntoAnotherSetIsThereOnceOnReopeningAndInTheExport()
+        {
+            Shell.Reset();
+            var package = AddPackage("Editor");
+            var install = AddActionSet(package);
+            package.ActionSets.Add(new ActionSet { Id = Guid.NewGuid(), Name = "Remove", PluginId = install.PluginId, Enabled = true, OrderNumber = 1 });
+            Manager.EditPackage(package);
+            var item = install.ActionItems.Single().Id;
+            var archive = Path.Combine(Shell.Environment.CentralPath, "out");
+            Shell.Run(async () =>
+            {
+                await Shell.Controller.RefreshMenu();
+                await Shell.Open(package.Id.ToString());
+                var tree = Named<RadTreeView>(await Tab<ActionSetTreeView>("Deployment", "Actions"), "treeView");
+                tree.SelectedNode = tree.Nodes.Single(n => n.Text == "Install").Nodes.Single();
+                ContextMenu(tree, "Cu&t");
+                tree.SelectedNode = tree.Nodes.Single(n => n.Text == "Remove");
+                ContextMenu(tree, "&Paste");
+                Save();
+                await Shell.Open("PackagesRootMenu");
+                await Shell.Open(package.Id.ToString());
+                tree = Named<RadTreeView>(await Tab<ActionSetTreeView>("Deployment", "Actions"), "treeView");
+                Assert.Equal(new[] { "Remove" }, Shell.Nodes(tree.Nodes).Where(n => n.Tag is ActionItem).Select(n => n.Parent.Text));
+                Shell.Answer<AMBrowseDialog>(d => { Shell.Find<RadTextBox>(d).First().Text = archive; Click(d, "Export"); });
+                await Shell.ContextCommand("Export package");
+            });
+            using (var zip = Ionic.Zip.ZipFile.Read(archive + ".ampck")) Assert.Single(zip.Entries, e => e.FileName.EndsWith(item + ".xml"));
         }
 
         [Fact]
