@@ -16,7 +16,7 @@ namespace BraviDor.Data.Types
         /// </summary>
         public override string ToString()
         {
-            return string.Join(", ", Items ?? new List<T>());
+            return string.Join(", ", Items);
         }
 
         /// <summary>

@@ -23,7 +23,7 @@ namespace BraviDor.Data.Types
         /// </summary>
         public override string ToString()
         {
-            return Name ?? string.Empty;
+            return Name;
         }
 
         /// <summary>

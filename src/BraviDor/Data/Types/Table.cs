@@ -15,7 +15,7 @@ namespace BraviDor.Data.Types
         /// </summary>
         public override string ToString()
         {
-            return Items == null ? string.Empty : string.Join(", ", Items.Select(row => row.Key + "=" + row.Value));
+            return string.Join(", ", Items.Select(row => row.Key + "=" + row.Value));
         }
 
         public object Clone()
