@@ -103,15 +103,35 @@ namespace BraviDor.UI.Controls.Tests
         }
 
         /// <summary>
-        /// Queues the answer to the next message box: the button with that result is pressed.
+        /// Queues the answer to the next message box: the button with that result is pressed (a
+        /// button the user could not click is recorded in <see cref="Seen"/>).
         /// </summary>
         public static void AnswerMessage(DialogResult result)
         {
             Answers.Enqueue((form => form.GetType().Name == "RadMessageBoxForm", form =>
             {
                 Seen.Add(TextOf(form));
+                if (!Find<RadButton>(form).Any(b => b.DialogResult == result && Clickable(b))) Seen.Add(result + " cannot be clicked");
                 form.DialogResult = result;
             }));
+        }
+
+        /// <summary>
+        /// Whether a user can click <paramref name="button"/>: shown and enabled, whole within its
+        /// form's client area, and its caption drawn (dark pixels inside its border).
+        /// </summary>
+        public static bool Clickable(Control button)
+        {
+            var form = button.FindForm();
+            var face = button.Controls.Count > 0 ? button.Controls[0] : button;
+            using (var image = new Bitmap(face.Width, face.Height))
+            {
+                face.DrawToBitmap(image, new Rectangle(Point.Empty, face.Size));
+                var caption = Enumerable.Range(5, Math.Max(0, face.Width - 10))
+                    .Any(x => Enumerable.Range(5, Math.Max(0, face.Height - 10)).Any(y => image.GetPixel(x, y).GetBrightness() < 0.3f));
+                return button.Visible && button.Enabled && caption
+                    && form.ClientRectangle.Contains(form.RectangleToClient(button.RectangleToScreen(button.ClientRectangle)));
+            }
         }
 
         /// <summary>

@@ -86,7 +86,7 @@ namespace Telerik.WinControls
             label.Size = textSize;
             var contentHeight = Math.Max(textSize.Height, iconImage?.Height ?? 0);
             var contentWidth = textLeft + Math.Max(textSize.Width, 0) + 12;
-            var buttonsWidth = created.Count * 86 + 24;
+            var buttonsWidth = created.Count * 86 + 36;
             ClientSize = new Size(Math.Max(Math.Max(contentWidth, buttonsWidth), 220), 12 + contentHeight + 16 + buttonPanel.Height);
             Shown += (sender, e) => ((Control)AcceptButton).Focus();
         }
