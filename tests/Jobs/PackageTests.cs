@@ -388,7 +388,14 @@ namespace BraviDor.UI.Controls.Tests.Jobs
                 await Shell.Until(() => Named<RadButton>(settings, "buttonAdd").Enabled);
                 Shell.Answer<CustomPackageSettingsDialog>(d =>
                 {
+                    var pages = Named<RadPageView>(d, "pageViewSettings");
                     Named<RadTextBox>(d, "textBoxShortName").Text = "Port";
+                    // Without a display name the dialog's own check answers.
+                    Click(d, "Add");
+                    pages.SelectedPage = pages.Pages.Single(p => p.Text == "Advanced");
+                    Named<RadTextBoxControl>(d, "textBoxDescription").Text = "Listens here";
+                    Named<RadDropDownList>(d, "dropDownGroup").Text = "Network";
+                    Named<RadSpinEditor>(d, "radSpinEditorDisplayOrder").Value = 5;
                     Named<RadTextBox>(d, "textBoxLongName").Text = "Port number";
                     Shell.Find<RadTextBox>(Named<Control>(d, "panelValue")).Single().Text = "8080";
                     Click(d, "Add");
@@ -402,6 +409,7 @@ namespace BraviDor.UI.Controls.Tests.Jobs
             manager.ReadPrivateVariables(package.Id);
             var variable = manager.Environment.Packages.Single().PrivateVariables.Single();
             Assert.Equal(("Port", "Port number", "8080"), (variable.Name, variable.FriendlyName, (string)variable.Value));
+            Assert.Equal(("Listens here", "Network", 5), (variable.Description, variable.VariableDisplayGroup, variable.DisplayOrderNumber));
         }
 
         [Fact]

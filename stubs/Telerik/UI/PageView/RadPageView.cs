@@ -140,6 +140,18 @@ namespace Telerik.WinControls.UI
             Invalidate();
         }
 
+        /// <summary>
+        /// Takes a page added to Controls (as the designer adds them) into <see cref="Pages"/>.
+        /// </summary>
+        protected override void OnControlAdded(ControlEventArgs e)
+        {
+            base.OnControlAdded(e);
+            if (e.Control is RadPageViewPage page && !_pages.Contains(page))
+            {
+                _pages.Add(page);
+            }
+        }
+
         /// <inheritdoc />
         protected override void CreateChildItems(RadElement parent)
         {
