@@ -196,7 +196,7 @@ namespace BraviDor.UI.Controls
             // AMBrowseImportDialog
             // 
             this.AutoScaleDimensions = new System.Drawing.SizeF(8F, 16F);
-            this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
+            this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.None;
             this.ClientSize = new System.Drawing.Size(684, 76);
             this.Controls.Add(this.radPanelImportContent);
             this.Name = "AMBrowseImportDialog";

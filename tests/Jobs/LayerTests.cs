@@ -67,14 +67,17 @@ namespace BraviDor.UI.Controls.Tests.Jobs
                 await Shell.Controller.RefreshMenu();
                 await Shell.Open("LayersRootMenu");
 
+                var clickable = false;
                 Answer<AMBrowseImportDialog>(async d =>
                 {
                     Type(d, "radPathTextBox", archive);
+                    clickable = Find<RadButton>(d).All(Shell.Clickable);
                     Ok(d);
                     await Shell.Until(() => Find<RadTreeView>(d).Single().Nodes.Count == 1);
                     Ok(d);
                 });
                 await Shell.ContextCommand("Import Layer");
+                Assert.True(clickable);
 
                 var imported = Shell.Environment.Read().Environment.Layers.Single();
                 Assert.Equal(layer.Id, imported.Id);
