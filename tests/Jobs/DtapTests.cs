@@ -85,6 +85,8 @@ namespace BraviDor.UI.Controls.Tests.Jobs
             manager.AddPackage(editor);
             var port = new Variable(editor.Id) { Name = "Port", FriendlyName = "Port", Value = "8080" };
             manager.SaveVariable(port);
+            manager.SaveVariable(new Variable(editor.Id) { Name = "Mode", FriendlyName = "Mode", Type = typeof(BraviDor.Data.Types.List), Value = new BraviDor.Data.Types.List { Value = "quiet", PossibleValues = { "quiet", "full" } } });
+            manager.SaveVariable(new Variable(editor.Id) { Name = "Setup", FriendlyName = "Setup", Type = typeof(BraviDor.Data.Types.File), Value = new BraviDor.Data.Types.File { Path = "setup.exe" } });
             // Sent once before; since then the value has changed here.
             var earlier = new DtapController { NextEnvironmentId = target };
             earlier.InsertPackage(earlier.CurrentEnvironment.Packages.Single(p => p.Id == editor.Id));
@@ -99,41 +101,7 @@ namespace BraviDor.UI.Controls.Tests.Jobs
                 var value = Shell.Find<RadTextBox>(Shell.Find<StringSettingValueControl>(wizard).Single()).Single();
                 shown = value.Text;
                 value.Text = "9090";
-                await Next<ReviewView>(wizard);
-                await Shell.Until(() => Shell.Find<RichTextBox>(Page<ReviewView>(wizard)).Single().Text.Contains("Editor"));
-                review = Shell.Find<RichTextBox>(Page<ReviewView>(wizard)).Single().Text;
-                Shell.AnswerMessage(DialogResult.OK);
-                Click(wizard, "buttonFinish");
-            }, e => failure = e));
-            Shell.Run(async () =>
-            {
-                await Shell.Controller.RefreshMenu();
-                await Shell.Open(editor.Id.ToString());
-                await Shell.ContextCommand("Send to...");
-            });
-            Assert.Null(failure);
-            Assert.Equal("8080", shown);
-            Assert.Contains("Port: 8080 -> 9090", review);
-            Assert.Equal("9090", Shell.Environment.Read(target).Environment.GetGlobalVariable(port.Id, editor.Id).Value);
-            Assert.Equal("80", Shell.Environment.Read().Environment.GetGlobalVariable(port.Id, editor.Id).Value);
-        }
-
-        [Fact]
-        public void ChangedListAndFileValuesShowAsTextInTheReview()
-        {
-            Shell.Reset();
-            Shell.Environment.AddEnvironment("Test");
-            var manager = UIDataController.Controller.Manager;
-            var editor = new Package { Name = "Editor" };
-            manager.AddPackage(editor);
-            manager.SaveVariable(new Variable(editor.Id) { Name = "Mode", FriendlyName = "Mode", Type = typeof(BraviDor.Data.Types.List), Value = new BraviDor.Data.Types.List { Value = "quiet", PossibleValues = { "quiet", "full" } } });
-            manager.SaveVariable(new Variable(editor.Id) { Name = "Setup", FriendlyName = "Setup", Type = typeof(BraviDor.Data.Types.File), Value = new BraviDor.Data.Types.File { Path = "setup.exe" } });
-            Exception failure = null;
-            string review = null;
-            Shell.Answer<WizardView>(wizard => Drive(wizard, async () =>
-            {
-                await Next<PackageSettingsWizardView>(wizard);
-                await Shell.Until(() => Shell.Find<FileSettingValueControl>(wizard).Any());
+                // Values of other types show in the review as their editors show them.
                 Shell.Find<RadDropDownList>(Shell.Find<ListSettingValueControl>(wizard).Single()).Single().SelectedIndex = 1;
                 Shell.Find<RadTextBox>(Shell.Find<FileSettingValueControl>(wizard).Single()).First().Text = "install.exe";
                 await Next<ReviewView>(wizard);
@@ -149,8 +117,12 @@ namespace BraviDor.UI.Controls.Tests.Jobs
                 await Shell.ContextCommand("Send to...");
             });
             Assert.Null(failure);
+            Assert.Equal("8080", shown);
+            Assert.Contains("Port: 8080 -> 9090", review);
             Assert.Contains("Mode: quiet -> full", review);
             Assert.Contains("Setup: setup.exe -> install.exe", review);
+            Assert.Equal("9090", Shell.Environment.Read(target).Environment.GetGlobalVariable(port.Id, editor.Id).Value);
+            Assert.Equal("80", Shell.Environment.Read().Environment.GetGlobalVariable(port.Id, editor.Id).Value);
         }
 
         [Fact]
