@@ -308,10 +308,7 @@ namespace BraviDor.Data
             {
                 var environment = RequireEnvironment();
                 TryLockConditions(package);
-                if (environment.Packages.Any(p => p.Id != package.Id && SameCategory(p, package) && NameRules.SameName(p.Name, package.Name)))
-                {
-                    throw new ObjectAlreadyExistsException($"A package named '{package.Name}' already exists in this category.");
-                }
+                CheckPackageNameIsFree(environment, package);
 
                 // A package of another environment is taken over: its folder becomes the one of
                 // this environment.
@@ -500,18 +497,20 @@ namespace BraviDor.Data
                 throw new ObjectAlreadyExistsException($"A package with id {package.Id} already exists.");
             }
 
-            if (environment.Packages.Any(p => SameCategory(p, package) && NameRules.SameName(p.Name, package.Name)))
-            {
-                throw new ObjectAlreadyExistsException($"A package named '{package.Name}' already exists in this category.");
-            }
+            CheckPackageNameIsFree(environment, package);
         }
 
         /// <summary>
-        /// True when both packages are in the same category, or both in none.
+        /// Throws when another package of the same category (both in none counts as the same) has
+        /// the package's name, in any case.
         /// </summary>
-        private static bool SameCategory(Package a, Package b)
+        private static void CheckPackageNameIsFree(Environment environment, Package package)
         {
-            return (a.PackageCategory?.Id ?? Guid.Empty) == (b.PackageCategory?.Id ?? Guid.Empty);
+            var category = package.PackageCategory?.Id ?? Guid.Empty;
+            if (environment.Packages.Any(p => p.Id != package.Id && (p.PackageCategory?.Id ?? Guid.Empty) == category && NameRules.SameName(p.Name, package.Name)))
+            {
+                throw new ObjectAlreadyExistsException($"A package named '{package.Name}' already exists in this category.");
+            }
         }
 
         private static void ReplacePackageReferences(Environment environment, Package package)
