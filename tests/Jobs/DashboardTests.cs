@@ -394,8 +394,8 @@ namespace BraviDor.UI.Controls.Tests.Jobs
         {
             AddComputers(true, "localhost", "nowhere.invalid");
             var editor = Track("Editor", "Installed");
-            var viewer = Track("Viewer", "Failed");
-            Shell.Run(async () =>
+            var viewer = Track("Viewer", "Failed", "copy", "register");
+            var reset = Record.Exception(() => Shell.Run(async () =>
             {
                 var grid = await ShowDashboard();
                 Tick(grid, "localhost", "nowhere.invalid");
@@ -407,16 +407,30 @@ namespace BraviDor.UI.Controls.Tests.Jobs
                 var dialog = dialogs["Reset tracking data for localhost"];
                 var tracking = Shell.Find<RadGridView>(dialog).First();
                 await Shell.Until(() => tracking.Rows.Count >= 2);
-                Shell.Find<RadTextBox>(dialog).Single().Text = "Edit";
                 // Ticked as the grid does it: the cell's value, then ValueChanged with the cell.
-                var selected = tracking.MasterTemplate.ChildRows.Single().Cells["Selected"];
-                selected.Value = true;
-                typeof(RadGridView).GetMethod("RaiseValueChanged", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(tracking, new object[] { selected });
+                void Check(GridViewRowInfo row)
+                {
+                    row.Cells["Selected"].Value = true;
+                    typeof(RadGridView).GetMethod("RaiseValueChanged", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(tracking, new object[] { row.Cells["Selected"] });
+                }
+                var filter = Shell.Find<RadTextBox>(dialog).Single();
+                filter.Text = "Edit";
+                Check(tracking.MasterTemplate.ChildRows.Single());
+                filter.Text = "View";
+                // An action item, under the package's plugin and action set.
+                Check(tracking.MasterTemplate.ChildRows.Single().ChildRows.Single().ChildRows.Single().ChildRows.Single(r => ((AMDialogs.ResetTrackingDialog.TrackingDataItem)r.DataBoundItem).Id == "register"));
                 Shell.Find<RadButton>(dialog).Single(b => b.Text == "Reset").PerformClick();
                 dialogs["Reset tracking data for nowhere.invalid"].Close();
-            });
-            Assert.Null(Microsoft.Win32.Registry.LocalMachine.OpenSubKey(TrackingKey + "\\" + editor));
-            Assert.NotNull(Microsoft.Win32.Registry.LocalMachine.OpenSubKey(TrackingKey + "\\" + viewer));
+            }));
+            // A walk up the item's parents that never ends holds the console's thread: a name that
+            // does not resolve makes the dialog's next registry open fail, which ends it.
+            if (reset is TimeoutException) UIDataController.Controller.Environment.Computers.Single(c => c.Name == "localhost").Name = "nowhere.invalid";
+            Assert.Null(reset);
+            var machine = Microsoft.Win32.Registry.LocalMachine;
+            Assert.Null(machine.OpenSubKey(TrackingKey + "\\" + editor));
+            var plugin = machine.OpenSubKey($@"{TrackingKey}\{viewer}\2933a65d-1b32-4600-b288-325fa550f2f4");
+            var steps = plugin.OpenSubKey("steps");
+            Assert.Equal(new[] { "False", "False", "copy" }, new[] { plugin.GetValue("Completed"), steps.GetValue("Completed"), steps.GetSubKeyNames().Single() });
             Assert.Empty(Shell.Seen);
         }
 
@@ -506,9 +520,10 @@ namespace BraviDor.UI.Controls.Tests.Jobs
         /// <summary>
         /// Writes the tracking key of a package with one plugin key (the one the reset dialog reads)
         /// into this machine's registry, which the remote registry stand-in gives localhost; Dispose
-        /// deletes it again, with the keys above it that were missing. Returns the package id.
+        /// deletes it again, with the keys above it that were missing. Action items given go into an
+        /// action set "steps"; then the plugin, set and items are Completed. Returns the package id.
         /// </summary>
-        private string Track(string packageName, string pluginStatus)
+        private string Track(string packageName, string pluginStatus, params string[] actionItems)
         {
             var machine = Microsoft.Win32.Registry.LocalMachine;
             if (_tracked.Count == 0)
@@ -523,6 +538,12 @@ namespace BraviDor.UI.Controls.Tests.Jobs
                 package.SetValue("Name", packageName);
                 plugin.SetValue("Name", packageName + " plugin");
                 plugin.SetValue("Status", pluginStatus);
+                if (actionItems.Length == 0) return id;
+                using var set = plugin.CreateSubKey("steps");
+                foreach (var key in new[] { plugin, set }.Concat(actionItems.Select(item => set.CreateSubKey(item))))
+                {
+                    key.SetValue("Completed", "True");
+                }
             }
             return id;
         }

@@ -903,9 +903,9 @@ public class ResetTrackingDialog : AMForm
         int s = value.Name.IndexOf("\\");
         int i = value.Name.LastIndexOf("\\");
         // Drops the hive prefix and the last segment. For "HKEY_LOCAL_MACHINE\Software\A\B" the
-        // indexes are s=18 and i=29, which gives "Software\A\". The result is opened again from a
+        // indexes are s=18 and i=29, which gives "Software\A". The result is opened again from a
         // fresh remote base key with write access.
-        string parentName = value.Name.Substring(s + 1, i - s);
+        string parentName = value.Name.Substring(s + 1, i - s - 1);
 
         RegistryKey rainbase =
             RemoteRegistry.OpenRemoteBaseKey(RegistryHive.LocalMachine,
