@@ -30,11 +30,13 @@ namespace BraviDor.UI.Controls.Tests.Data
             var archive = Path.Combine(_env.CentralPath, "editor.ampck");
             await manager.ExportAMData(package, archive, CancellationToken.None, false, null);
             manager.DeletePackage(package.Id);
+            // Another category (none) may hold the name.
+            manager.AddPackage(new Package { Name = "Editor" });
 
             await manager.ImportPackage(archive, new List<string>(), package.Id.ToString(), category.Id.ToString(), null, CancellationToken.None, false);
 
             var environment = _env.Read().Environment;
-            var imported = Assert.Single(environment.Packages);
+            var imported = environment.Packages.Single(p => p.Id == package.Id);
             Assert.Equal(("Editor", "An editor", category.Id), (imported.Name, imported.Description, imported.PackageCategory.Id));
             var value = (ImportedFile)environment.GetGlobalVariable(file.Id, package.Id).Value;
             Assert.Equal("[setup]", System.IO.File.ReadAllText(environment.GetImportedFilePath(value)));

@@ -113,6 +113,8 @@ namespace BraviDor.UI.Controls.Tests.Jobs
             manager.DeleteCollection(site.Id);
             manager.DeleteLayer(site.Layers[0].Layer.Id);
             manager.DeletePackage(editor.Id);
+            // Another category (none) may hold the name.
+            manager.AddPackage(new Package { Name = "Editor" });
             Exception failure = null;
             Shell.Answer<WizardView>(wizard => Drive(wizard, async () =>
             {
@@ -132,7 +134,7 @@ namespace BraviDor.UI.Controls.Tests.Jobs
             Assert.Null(failure);
             var environment = Shell.Environment.Read().Environment;
             Assert.Equal("Base", Assert.Single(Assert.Single(environment.Collections).Layers).Layer.Name);
-            Assert.Equal("Editor", Assert.Single(environment.Packages).Name);
+            Assert.Equal("Editor", environment.Packages.Single(p => p.Id == editor.Id).Name);
             Assert.Equal("8080", Assert.Single(environment.Collections[0].OverriddenVariables, v => v.Name == "Port").Value);
             Assert.Equal("[setup]", System.IO.File.ReadAllText(environment.GetImportedFilePath(setup)));
         }

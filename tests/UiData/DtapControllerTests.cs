@@ -27,6 +27,8 @@ namespace BraviDor.UI.Controls.Tests.UiData
             manager.SaveVariable(file);
             var secret = new Variable(package.Id, VariableScope.Private) { Name = "Key", Value = "private" };
             manager.SaveVariable(secret);
+            // The target holds the name in another category (none).
+            _env.Read(target).AddPackage(new Package { Name = "Editor" });
 
             var dtap = new DtapController();
             Assert.Equal(target, Assert.Single(dtap.AvailableEnvironments).Id);
@@ -35,11 +37,12 @@ namespace BraviDor.UI.Controls.Tests.UiData
 
             var next = _env.Read(target);
             var environment = next.Environment;
-            Assert.Equal(("Editor", "Tools"), (Assert.Single(environment.Packages).Name, environment.Packages[0].PackageCategory.Name));
+            var sent = environment.Packages.Single(p => p.Id == package.Id);
+            Assert.Equal(("Editor", "Tools"), (sent.Name, sent.PackageCategory.Name));
             var value = (ImportedFile)environment.GetGlobalVariable(file.Id, package.Id).Value;
             Assert.Equal("[setup]", System.IO.File.ReadAllText(environment.GetImportedFilePath(value)));
             next.ReadPrivateVariables(package.Id);
-            Assert.Equal("private", Assert.Single(environment.Packages[0].PrivateVariables).Value);
+            Assert.Equal("private", Assert.Single(sent.PrivateVariables).Value);
         }
     }
 }

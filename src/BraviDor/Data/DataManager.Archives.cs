@@ -7,12 +7,12 @@ using System.Threading.Tasks;
 using System.Xml.Linq;
 using AM.Data.Entities.Types;
 using AM.Data.Types;
-using AM.Data.Utilities.Text;
 using BraviDor.Data.Entities;
 using BraviDor.Data.Exceptions;
 using BraviDor.Data.Threading;
 using BraviDor.Data.Types;
 using BraviDor.Data.Types.Import;
+using BraviDor.Data.Utilities;
 using BraviDor.Data.Variables;
 using BraviDor.Data.WellKnown;
 using Ionic.Zip;
@@ -403,11 +403,11 @@ namespace BraviDor.Data
                 {
                     foreach (var id in packageIds)
                     {
-                        var name = manifest.Packages.First(p => p.Package.Id == id).Package.Name;
-                        if (environment.Packages.Any(p => p.Id != id && NameRules.SameName(p.Name, name)))
-                        {
-                            throw new ObjectAlreadyExistsException($"A package named '{name}' already exists.");
-                        }
+                        // The package gets the category picked for a package archive, its own otherwise.
+                        var package = manifest.Packages.First(p => p.Package.Id == id).Package;
+                        var categoryId = packageCategoryId ?? XmlFiles.GetGuid(ReadEntry(zip, ArchiveManifest.PackageFolder(id) + EnvironmentFolders.PackageFile), "CategoryId");
+                        package.PackageCategory = environment.PackageCategories.FirstOrDefault(c => c.Id == categoryId);
+                        CheckPackageNameIsFree(environment, package, $"A package named '{package.Name}' already exists.");
                     }
 
                     foreach (var lockable in environment.Packages.Where(p => packageIds.Contains(p.Id)).Cast<FileLocking.ILockable>()

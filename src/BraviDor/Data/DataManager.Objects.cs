@@ -501,15 +501,15 @@ namespace BraviDor.Data
         }
 
         /// <summary>
-        /// Throws when another package of the same category (both in none counts as the same) has
-        /// the package's name, in any case.
+        /// Throws (with <paramref name="message"/>, if given) when another package of the same
+        /// category (both in none counts as the same) has the package's name, in any case.
         /// </summary>
-        private static void CheckPackageNameIsFree(Environment environment, Package package)
+        internal static void CheckPackageNameIsFree(Environment environment, Package package, string message = null)
         {
             var category = package.PackageCategory?.Id ?? Guid.Empty;
             if (environment.Packages.Any(p => p.Id != package.Id && (p.PackageCategory?.Id ?? Guid.Empty) == category && NameRules.SameName(p.Name, package.Name)))
             {
-                throw new ObjectAlreadyExistsException($"A package named '{package.Name}' already exists in this category.");
+                throw new ObjectAlreadyExistsException(message ?? $"A package named '{package.Name}' already exists in this category.");
             }
         }
 

@@ -3,9 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Xml.Linq;
-using AM.Data.Utilities.Text;
 using BraviDor.Data;
-using BraviDor.Data.Exceptions;
 using BraviDor.Data.Validation;
 using BraviDor.Data.Variables;
 using BraviDor.Data.WellKnown;
@@ -651,10 +649,7 @@ namespace BraviDor.UI.Data.Blueprints
 
             // The checks of EditPackage are made first, so nothing of the package here is removed
             // when it cannot be written.
-            if (environment.Packages.Any(p => p.Id != package.Id && NameRules.SameName(p.Name, package.Name)))
-            {
-                throw new ObjectAlreadyExistsException($"Another package named '{package.Name}' exists already.");
-            }
+            DataManager.CheckPackageNameIsFree(environment, package, $"Another package named '{package.Name}' exists already.");
 
             var existing = environment.Packages.FirstOrDefault(p => p.Id == package.Id);
             if (existing != null)

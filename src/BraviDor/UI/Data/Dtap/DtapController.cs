@@ -3,10 +3,8 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Xml.Linq;
-using AM.Data.Utilities.Text;
 using BraviDor.Data;
 using BraviDor.Data.Entities;
-using BraviDor.Data.Exceptions;
 using BraviDor.Data.Factories;
 using BraviDor.Data.Utilities;
 using BraviDor.Data.Variables;
@@ -188,10 +186,7 @@ namespace BraviDor.UI.Data.Dtap
                 next.TryLockConditions(existing);
             }
 
-            if (NextEnvironment.Packages.Any(p => p.Id != package.Id && NameRules.SameName(p.Name, package.Name)))
-            {
-                throw new ObjectAlreadyExistsException($"The environment {NextEnvironment.Name} has another package named '{package.Name}'.");
-            }
+            DataManager.CheckPackageNameIsFree(NextEnvironment, package, $"The environment {NextEnvironment.Name} has another package named '{package.Name}'.");
 
             // Action sets, items and imported files are written anew, so none of the target's
             // stay behind.
