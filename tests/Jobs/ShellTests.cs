@@ -30,6 +30,7 @@ namespace BraviDor.UI.Controls.Tests.Jobs
                 ["PackagesRootMenu"] = typeof(PackageCategoriesView),
                 ["MediaRootMenu"] = typeof(MediaView),
                 ["UTLRootMenu"] = typeof(UserTargetedLayer_controls.UserTargetedLayersRootView),
+                ["FiltersRootMenu"] = typeof(Panel),
             };
             Shell.Run(async () =>
             {
@@ -41,6 +42,12 @@ namespace BraviDor.UI.Controls.Tests.Jobs
                     await Shell.Open(root.Key);
                     Assert.IsType(root.Value, Shell.Form.ContentControl.Controls.Cast<Control>().Single());
                 }
+
+                // A row per filter, in the file's order; a row holds the expression box, its label,
+                // the name box and its label.
+                var rows = Shell.Form.ContentControl.Controls[0].Controls.Cast<Control>()
+                    .Select(row => row.Controls[2].Text + ": " + row.Controls[0].Text).ToList();
+                Assert.Equal(new[] { "Computer name: ComputerName = ''", "Domain: Domain = ''", "Operating system: OperatingSystem = ''" }, rows);
             });
             Assert.Empty(Shell.Seen);
         }

@@ -9,7 +9,7 @@ namespace BraviDor.UI.Data
     /// <summary>
     /// Builds the navigation tree of the current environment: dashboard, collections (nested
     /// under their parents), layers, packages (in their nested categories, the ones without a
-    /// category under "Lost and found"), media and user-targeted layers.
+    /// category under "Lost and found"), media, user-targeted layers and filters.
     /// </summary>
     public class AMMenuReader : IDisposable
     {
@@ -19,6 +19,7 @@ namespace BraviDor.UI.Data
         public const string PackagesRootKey = "PackagesRootMenu";
         public const string MediaRootKey = "MediaRootMenu";
         public const string UserTargetedLayersRootKey = "UTLRootMenu";
+        public const string FiltersRootKey = "FiltersRootMenu";
         public const string PackagesWithoutCategoryKey = "PackagesNoCategory";
 
         private const string LostAndFoundTitle = "Lost and found";
@@ -93,6 +94,8 @@ namespace BraviDor.UI.Data
             utlRoot.SubItems.AddRange(environment.UserTargetedLayers.OrderBy(l => l.Name, StringComparer.CurrentCultureIgnoreCase)
                 .Select(l => ObjectItem(l.Name, l.Id, "UTL", l)));
             menu.Items.Add(utlRoot);
+
+            menu.Items.Add(Root("Filters", FiltersRootKey, "Filters"));
 
             return menu;
         }
