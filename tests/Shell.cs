@@ -57,6 +57,9 @@ namespace BraviDor.UI.Controls.Tests
                 Seen.Clear();
                 Find<RadTextBox>(Form.MenuControl).First().Text = string.Empty;
                 await Controller.RefreshEnvironment();
+                // On the settings or auditing view the refresh shows that view again without
+                // waiting for it.
+                await Shown();
                 await Open("DashboardRootMenu");
             });
             return Environment;
@@ -178,8 +181,19 @@ namespace BraviDor.UI.Controls.Tests
                 tree.SelectedNode = node;
                 await Until(() => Controller.CurrentMenuItem?.IdentificationKey == key || tree.SelectedNode != node);
             }
-            await Until(() => !Form.LoadingControl.Visible && !Controller.IsLoading);
+            await Shown();
         }
+
+        /// <summary>
+        /// Waits until the view on show has loaded: the loading indicator is hidden, the shared
+        /// loading flag is clear and the view's own load (its isSetup field, the dashboard's
+        /// _refreshing) is over. That flag alone can be cleared sooner: by a view inside it (a
+        /// collection's Packages tab), or by a view left loading before it (a dashboard whose
+        /// first bind comes after it was closed).
+        /// </summary>
+        public static Task Shown() => Until(() => !Form.LoadingControl.Visible && !Controller.IsLoading
+            && Form.ContentControl.Controls.Cast<Control>().All(view => !view.GetType().GetFields(BindingFlags.NonPublic | BindingFlags.Instance)
+                .Any(field => (field.Name.TrimStart('_') == "isSetup" || field.Name == "_refreshing") && (bool)field.GetValue(view))));
 
         /// <summary>
         /// Runs the command of the current tree item's context menu with that text, as a click on

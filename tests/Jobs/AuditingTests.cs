@@ -20,6 +20,9 @@ namespace BraviDor.UI.Controls.Tests.Jobs
             {
                 await Settings<PluginView>("Environment Default Settings");
                 var pages = Shell.Find<RadPageView>().First();
+                // The pages are built one plugin at a time; another view may clear the shared
+                // loading flag meanwhile.
+                await Shell.Until(() => pages.Pages.Count == UIDataController.Controller.Environment.Plugins.Count);
                 Assert.Equal(UIDataController.Controller.Environment.Plugins.Select(p => p.Name), pages.Pages.Select(p => p.Text));
                 Assert.Empty(Shell.Form.ActionMenu.Items);
 
@@ -102,7 +105,8 @@ namespace BraviDor.UI.Controls.Tests.Jobs
             // The items are buttons that take no focus, so they are clicked as the mouse does.
             typeof(Control).GetMethod("OnClick", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
                 .Invoke(item, new object[] { EventArgs.Empty });
-            await Shell.Until(() => Shell.Find<TView>().Any() && !Shell.Form.LoadingControl.Visible && !Shell.Controller.IsLoading);
+            await Shell.Until(() => Shell.Find<TView>().Any());
+            await Shell.Shown();
         }
     }
 }

@@ -101,7 +101,8 @@ namespace BraviDor.UI.Controls.Tests.Jobs
                 await Shell.Open("CollectionsRootMenu");
                 DoubleClickRow(Shell.Find<RadGridView>().Single(), "First");
                 await Shell.Until(() => Shell.Controller.CurrentMenuItem.IdentificationKey == first.Id.ToString());
-                await Shell.Until(() => !Shell.Controller.IsLoading && Shell.Find<CollectionView>().Any());
+                await Shell.Until(() => Shell.Find<CollectionView>().Any());
+                await Shell.Shown();
 
                 await Shell.Open("CollectionsRootMenu");
                 var grid = Shell.Find<RadGridView>().Single();

@@ -256,7 +256,8 @@ namespace BraviDor.UI.Controls.Tests.Jobs
                 typeof(Control).GetMethod("OnMouseUp", BindingFlags.NonPublic | BindingFlags.Instance)
                     .Invoke(text, new object[] { new MouseEventArgs(MouseButtons.Left, 1, link.X + 1, link.Y + 4, 0) });
                 await Shell.Until(() => Shell.Controller.CurrentMenuItem.IdentificationKey == collection.Id.ToString());
-                await Shell.Until(() => !Shell.Controller.IsLoading && Shell.Find<CollectionView>().Any());
+                await Shell.Until(() => Shell.Find<CollectionView>().Any());
+                await Shell.Shown();
             });
             Assert.Empty(Shell.Seen);
         }
@@ -274,13 +275,30 @@ namespace BraviDor.UI.Controls.Tests.Jobs
                     settings.AutoDashboardRefresh = !before;
                     typeof(AMMenuController).GetMethod("WindowClosing", BindingFlags.NonPublic | BindingFlags.Instance)
                         .Invoke(Shell.Controller, new object[] { Shell.Form, new FormClosingEventArgs(CloseReason.UserClosing, false) });
-                    await Shell.Until(() => new BraviDor.UI.Data.Properties.Settings().AutoDashboardRefresh != before);
+                    await Shell.Until(() => Saved(() => new BraviDor.UI.Data.Properties.Settings().AutoDashboardRefresh != before));
                 });
             }
             finally
             {
                 settings.AutoDashboardRefresh = before;
-                settings.Save();
+                SpinWait.SpinUntil(() => Saved(() => { settings.Save(); return true; }), 5000);
+            }
+        }
+
+        /// <summary>
+        /// Reads or writes the settings file, which the console saves on a pool thread: false while
+        /// that save has it half written.
+        /// </summary>
+        private static bool Saved(Func<bool> access)
+        {
+            try
+            {
+                return access();
+            }
+            catch (System.Configuration.ConfigurationErrorsException)
+            {
+                Thread.Sleep(20);
+                return false;
             }
         }
 
