@@ -20,11 +20,10 @@ namespace BraviDor.UI.Controls.Tests.Jobs
             {
                 await Settings<PluginView>("Environment Default Settings");
                 var pages = Shell.Find<RadPageView>().First();
-                // The pages are built one plugin at a time; another view may clear the shared
-                // loading flag meanwhile.
-                await Shell.Until(() => pages.Pages.Count == UIDataController.Controller.Environment.Plugins.Count);
+                // The pages are built one plugin at a time, and the view's actions are set once it
+                // has loaded; a dashboard still loading may clear the shared loading flag sooner.
+                await Shell.Until(() => pages.Pages.Count == UIDataController.Controller.Environment.Plugins.Count && Shell.Form.ActionMenu.Items.Count == 0);
                 Assert.Equal(UIDataController.Controller.Environment.Plugins.Select(p => p.Name), pages.Pages.Select(p => p.Text));
-                Assert.Empty(Shell.Form.ActionMenu.Items);
 
                 pages.SelectedPage = pages.Pages.Single(p => p.Text == "Hypervisor");
                 var host = Shell.Find<RadTextBox>(pages.SelectedPage).Single();

@@ -275,29 +275,32 @@ namespace BraviDor.UI.Controls.Tests.Jobs
                     settings.AutoDashboardRefresh = !before;
                     typeof(AMMenuController).GetMethod("WindowClosing", BindingFlags.NonPublic | BindingFlags.Instance)
                         .Invoke(Shell.Controller, new object[] { Shell.Form, new FormClosingEventArgs(CloseReason.UserClosing, false) });
-                    await Shell.Until(() => Saved(() => new BraviDor.UI.Data.Properties.Settings().AutoDashboardRefresh != before));
+                    await Shell.Until(() => Saved(!before));
                 });
             }
             finally
             {
                 settings.AutoDashboardRefresh = before;
-                SpinWait.SpinUntil(() => Saved(() => { settings.Save(); return true; }), 5000);
+                settings.Save();
             }
         }
 
         /// <summary>
-        /// Reads or writes the settings file, which the console saves on a pool thread: false while
-        /// that save has it half written.
+        /// Whether the user settings file (local application data, in a folder named after this
+        /// program) holds that dashboard preference: the console saves it on a pool thread, and a
+        /// second save while that one writes the file leaves it empty.
         /// </summary>
-        private static bool Saved(Func<bool> access)
+        private static bool Saved(bool autoRefresh)
         {
+            var local = System.Environment.GetFolderPath(System.Environment.SpecialFolder.LocalApplicationData);
             try
             {
-                return access();
+                return Directory.GetDirectories(local).SelectMany(d => Directory.GetDirectories(d, typeof(ShellTests).Assembly.GetName().Name + "_*"))
+                    .Select(d => System.Xml.Linq.XDocument.Load(Path.Combine(d, "user.config")))
+                    .Any(file => file.Descendants("setting").Any(s => (string)s.Attribute("name") == "AutoDashboardRefresh" && s.Element("value")?.Value == autoRefresh.ToString()));
             }
-            catch (System.Configuration.ConfigurationErrorsException)
+            catch (Exception e) when (e is IOException || e is System.Xml.XmlException)
             {
-                Thread.Sleep(20);
                 return false;
             }
         }
