@@ -21,6 +21,7 @@ namespace BraviDor.UI.Controls.Tests
         private static readonly Lazy<MainForm> Started = new Lazy<MainForm>(Start);
         private static readonly ConcurrentQueue<(Func<Form, bool> Matches, Action<Form> Act)> Answers = new ConcurrentQueue<(Func<Form, bool>, Action<Form>)>();
         private static readonly HashSet<Form> Handled = new HashSet<Form>();
+        private static bool startShown;
 
         /// <summary>
         /// The text of every modal window closed without a queued answer, oldest first.
@@ -45,6 +46,15 @@ namespace BraviDor.UI.Controls.Tests
             while (Answers.TryDequeue(out _)) { }
             Run(async () =>
             {
+                if (!startShown)
+                {
+                    // The console's start opens the dashboard once the licence warning is answered,
+                    // which would otherwise go on beside the first test.
+                    await Until(() => Form.ContentControl.Controls.Count > 0);
+                    await Shown();
+                    startShown = true;
+                }
+
                 // A refresh still under way (started by a job's import) would ignore this one.
                 await Until(() => Form.RefreshEnvironmentControl.Enabled);
                 // A window an earlier test left open beside its dialog (a warning box) is closed,
