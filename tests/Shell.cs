@@ -188,8 +188,11 @@ namespace BraviDor.UI.Controls.Tests
             var node = Nodes(tree.Nodes).First(n => ((AMMenuItem)n.Tag).IdentificationKey == key);
             if (tree.SelectedNode != node)
             {
+                // The view on show is replaced (the current item may be this one already, under a
+                // settings view), unless the navigation is refused.
+                var shown = Form.ContentControl.Controls.Cast<Control>().FirstOrDefault();
                 tree.SelectedNode = node;
-                await Until(() => Controller.CurrentMenuItem?.IdentificationKey == key || tree.SelectedNode != node);
+                await Until(() => Form.ContentControl.Controls.Cast<Control>().FirstOrDefault() != shown || tree.SelectedNode != node);
             }
             await Shown();
         }

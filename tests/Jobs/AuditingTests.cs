@@ -19,10 +19,11 @@ namespace BraviDor.UI.Controls.Tests.Jobs
             Shell.Run(async () =>
             {
                 await Settings<PluginView>("Environment Default Settings");
-                var pages = Shell.Find<RadPageView>().First();
                 // The pages are built one plugin at a time, and the view's actions are set once it
                 // has loaded; a dashboard still loading may clear the shared loading flag sooner.
-                await Shell.Until(() => pages.Pages.Count == UIDataController.Controller.Environment.Plugins.Count && Shell.Form.ActionMenu.Items.Count == 0);
+                RadPageView pages = null;
+                await Shell.Until(() => (pages = Shell.Find<RadPageView>().FirstOrDefault()) != null
+                    && pages.Pages.Count == UIDataController.Controller.Environment.Plugins.Count && Shell.Form.ActionMenu.Items.Count == 0);
                 Assert.Equal(UIDataController.Controller.Environment.Plugins.Select(p => p.Name), pages.Pages.Select(p => p.Text));
 
                 pages.SelectedPage = pages.Pages.Single(p => p.Text == "Hypervisor");
