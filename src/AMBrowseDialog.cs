@@ -186,7 +186,7 @@ namespace BraviDor.UI.Controls
             // OK is enabled only for a rooted path whose parent directory exists. The file itself
             // need not exist, which lets a new save target be typed. "C:\" gives a null directory
             // name, so Directory.Exists returns false and OK stays off.
-            this.ButtonOkEnabled = !string.IsNullOrEmpty(this.radPathTextBox.Text) && Path.IsPathRooted(this.radPathTextBox.Text) && Directory.Exists(Path.GetDirectoryName(this.radPathTextBox.Text));
+            this.ButtonOkEnabled = !string.IsNullOrEmpty(this.radPathTextBox.Text) && this.radPathTextBox.Text.IndexOfAny(Path.GetInvalidPathChars()) < 0 && Path.IsPathRooted(this.radPathTextBox.Text) && Directory.Exists(Path.GetDirectoryName(this.radPathTextBox.Text));
         }
 
         /// <summary>
@@ -198,12 +198,12 @@ namespace BraviDor.UI.Controls
         {
             if (this.needToSave)
             {
-                if (!string.IsNullOrEmpty(this.radPathTextBox.Text))
+                if (!string.IsNullOrWhiteSpace(this.radPathTextBox.Text) && this.radPathTextBox.Text.IndexOfAny(Path.GetInvalidPathChars()) < 0)
                 {
                     // Seeds the save dialog from whatever is typed. If the text is an existing
                     // file, it reuses that file's folder and name. If it is an existing directory,
                     // that directory is used. Otherwise the parent folder is used when it exists.
-                    // A relative or malformed path can make GetParent throw.
+                    // Blank text, or text with illegal path characters, is not used as a seed.
                     var currentDirectory = Directory.GetParent(this.radPathTextBox.Text);
                     var initialDirectory = currentDirectory == null ? string.Empty : currentDirectory.FullName;
                     if (File.Exists(this.radPathTextBox.Text))
@@ -249,6 +249,7 @@ namespace BraviDor.UI.Controls
         /// <param name="e">Parameters of event.</param>
         protected virtual async void ButtonOkClickClick(object sender, EventArgs e)
         {
+            var existedBefore = false;
             try
             {
                 // A fresh token source is made per export. CancelButtonClick only cancels when one
@@ -258,10 +259,12 @@ namespace BraviDor.UI.Controls
                 // The inputs are locked so ReturnedPath and the media flag cannot change while the
                 // export runs, and the catch below uses the same path.
                 this.radPathTextBox.Enabled = false;
+                this.radButtonBrowse.Enabled = false;
                 this.radSelectLabel.Text = "Exporting...";
                 this.amProgressControl1.Visible = true;
                 this.checkBoxIncludeMedia.Enabled = false;
                 var progress = new AMProgress(this.amProgressControl1.ReportProgress);
+                existedBefore = File.Exists(this.ReturnedPath);
                 // Runs on the UI thread; if the export fails or is cancelled, control passes to
                 // the catch blocks below. The flag comes from the media check box, which starts
                 // checked.
@@ -271,8 +274,8 @@ namespace BraviDor.UI.Controls
             {
                 // On cancel the possibly partial file at the returned path is removed, so a
                 // cancelled export leaves no output. A file with that name that was already there
-                // is deleted as well.
-                if (File.Exists(this.ReturnedPath))
+                // is kept.
+                if (!existedBefore && File.Exists(this.ReturnedPath))
                 {
                     File.Delete(this.ReturnedPath);
                 }
