@@ -66,14 +66,13 @@ namespace BraviDor.UI.Controls.AMContextMenus{
     }
 
     /// <summary>
-    /// Reuses a dialog owned by the caller. The worker starts before _dialog is assigned, so DoWork
-    /// could see it still null.
+    /// Reuses a dialog owned by the caller. _dialog is assigned before the worker starts.
     /// </summary>
     public AMRunRemotePowershellCommand( AMProgressDialog dialog ){
 
-      InstantiateBackgroundWorker();
-
       _dialog = dialog;
+
+      InstantiateBackgroundWorker();
     }
 
     private void InstantiateProgressDialog(){
@@ -90,6 +89,8 @@ namespace BraviDor.UI.Controls.AMContextMenus{
     }
 
     private void WorkerDoWork( object sender, DoWorkEventArgs e ){
+      Runspace runspace = null;
+      PowerShell ps = null;
       try{
         _dialog.SetDialogTitle( string.Format( "{0} - {1}", ComputerName, CommandNameToDisplay ) );
         _dialog.AddStatus( string.Format("Creating WSMAN connection{0}", UseCredSSP ? " with CredSSP" : "" ) );
@@ -134,7 +135,7 @@ namespace BraviDor.UI.Controls.AMContextMenus{
 
         _dialog.AddStatus( string.Format("Creating remote powershell{0} runspace", UseCredSSP ? " with CredSSP" : "" ) );
         // The custom host routes the script's host output into the progress dialog.
-        Runspace runspace = RunspaceFactory.CreateRunspace( new AMPSHost( new AMPSHostUI( _dialog ), "CustomPSHost" ), connectionInf );
+        runspace = RunspaceFactory.CreateRunspace( new AMPSHost( new AMPSHostUI( _dialog ), "CustomPSHost" ), connectionInf );
         _dialog.CloseStatus( true );
 
         CheckForCancellation();
@@ -147,7 +148,7 @@ namespace BraviDor.UI.Controls.AMContextMenus{
         runspace.Open();
 
         runspace.CreatePipeline();
-        PowerShell ps = PowerShell.Create();
+        ps = PowerShell.Create();
         // Fixed three-second pause between creating the runspace and the shell, as in the test
         // commands.
         Thread.Sleep( 3000 );
@@ -202,6 +203,14 @@ namespace BraviDor.UI.Controls.AMContextMenus{
         _dialog.Finish( OnlyClientOfProgressDialog );
         
         WorkComplete = false;
+      }
+      finally{
+        if( ps != null ){
+          ps.Dispose();
+        }
+        if( runspace != null ){
+          runspace.Dispose();
+        }
       }
     }
 

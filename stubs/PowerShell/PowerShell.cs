@@ -9,7 +9,7 @@ namespace System.Management.Automation
     /// <summary>
     /// Runs scripts and commands in a runspace and collects their output and error streams.
     /// </summary>
-    public sealed class PowerShell
+    public sealed class PowerShell : IDisposable
     {
         private readonly List<string> _commands = new List<string>();
 
@@ -63,6 +63,14 @@ namespace System.Management.Automation
                 }
             }
             return output;
+        }
+
+        /// <summary>
+        /// Drops the commands; the runspace is left to its owner.
+        /// </summary>
+        public void Dispose()
+        {
+            _commands.Clear();
         }
 
         private IEnumerable<PSObject> Run(string command)

@@ -11,7 +11,7 @@ namespace System.Management.Automation.Runspaces
     /// <summary>
     /// A remote session: opened, used by <see cref="PowerShell"/> instances and closed.
     /// </summary>
-    public sealed class Runspace
+    public sealed class Runspace : IDisposable
     {
         internal Runspace(PSHost host, WSManConnectionInfo connectionInfo)
         {
@@ -53,6 +53,14 @@ namespace System.Management.Automation.Runspaces
         public void Close()
         {
             RunspaceStateInfo = new RunspaceStateInfo(RunspaceState.Closed);
+        }
+
+        /// <summary>
+        /// Closes the session.
+        /// </summary>
+        public void Dispose()
+        {
+            Close();
         }
 
         public Pipeline CreatePipeline()
