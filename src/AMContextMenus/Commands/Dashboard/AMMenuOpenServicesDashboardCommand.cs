@@ -27,7 +27,11 @@ namespace BraviDor.UI.Controls.AMContextMenus.Commands.Dashboard
             {
                 var computer = UIDataController.Controller.Environment.Computers.SingleOrDefault(c => c.Id == id);
 
-                // Throws when the id has no matching computer, because computer is then null.
+                // Skips the id when it has no matching computer.
+                if (computer == null)
+                {
+                    continue;
+                }
                 Process.Start(System.Environment.ExpandEnvironmentVariables(@"%windir%\system32\mmc.exe"), $@"services.msc /computer={computer.Name}");
             }
         }
