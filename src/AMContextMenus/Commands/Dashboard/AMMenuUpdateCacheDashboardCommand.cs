@@ -21,10 +21,11 @@ namespace BraviDor.UI.Controls.AMContextMenus.Commands.Dashboard
         {
             foreach (var id in ids)
             {
-                // Throws on an unknown id, because Name is read from the null SingleOrDefault
-                // result. Later ids are then not processed.
+                // An unknown id has no matching computer and is skipped; later ids are still processed.
+                var computer = UIDataController.Controller.Environment.Computers.SingleOrDefault(c => c.Id == id);
+                if (computer == null) continue;
                 new AMRunRemotePowershellCommand(
-                    UIDataController.Controller.Environment.Computers.SingleOrDefault(c => c.Id == id).Name,
+                    computer.Name,
                     "import-module amclient;Update-AMCache");
             }
 
