@@ -134,8 +134,8 @@ namespace BraviDor.UI.Controls.AMControllers
         }
 
         /// <summary>
-        /// async void, because an event handler cannot return a Task; errors after an await are not
-        /// caught here.
+        /// async void, because an event handler cannot return a Task; errors after an await are
+        /// caught and shown here.
         /// </summary>
         private async void BlueprintImportOnClick(object? sender, EventArgs eventArgs)
         {
@@ -148,20 +148,29 @@ namespace BraviDor.UI.Controls.AMControllers
             var importWizardController = AMControlsFactory.CreateBlueprintImportWizardController();
             ShowBlueprintWizard(importWizardController);
 
-            // ShowWizard is expected to block, so DialogResult is read once the wizard has closed.
-            if (importWizardController.DialogResult == DialogResult.OK)
+            try
             {
-                await AMMenuController.Controller.RefreshEnvironment();
+                // ShowWizard is expected to block, so DialogResult is read once the wizard has closed.
+                if (importWizardController.DialogResult == DialogResult.OK)
+                {
+                    await AMMenuController.Controller.RefreshEnvironment();
 
-                var updater = new Synchronization.SynchronizationBroadcaster();
+                    var updater = new Synchronization.SynchronizationBroadcaster();
 
-                // Other consoles are told to reload only after the local environment has been
-                // refreshed.
-                await updater.BroadcastGeneralUpdate();
+                    // Other consoles are told to reload only after the local environment has been
+                    // refreshed.
+                    await updater.BroadcastGeneralUpdate();
+                }
             }
-
-            Properties.Settings.Default.AutoDashboardRefresh = currentDashboardRefresh;
-            DashboardControl.ActiveDashboardControl?.OnRefreshEnabledStateChanged();
+            catch (Exception e)
+            {
+                AMMessageBox.ShowErrorMessage(e);
+            }
+            finally
+            {
+                Properties.Settings.Default.AutoDashboardRefresh = currentDashboardRefresh;
+                DashboardControl.ActiveDashboardControl?.OnRefreshEnabledStateChanged();
+            }
         }
 
         /// <summary>
