@@ -39,7 +39,7 @@ namespace BraviDor.UI.Controls.AMControllers
                                     }
                                 }
                             }
-                            else if (m.Tag == null && m.ContentType == "Media")
+                            else if (m.Tag == null && m.ContentType == "Media" && hyperlink.Type == UiHyperlinkType.Media)
                             {
                                 MediaBrowserControl.InitialMediaId = hyperlink.ObjectId;
                                 // A missing or non-numeric revision gives 0; an empty Properties
