@@ -456,10 +456,10 @@ namespace BraviDor.UI.Controls
             else
             {
                 // The fallback shows the value as plain text through ToString, so a null value
-                // throws here.
+                // shows as empty text.
                 returnObj = new TextBox()
                 {
-                    Text = value.ToString(),
+                    Text = value?.ToString() ?? string.Empty,
                     Dock = DockStyle.Top
                 };
             }
