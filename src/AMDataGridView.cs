@@ -203,8 +203,9 @@ namespace BraviDor.UI.Controls
         /// </summary>
         protected override void UpdateButtonsState()
         {
-            // With nothing selected, only the buttons are touched. This lets the constructor call
-            // this method before the context menu has been created.
+            // With nothing selected, the buttons and, once it exists, the matching menu items are
+            // disabled. This lets the constructor call this method before the context menu has
+            // been created.
             if (dataGridView.SelectedRows.Count == 0)
             {
                 buttonRemove.Enabled = false;
@@ -213,6 +214,13 @@ namespace BraviDor.UI.Controls
                 buttonMoveDown.Enabled = false;
                 buttonMoveBottom.Enabled = false;
                 buttonReplace.Enabled = false;
+                if (_contextMenu != null)
+                {
+                    for (int i = 1; i <= 6; i++)
+                    {
+                        _contextMenu.Items[i].Enabled = false;
+                    }
+                }
             }
             else
             {
@@ -309,19 +317,22 @@ namespace BraviDor.UI.Controls
             // runs against a torn-down grid.
             if (!_disposed)
             {
-                dataGridView.SelectionChanged -= DataGridViewSelectionChanged;
-                _contextMenu.Items.Clear();
-                dataGridView.ContextMenuOpening -= DataGridViewContextMenuOpening;
-                dataGridView.DataBindingComplete -= DataGridViewDataBindingComplete;
-                dataGridView.MouseUp -= DataGridViewMouseUp;
-                buttonMoveBottom.Click -= DataGridViewButtonMoveBottomClick;
-                buttonMoveDown.Click -= DataGridViewButtonMoveDownClick;
-                buttonMoveUp.Click -= DataGridViewButtonMoveUpClick;
-                buttonMoveTop.Click -= DataGridViewButtonMoveTopClick;
-                dataGridView.Rows.Clear();
-                dataGridView.DataSource = null;
-                dataGridView.Dispose();
-                DisposeMethodsClass.DisposeCollectionOfControls(this.Controls);
+                if (disposing)
+                {
+                    dataGridView.SelectionChanged -= DataGridViewSelectionChanged;
+                    _contextMenu.Items.Clear();
+                    dataGridView.ContextMenuOpening -= DataGridViewContextMenuOpening;
+                    dataGridView.DataBindingComplete -= DataGridViewDataBindingComplete;
+                    dataGridView.MouseUp -= DataGridViewMouseUp;
+                    buttonMoveBottom.Click -= DataGridViewButtonMoveBottomClick;
+                    buttonMoveDown.Click -= DataGridViewButtonMoveDownClick;
+                    buttonMoveUp.Click -= DataGridViewButtonMoveUpClick;
+                    buttonMoveTop.Click -= DataGridViewButtonMoveTopClick;
+                    dataGridView.Rows.Clear();
+                    dataGridView.DataSource = null;
+                    dataGridView.Dispose();
+                    DisposeMethodsClass.DisposeCollectionOfControls(this.Controls);
+                }
 
                 if (disposing)
                 {
