@@ -245,8 +245,8 @@ namespace BraviDor.UI.Controls
 		}
 
 		/// <summary>
-		/// The finalizer also reaches the unsubscribe and grid-disposal steps, because those are
-		/// not guarded by the disposing flag.
+		/// The finalizer skips the unsubscribe and grid-disposal steps, because those are
+		/// guarded by the disposing flag.
 		/// </summary>
 		~AMDataGridViewWithoutOrderButtons()
 		{
@@ -259,20 +259,23 @@ namespace BraviDor.UI.Controls
 			// disposing the grid twice.
 			if(!this.disposed)
 			{
-				buttonAdd.Click -= DataGridViewButtonAddClick;
-				buttonRemove.Click -= DataGridViewButtonRemoveClick;
-				dataGridView.UserDeletingRow -= DataGridViewUserDeletingRow;
-				dataGridView.SelectionChanged -= DataGridViewSelectionChanged;
-				dataGridView.CellDoubleClick -= DataGridViewCellDoubleClick;
-				dataGridView.KeyDown -= DataGridViewOnKeyDown;
+				if(disposing)
+				{
+					buttonAdd.Click -= DataGridViewButtonAddClick;
+					buttonRemove.Click -= DataGridViewButtonRemoveClick;
+					dataGridView.UserDeletingRow -= DataGridViewUserDeletingRow;
+					dataGridView.SelectionChanged -= DataGridViewSelectionChanged;
+					dataGridView.CellDoubleClick -= DataGridViewCellDoubleClick;
+					dataGridView.KeyDown -= DataGridViewOnKeyDown;
 
-				// Rows and the data source are cleared before the grid is disposed, so the grid
-				// lets go of the bound data first.
-				dataGridView.Rows.Clear();
-				dataGridView.DataSource = null;
-				dataGridView.Dispose();
+					// Rows and the data source are cleared before the grid is disposed, so the grid
+					// lets go of the bound data first.
+					dataGridView.Rows.Clear();
+					dataGridView.DataSource = null;
+					dataGridView.Dispose();
 
-				DisposeMethodsClass.DisposeCollectionOfControls(this.Controls);
+					DisposeMethodsClass.DisposeCollectionOfControls(this.Controls);
+				}
 				if(disposing && (components != null))
 				{
 					components.Dispose();
