@@ -149,7 +149,7 @@ namespace BraviDor.UI.Controls.AMDialogs
 
             Media = new MediaInfo
             {
-                Id = _mediaInfo.Id,
+                Id = (_mediaInfo ?? new MediaInfo()).Id,
                 Vendor = dropDownListVendor.Text,
                 SoftwareName = dropDownListSoftware.Text,
                 Language = dropDownListLanguage.Text,
@@ -184,7 +184,7 @@ namespace BraviDor.UI.Controls.AMDialogs
 
         private void CheckIfOkCanBeEnabled()
         {
-            buttonOk.Enabled = panelContents.Controls.OfType<Telerik.WinControls.UI.RadTextBox>().All(t => !String.IsNullOrEmpty(t.Text) && ValidateTextBoxText(t.Text)) && CheckIfAllFieldsAreFilled();
+            buttonOk.Enabled = panelContents.Controls.OfType<Telerik.WinControls.UI.RadDropDownList>().All(t => !String.IsNullOrEmpty(t.Text) && ValidateTextBoxText(t.Text)) && CheckIfAllFieldsAreFilled();
         }
 
         private bool CheckIfAllFieldsAreFilled()
