@@ -185,7 +185,7 @@ namespace BraviDor.UI.Controls.AMDialogs
         private void CheckIfOkCanBeEnabled()
         {
             // OK needs an existing source path, every text box in the contents panel non-empty and
-            // free of illegal characters, and every dropdown filled.
+            // free of illegal characters, and every dropdown likewise.
             this.buttonOk.Enabled = !string.IsNullOrEmpty(this.MediaSourcePath) && this.panelContents.Controls.OfType<Telerik.WinControls.UI.RadTextBox>().All<Telerik.WinControls.UI.RadTextBox>((Func<Telerik.WinControls.UI.RadTextBox, bool>)(t =>
             {
                 if (!string.IsNullOrEmpty(t.Text))
@@ -196,7 +196,7 @@ namespace BraviDor.UI.Controls.AMDialogs
 
         private bool CheckIfAllFieldsAreFilled()
         {
-            return this.panelContents.Controls.OfType<Telerik.WinControls.UI.RadDropDownList>().All<Telerik.WinControls.UI.RadDropDownList>((Func<Telerik.WinControls.UI.RadDropDownList, bool>)(t => !string.IsNullOrEmpty(t.Text)));
+            return this.panelContents.Controls.OfType<Telerik.WinControls.UI.RadDropDownList>().All<Telerik.WinControls.UI.RadDropDownList>((Func<Telerik.WinControls.UI.RadDropDownList, bool>)(t => !string.IsNullOrEmpty(t.Text) && AMImportMediaDialog.ValidateTextBoxText(t.Text)));
         }
 
         /// <summary>
