@@ -120,7 +120,7 @@ namespace BraviDor.UI.Controls.AMDialogs {
                 if (treeViewParent.CheckedNodes.Count <= 0) {
                     return null;
                 }
-                var result = treeViewParent.CheckedNodes.Select(n => n.Tag).Cast<PackageCategory> ().ToList ();
+                var result = treeViewParent.CheckedNodes.Select(n => n.Tag).Where (t => !(t is Package)).Cast<PackageCategory> ().ToList ();
                 return result;
             }
         }
@@ -404,8 +404,8 @@ namespace BraviDor.UI.Controls.AMDialogs {
         }
 
         /// <summary>
-        /// Yields packages in direct child categories of the given id. It then descends only
-        /// through the first category found whose parent has that id.
+        /// Yields packages in direct child categories of the given id. It then descends through
+        /// every category whose parent has that id.
         /// </summary>
         private IEnumerable<Package> GetChildPackages (Guid initialParentGuid) {
             foreach (var package in UIDataController.Controller.Environment.Packages.Where (p => p.PackageCategory != null && p.PackageCategory.ParentId == initialParentGuid)) {
@@ -413,7 +413,7 @@ namespace BraviDor.UI.Controls.AMDialogs {
             }
             var prCat = UIDataController.Controller.Environment.PackageCategories.FirstOrDefault (pc => pc.Parent != null && pc.Parent.Id == initialParentGuid);
             if (prCat != null) {
-                foreach (var prodCategory in UIDataController.Controller.Environment.PackageCategories.Where (pc => pc.ParentId == prCat.Id)) {
+                foreach (var prodCategory in UIDataController.Controller.Environment.PackageCategories.Where (pc => pc.Parent != null && pc.Parent.Id == initialParentGuid)) {
                     foreach (var package in GetChildPackages (prodCategory.Id)) {
                         yield return package;
                     }
