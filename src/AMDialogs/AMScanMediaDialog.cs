@@ -144,6 +144,15 @@ namespace BraviDor.UI.Controls.AMDialogs
     {
       if (!_formClosed)
       {
+        if (e.Error != null)
+        {
+          _loadingScanResults = false;
+          scanButton.Enabled = true;
+          waitingBar.StopWaiting();
+          waitingBar.Visible = false;
+          return;
+        }
+
         _mediaTable = new DataTable(MediaTableString);
 
         // Create and load columns
