@@ -274,7 +274,15 @@ public class ResetTrackingDialog : AMForm
 
             if (await Task.Run(() =>
                                {
-                                   return ReadRemoteRegistry();
+                                   try
+                                   {
+                                       return ReadRemoteRegistry();
+                                   }
+                                   catch (Exception)
+                                   {
+                                       OutputInfo("Error occured while reading remote registry.");
+                                       return false;
+                                   }
                                }))
             {
 
@@ -928,16 +936,15 @@ public class ResetTrackingDialog : AMForm
 
         foreach (string subkeyName in registryKey.GetSubKeyNames())
         {
-            // Under a package key only the subkey with this fixed name is read. The first subkey
-            // with any other name ends the whole loop at this level, so later subkeys are skipped
-            // even if they would match.
+            // Under a package key only the subkey with this fixed name is read. Subkeys with any
+            // other name are skipped.
             if (type == 2 && subkeyName != "2933a65d-1b32-4600-b288-325fa550f2f4")
             {
-                return;
+                continue;
             }
 
             TrackingDataItem item = new TrackingDataItem(subkeyName,
-                                                         Path.GetFileNameWithoutExtension(registryKey.Name),
+                                                         Path.GetFileName(registryKey.Name),
                                                          type,
                                                          packageId);
             item.SetInstallDate(registryKey, subkeyName, _computer);
