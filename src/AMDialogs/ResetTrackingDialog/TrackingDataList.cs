@@ -17,9 +17,11 @@ public class TrackingDataList : List<TrackingDataItem>
     {
         if (!string.IsNullOrEmpty(item.ParentId))
         {
-            // A parent is matched only within the same package; if none is found the recursive
-            // call receives null.
+            // A parent is matched only within the same package; if none is found the item is
+            // treated as the root.
             TrackingDataItem parentItem = this.FirstOrDefault(i => i.Id == item.ParentId && i.PackageId == item.PackageId);
+            if (parentItem == null)
+                return item.Id;
             return GetSelectedItemRegistryPaths(parentItem, getFullPath) + (getFullPath ? "\\" + item.Id : "");
         }
         return item.Id;
