@@ -282,6 +282,7 @@ namespace BraviDor.UI.Controls.AMDialogs
                 // Selecting the node raises SelectedNodeChanged, which fills the list from the
                 // node's old Tag. The list is cleared and filled again below.
                 LeftTreeView.SelectedNode = searchResultsNode;
+                ListView.Items.Clear();
                 
                 // Matching ignores case and checks both Name and FriendlyName. Because
                 // allVariables is searched, a variable loaded under more than one node can show up
