@@ -290,17 +290,20 @@ namespace BraviDor.UI.Controls
             // half-disposed control; the flag makes repeated calls do nothing.
             if (!this.disposed)
             {
-                buttonRemove.Click -= AMListViewButtonRemoveClick;
-                buttonAdd.Click -= AMListViewButtonAddClick;
-                contextMenu.Items.Clear();
-                listView.BindingCompleted -= ListViewBindingCompleted;
-                listView.SelectedItemsChanged -= ListViewSelectedItemsChanged;
-                listView.SelectedItemChanged -= ListViewSelectedItemChanged;
-                listView.Initialized -= ListViewInitialized;
-                listView.MouseDown -= ListViewMouseDown;
-                listView.Dispose();
-                // Runs on the finalizer path too, not only when disposing is true.
-                BraviDor.UI.Entities.DisposeMethodsClass.DisposeCollectionOfControls(this.Controls);
+                if (disposing)
+                {
+                    buttonRemove.Click -= AMListViewButtonRemoveClick;
+                    buttonAdd.Click -= AMListViewButtonAddClick;
+                    contextMenu.Items.Clear();
+                    listView.BindingCompleted -= ListViewBindingCompleted;
+                    listView.SelectedItemsChanged -= ListViewSelectedItemsChanged;
+                    listView.SelectedItemChanged -= ListViewSelectedItemChanged;
+                    listView.Initialized -= ListViewInitialized;
+                    listView.MouseDown -= ListViewMouseDown;
+                    listView.Dispose();
+                    // Runs only when disposing is true, not on the finalizer path.
+                    BraviDor.UI.Entities.DisposeMethodsClass.DisposeCollectionOfControls(this.Controls);
+                }
 
                 if (disposing && (components != null))
                 {
