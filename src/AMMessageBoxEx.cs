@@ -131,15 +131,12 @@ namespace BraviDor.UI.Controls
             }
             else
             {
-                dialog.Show(owner);
+                dialog.ShowDialog(owner);
             }
 
             AMDialogResult returnValue = dialog.AMDialogResult;
 
-            if (owner == null)
-            {
-                dialog.Dispose();
-            }
+            dialog.Dispose();
 
             return returnValue;
         }
