@@ -110,7 +110,7 @@ namespace BraviDor.UI.Controls
                 }
                 else
                 {
-                    if (labelTitle.Visible)
+                    if (labelTitle.LabelElement.Visibility != Telerik.WinControls.ElementVisibility.Collapsed)
                     {
                         labelTitle.Visible = false;
                         labelTitle.LabelElement.Visibility = Telerik.WinControls.ElementVisibility.Collapsed;
