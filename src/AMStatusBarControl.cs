@@ -71,12 +71,14 @@ namespace BraviDor.UI.Controls {
         public void SetStatus(TimeSpan timeSpan) {
             _duration = timeSpan;
             _statusMessage = "";
+            _statusBarLabel.Text = $"{_statusMessage}{Math.Round(_duration.TotalMinutes, MidpointRounding.AwayFromZero)} min";
             Active = true;
         }
 
         public void SetStatus(TimeSpan timeSpan, string message) {
             _duration = timeSpan;
             _statusMessage = message;
+            _statusBarLabel.Text = $"{_statusMessage}{Math.Round(_duration.TotalMinutes, MidpointRounding.AwayFromZero)} min";
             Active = true;
         }
 
@@ -84,6 +86,7 @@ namespace BraviDor.UI.Controls {
             _duration = timeSpan;
             _statusMessage = message;
             _timeOutMessage = timeOutMessage;
+            _statusBarLabel.Text = $"{_statusMessage}{Math.Round(_duration.TotalMinutes, MidpointRounding.AwayFromZero)} min";
             Active = true;
         }
 
