@@ -214,6 +214,7 @@ public class WizardPageTracker : VirtualDictionary<int, IWizardPage>, IWizardPag
         var currentPageKey = this.FirstOrDefault(val => val.Value.Id == this.CurrentPage.Id).Key;
 
         CurrentPage = wizardPage;
+        this.PageLocation = !CanMovePrevious ? WizardPageLocation.Start : !CanMoveNext ? WizardPageLocation.End : WizardPageLocation.Middle;
         wizardPage.Show();
         NotifyPageChanged(currentPageKey);
     }
@@ -226,8 +227,10 @@ public class WizardPageTracker : VirtualDictionary<int, IWizardPage>, IWizardPag
     /// </remarks>
     public void DisplayFirstPage()
     {
+        this.CurrentPage?.Hide();
         this.FirstPage.Show();
         this.CurrentPage = this.FirstPage;
+        this.PageLocation = WizardPageLocation.Start;
         this.CurrentPage.LoadData();
         _wizardView.PreviousButtonEnabled = false;
         _wizardView.DescriptionText = CurrentPage.PageDescription;
