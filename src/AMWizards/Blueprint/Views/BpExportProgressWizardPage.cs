@@ -108,6 +108,8 @@ namespace BraviDor.UI.Controls.AMWizards.Blueprint.Views
             catch (Exception ex)
             {
                 progress.Report("Error", true);
+                IsBusy = false;
+                CallBack();
                 CallBackHandler.ShowErrorPage(ex.Message);
             }
         }
