@@ -109,6 +109,7 @@ namespace BraviDor.UI.Controls.AMWizards.Blueprint.Views
                         form.Location = new Point(formLocation.X, formLocation.Y + Size.Height);
                         // The form is shown modeless, so the result is handled when it closes
                         // rather than here.
+                        form.Tag = variable;
                         form.Closed += FormOnClosed;
                         form.Show(_listView);
                     }
@@ -118,9 +119,9 @@ namespace BraviDor.UI.Controls.AMWizards.Blueprint.Views
             private void FormOnClosed(object sender, EventArgs eventArgs)
             {
                 var form = sender as VariableLinkPropertiesForm;
-                if (form != null && Row != null)
+                if (form != null)
                 {
-                    var variable = Row.Tag as UiVariable;
+                    var variable = form.Tag as UiVariable;
                     // OK writes the edited name, group and description back into the existing
                     // link. The link is looked up again because it may have changed while the form
                     // was open.
@@ -223,6 +224,7 @@ namespace BraviDor.UI.Controls.AMWizards.Blueprint.Views
                     var form = new LinkVariableToCollectionForm(_blueprint.Collections);
                     var formLocation = PointToScreen(Location);
                     form.Location = new Point(formLocation.X, formLocation.Y + Size.Height);
+                    form.Tag = Row.Tag;
                     form.FormClosed += LinkVariableToCollectionFormOnFormClosed;
                     form.Show(_listView);
                 }
@@ -231,9 +233,9 @@ namespace BraviDor.UI.Controls.AMWizards.Blueprint.Views
             private void LinkVariableToCollectionFormOnFormClosed(object sender, FormClosedEventArgs formClosedEventArgs)
             {
                 var form = sender as LinkVariableToCollectionForm;
-                if (form != null && Row != null)
+                if (form != null)
                 {
-                    var variable = Row.Tag as UiVariable;
+                    var variable = form.Tag as UiVariable;
                     if (form.DialogResult == DialogResult.OK && form.SelectedCollection != null && variable != null)
                     {
                         _listView.BeginUpdate();
