@@ -39,6 +39,8 @@ public class MetadataPage : BpExportMetadataWizardPage
 
     private readonly string _existingArchiveLabelText = WizardMessages.BpEditorMetadataPage_ExistingArchiveLabelText;
 
+    private int _loadGeneration;
+
     #endregion
 
     #region Private Helper Functions
@@ -49,9 +51,11 @@ public class MetadataPage : BpExportMetadataWizardPage
     /// </summary>
     private async void LoadBlueprintData(string path)
     {
+        var generation = _loadGeneration;
         try
         {
             var blueprint = await Task.Run(() => AMBlueprint.Load(path));
+            if (generation != _loadGeneration) return;
             // A null result leaves the fields exactly as they were, neither cleared nor enabled.
             if (blueprint is not null)
             {
@@ -60,6 +64,7 @@ public class MetadataPage : BpExportMetadataWizardPage
                 // page's blueprint carries them too.
                 blueprint.Location = path;
                 await Task.Run(() => blueprint.UpdateBlueprint());
+                if (generation != _loadGeneration) return;
                 blueprint.ExportMedia = false;
                 SetUpDataBindings();
                 ChangeEnabledStateOfInputFields(true);
@@ -67,6 +72,7 @@ public class MetadataPage : BpExportMetadataWizardPage
         }
         catch (Exception e)
         {
+            if (generation != _loadGeneration) return;
             AMMessageBox.ShowErrorMessage(e);
             // Any failure shows the error, then drops the blueprint and disables the fields.
             ClearBlueprintAndTextFields();
@@ -109,6 +115,7 @@ public class MetadataPage : BpExportMetadataWizardPage
         // keystroke.
         if (!(sender is AMFileBrowseEditor fileBrowser)) return;
         var path = fileBrowser.Text;
+        _loadGeneration++;
         if (PathContainsValidBlueprint(path))
         {
             LoadBlueprintData(path);
