@@ -239,9 +239,9 @@ namespace BraviDor.UI.Controls.AMWizards.Blueprint.Views.Import
 			{
 				var source = (GridViewDataSourceItem)cell.RowInfo.DataBoundItem;
 				if (source == null || source.ToolTip == null) return;
-				// Reads the hidden ToolTip column (index 2) rather than the item, so it shows the
-				// value last pushed to the grid.
-				e.ToolTipText = cell.RowInfo.Cells[2].Value.ToString();
+				// Reads the item rather than the hidden ToolTip column (index 2), so it shows the
+				// current value even before the row is reset.
+				e.ToolTipText = source.ToolTip;
 			}
 		}
 
