@@ -226,12 +226,18 @@ public class ComputerConnectivityPage : BaseBlueprintWizardPage
     {
         while (true)
         {
-            if (_computerStatuses.Count(cs => cs.Value.RetrievingStatus == RetrievingStatus.Retrieving) <
+            List<KeyValuePair<UiComputer, IComputerConnectivityInfo>> snapshot;
+            lock (_computerStatuses)
+            {
+                snapshot = _computerStatuses.ToList();
+            }
+
+            if (snapshot.Count(cs => cs.Value.RetrievingStatus == RetrievingStatus.Retrieving) <
                 MaxSimultaneousChecks)
             {
                 // The scan works on a snapshot because worker tasks replace dictionary entries
                 // while this loop is still choosing the next pending computer.
-                var pendingComputer = _computerStatuses.ToList()
+                var pendingComputer = snapshot
                     .FirstOrDefault(cs => cs.Value.RetrievingStatus == RetrievingStatus.Pending);
                 // When nothing is pending, FirstOrDefault returns the default pair with a null
                 // key, which ends the dispatch loop.
@@ -257,8 +263,16 @@ public class ComputerConnectivityPage : BaseBlueprintWizardPage
 
         // Blocks until every started check has reported Retrieved, so the caller's await covers
         // the whole test run.
-        while (_computerStatuses.Any(cs => cs.Value.RetrievingStatus == RetrievingStatus.Retrieving))
+        while (true)
         {
+            lock (_computerStatuses)
+            {
+                if (!_computerStatuses.Any(cs => cs.Value.RetrievingStatus == RetrievingStatus.Retrieving))
+                {
+                    break;
+                }
+            }
+
             Thread.Sleep(1000);
         }
     }
@@ -272,7 +286,11 @@ public class ComputerConnectivityPage : BaseBlueprintWizardPage
         // The dictionary entry is replaced with a fresh info object, and the cell update below
         // puts that same object into the row, so the grid and the dictionary keep pointing at one
         // instance.
-        _computerStatuses[computer] = cci;
+        lock (_computerStatuses)
+        {
+            _computerStatuses[computer] = cci;
+        }
+
         UpdateComputerStatusCell(item);
     }
 
@@ -309,14 +327,17 @@ public class ComputerConnectivityPage : BaseBlueprintWizardPage
                 {
                     var computer = (UiComputer)item.Tag;
 
-                    if (_computerStatuses.ContainsKey(computer))
+                    lock (_computerStatuses)
                     {
-                        var cci = _computerStatuses[computer];
-                        item[_statusColumnName] = cci;
-                    }
-                    else
-                    {
-                        item[_statusColumnName] = Messages.NotAvailableAbbreviation;
+                        if (_computerStatuses.ContainsKey(computer))
+                        {
+                            var cci = _computerStatuses[computer];
+                            item[_statusColumnName] = cci;
+                        }
+                        else
+                        {
+                            item[_statusColumnName] = Messages.NotAvailableAbbreviation;
+                        }
                     }
                 }
                 else
