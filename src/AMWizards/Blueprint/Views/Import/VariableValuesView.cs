@@ -14,7 +14,7 @@ namespace BraviDor.UI.Controls.AMWizards.Blueprint.Views.Import
     public class VariableValuesView : BraviDor.UI.Controls.AMWizards.DtapWizViews.PackageSettingsView
     {
         private readonly BraviDor.UI.Data.Blueprints.AMBlueprint _blueprint;
-        private List<UiVariable> _visibleVariables;
+        private List<UiVariable> _visibleVariables = new List<UiVariable>();
         private List<VariableLinkToValue> _variableLinks;
         private IContainer components = null;
         /// <summary>
