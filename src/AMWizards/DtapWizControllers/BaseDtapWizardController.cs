@@ -320,7 +320,7 @@ namespace BraviDor.UI.Controls.AMWizards.DtapWizControllers
 
             // The ids are collected first, and the matching layers are then removed from the
             // collection object.
-            foreach (Guid unselectedLayerId in collectionTrackObject.ChildItems.Where(c => !c.Selected).Select(c => ((UiDtapLayerTrackObject)c).AmObject.Id).ToList())
+            foreach (Guid unselectedLayerId in collectionTrackObject.ChildItems.Where(c => !c.Selected && c is UiDtapLayerTrackObject).Select(c => ((UiDtapLayerTrackObject)c).AmObject.Id).ToList())
             {
                 CollectionLayer unselectedLayer = collection.Layers.FirstOrDefault(l => l.Layer != null && l.Layer.Id == unselectedLayerId);
 
