@@ -132,7 +132,7 @@ namespace BraviDor.UI.Controls.AMWizards.DtapWizViews
 			GC.SuppressFinalize(this);
 		}
 		/// <summary>
-		/// Finalizer path still runs DisposeControls, which touches managed controls.
+		/// Finalizer path skips DisposeControls, which touches managed controls.
 		/// </summary>
 		~CollectionPackageOverridesWizardView()
 		{
@@ -143,7 +143,7 @@ namespace BraviDor.UI.Controls.AMWizards.DtapWizViews
 		{
 			if (!disposed)
 			{
-				DisposeControls();
+				if (disposing) DisposeControls();
 
 				if (disposing && components != null)
 				{
