@@ -242,8 +242,8 @@ namespace BraviDor.UI.Controls.AMWizards.DtapWizViews
       var modifiedValue = changeProvider.Value.Value.ToString();
       changeObject.ModifiedValue = modifiedValue;
 
-      // Only Id is compared here, not ParentId, unlike the lookups above.
-      var overridedVaribles = _collection.OverriddenVariables.FirstOrDefault(ov => ov.Id == changeProvider.Value.Id);
+      // Id is compared together with ParentId, which is this page's package.
+      var overridedVaribles = _collection.OverriddenVariables.FirstOrDefault(ov => ov.Id == changeProvider.Value.Id && ov.ParentId == PackageId);
       if (overridedVaribles != null)
       {
         overridedVaribles.Value = changeProvider.Value.Value;
