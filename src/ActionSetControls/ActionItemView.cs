@@ -50,7 +50,10 @@ namespace BraviDor.UI.Controls.ActionSetControls
                 BeginSetup();
 
                 this.value = value;
+                var oldControls = panelContent.Controls.Cast<Control>().ToList();
                 panelContent.Controls.Clear();
+                foreach (var oldControl in oldControls)
+                    oldControl.Dispose();
 
                 var hasPending = false;
                 if (value != null)
@@ -188,9 +191,12 @@ namespace BraviDor.UI.Controls.ActionSetControls
 
                 // The fields are refilled from the bound item, so anything DoBinding has already
                 // written into it is kept rather than undone.
-                boolControlEnabled.Value = value.Enabled;
-                textBoxName.Text = value.Name;
-                textBoxDescription.Text = value.Description;
+                if (value != null)
+                {
+                    boolControlEnabled.Value = value.Enabled;
+                    textBoxName.Text = value.Name;
+                    textBoxDescription.Text = value.Description;
+                }
 
                 IsChanged = false;
             }
@@ -243,16 +249,18 @@ namespace BraviDor.UI.Controls.ActionSetControls
         {
             if (!disposed)
             {
-                // These handlers are attached in InitializeComponent and the enabled handler in
-                // the constructor; the name focus handler stays attached.
-                textBoxDescription.TextChanged -= VariableControlChanged;
-                boolControlEnabled.Changed -= VariableControlChanged;
-                textBoxName.TextChanged -= VariableControlChanged;
-                boolControlEnabled.Changed -= BoolControlEnabledChanged;
+                if (disposing)
+                {
+                    // These handlers are attached in InitializeComponent and the enabled handler in
+                    // the constructor; the name focus handler stays attached.
+                    textBoxDescription.TextChanged -= VariableControlChanged;
+                    boolControlEnabled.Changed -= VariableControlChanged;
+                    textBoxName.TextChanged -= VariableControlChanged;
+                    boolControlEnabled.Changed -= BoolControlEnabledChanged;
 
-                // This runs for finalizer calls as well, so child controls are touched even when
-                // disposing is false.
-                base.Controls.DisposeCollectionOfControls();
+                    // Child controls are touched only when disposing is true.
+                    base.Controls.DisposeCollectionOfControls();
+                }
 
                 if (disposing)
                     if (components != null)
