@@ -559,7 +559,7 @@ namespace BraviDor.UI.Controls.ActionSetControls
                     actionSetsToDelete.Add(actionSet);
                 }
 
-                foreach (var n in node.Nodes)
+                foreach (var n in node.Nodes.ToList())
                 {
                     this.RemoveNodes(n);
                 }
@@ -922,9 +922,9 @@ namespace BraviDor.UI.Controls.ActionSetControls
                         }
                     }
                 }
-            }
 
-            this.IsChanged = false;
+                this.IsChanged = false;
+            }
         }
 
         public void Revert()
