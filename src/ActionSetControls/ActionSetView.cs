@@ -315,13 +315,16 @@ namespace BraviDor.UI.Controls.ActionSetControls
             // from the finalizer.
             if (!disposed)
             {
-                // Release managed resources here
-                stringSettingValueControlName.Changed -= VariableControlChanged;
-                boolControlEnabled.Changed -= VariableControlChanged;
-                buttonFilter.Click -= ButtonFilterClick;
-                stringSettingValueControlName.FocusLost -= StringSettingValueControlNameFocusLost;
-                boolControlEnabled.Changed -= BoolControlEnabledChanged;
-                DisposeMethodsClass.DisposeCollectionOfControls(Controls);
+                if (disposing)
+                {
+                    // Release managed resources here
+                    stringSettingValueControlName.Changed -= VariableControlChanged;
+                    boolControlEnabled.Changed -= VariableControlChanged;
+                    buttonFilter.Click -= ButtonFilterClick;
+                    stringSettingValueControlName.FocusLost -= StringSettingValueControlNameFocusLost;
+                    boolControlEnabled.Changed -= BoolControlEnabledChanged;
+                    DisposeMethodsClass.DisposeCollectionOfControls(Controls);
+                }
                 if (disposing && (components != null))
                 {
                     components.Dispose();
