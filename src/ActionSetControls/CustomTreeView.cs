@@ -44,7 +44,7 @@ namespace BraviDor.UI.Controls.ActionSetControls
             var dark = AMColors.Color3();
             var light = Color.Gainsboro;
 
-            // These brushes are created on every paint call and are never disposed.
+            // These brushes are created on every paint call and disposed at the end of it.
             var darkBrush = new SolidBrush(dark);
             var lightBrush = new SolidBrush(light);
 
@@ -92,6 +92,9 @@ namespace BraviDor.UI.Controls.ActionSetControls
                 }
 
             }
+
+            darkBrush.Dispose();
+            lightBrush.Dispose();
         }
 
         // This occurs when the checkboxes are disabled and the node(s) are clicked.
