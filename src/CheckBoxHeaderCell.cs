@@ -78,12 +78,17 @@ public class CheckBoxHeaderCell : GridHeaderCellElement
                 // table element is refreshed once afterwards.
                 ViewTemplate.BeginUpdate();
 
-                foreach (var row in ViewInfo.Rows)
+                try
                 {
-                    row.Cells[ColumnIndex].Value = toggleIsChecked;
+                    foreach (var row in ViewInfo.Rows)
+                    {
+                        row.Cells[ColumnIndex].Value = toggleIsChecked;
+                    }
                 }
-
-                ViewTemplate.EndUpdate(false);
+                finally
+                {
+                    ViewTemplate.EndUpdate(false);
+                }
 
                 TableElement?.Update(GridUINotifyAction.StateChanged);
 
@@ -103,9 +108,9 @@ public class CheckBoxHeaderCell : GridHeaderCellElement
                 }
             }
         }
-        catch (Exception)
+        catch (Exception ex)
         {
-
+            AMMessageBox.ShowErrorMessage(ex);
         }
 
     }
