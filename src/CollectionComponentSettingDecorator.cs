@@ -326,6 +326,7 @@ namespace BraviDor.UI.Controls
 					this.checkBoxConfigured.Checked = false;
 					EndSetup();
 				}
+				this._variableState = Entities.CollectionOverridenVariableState.Unchanged;
 				SetVisibility();
 				IsChanged = false;
 			}
