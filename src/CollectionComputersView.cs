@@ -68,6 +68,8 @@ namespace BraviDor.UI.Controls {
 
 
 				this.listViewComputers.ListViewControl.Items.Clear();
+				this._computersToRemove.Clear();
+				this._computersToAdd.Clear();
 				if (this._computers != null) {
 					// Each list item wraps the Computer object itself, so Contains and Remove
 					// compare by that object.
@@ -133,6 +135,8 @@ namespace BraviDor.UI.Controls {
 					UI.Data.UIDataController.Controller.Manager.SaveComputer(computer.Id);
 					this._computers.Add(computer);
 				}
+				this._computersToRemove.Clear();
+				this._computersToAdd.Clear();
 
 				this.listViewComputers.RemoveLabelCount = 0;
 				foreach (ListViewDataItem item in this.listViewComputers.ListViewControl.Items) {
@@ -150,13 +154,17 @@ namespace BraviDor.UI.Controls {
 		public void Revert() {
 			if (this.IsChanged) {
 				this._computersToRemove.Clear();
-				foreach (var item in this._computersToAdd) {
-					this.listViewComputers.ListViewControl.Items.Remove(item);
+				foreach (var item in this._computersToAdd.ToArray()) {
+					var listItem = this.listViewComputers.ListViewControl.Items.FirstOrDefault(i => i.Value == (object)item);
+					if (listItem != null) {
+						this.listViewComputers.ListViewControl.Items.Remove(listItem);
+					}
 				}
 				this._computersToAdd.Clear();
 
 				// Rebuilt from the saved list so that computers queued for removal reappear.
 				this.listViewComputers.ListViewControl.Items.Clear();
+				this._computersToRemove.Clear();
 				if (this._computers != null) {
 					this.listViewComputers.ListViewControl.Items.AddRange(this._computers.Cast<object>().Select(c => new ListViewDataItem(c)).ToArray());
 				}
