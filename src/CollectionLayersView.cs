@@ -105,7 +105,7 @@ namespace BraviDor.UI.Controls
 				{
 					// The match is made by layer id rather than by reference, because the removed
 					// item may be a different CollectionLayer instance for the same layer.
-					var rl = _collection.Layers.FirstOrDefault(p => p.Layer.Id == item.Layer.Id);
+					var rl = _collection.Layers.FirstOrDefault(p => p.Layer != null && p.Layer.Id == item.Layer.Id);
 					if (rl != null)
 						_collection.Layers.Remove(rl);
 				}
@@ -113,7 +113,7 @@ namespace BraviDor.UI.Controls
 				// Layers that have no row keep their old value.
 				foreach (var item in _collection.Layers)
 				{
-					var i = amDataGridViewCollectionLayers.Rows.FirstOrDefault(r => (Guid)r.Cells["Id"].Value == item.Layer.Id);
+					var i = amDataGridViewCollectionLayers.Rows.FirstOrDefault(r => item.Layer != null && (Guid)r.Cells["Id"].Value == item.Layer.Id);
 					if (i != null)
 						item.ProcessOrderNumber = (int)i.Cells["OrderNumber"].Value;
 				}
@@ -276,14 +276,14 @@ namespace BraviDor.UI.Controls
 			var selectedIndexes = new List<int>();
 			foreach (var row in rows)
 			{
-				// The selection is restored at each row's index + 1, after the sort has applied
-				// the move.
-				selectedIndexes.Add(row.Index + 1);
 				// The neighbour is found by display number instead of by index, because earlier
 				// moves in this loop have already changed the values without re-sorting.
 				var next = amDataGridViewCollectionLayers.Rows.FirstOrDefault(r => (int)r.Cells["DisplayOrderNumber"].Value ==
 					(int)row.Cells["DisplayOrderNumber"].Value + 1);
-				if (next != null)
+				// The selection is restored at each moved row's index + 1, after the sort has
+				// applied the move. A row that cannot move keeps its index.
+				selectedIndexes.Add(next != null && !next.IsSelected ? row.Index + 1 : row.Index);
+				if (next != null && !next.IsSelected)
 				{
 					amDataGridViewCollectionLayers.SetRowStyle(row, "DisplayOrderNumber", true);
 					// Here OrderNumber is set to the row's current display number, which is its
@@ -386,11 +386,12 @@ namespace BraviDor.UI.Controls
 			var selectedIndexes = new List<int>();
 			foreach (var row in rows)
 			{
-				// The selection is restored at each row's index - 1, after the sort.
-				selectedIndexes.Add(row.Index - 1);
 				var nextRow = amDataGridViewCollectionLayers.Rows.FirstOrDefault(r => (int)r.Cells["DisplayOrderNumber"].Value ==
 					(int)row.Cells["DisplayOrderNumber"].Value - 1);
-				if (nextRow != null)
+				// The selection is restored at each moved row's index - 1, after the sort. A row
+				// that cannot move keeps its index.
+				selectedIndexes.Add(nextRow != null && !nextRow.IsSelected ? row.Index - 1 : row.Index);
+				if (nextRow != null && !nextRow.IsSelected)
 				{
 					amDataGridViewCollectionLayers.SetRowStyle(row, "DisplayOrderNumber", true);
 					// The new zero-based order is the current display number minus 2, one position
@@ -465,23 +466,26 @@ namespace BraviDor.UI.Controls
 		private bool disposed;
 		protected override void Dispose(bool disposing)
 		{
-			// The disposed flag makes repeated calls do nothing. This cleanup also runs when the
-			// method is called from the finalizer with disposing false.
+			// The disposed flag makes repeated calls do nothing. The controls are cleaned up only
+			// when disposing is true, not when the method is called from the finalizer.
 			if (!disposed)
 			{
-				_collection = null;
-				amDataGridViewCollectionLayers.Rows.Clear();
-				amDataGridViewCollectionLayers.DataSource = null;
-				amDataGridViewCollectionLayers.CellDoubleClick -= AMDataGridViewCollectionLayersCellDoubleClick;
-				amDataGridViewCollectionLayers.ButtonAddClick -= AMDataGridViewCollectionLayersButtonAddClick;
-				amDataGridViewCollectionLayers.ButtonRemoveClick -= AMDataGridViewCollectionLayersButtonRemoveClick;
-				amDataGridViewCollectionLayers.ButtonMoveToTopClick -= AMDataGridViewCollectionLayersButtonMoveToTopClick;
-				amDataGridViewCollectionLayers.ButtonMoveToBottomClick -= AMDataGridViewCollectionLayersButtonMoveToBottomClick;
-				amDataGridViewCollectionLayers.ButtonMoveUpClick -= AMDataGridViewCollectionLayersButtonMoveUpClick;
-				amDataGridViewCollectionLayers.ButtonMoveDownClick -= AMDataGridViewCollectionLayersButtonMoveDownClick;
-				amDataGridViewCollectionLayers.UserDeletingRow -= AMDataGridViewCollectionLayersUserDeletingRow;
-				amDataGridViewCollectionLayers.Dispose();
-				Controls.DisposeCollectionOfControls();
+				if (disposing)
+				{
+					_collection = null;
+					amDataGridViewCollectionLayers.Rows.Clear();
+					amDataGridViewCollectionLayers.DataSource = null;
+					amDataGridViewCollectionLayers.CellDoubleClick -= AMDataGridViewCollectionLayersCellDoubleClick;
+					amDataGridViewCollectionLayers.ButtonAddClick -= AMDataGridViewCollectionLayersButtonAddClick;
+					amDataGridViewCollectionLayers.ButtonRemoveClick -= AMDataGridViewCollectionLayersButtonRemoveClick;
+					amDataGridViewCollectionLayers.ButtonMoveToTopClick -= AMDataGridViewCollectionLayersButtonMoveToTopClick;
+					amDataGridViewCollectionLayers.ButtonMoveToBottomClick -= AMDataGridViewCollectionLayersButtonMoveToBottomClick;
+					amDataGridViewCollectionLayers.ButtonMoveUpClick -= AMDataGridViewCollectionLayersButtonMoveUpClick;
+					amDataGridViewCollectionLayers.ButtonMoveDownClick -= AMDataGridViewCollectionLayersButtonMoveDownClick;
+					amDataGridViewCollectionLayers.UserDeletingRow -= AMDataGridViewCollectionLayersUserDeletingRow;
+					amDataGridViewCollectionLayers.Dispose();
+					Controls.DisposeCollectionOfControls();
+				}
 				if (disposing && components != null)
 				{
 					components.Dispose();
