@@ -52,12 +52,12 @@ namespace BraviDor.UI.Controls
             }
             set
             {
-                // Matches by Id, but the node is then found by display name, so two collections
-                // with the same name select the first match.
+                // Matches by Id, then finds the node whose Tag is that collection, so collections
+                // sharing a name are told apart.
                 Collection collection = UIDataController.Controller.Environment.Collections.FirstOrDefault(lay => lay.Id == value);
                 if (collection != null)
                 {
-                    RadTreeNode node = treeViewCollections.FindNodes(collection.Name).FirstOrDefault();
+                    RadTreeNode node = treeViewCollections.FindNodes(n => n.Tag == collection).FirstOrDefault();
                     if (node != null)
                         treeViewCollections.SelectedNode = node;
                 }
