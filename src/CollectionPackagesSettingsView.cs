@@ -158,16 +158,18 @@ namespace BraviDor.UI.Controls
         }
 
         /// <summary>
-        /// The handler removal and control disposal also run on the finalizer path; the disposed
+        /// The handler removal and control disposal run only on the explicit dispose path; the disposed
         /// flag stops a second pass.
         /// </summary>
         protected override void Dispose(bool disposing) {
             if (!disposed) {
-                // ReSharper disable once DelegateSubtraction
-                Load -= OnLoad;
-                listViewPackages.CurrentItemChanging -= ListViewPackagesCurrentItemChanging;
-                listViewPackages.CurrentItemChanged -= ListViewPackagesCurrentItemChanged;
-                DisposeMethodsClass.DisposeCollectionOfControls(Controls);
+                if (disposing) {
+                    // ReSharper disable once DelegateSubtraction
+                    Load -= OnLoad;
+                    listViewPackages.CurrentItemChanging -= ListViewPackagesCurrentItemChanging;
+                    listViewPackages.CurrentItemChanged -= ListViewPackagesCurrentItemChanged;
+                    DisposeMethodsClass.DisposeCollectionOfControls(Controls);
+                }
 
                 if (disposing && components != null) {
                     components.Dispose();
