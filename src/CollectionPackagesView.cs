@@ -255,7 +255,7 @@ namespace BraviDor.UI.Controls
                     // Removal matches by package Id rather than by reference, because the entry
                     // queued from the grid may be a different object from the one in the
                     // collection.
-                    var comPackage = Value.Packages.FirstOrDefault(p => p.Package.Id == item.Package.Id);
+                    var comPackage = Value.Packages.FirstOrDefault(p => p.Package != null && p.Package.Id == item.Package.Id);
                     if (comPackage != null)
                     {
                         Value.Packages.Remove(comPackage);
@@ -263,7 +263,7 @@ namespace BraviDor.UI.Controls
                 }
                 foreach (CollectionPackage item in Value.Packages)
                 {
-                    GridViewRowInfo selectedRow = amDataGridViewPackages.Rows.FirstOrDefault(r => (Guid)r.Cells["Id"].Value == item.Package.Id);
+                    GridViewRowInfo selectedRow = item.Package == null ? null : amDataGridViewPackages.Rows.FirstOrDefault(r => (Guid)r.Cells["Id"].Value == item.Package.Id);
                     if (selectedRow != null)
                         item.OrderNumber = (int)selectedRow.Cells["OrderNumber"].Value;
                 }
@@ -482,13 +482,13 @@ namespace BraviDor.UI.Controls
             List<int> selectedIndices = new List<int>();
             foreach (GridViewRowInfo row in selectedRows)
             {
-                // The index to select again after sorting is taken even for rows that did not
-                // move.
-                selectedIndices.Add(row.Index - 1);
                 GridViewRowInfo neighborRow =
                     amDataGridViewPackages.Rows.FirstOrDefault(r => (int)r.Cells["DisplayOrderNumber"].Value == (int)row.Cells["DisplayOrderNumber"].Value - 1);
-                // A row at display number 1 has no neighbour above it and stays where it is.
-                if (neighborRow != null)
+                // A row at display number 1, or below a selected row that stayed, stays where it is.
+                bool moves = neighborRow != null && !neighborRow.IsSelected;
+                // The index to select again after sorting follows the row whether or not it moved.
+                selectedIndices.Add(moves ? row.Index - 1 : row.Index);
+                if (moves)
                 {
                     amDataGridViewPackages.SetRowStyle(row, "DisplayOrderNumber", true);
                     // The row's new OrderNumber is its new display number minus one, which equals
@@ -523,9 +523,10 @@ namespace BraviDor.UI.Controls
             List<int> selectedIndexes = new List<int>();
             foreach (GridViewRowInfo row in selectedRows)
             {
-                selectedIndexes.Add(row.Index + 1);
                 GridViewRowInfo neighborRow = amDataGridViewPackages.Rows.FirstOrDefault(r => (int)r.Cells["DisplayOrderNumber"].Value == (int)row.Cells["DisplayOrderNumber"].Value + 1);
-                if (neighborRow != null)
+                bool moves = neighborRow != null && !neighborRow.IsSelected;
+                selectedIndexes.Add(moves ? row.Index + 1 : row.Index);
+                if (moves)
                 {
                     amDataGridViewPackages.SetRowStyle(row, "DisplayOrderNumber", true);
                     // The row's new OrderNumber is its old display number, which is one less than
