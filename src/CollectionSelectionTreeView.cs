@@ -94,14 +94,16 @@ namespace BraviDor.UI.Controls
                 treeViewCollections.NodeCheckedChanged -= TreeViewCollectionsOnNodeCheckedChanged;
 
                 // Walks from the immediate parent up to the root. A parent becomes On only when
-                // every child is On; otherwise it becomes Indeterminate, never Off. Unchecking the
-                // last child therefore leaves the parents partially checked.
+                // every child is On, Indeterminate when some child is not Off, and Off otherwise.
+                // Unchecking the last child therefore leaves the parents unchecked.
                 for (var parent = e.Node.Parent; parent != null; parent = parent.Parent)
                 {
                     parent.CheckState =
                         parent.Nodes.All(n => n.CheckState == Telerik.WinControls.Enumerations.ToggleState.On)
                             ? Telerik.WinControls.Enumerations.ToggleState.On
-                            : Telerik.WinControls.Enumerations.ToggleState.Indeterminate;
+                            : parent.Nodes.Any(n => n.CheckState != Telerik.WinControls.Enumerations.ToggleState.Off)
+                                ? Telerik.WinControls.Enumerations.ToggleState.Indeterminate
+                                : Telerik.WinControls.Enumerations.ToggleState.Off;
                 }
 
                 // An Indeterminate node counts as checked, so it and all of its descendants are
@@ -142,16 +144,16 @@ namespace BraviDor.UI.Controls
         private void GetCheckedNodes(RadTreeNode node, List<Collection> collections)
         {
             // An Indeterminate node is returned as selected too, so a parent follows its checked
-            // children. Descent stops at an Off node, so checked nodes below an unchecked parent
-            // are never reported.
+            // children. Descent continues below an Off node, so checked nodes below an unchecked
+            // parent are reported too.
             if (node.CheckState == Telerik.WinControls.Enumerations.ToggleState.On || node.CheckState == Telerik.WinControls.Enumerations.ToggleState.Indeterminate)
             {
                 collections.Add((Collection)node.Tag);
+            }
 
-                foreach (var subNode in node.Nodes)
-                {
-                    GetCheckedNodes(subNode, collections);
-                }
+            foreach (var subNode in node.Nodes)
+            {
+                GetCheckedNodes(subNode, collections);
             }
         }
         #endregion
