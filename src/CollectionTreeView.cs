@@ -53,7 +53,7 @@ namespace BraviDor.UI.Controls
 
             await Task.Run(() => FindChilds(node));
 
-            treeViewCollections.Nodes.AddRange(node.Nodes);
+            treeViewCollections.Nodes.AddRange(node.Nodes.ToArray());
 
             treeViewCollections.ExpandAll();
         }
