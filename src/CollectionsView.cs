@@ -231,25 +231,28 @@ namespace BraviDor.UI.Controls
             System.GC.SuppressFinalize(this);
         }
         /// <summary>
-        /// The finalizer also unsubscribes events and disposes child controls, because the
-        /// _disposed guard does not look at the disposing flag.
+        /// The finalizer skips event unsubscription and child control disposal, which run only
+        /// when disposing is true.
         /// </summary>
         ~CollectionsView() { Dispose(false); }
         protected override void Dispose(bool disposing)
         {
             if (!_disposed)
             {
-                GridControl.CellClick -= CollectionsViewCellClick;
-                GridControl.CellDoubleClick -= CollectionsViewCellDoubleClick;
-                GridControl.CellMouseMove -= RootViewCellMouseMove;
-
-                if (_cellContainingMouse != null)
+                if (disposing)
                 {
-                    _cellContainingMouse.MouseLeave -= CellContainingMouseMouseLeave;
-                    _cellContainingMouse = null;
-                }
+                    GridControl.CellClick -= CollectionsViewCellClick;
+                    GridControl.CellDoubleClick -= CollectionsViewCellDoubleClick;
+                    GridControl.CellMouseMove -= RootViewCellMouseMove;
 
-                DisposeMethodsClass.DisposeCollectionOfControls(this.Controls);
+                    if (_cellContainingMouse != null)
+                    {
+                        _cellContainingMouse.MouseLeave -= CellContainingMouseMouseLeave;
+                        _cellContainingMouse = null;
+                    }
+
+                    DisposeMethodsClass.DisposeCollectionOfControls(this.Controls);
+                }
 
                 if (disposing && (components != null))
                 {
