@@ -101,9 +101,12 @@ namespace BraviDor.UI.Controls
         /// </summary>
         public void Notify()
         {
-            // Requires Value to be set first. It shows the package's current version and then
-            // refreshes the metadata.
-            VersionNumber = Value.Version;
+            // Shows the package's current version once Value is set, and then refreshes the
+            // metadata.
+            if (Value != null)
+            {
+                VersionNumber = Value.Version;
+            }
             AMMenuController.Controller.RefreshMetaData();
         }
         // This is the Changed implementation for your Custom UserControl
