@@ -243,9 +243,8 @@ namespace BraviDor.UI.Controls
                 variable.FriendlyName = textBoxLongName.Text;
 
                 variable.Description = textBoxDescription.Text;
-                // Unlike adding, the group text is stored as typed, so choosing the general group
-                // here stores its display name rather than an empty string.
-                variable.VariableDisplayGroup = dropDownGroup.Text;
+                // As when adding, choosing the general group stores an empty string.
+                variable.VariableDisplayGroup = dropDownGroup.Text.Equals(Messages.GeneralDisplayGroup, StringComparison.CurrentCultureIgnoreCase) ? "" : dropDownGroup.Text;
                 variable.DisplayOrderNumber = Convert.ToInt32(radSpinEditorDisplayOrder.Value);
                 return variable;
             }
