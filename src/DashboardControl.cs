@@ -56,6 +56,9 @@ namespace BraviDor.UI.Controls
         private static bool AutoRefresh => BraviDor.UI.Data.Properties.Settings.Default.AutoDashboardRefresh;
         private bool _refreshing;
         private bool _disposed;
+        private int _panelRequest;
+        private Bitmap _collapsedIcon;
+        private Bitmap _expandedIcon;
 
         private IContainer components;
         private RadGridView radDashboardGrid;
@@ -165,8 +168,14 @@ namespace BraviDor.UI.Controls
                     }
                 }
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                lblMessage.Text = $"Error loading data: {ex.Message}";
+                AMMenuController.Controller.IsLoading = false;
+                if (!CancellationPending)
+                {
+                    StartTimer();
+                }
             }
             finally
             {
@@ -222,9 +231,8 @@ namespace BraviDor.UI.Controls
                 // Suspends notifications and constraint checks while rows change. The finally
                 // block always pairs this with EndLoadData, even when a step throws.
                 oldTable.BeginLoadData();
-                // Removal is only looked for when the row counts differ. Equal counts skip this
-                // scan entirely.
-                if (oldTable.Rows.Count != newTable.Rows.Count) //deletions
+                // Rows whose key is missing from the new table are removed.
+                //deletions
                 {
                     IEnumerable<DataRow> toRemove = (from dr in oldTable.AsEnumerable()
                                                      where newTable.AsEnumerable().All(dr2 => dr2.Field<string>(tablesKey) != dr.Field<string>(tablesKey))
@@ -658,7 +666,12 @@ namespace BraviDor.UI.Controls
         /// </summary>
         private async void UpdatePanel(Guid computerGuid, string computerName)
         {
+            var request = ++_panelRequest;
             var metricData = await Task.Run(() => UIDataController.Controller.Manager.ReadComputerMetrics(computerGuid));
+            if (request != _panelRequest)
+            {
+                return;
+            }
             radListViewMetrics.BeginUpdate();
             radListViewMetrics.Items.Clear();
             metricData.ForEach(metric => radListViewMetrics.Items.Add(new ListViewDataItem(metric.Name, new[] { metric.Name, metric.Value })));
@@ -671,10 +684,18 @@ namespace BraviDor.UI.Controls
             radLabelConnection.Visible = true;
             radLabelConnection.Text = $@"Testing Ping to {computerName}...";
             var result = await Task.Run(() => TestConnection(computerName));
+            if (request != _panelRequest)
+            {
+                return;
+            }
             if (result)
             {
                 radLabelConnection.Text = $@"Reading remote registry on {computerName}...";
                 var remoteRegItems = await Task.Run(() => ReadRemoteRegistry(computerName));
+                if (request != _panelRequest)
+                {
+                    return;
+                }
                 if (!remoteRegItems.Any())
                 {
                     radLabelConnection.Text = $@"No data found in registry";
@@ -759,14 +780,12 @@ namespace BraviDor.UI.Controls
         {
             if (_indentCell != null)
             {
-                var bitmap = Resources.arrow_collapsed;
-                var size = 14;
+                var bitmap = _collapsedIcon ?? (_collapsedIcon = new Bitmap(Resources.arrow_collapsed, new Size(14, 14)));
                 if (IsAtLeastOneRowExpanded())
                 {
-                    bitmap = Resources.arrow_expanded;
-                    size = 13;
+                    bitmap = _expandedIcon ?? (_expandedIcon = new Bitmap(Resources.arrow_expanded, new Size(13, 13)));
                 }
-                ((LightVisualElement)_indentCell).Image = new Bitmap(bitmap, new Size(size, size));
+                ((LightVisualElement)_indentCell).Image = bitmap;
             }
         }
 
@@ -1105,6 +1124,8 @@ namespace BraviDor.UI.Controls
                             radDashboardGrid.Dispose();
                         }
                     }
+                    _collapsedIcon?.Dispose();
+                    _expandedIcon?.Dispose();
                     if (disposing && (components != null))
                     {
                         components.Dispose();
