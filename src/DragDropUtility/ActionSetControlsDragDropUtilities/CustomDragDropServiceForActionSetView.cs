@@ -57,6 +57,15 @@ namespace BraviDor.UI.Controls.DragDropUtility.ActionSetControlsDragDropUtilitie
                 e.CanDrop = false;
                 return;
             }
+            // Dropping a node onto itself or onto a node in its own subtree is refused too.
+            for (RadTreeNode node = targetNodeElement.Data; node != null; node = node.Parent)
+            {
+                if (node == draggedNodeElement.Data)
+                {
+                    e.CanDrop = false;
+                    return;
+                }
+            }
             e.CanDrop = mainMenuTargetItemTagData is ActionSet;
         }
 
