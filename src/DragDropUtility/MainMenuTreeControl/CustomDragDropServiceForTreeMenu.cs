@@ -91,13 +91,27 @@ namespace BraviDor.UI.Controls.DragDropUtility.MainMenuTreeControl
                     break;
                 case "PackageCategory":
 
-                    e.CanDrop = targetItemData.ContentType == "PackageCategory"
-                                || targetItemData.ContentType == "PackageCategories";
+                    e.CanDrop = (targetItemData.ContentType == "PackageCategory"
+                                || targetItemData.ContentType == "PackageCategories")
+                                && !IsSameOrDescendant(targetNodeElement.Data, draggedNodeElement.Data);
                     break;
                 default:
                     e.CanDrop = false;
                     break;
             }
+        }
+
+        private static bool IsSameOrDescendant(RadTreeNode node, RadTreeNode ancestor)
+        {
+            for (RadTreeNode current = node; current != null; current = current.Parent)
+            {
+                if (current == ancestor)
+                {
+                    return true;
+                }
+            }
+
+            return false;
         }
 
         protected override void OnPreviewDragDrop(RadDropEventArgs e)
@@ -134,14 +148,29 @@ namespace BraviDor.UI.Controls.DragDropUtility.MainMenuTreeControl
                             if (draggedPackage.PackageCategory != null && draggedPackage.PackageCategory.Id == targetPackageCategory.Id)
                                 return;
 
+                            var previousPackageCategory = draggedPackage.PackageCategory;
                             draggedPackage.PackageCategory = targetPackageCategory;
                             // The data is saved before the node moves. If EditPackage throws, the
                             // tree stays unchanged and the message box reports the error.
                             owner.BeginUpdate();
-                            AMMenuController.DataController.EditPackage(draggedPackage);
-                            draggedNodeElement.Data.Parent.Nodes.Remove(draggedNodeElement.Data);
-                            targetNodeElement.Data.Nodes.Add(draggedNodeElement.Data);
-                            owner.EndUpdate();
+                            try
+                            {
+                                try
+                                {
+                                    AMMenuController.DataController.EditPackage(draggedPackage);
+                                }
+                                catch
+                                {
+                                    draggedPackage.PackageCategory = previousPackageCategory;
+                                    throw;
+                                }
+                                draggedNodeElement.Data.Parent.Nodes.Remove(draggedNodeElement.Data);
+                                targetNodeElement.Data.Nodes.Add(draggedNodeElement.Data);
+                            }
+                            finally
+                            {
+                                owner.EndUpdate();
+                            }
                         }
 		                break;
                     case "PackageCategory":
@@ -155,13 +184,28 @@ namespace BraviDor.UI.Controls.DragDropUtility.MainMenuTreeControl
                             if (draggedPackageCategory.Parent != null && targetPackageCategory != null && draggedPackageCategory.ParentId == targetPackageCategory.Id)
                                 return;
 
+                            var previousParent = draggedPackageCategory.Parent;
                             draggedPackageCategory.Parent = targetPackageCategory;
                             owner.BeginUpdate();
-                            // The category is saved by Id after Parent has been set in memory.
-                            UIDataController.Controller.Manager.SavePackageCategory(draggedPackageCategory.Id);
-                            draggedNodeElement.Data.Parent.Nodes.Remove(draggedNodeElement.Data);
-                            targetNodeElement.Data.Nodes.Add(draggedNodeElement.Data);
-                            owner.EndUpdate();
+                            try
+                            {
+                                // The category is saved by Id after Parent has been set in memory.
+                                try
+                                {
+                                    UIDataController.Controller.Manager.SavePackageCategory(draggedPackageCategory.Id);
+                                }
+                                catch
+                                {
+                                    draggedPackageCategory.Parent = previousParent;
+                                    throw;
+                                }
+                                draggedNodeElement.Data.Parent.Nodes.Remove(draggedNodeElement.Data);
+                                targetNodeElement.Data.Nodes.Add(draggedNodeElement.Data);
+                            }
+                            finally
+                            {
+                                owner.EndUpdate();
+                            }
                         }
 		                break;
 	            }
