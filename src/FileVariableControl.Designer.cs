@@ -29,9 +29,12 @@ public partial class FileVariableControl : IDisposable
 	{
 		if (!disposed)
 		{
-			this.fileValue.Changed -= this.FileValueChanged;
-			DisposeMethodsClass.DisposeCollectionOfControls(panelContent.Controls);
-			DisposeMethodsClass.DisposeCollectionOfControls(base.Controls);
+			if (disposing)
+			{
+				this.fileValue.Changed -= this.FileValueChanged;
+				DisposeMethodsClass.DisposeCollectionOfControls(panelContent.Controls);
+				DisposeMethodsClass.DisposeCollectionOfControls(base.Controls);
+			}
 			if (disposing && components != null)
 			{
 				components.Dispose();
