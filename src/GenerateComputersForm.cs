@@ -130,9 +130,17 @@ namespace BraviDor.UI.Controls
 
         private void WorkerDoWork(object sender, DoWorkEventArgs e)
         {
-            var num2 = this.spinEditorNumber.Value;
+            decimal num2 = 0, start = 0, digits = 0;
 
-            var computerName = this.textBoxComputerName.Text;
+            var computerName = string.Empty;
+
+            this.Invoke((MethodInvoker)(() =>
+            {
+                num2 = this.spinEditorNumber.Value;
+                computerName = this.textBoxComputerName.Text;
+                start = this.spinEditorStart.Value;
+                digits = this.spinEditorDigits.Value;
+            }));
 
             try
             {
@@ -140,9 +148,9 @@ namespace BraviDor.UI.Controls
                 {
                     // Names are built the same way as in SetExample, so the first name matches the
                     // example.
-                    var iName = (this.spinEditorStart.Value + i).ToString();
+                    var iName = (start + i).ToString();
 
-                    while ((int)this.spinEditorDigits.Value > iName.Length)
+                    while ((int)digits > iName.Length)
                     {
                         iName = "0" + iName;
                     }
@@ -151,8 +159,8 @@ namespace BraviDor.UI.Controls
 
                     var comp = new Computer { CollectionId = Guid.Empty, Id = Guid.NewGuid(), Name = compName };
 
-                    // This callback runs on the worker thread, not the UI thread.
-                    this.AddComputerAction(comp);
+                    // This callback runs on the UI thread, not the worker thread.
+                    this.Invoke((MethodInvoker)(() => this.AddComputerAction(comp)));
                 }
             }
             catch (Exception ex)
