@@ -258,12 +258,15 @@ namespace BraviDor.UI.Controls
                     // the OrderNumber of its grid row.
                     foreach (var item in _addedItems)
                     {
-                        Value.Packages.Add(item);
+                        if (!Value.Packages.Contains(item))
+                        {
+                            Value.Packages.Add(item);
+                        }
                     }
 
 					foreach (var item in _removedItems)
 					{
-						var found = Value.Packages.FirstOrDefault(p => p.Package.Id == item.Package.Id);
+						var found = Value.Packages.FirstOrDefault(p => p.Package != null && p.Package.Id == item.Package.Id);
 
 						if (found != null)
 						{
@@ -275,7 +278,7 @@ namespace BraviDor.UI.Controls
                     {
                         // Rows are matched by package Id. A package with no matching row keeps its
                         // old OrderNumber.
-                        var row = amDataGridViewPackages.Rows.FirstOrDefault(r => ((Guid)r.Cells["Id"].Value) == item.Package.Id);
+                        var row = item.Package == null ? null : amDataGridViewPackages.Rows.FirstOrDefault(r => ((Guid)r.Cells["Id"].Value) == item.Package.Id);
                         
                         if (row != null)
                         {
@@ -542,12 +545,12 @@ namespace BraviDor.UI.Controls
 
             foreach (var row in selectedRows)
             {
-                selectedIndexes.Add(row.Index - 1);
-
                 // Swaps display numbers with the row directly above. A row already at #1 has no
-                // upper row and is left as it is.
+                // upper row and is left as it is, as is a row right below a selected row that stayed.
                 var upperRow = amDataGridViewPackages.Rows.FirstOrDefault(r => ((int)r.Cells["DisplayOrderNumber"].Value) == ((int)row.Cells["DisplayOrderNumber"].Value) - 1);
-                if (upperRow != null)
+                var canMove = upperRow != null && !upperRow.IsSelected;
+                selectedIndexes.Add(canMove ? row.Index - 1 : row.Index);
+                if (canMove)
                 {
                     amDataGridViewPackages.SetRowStyle(row, "DisplayOrderNumber", true);
 
@@ -571,7 +574,7 @@ namespace BraviDor.UI.Controls
             amDataGridViewPackages.Sort(amDataGridViewPackages.Columns["DisplayOrderNumber"], RadSortOrder.Ascending);
             amDataGridViewPackages.ClearSelection();
 
-            // Selection is restored by index, at one position above where each row started.
+            // Selection is restored by index, at one position above where each moved row started.
             foreach (var row in amDataGridViewPackages.Rows.Where(row => selectedIndexes.Contains(row.Index)))
             {
                 row.IsSelected = true;
@@ -587,10 +590,10 @@ namespace BraviDor.UI.Controls
 
             foreach (var row in selectedRows)
             {
-                selectedIndexes.Add(row.Index + 1);
-
                 var lowerRow = amDataGridViewPackages.Rows.FirstOrDefault(r => ((int)r.Cells["DisplayOrderNumber"].Value) == ((int)row.Cells["DisplayOrderNumber"].Value) + 1);
-                if (lowerRow != null)
+                var canMove = lowerRow != null && !lowerRow.IsSelected;
+                selectedIndexes.Add(canMove ? row.Index + 1 : row.Index);
+                if (canMove)
                 {
                     amDataGridViewPackages.SetRowStyle(row, "DisplayOrderNumber", true);
 
@@ -616,7 +619,7 @@ namespace BraviDor.UI.Controls
             amDataGridViewPackages.Sort(amDataGridViewPackages.Columns["DisplayOrderNumber"], RadSortOrder.Ascending);
             amDataGridViewPackages.ClearSelection();
 
-            // Selection is restored by index, at one position below where each row started.
+            // Selection is restored by index, at one position below where each moved row started.
             foreach (var row in amDataGridViewPackages.Rows.Where(row => selectedIndexes.Contains(row.Index)))
             {
                 row.IsSelected = true;
