@@ -192,19 +192,22 @@ namespace BraviDor.UI.Controls
         {
             if (!this._disposed)
             {
-                // The grid handlers are detached before the controls are disposed, so they no
-                // longer reach this view.
-                this.GridControl.CellClick -= this.LayersViewCellClick;
-                this.GridControl.CellDoubleClick -= this.LayersViewDoubleClick;
-                this.GridControl.CellMouseMove -= this.RootViewCellMouseMove;
-
-                if (this._cellContainingMouse != null)
+                if (disposing)
                 {
-                    this._cellContainingMouse.MouseLeave -= this.CellContainingMouseMouseLeave;
-                    this._cellContainingMouse = null;
-                }
+                    // The grid handlers are detached before the controls are disposed, so they no
+                    // longer reach this view.
+                    this.GridControl.CellClick -= this.LayersViewCellClick;
+                    this.GridControl.CellDoubleClick -= this.LayersViewDoubleClick;
+                    this.GridControl.CellMouseMove -= this.RootViewCellMouseMove;
+
+                    if (this._cellContainingMouse != null)
+                    {
+                        this._cellContainingMouse.MouseLeave -= this.CellContainingMouseMouseLeave;
+                        this._cellContainingMouse = null;
+                    }
                 
-                DisposeMethodsClass.DisposeCollectionOfControls(this.Controls);
+                    DisposeMethodsClass.DisposeCollectionOfControls(this.Controls);
+                }
 
                 if (disposing && this.components != null)
                 {
