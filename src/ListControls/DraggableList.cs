@@ -238,15 +238,16 @@ namespace BraviDor.UI.Controls.ListControls
             e.Handled = true;
             var targetItem = e.HitTarget as DetailListViewDataCellElement;
             if (!(e.DragInstance is DetailListViewVisualItem item)) return;
+            if (!(item.Data.Tag is UiCollection)) return;
 
             var sourceIndex = radListView1.Items.IndexOf(item.Data);
             var targetIndex = -1;
             var newOrderNumber = -1;
             var currentOrderNumber = ((UiCollection)item.Data.Tag).OrderNumber;
             var maxOrder = radListView1.Items.Select(i => ((UiCollection) i.Tag).OrderNumber).Max();
-            // The drop target is found by matching the hit cell's text against the Name column. A
-            // drop outside any row goes to the end with the highest order number.
-            if (targetItem == null || radListView1.Items.FirstOrDefault(i => (string) i[NameColumnName] == targetItem.Text) == null)
+            // The drop target is the row that owns the hit cell. A drop outside any row goes to the
+            // end with the highest order number.
+            if (targetItem == null || radListView1.Items.IndexOf(targetItem.Row) < 0)
             {
                 targetIndex = radListView1.Items.Count - 1;
                 newOrderNumber = maxOrder;
@@ -254,7 +255,7 @@ namespace BraviDor.UI.Controls.ListControls
             else
             {
                 targetIndex = radListView1.Items.IndexOf(targetItem.Row);
-                var targetDataItem = radListView1.Items.FirstOrDefault(i => (string) i[NameColumnName] == targetItem.Text);
+                var targetDataItem = targetItem.Row;
                 newOrderNumber = ((UiCollection) targetDataItem.Tag).OrderNumber;
             }
 
@@ -262,6 +263,8 @@ namespace BraviDor.UI.Controls.ListControls
             if (currentOrderNumber == newOrderNumber) 
                 return;
 
+            // A row that shares its number leaves its group in place, so no other row is renumbered.
+            var groupShared = radListView1.Items.Count(i => ((UiCollection) i.Tag).OrderNumber == currentOrderNumber) > 1;
             if (currentOrderNumber < newOrderNumber)
             {
                 // A one-step move reuses the button logic, which also handles groups that share a
@@ -271,13 +274,13 @@ namespace BraviDor.UI.Controls.ListControls
                     MoveSelectedCollectionOneLevelDown();
                     return;
                 }
-                // Every row from current to new order moves down one, the dragged row included;
-                // MoveItem then gives the dragged row the new number. For 2 to 5, rows 3, 4, 5
-                // become 2, 3, 4.
+                // For a row alone in its group, every row from current to new order moves down one,
+                // the dragged row included; MoveItem then gives the dragged row the new number. For 2
+                // to 5, rows 3, 4, 5 become 2, 3, 4.
                 foreach (var dataItem in radListView1.Items.Where(i =>
                     {
                         var orderNumber = ((UiCollection)i.Tag).OrderNumber;
-                        return orderNumber <= newOrderNumber && orderNumber >= currentOrderNumber;
+                        return !groupShared && orderNumber <= newOrderNumber && orderNumber >= currentOrderNumber;
                     }))
                     DecrementOrderNumber(dataItem);
             }
@@ -292,7 +295,7 @@ namespace BraviDor.UI.Controls.ListControls
                 foreach (var dataItem in radListView1.Items.Where(i =>
                 {
                     var orderNumber = ((UiCollection)i.Tag).OrderNumber;
-                    return orderNumber >= newOrderNumber && orderNumber <= currentOrderNumber;
+                    return !groupShared && orderNumber >= newOrderNumber && orderNumber <= currentOrderNumber;
                 }))
                     IncrementOrderNumber(dataItem);
             }
@@ -319,6 +322,7 @@ namespace BraviDor.UI.Controls.ListControls
             if (radListView1.SelectedIndex == 0) return;
 
             var sourceIndex = radListView1.SelectedIndex;
+            if (!(radListView1.Items[sourceIndex].Tag is UiCollection)) return;
             var currentNumber = ((UiCollection)radListView1.Items[sourceIndex].Tag).OrderNumber;
             if (currentNumber <= 1) return;
             var decrementedOrderNumber = currentNumber - 1;
@@ -331,7 +335,7 @@ namespace BraviDor.UI.Controls.ListControls
                 ((UiCollection) matchingItem.Tag).OrderNumber = currentNumber;
             }
 
-            var targetIndex = matchingItems.Select(matchedItem => radListView1.Items.IndexOf(matchedItem)).Min();
+            var targetIndex = matchingItems.Select(matchedItem => radListView1.Items.IndexOf(matchedItem)).DefaultIfEmpty(sourceIndex).Min();
 
             MoveItem(sourceIndex, targetIndex, decrementedOrderNumber);
         }
@@ -341,7 +345,8 @@ namespace BraviDor.UI.Controls.ListControls
             if (radListView1.Items.Count < 2) return;
             if (radListView1.SelectedItem == null) return;
             var sourceIndex = radListView1.SelectedIndex;
-            var currentItem= (UiCollection)radListView1.Items[sourceIndex].Tag;
+            var currentItem= radListView1.Items[sourceIndex].Tag as UiCollection;
+            if (currentItem == null) return;
             var currentOrderNumber = currentItem.OrderNumber;
             var incrementedOrderNumber = currentOrderNumber + 1;
             var highestCurrentOrderNumber = radListView1.Items.Select(i => ((UiCollection) i.Tag).OrderNumber).Max();
@@ -377,7 +382,7 @@ namespace BraviDor.UI.Controls.ListControls
                     targetIndex =
                         matchingIncrementedNumber
                             .Select(matchedItem => radListView1.Items.IndexOf(matchedItem))
-                            .Max();
+                            .DefaultIfEmpty(sourceIndex).Max();
                 }
                 else
                 {
