@@ -174,9 +174,8 @@ namespace BraviDor.UI.Controls.ListControls
 
         private void TitleLeave(object sender, EventArgs e)
         {
-            // This casts to the concrete NotificationPoshAction, so any other INotificationAction
-            // throws here on mouse leave.
-            NotificationPoshAction notficationActionItem = (NotificationPoshAction)Data.Value;
+            // This restores the title font for the item's read state on mouse leave.
+            INotificationAction notficationActionItem = (INotificationAction)Data.Value;
             this._titleElement.Font = notficationActionItem.ItemIsRead ? new Font("Segoe UI", 9F, FontStyle.Regular, GraphicsUnit.Point) : new Font("Segoe UI", 9F, FontStyle.Bold, GraphicsUnit.Point);
         }
 
