@@ -31,10 +31,13 @@ public partial class ListVariableControl : IDisposable
 	{
 		if (!disposed)
 		{
-			this.listValue.Changed -= this.ListValueChanged;
+			if (disposing)
+			{
+				this.listValue.Changed -= this.ListValueChanged;
 
-			DisposeMethodsClass.DisposeCollectionOfControls(this.panelContent.Controls);
-			DisposeMethodsClass.DisposeCollectionOfControls(this.Controls);
+				DisposeMethodsClass.DisposeCollectionOfControls(this.panelContent.Controls);
+				DisposeMethodsClass.DisposeCollectionOfControls(this.Controls);
+			}
 
 			if (disposing && components != null)
 			{
