@@ -126,7 +126,7 @@ namespace BraviDor.UI.Controls
             // MediaLocationForm
             // 
             this.AutoScaleDimensions = new SizeF(8F, 16F);
-            this.ClientSize = new Size(478, 154);
+            this.ClientSize = new Size(635, 188);
             this.Controls.Add(this.panelContent);
             this.Controls.Add(this.panelTop);
             this.FormBorderStyle = FormBorderStyle.FixedDialog;
