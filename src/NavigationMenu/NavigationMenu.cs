@@ -86,7 +86,7 @@ namespace BraviDor.UI.Controls.NavigationMenu
             }
         }
 
-        public async Task SelectItem(AMMenuItem item)
+        public Task SelectItem(AMMenuItem item)
         {
             // Detached so a programmatic selection does not trigger navigation through
             // SelectedNodeChanged.
@@ -99,7 +99,7 @@ namespace BraviDor.UI.Controls.NavigationMenu
             }
             else
             {
-                var nodes = await Task.Run<RadTreeNode[]>(() => FindNodesbyItem(item));
+                var nodes = FindNodesbyItem(item);
                 if (nodes.Any())
                 {
                     menuTreeView.SelectedNode = nodes.FirstOrDefault();
@@ -108,6 +108,7 @@ namespace BraviDor.UI.Controls.NavigationMenu
             }
 
             menuTreeView.SelectedNodeChanged += SelectedNodeChanged;
+            return Task.CompletedTask;
         }
 
         public void RemoveItemFromMenu(AMMenuItem item)
@@ -393,14 +394,20 @@ namespace BraviDor.UI.Controls.NavigationMenu
 
         private void TreeViewSelectedNodeChanging(object sender, RadTreeViewCancelEventArgs e)
         {
+            // The key timer is held while the save prompt is open, so it cannot tick from there.
+            _nodeChangingTimer.Stop();
             if (!AMMenuController.Controller.QueryIfNavigationAllowed())
             {
                 e.Cancel = true;
             }
 
-            // Recorded even when the change is cancelled, because the key timer later selects this
-            // node.
-            _preselectedNode = e.Node;
+            // Recorded because the key timer later selects this node; cleared when the change is
+            // cancelled.
+            _preselectedNode = e.Cancel ? null : e.Node;
+            if (_isKeyPressed)
+            {
+                _nodeChangingTimer.Start();
+            }
         }
 
         private async void SelectedNodeChanged(object sender, RadTreeViewEventArgs e)
@@ -433,10 +440,6 @@ namespace BraviDor.UI.Controls.NavigationMenu
 
         private void MenuTreeViewOnPreviewKeyDown(object sender, PreviewKeyDownEventArgs e)
         {
-            // Each key press restarts the delay, so selection happens only 500 ms after the last
-            // navigation key.
-            _nodeChangingTimer.Stop();
-
             switch (e.KeyCode)
             {
                 //PageUp
@@ -451,6 +454,9 @@ namespace BraviDor.UI.Controls.NavigationMenu
                 case Keys.Up:
                 //Keu down
                 case Keys.Down:
+                    // Each key press restarts the delay, so selection happens only 500 ms after the last
+                    // navigation key.
+                    _nodeChangingTimer.Stop();
                     _isKeyPressed = true;
                     _nodeChangingTimer.Start();
                     break;
