@@ -83,7 +83,7 @@ namespace BraviDor.UI.Controls
                     Visible = true;
                     break;
                 case SettingShowMode.Configured:
-                    if (currentVariableControl.Value is OverriddenVariable)
+                    if (currentVariableControl.Value.Entity is OverriddenVariable)
                     {
                         Visible = true;
                     }
