@@ -257,11 +257,11 @@ namespace BraviDor.UI.Controls
                             UIDataController.Controller.Manager.SaveVariable(v);
                         }
 
-                        // The snapshot used by Revert is refreshed only inside this branch, so a
-                        // save that did not change globality keeps the earlier snapshot.
                         this.originalGlobality = this.currentGlobality;
-                        this.OriginalValue = this.VariableControl.Value;
                     }
+
+                    // The snapshot used by Revert is refreshed on every save.
+                    this.OriginalValue = this.VariableControl.Value;
                 }
 
                 this.IsChanged = false;
@@ -277,10 +277,10 @@ namespace BraviDor.UI.Controls
                 // marking the row as changed again.
                 this.BeginSetup();
                 this.abstractVariableControl.Revert();
-                // The variable control's own Revert runs first, and then the stored clone is
-                // assigned, so the value shown is always the snapshot taken at initialization or
-                // at the last save that changed globality.
-                this.abstractVariableControl.Value = this.OriginalValue;
+                // The variable control's own Revert runs first, and then a copy of the stored clone
+                // is assigned, so the value shown is always the snapshot taken at initialization or
+                // at the last save.
+                this.abstractVariableControl.Value = (IVariable)this.OriginalValue.Clone();
                 this.abstractVariableControl.IsChanged = false;
                 this.checkBoxGlobal.Checked = this.originalGlobality;
                 if (this.MarkedForDeletion)
