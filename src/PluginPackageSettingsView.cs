@@ -127,14 +127,17 @@ namespace BraviDor.UI.Controls
 						return groupedVariables.OrderBy(var => var.FriendlyName).ToList();
 					});
 
-			// Replaces the tracked list, but the panel is not cleared, so earlier groups stay on
-			// screen without being saved, reverted or width-equalized.
-			_controls = new List<Control>();
+			// Appends to the tracked list; the panel is not cleared, so earlier groups stay on
+			// screen and are still saved, reverted and width-equalized.
+			var groupControls = new List<Control>();
 
 			foreach (var variable in globalPackageData)
 			{
-				_controls.Add(AMControlsFactory.CreatePackageComponentSettingDecorator(variable, package));
+				groupControls.Add(AMControlsFactory.CreatePackageComponentSettingDecorator(variable, package));
 			}
+
+			_controls = _controls ?? new List<Control>();
+			_controls.AddRange(groupControls);
 
 			var panelContent =
 				new VariableGroupControl<PackageComponentSettingDecorator>
@@ -143,7 +146,7 @@ namespace BraviDor.UI.Controls
 					ParentType = GetType()
 				};
 
-			foreach (Control control in _controls)
+			foreach (Control control in groupControls)
 			{
 				AttachEvents(control);
 
