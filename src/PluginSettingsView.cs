@@ -279,20 +279,25 @@ namespace BraviDor.UI.Controls
                 // called more than once
             {
                 // Events are detached before each child is disposed so a disposing child cannot
-                // call back into this view. This loop needs controls to be non-null, which holds
-                // only once Value has been set.
-                foreach (Control control in this.controls)
+                // call back into this view. This loop is skipped until Value has set controls.
+                if (disposing)
                 {
-                    this.DetachEvents(control);
-                    control.Dispose();
+                    if (this.controls != null)
+                    {
+                        foreach (Control control in this.controls)
+                        {
+                            this.DetachEvents(control);
+                            control.Dispose();
+                        }
+
+                        this.controls.Clear();
+                    }
+
+                    // The content panel's children are disposed first, then this control's own
+                    // children, which include that panel.
+                    this.panelContent.Controls.DisposeCollectionOfControls();
+                    this.Controls.DisposeCollectionOfControls();
                 }
-
-                this.controls.Clear();
-
-                // The content panel's children are disposed first, then this control's own
-                // children, which include that panel.
-                this.panelContent.Controls.DisposeCollectionOfControls();
-                this.Controls.DisposeCollectionOfControls();
 
                 if (disposing && this.components != null)
                 {
