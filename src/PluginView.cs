@@ -78,10 +78,9 @@ namespace BraviDor.UI.Controls
 
                 var name = plugin.Name;
 
-                // The settings view is built on a worker thread, one plugin at a time, so pages
+                // The settings view is built on the UI thread, one plugin at a time, so pages
                 // are added in plugin order.
-                var task = Task.Run(() => AMControlsFactory.CreatePluginSettingsView(plugin));
-                var view = await task;
+                var view = AMControlsFactory.CreatePluginSettingsView(plugin);
 
                 AddPage(name, view, pluginIcon);
                 pluginIcon = null;
