@@ -106,7 +106,7 @@ namespace BraviDor.UI.Controls.SettingValueControls
 		}
 
 		bool IValueControl.IsEmpty {
-			get { return string.IsNullOrEmpty(Value.Path); }
+			get { return Value == null || string.IsNullOrEmpty(Value.Path); }
 		}
 		
 		#endregion
