@@ -99,8 +99,8 @@ namespace BraviDor.UI.Controls.SettingValueControls
 		}
 		
 		bool IValueControl.IsEmpty {
-			// Empty when either the user name or the password is empty.
-			get { return string.IsNullOrEmpty(Value.UserName) || string.IsNullOrEmpty(Value.Password); }
+			// Empty when no credentials are held, or either the user name or the password is empty.
+			get { BraviDor.Data.Types.Credentials v = Value; return v == null || string.IsNullOrEmpty(v.UserName) || string.IsNullOrEmpty(v.Password); }
 		}
 		
 		#endregion
