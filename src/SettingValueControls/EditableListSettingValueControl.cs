@@ -60,11 +60,10 @@ namespace BraviDor.UI.Controls.SettingValueControls
                 radListView.Items.Clear();
                 if (value != null)
                 {
-                    // The clone is stored, but the binding list below wraps the argument's own
-                    // Items, so removals and additions go to the caller's list until DoBinding
-                    // copies them back.
+                    // The clone is stored and the binding list below wraps the clone's Items,
+                    // so removals and additions never reach the caller's list.
                     this.value = (EditableList<string>) value.Clone();
-                    dataSource = new BindingList<string>(value.Items);
+                    dataSource = new BindingList<string>(this.value.Items);
                     radListView.DataSource = dataSource;
                 }
                 else
@@ -93,9 +92,9 @@ namespace BraviDor.UI.Controls.SettingValueControls
         }
         Type IValueControl.Type { get { return typeof (EditableList<string>);} }
         /// <summary>
-        /// Throws when no value was set, since value itself is not checked for null.
+        /// Reports empty when no value was set or the list has no items.
         /// </summary>
-        bool IValueControl.IsEmpty { get { return value.Items == null || value.Items.Count == 0; } }
+        bool IValueControl.IsEmpty { get { return value == null || value.Items == null || value.Items.Count == 0; } }
 
         #endregion
 
@@ -200,23 +199,22 @@ namespace BraviDor.UI.Controls.SettingValueControls
             if (!this.disposed)
             {
 
-                // Clearing the listbox first
-                radListView.Items.Clear();
-                // The data source is cleared before disposal so the view stops tracking the
-                // binding list.
-                radListView.DataSource = null;
-                radListView.Dispose();
-
-                DisposeMethodsClass.DisposeCollectionOfControls(this.Controls);
-
                 if (disposing)
                 {
+                    // Clearing the listbox first
+                    radListView.Items.Clear();
+                    // The data source is cleared before disposal so the view stops tracking the
+                    // binding list.
+                    radListView.DataSource = null;
+                    radListView.Dispose();
+
+                    DisposeMethodsClass.DisposeCollectionOfControls(this.Controls);
+
                     if (components != null)
                     {
                         components.Dispose();
                     }
-                    // Base disposal runs only on explicit Dispose; the finalizer path touches the
-                    // child controls alone.
+                    // Base disposal and child control cleanup run only on explicit Dispose.
                     base.Dispose(disposing);
 
                 }
