@@ -130,9 +130,9 @@ namespace BraviDor.UI.Controls.SettingValueControls
         }
         Type IValueControl.Type { get { return typeof(EditableList<Target>); } }
         /// <summary>
-        /// Throws when no value was set, since value itself is not checked for null.
+        /// Reports empty when no value was set or the value has no items.
         /// </summary>
-        bool IValueControl.IsEmpty { get { return value.Items == null || value.Items.Count == 0; } }
+        bool IValueControl.IsEmpty { get { return value == null || value.Items == null || value.Items.Count == 0; } }
 
         #endregion
 
@@ -263,7 +263,7 @@ namespace BraviDor.UI.Controls.SettingValueControls
 
         protected override void Dispose(bool disposing)
         {
-            if (!this.disposed)
+            if (!this.disposed && disposing)
             {
                 // Handlers are unsubscribed before disposing the view so selection events cannot
                 // reach disposed buttons.
