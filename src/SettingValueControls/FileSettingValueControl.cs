@@ -107,9 +107,9 @@ public partial class FileSettingValueControl : UserControl, IValueControl
             // This assumes a value was assigned before Load; if value is null, this.value.Path
             // throws.
             var valueFolderPath = string.IsNullOrEmpty(this.value.Path) ? this.value.Path : Environment.ExpandEnvironmentVariables(this.value.Path);
-            // The match is a case-insensitive Contains, not a prefix test, so the prefix is cut
-            // off even if the media path appears later in the string.
-            if (!string.IsNullOrEmpty(valueFolderPath) && valueFolderPath.ToLower().Contains(_packageMediaRevisionPath.ToLower()))
+            // The match is a case-insensitive prefix test on whole folder names, so the prefix is
+            // only cut off when the path lies inside the media folder.
+            if (!string.IsNullOrEmpty(valueFolderPath) && IsInMediaFolder(valueFolderPath))
             {
                 openFileDialog.InitialDirectory = valueFolderPath;
 
@@ -168,7 +168,7 @@ public partial class FileSettingValueControl : UserControl, IValueControl
 
         // The Contains test uses the unexpanded path while the cut uses the expanded one, so a
         // path whose media folder comes only from a variable stays absolute.
-        if(_mediaRevisionSet && !string.IsNullOrEmpty(fullPath) && path.ToLower().Contains(_packageMediaRevisionPath.ToLower()))
+        if(_mediaRevisionSet && !string.IsNullOrEmpty(fullPath) && path.ToLower().Contains(_packageMediaRevisionPath.ToLower()) && IsInMediaFolder(fullPath))
         {
             textBoxValue.TextChanged -= TextBoxValueTextChanged;
             textBoxValue.Text = fullPath.Remove(0, _packageMediaRevisionPath.Count()).TrimStart('\\', '/');
@@ -189,7 +189,7 @@ public partial class FileSettingValueControl : UserControl, IValueControl
         {
             var fullPath = Environment.ExpandEnvironmentVariables(textBoxValue.Text);
             
-            if(_mediaRevisionSet && !string.IsNullOrEmpty(fullPath) && textBoxValue.Text.ToLower().Contains(_packageMediaRevisionPath.ToLower()))
+            if(_mediaRevisionSet && !string.IsNullOrEmpty(fullPath) && textBoxValue.Text.ToLower().Contains(_packageMediaRevisionPath.ToLower()) && IsInMediaFolder(fullPath))
             {
                 return fullPath.Remove(0, _packageMediaRevisionPath.Count()).TrimStart('\\', '/');
             }
@@ -259,6 +259,13 @@ public partial class FileSettingValueControl : UserControl, IValueControl
     private void DoBinding ()
     {
         value.Path = GetRelativePathForSaving();
+    }
+
+    private bool IsInMediaFolder(string fullPath)
+    {
+        var root = _packageMediaRevisionPath.TrimEnd('\\', '/');
+        return fullPath.Length > root.Length && (fullPath[root.Length] == '\\' || fullPath[root.Length] == '/')
+            && fullPath.StartsWith(root, StringComparison.OrdinalIgnoreCase);
     }
 
     /// <summary>
