@@ -174,7 +174,7 @@ namespace BraviDor.UI.Controls.SettingValueControls
 				// rooted text is returned unchanged.
 				if (!String.IsNullOrEmpty(textBoxValue.Text) && _mediaRevisionSet)
 				{
-					if (textBoxValue.Text.StartsWith("\\"))
+					if (textBoxValue.Text.StartsWith("\\") && !textBoxValue.Text.StartsWith("\\\\"))
 					{
 						return _packageMediaRevisionPath + textBoxValue.Text;
 					}
@@ -241,7 +241,7 @@ namespace BraviDor.UI.Controls.SettingValueControls
 				AMDialogs.VariableBrowserDialog.CheckForDialog(textBoxValue,variableControl);
 			}
 			OnChanged(e);
-			DoBinding();
+			if (this.value != null) DoBinding();
 			if (string.IsNullOrEmpty(textBoxValue.Text))
 				buttonFolder.Enabled = false;
 			else
