@@ -75,6 +75,7 @@ namespace BraviDor.UI.Controls.SettingValueControls
                 }
                 else
                 {
+                    this.BeginSetup();
                     this.value = null;
                 }
             }
