@@ -147,7 +147,7 @@ namespace BraviDor.UI.Controls.SettingValueControls
         {
             get
             {
-                return value.PossibleValues.Count == 0 || !Value.PossibleValues.Contains(Value.Value);
+                return value == null || value.PossibleValues.Count == 0 || !Value.PossibleValues.Contains(Value.Value);
             }
         }
 
@@ -173,6 +173,10 @@ namespace BraviDor.UI.Controls.SettingValueControls
             // The first remaining choice is selected before the old item leaves the combo. That
             // way the item being removed is no longer the selected one when it goes.
             RadListDataItem itemToRemove = comboBoxValue.SelectedItem;
+            if (itemToRemove == null)
+            {
+                return;
+            }
             Value.PossibleValues.Remove(itemToRemove.Text);
             SelectedValue = value.PossibleValues[0];
             comboBoxValue.Items.Remove(itemToRemove);            
