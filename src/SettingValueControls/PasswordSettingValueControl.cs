@@ -106,7 +106,7 @@ namespace BraviDor.UI.Controls.SettingValueControls
         {
             get
             {
-                return string.IsNullOrEmpty(Value.Password);
+                return Value == null || string.IsNullOrEmpty(Value.Password);
             }
         }
 
