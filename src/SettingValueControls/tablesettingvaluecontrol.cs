@@ -48,6 +48,8 @@ namespace BraviDor.UI.Controls.SettingValueControls
                 }
 
                 radGridViewItems.DataSource = null;
+                _value = null;
+                _dataSource = new List<TableRow>();
 
                 if (value != null)
                 {
@@ -304,32 +306,32 @@ namespace BraviDor.UI.Controls.SettingValueControls
         }
 
         /// <summary>
-        /// Runs its cleanup once, whether called from Dispose or from the finalizer; handlers are
-        /// removed and the data source is detached before the grid is disposed.
+        /// Runs its cleanup once; when called from Dispose, handlers are removed and the data
+        /// source is detached before the grid is disposed.
         /// </summary>
         protected override void Dispose(bool disposing)
         {
             if (!this._disposed)
             {
-                this.radGridViewItems.MouseDown -= radGridViewItems_MouseDown;
-                this.radGridViewItems.CellFormatting -= radGridViewItems_CellFormatting;
-                this.radGridViewItems.ViewRowFormatting -= radGridViewItems_ViewRowFormatting;
-
-                this.radGridViewItems.UserAddingRow -= radGridViewItems_UserAddingRow;
-                this.radGridViewItems.UserAddedRow -= radGridViewItems_UserAddedRow;
-                this.radGridViewItems.UserDeletedRow -= radGridViewItems_UserDeletedRow;
-                this.radGridViewItems.CellValidating -= radGridViewItems_CellValidating;
-                this.radGridViewItems.ValueChanged -= radGridViewItems_ValueChanged;
-
-                this.radGridViewItems.CommandCellClick -= RadGridViewItemsOnCommandCellClick;
-
-                this.radGridViewItems.DataSource = null;
-                this.radGridViewItems.Dispose();
-
-                this.Controls.DisposeCollectionOfControls();
-
                 if (disposing)
                 {
+                    this.radGridViewItems.MouseDown -= radGridViewItems_MouseDown;
+                    this.radGridViewItems.CellFormatting -= radGridViewItems_CellFormatting;
+                    this.radGridViewItems.ViewRowFormatting -= radGridViewItems_ViewRowFormatting;
+
+                    this.radGridViewItems.UserAddingRow -= radGridViewItems_UserAddingRow;
+                    this.radGridViewItems.UserAddedRow -= radGridViewItems_UserAddedRow;
+                    this.radGridViewItems.UserDeletedRow -= radGridViewItems_UserDeletedRow;
+                    this.radGridViewItems.CellValidating -= radGridViewItems_CellValidating;
+                    this.radGridViewItems.ValueChanged -= radGridViewItems_ValueChanged;
+
+                    this.radGridViewItems.CommandCellClick -= RadGridViewItemsOnCommandCellClick;
+
+                    this.radGridViewItems.DataSource = null;
+                    this.radGridViewItems.Dispose();
+
+                    this.Controls.DisposeCollectionOfControls();
+
                     if (components != null)
                     {
                         components.Dispose();
