@@ -31,10 +31,13 @@ public partial class StringVariableControl : IDisposable
 	{
 		if (!disposed)
 		{
-			DisposeMethodsClass.DisposeCollectionOfControls(panelContent.Controls);
-			DisposeMethodsClass.DisposeCollectionOfControls(base.Controls);
+			if (disposing)
+			{
+				DisposeMethodsClass.DisposeCollectionOfControls(panelContent.Controls);
+				DisposeMethodsClass.DisposeCollectionOfControls(base.Controls);
 
-			ButtonFilter.Dispose();
+				ButtonFilter.Dispose();
+			}
 
 			if (disposing && components != null)
 			{
