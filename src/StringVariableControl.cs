@@ -46,9 +46,8 @@ public partial class StringVariableControl : VariableControls.AbstractVariableCo
 
 	protected override void DoRefresh()
 	{
-		// This throws when the stored value is null, unlike the setter, which shows an empty
-		// string.
-		stringValue.Value = base.Value.Value.ToString();
+		// A null stored value shows as an empty string, as in the setter.
+		stringValue.Value = base.Value.Value?.ToString() ?? "";
 	}
 
 	public override void Revert()
@@ -56,7 +55,7 @@ public partial class StringVariableControl : VariableControls.AbstractVariableCo
 		if (IsChanged)
 		{
 			base.Value.Value = base.OriginalValue;
-			stringValue.Value = base.OriginalValue.ToString();
+			stringValue.Value = base.OriginalValue?.ToString() ?? "";
 		}
 		base.Revert();
 	}
