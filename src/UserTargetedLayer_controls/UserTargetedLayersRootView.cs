@@ -282,16 +282,19 @@ namespace BraviDor.UI.Controls.UserTargetedLayer_controls
             // happen only once.
             if (!_disposed)
             {
-                UserTargetedLayersGrid.CellClick -= RadGridOnCellClick;
-                UserTargetedLayersGrid.CellDoubleClick -= RadGridOnCellDoubleClick;
-                UserTargetedLayersGrid.CellMouseMove -= RadGridOnCellMouseMove;
-                if (_cell != null)
+                if (disposing)
                 {
-                    _cell.MouseLeave -= CellMouseLeave;
-                    _cell = null;
-                } //end if relevant
+                    UserTargetedLayersGrid.CellClick -= RadGridOnCellClick;
+                    UserTargetedLayersGrid.CellDoubleClick -= RadGridOnCellDoubleClick;
+                    UserTargetedLayersGrid.CellMouseMove -= RadGridOnCellMouseMove;
+                    if (_cell != null)
+                    {
+                        _cell.MouseLeave -= CellMouseLeave;
+                        _cell = null;
+                    } //end if relevant
 
-                Controls.DisposeCollectionOfControls();
+                    Controls.DisposeCollectionOfControls();
+                }
                 // Designer components are disposed only on an explicit dispose, not from the
                 // finalizer.
                 if (disposing && components != null)
