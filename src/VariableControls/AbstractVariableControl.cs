@@ -442,18 +442,21 @@ namespace BraviDor.UI.Controls.VariableControls
         private bool disposed;
 
         /// <summary>
-        /// Runs only once. Handlers are detached and child controls disposed even when disposing is
-        /// false.
+        /// Runs only once. Handlers are detached and child controls disposed only when disposing is
+        /// true.
         /// </summary>
         protected override void Dispose(bool disposing)
         {
             if (!disposed)
             {
-                this.VisibleChanged -= new System.EventHandler(this.AbstractVariableControlVisibleChanged);
-                this.buttonFilters.Click -= new System.EventHandler(this.ButtonFiltersClick);
-                DisposeMethodsClass.DisposeCollectionOfControls(panelContent.Controls);
-                DisposeMethodsClass.DisposeCollectionOfControls(panelName.Controls);
-                DisposeMethodsClass.DisposeCollectionOfControls(this.Controls);
+                if (disposing)
+                {
+                    this.VisibleChanged -= new System.EventHandler(this.AbstractVariableControlVisibleChanged);
+                    this.buttonFilters.Click -= new System.EventHandler(this.ButtonFiltersClick);
+                    DisposeMethodsClass.DisposeCollectionOfControls(panelContent.Controls);
+                    DisposeMethodsClass.DisposeCollectionOfControls(panelName.Controls);
+                    DisposeMethodsClass.DisposeCollectionOfControls(this.Controls);
+                }
 
                 if (disposing && (components != null))
                 {
