@@ -18,12 +18,15 @@ namespace BraviDor.UI.Controls.VariableControls
         {
             if (!this.disposed)
             {
-               this.boolValue.Changed -= this.BoolValueChanged;
-               this.boolValue.Dispose();
+                if (disposing)
+                {
+                    this.boolValue.Changed -= this.BoolValueChanged;
+                    this.boolValue.Dispose();
 
-                DisposeMethodsClass.DisposeCollectionOfControls(panelContent.Controls);
-                panelContent.Dispose();
-                DisposeMethodsClass.DisposeCollectionOfControls(this.Controls);
+                    DisposeMethodsClass.DisposeCollectionOfControls(panelContent.Controls);
+                    panelContent.Dispose();
+                    DisposeMethodsClass.DisposeCollectionOfControls(this.Controls);
+                }
 
                 if (disposing && (components != null))
                 {
