@@ -198,7 +198,7 @@ public partial class FileSettingValueControl : UserControl, IValueControl
         return textBoxValue.Text;
     }
     /// <summary>
-    /// Turns the displayed text back into a full path: a leading backslash is appended to the media
+    /// Turns the displayed text back into a full path: a single leading backslash is appended to the media
     /// folder, rooted text is kept, other text is combined with the media folder.
     /// </summary>
     public string Path 
@@ -207,7 +207,7 @@ public partial class FileSettingValueControl : UserControl, IValueControl
         {
             if(!string.IsNullOrEmpty(textBoxValue.Text) && _mediaRevisionSet)
             {
-                if(textBoxValue.Text.StartsWith("\\"))
+                if(textBoxValue.Text.StartsWith("\\") && !textBoxValue.Text.StartsWith("\\\\"))
                 {
                     return _packageMediaRevisionPath + textBoxValue.Text;
                 }
@@ -303,7 +303,7 @@ public partial class FileSettingValueControl : UserControl, IValueControl
             VariableBrowserDialog.CheckForDialog(textBoxValue, varControl);
         }
         OnChanged( e );
-        DoBinding();
+        if(this.value != null) DoBinding();
         if(string.IsNullOrEmpty(textBoxValue.Text))
         {
             buttonFile.Enabled = false;
@@ -404,11 +404,11 @@ public partial class FileSettingValueControl : UserControl, IValueControl
     }
 
     /// <summary>
-    /// If Value is null, this throws instead of reporting empty.
+    /// If Value is null, this reports empty.
     /// </summary>
     bool IValueControl.IsEmpty
     {
-        get { return String.IsNullOrEmpty(Value.Path); }
+        get { return Value == null || String.IsNullOrEmpty(Value.Path); }
     }
 
     #endregion
