@@ -169,7 +169,7 @@ namespace BraviDor.UI.Controls.SettingValueControls
 		public String Path
 		{
 			get {
-				// Rebuilds an absolute path from the relative text. Text starting with "\" is
+				// Rebuilds an absolute path from the relative text. Text starting with a single "\" is
 				// appended directly; other relative text is combined with the revision folder, and
 				// rooted text is returned unchanged.
 				if (!String.IsNullOrEmpty(textBoxValue.Text) && _mediaRevisionSet)
@@ -225,9 +225,9 @@ namespace BraviDor.UI.Controls.SettingValueControls
 		bool IValueControl.IsEmpty
 		{
 			get {
-				// Goes through Value, which binds the text first; throws if no value has been
+				// Goes through Value, which binds the text first; reports empty if no value has been
 				// assigned.
-				return string.IsNullOrEmpty(Value.Path);
+				return Value == null || string.IsNullOrEmpty(Value.Path);
 			}
 		}
 
