@@ -93,9 +93,9 @@ namespace BraviDor.UI.Controls.SettingValueControls
 
         bool IValueControl.IsEmpty
         {
-            // Goes through the Value getter, so it also pushes the box text into the group and
-            // throws if no group has been set.
-            get { return string.IsNullOrEmpty(this.Value.Name); }
+            // Goes through the Value getter once, so it also pushes the box text into the group,
+            // and reports empty if no group has been set.
+            get { Group v = this.Value; return v == null || string.IsNullOrEmpty(v.Name); }
         }
 
         private void DoBinding()
