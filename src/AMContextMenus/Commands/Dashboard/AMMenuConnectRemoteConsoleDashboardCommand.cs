@@ -25,6 +25,7 @@ namespace BraviDor.UI.Controls.AMContextMenus.Commands.Dashboard
 			{
 				// SingleOrDefault throws when two computers share the id.
 				var computer = UIDataController.Controller.Environment.Computers.SingleOrDefault(c => c.Id == id);
+				if (computer == null) continue;
 				var startInfo = new System.Diagnostics.ProcessStartInfo(System.Environment.ExpandEnvironmentVariables(@"%windir%\system32\mstsc.exe"));
 				startInfo.ArgumentList.Add("/admin");
 				startInfo.ArgumentList.Add("/v");
