@@ -27,7 +27,11 @@ namespace BraviDor.UI.Controls.AMContextMenus.Commands.Dashboard
             {
                 var computer = UIDataController.Controller.Environment.Computers.SingleOrDefault(c => c.Id == id);
 
-                // An id with no matching computer makes computer null, and this line throws.
+                // Skips the id when it has no matching computer.
+                if (computer == null)
+                {
+                    continue;
+                }
                 Process.Start(System.Environment.ExpandEnvironmentVariables(@"%windir%\system32\eventvwr.exe"), $@"\\{computer.Name}");
             }
         }
