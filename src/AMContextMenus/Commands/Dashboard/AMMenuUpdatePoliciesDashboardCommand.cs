@@ -20,9 +20,10 @@ namespace BraviDor.UI.Controls.AMContextMenus.Commands.Dashboard
         {
             foreach (var id in ids)
             {
-                // Throws on an id with no matching computer, because Name is read from the null
-                // result.
-                new AMRunRemotePowershellCommand(UIDataController.Controller.Environment.Computers.SingleOrDefault(c => c.Id == id).Name,"gpupdate /force");
+                // An unknown id has no matching computer and is skipped; later ids are still processed.
+                var computer = UIDataController.Controller.Environment.Computers.SingleOrDefault(c => c.Id == id);
+                if (computer == null) continue;
+                new AMRunRemotePowershellCommand(computer.Name,"gpupdate /force");
             }
         }
 
