@@ -30,10 +30,10 @@ namespace BraviDor.UI.Controls.AMContextMenus.Commands.Dashboard
             {
                 var nologs = false;
                 var computer = UIDataController.Controller.Environment.Computers.FirstOrDefault(c => c.Id == id);
-                // An unknown id ends the whole run, so later computers are not opened.
+                // An unknown id is skipped, so later computers are still opened.
                 if (computer == null)
                 {
-                    return;
+                    continue;
                 }
                 var folderPath =  await DataFilePath.GetLoggingFolder(computer.Name);
                 if (Directory.Exists(folderPath))
