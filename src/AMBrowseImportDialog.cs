@@ -349,7 +349,8 @@ namespace BraviDor.UI.Controls
 
         protected override void RadButtonBrowseClick(object sender, EventArgs e)
         {
-            if (!string.IsNullOrEmpty(PathTextBox.Text))
+            // Blank text, or text with illegal path characters, is not used to seed the dialog.
+            if (!string.IsNullOrWhiteSpace(PathTextBox.Text) && PathTextBox.Text.IndexOfAny(System.IO.Path.GetInvalidPathChars()) < 0)
             {
                 string directory = null;
                 
