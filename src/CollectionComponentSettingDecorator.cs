@@ -125,7 +125,7 @@ namespace BraviDor.UI.Controls
 					Visible = true;
 					break;
 				case SettingShowMode.Configured:
-					if (this.currentVariableControl.Value is OverriddenVariable)
+					if (this.currentVariableControl.Value.Entity is OverriddenVariable)
 					{
 						Visible = true;
 					}
@@ -484,11 +484,11 @@ namespace BraviDor.UI.Controls
 					this._variableState = UI.Entities.CollectionOverridenVariableState.Unchanged;
 					return Entities.CollectionOverridenVariableState.Add;
 				case Entities.CollectionOverridenVariableState.Delete:
-					// Matches by variable Id and removes only the first match. If none is found,
-					// Delete is still returned.
+					// Matches by variable Id and ParentId and removes only the first match. If none is
+					// found, Delete is still returned.
 					var deletedVariable = this.collection.OverriddenVariables.FirstOrDefault((v) =>
 					{
-						return v.Id == this.currentVariableControl.Value.Id;
+						return v.Id == this.currentVariableControl.Value.Id && v.ParentId == this.currentVariableControl.Value.ParentId;
 					});
 					if (deletedVariable != null)
 					{
