@@ -89,7 +89,7 @@ namespace BraviDor.UI.Controls
                     .OrderBy(var => var.DisplayOrderNumber == 0? Int32.MaxValue : var.DisplayOrderNumber ).ThenBy(var => var.FriendlyName).ToList());
 
             foreach (var pluginVariable in variables)
-                _controls.Add(await Task.Run(() => AMControlsFactory.CreateCollectionComponentSettingDecorator(pluginVariable, Value)));
+                _controls.Add(AMControlsFactory.CreateCollectionComponentSettingDecorator(pluginVariable, Value));
 
             var control = new VariableGroupControl<CollectionComponentSettingDecorator>
             {
@@ -108,8 +108,9 @@ namespace BraviDor.UI.Controls
         }
 
         /// <summary>
-        /// Adds a group of decorators sorted only by friendly name. They replace the tracked list,
-        /// so Save, Revert, EqualizeWidth and the show-default toggle work on them.
+        /// Adds a group of decorators sorted only by friendly name. They are appended to the tracked
+        /// list, so Save, Revert, EqualizeWidth and the show-default toggle work on them and on
+        /// earlier groups.
         /// </summary>
         public void AddGroupedVariables(IEnumerable<IVariable> groupedVariables, BraviDor.Data.Collection collection)
         {
@@ -117,7 +118,8 @@ namespace BraviDor.UI.Controls
             var triggersSettingDecorators = groupedVariables
                 .OrderBy(var => var.FriendlyName)
                 .Select(variable => AMControlsFactory.CreateCollectionComponentSettingDecorator(variable, collection)).Cast<Control>().ToList();
-            _controls = triggersSettingDecorators;
+            _controls = _controls ?? new List<Control>();
+            _controls.AddRange(triggersSettingDecorators);
             var control = new VariableGroupControl<CollectionComponentSettingDecorator>
             {
                 Dock = DockStyle.Fill,
