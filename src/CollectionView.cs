@@ -98,14 +98,14 @@ namespace BraviDor.UI.Controls
 				}
 
 				// Add layers overview tab
-				AddPage(LayersTabName, await Task.Run(() => AMControlsFactory.CreateCollectionLayersView(Value)), Resources.layers_16x16, false);
+				AddPage(LayersTabName, AMControlsFactory.CreateCollectionLayersView(Value), Resources.layers_16x16, false);
 
 				// Add packages overview tab
-				AddPage(PackagesTabName, await Task.Run(() => AMControlsFactory.CreateCollectionPackagesView(Value)), Resources.package_16x16, false);
+				AddPage(PackagesTabName, AMControlsFactory.CreateCollectionPackagesView(Value), Resources.package_16x16, false);
 
 				// Add computers overview tab
 				var computerList = await Task.Run(() => UIDataController.Controller.Environment.GetComputers(Value.Id));
-				AddPage(ComputersTabName, await Task.Run(() => AMControlsFactory.CreateCollectionComputersView(computerList, Value)), Resources.computers_16x16, false);
+				AddPage(ComputersTabName, AMControlsFactory.CreateCollectionComputersView(computerList, Value), Resources.computers_16x16, false);
 
 				// Add the plugins
 				var combinedVariablesWithConfigurationCategory = new List<IVariable>();
@@ -156,7 +156,7 @@ namespace BraviDor.UI.Controls
 				}
 
 				// Add package settings overview tab
-				AddPage(PackageSettingsTabName, await Task.Run(() => AMControlsFactory.CreateCollectionPackagesSettingsView(Value)), Resources.psckage_settings_16x16, false);
+				AddPage(PackageSettingsTabName, AMControlsFactory.CreateCollectionPackagesSettingsView(Value), Resources.psckage_settings_16x16, false);
 
 				// One extra tab per configuration category, placed after the package settings tab.
 				// Variables from different plugins that share a category end up on the same tab.
@@ -166,7 +166,7 @@ namespace BraviDor.UI.Controls
 				{
 					var pageName = variableGroup.Key.ToString();
 
-					var additionalSettingsView = await Task.Run(() => AMControlsFactory.CreateGroupedPluginCollectionSettingsView(variableGroup, Value));
+					var additionalSettingsView = AMControlsFactory.CreateGroupedPluginCollectionSettingsView(variableGroup, Value);
 
 					AddPage(pageName, additionalSettingsView, null, false);
 				}
