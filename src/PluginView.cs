@@ -126,11 +126,11 @@ namespace BraviDor.UI.Controls
             pageViewMain.Pages.Add(page);
         }
 
-        private async Task<RadPageViewPage?> FindPage(string pageName)
+        private Task<RadPageViewPage?> FindPage(string pageName)
         {
-            return activeControl == null
+            return Task.FromResult(activeControl == null
                 ? null
-                : await Task.Run(() => pageViewMain.Pages.FirstOrDefault(page => page.Text == pageName));
+                : pageViewMain.Pages.FirstOrDefault(page => page.Text == pageName));
         }
 
         private void ControlChanged(object? sender, EventArgs e)
