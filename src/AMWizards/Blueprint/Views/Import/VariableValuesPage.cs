@@ -1,3 +1,4 @@
+using System.Linq;
 using System.Threading.Tasks;
 using System.Windows.Forms;
 using BraviDor.Data.Validation;
@@ -47,15 +48,17 @@ namespace BraviDor.UI.Controls.AMWizards.Blueprint.Views.Import
             this.CallBack();
             this.PageDescription = WizardMessages.BpImportVariableValuesPage_PageDescription;
 
-            // A new view is built on every load, and the Clear below removes the previous one from
-            // the panel. The field is set before the await, so ValidatePage has a view to query
+            // A new view is built on every load, and the previous one is removed from the panel and
+            // disposed below. The field is set before the await, so ValidatePage has a view to query
             // even while resolution runs.
             _settingsView = new VariableValuesView(this.Blueprint) {Dock = DockStyle.Fill};
 
             // Layout stays suspended, and the panel stays empty, until the resolved view is added
             // below.
             contentsPanel.SuspendLayout();
+            var oldControls = contentsPanel.Controls.Cast<Control>().ToArray();
             contentsPanel.Controls.Clear();
+            foreach (var oldControl in oldControls) oldControl.Dispose();
             this.ShowLoadingLabel("Resolving FQDN and IP address");
             // Name and address resolution can block, so it runs on a pool thread to keep the
             // wizard responsive.
