@@ -330,12 +330,12 @@ namespace BraviDor.UI.Controls {
             AMMenuController.DataController.EditPackage(this.actionSetTreeView.Value.Value);
           }
 
+          // The flag and the snapshots are reset only when the lock was obtained and the changes
+          // were saved.
+          this.IsChanged = false;
+          this.originalActionItems.Clear();
+          this.originalActionSets.Clear();
         }
-        // The flag and the snapshots are reset here, outside the lock check, so this happens
-        // whether or not the lock was obtained.
-        this.IsChanged = false;
-        this.originalActionItems.Clear();
-        this.originalActionSets.Clear();
       }
     }
 
