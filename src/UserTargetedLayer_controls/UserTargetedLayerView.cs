@@ -339,17 +339,20 @@ namespace BraviDor.UI.Controls.UserTargetedLayer_controls
         {
             if (!disposed)
             {
-                amDataGridViewWithoutOrderButtons1.CellDoubleClick -= AMDataGridViewWithoutOrderButtons1OnCellDoubleClick;
-                amDataGridViewWithoutOrderButtons1.ButtonAddClick -= AMDataGridViewWithoutOrderButtons1OnButtonAddClick;
-                amDataGridViewWithoutOrderButtons1.ButtonRemoveClick -= AMDataGridViewWithoutOrderButtons1OnButtonRemoveClick;
-                amDataGridViewWithoutOrderButtons1.UserDeletingRow -= AMDataGridViewWithoutOrderButtons1OnUserDeletingRow;
+                if (disposing)
+                {
+                    amDataGridViewWithoutOrderButtons1.CellDoubleClick -= AMDataGridViewWithoutOrderButtons1OnCellDoubleClick;
+                    amDataGridViewWithoutOrderButtons1.ButtonAddClick -= AMDataGridViewWithoutOrderButtons1OnButtonAddClick;
+                    amDataGridViewWithoutOrderButtons1.ButtonRemoveClick -= AMDataGridViewWithoutOrderButtons1OnButtonRemoveClick;
+                    amDataGridViewWithoutOrderButtons1.UserDeletingRow -= AMDataGridViewWithoutOrderButtons1OnUserDeletingRow;
 
-                radioButtonFalse.CheckedChanged -= DisplayDataChanged;
-                radioButtonTrue.CheckedChanged -= DisplayDataChanged;
-                securityGroupValueTextBox.TextChanged -= DisplayDataChanged;
+                    radioButtonFalse.CheckedChanged -= DisplayDataChanged;
+                    radioButtonTrue.CheckedChanged -= DisplayDataChanged;
+                    securityGroupValueTextBox.TextChanged -= DisplayDataChanged;
 
-                // Child controls are disposed here, in addition to the components container below.
-                DisposeMethodsClass.DisposeCollectionOfControls(this.Controls);
+                    // Child controls are disposed here, in addition to the components container below.
+                    DisposeMethodsClass.DisposeCollectionOfControls(this.Controls);
+                }
 
                 if (disposing && (components != null))
                 {
