@@ -305,16 +305,19 @@ namespace BraviDor.UI.Controls
             // second call from doing the teardown again.
             if (!_disposed)
             {
-                checkBoxUnconfigured.ToggleStateChanged -= CheckBoxUnconfiguredToggleStateChanged;
-                if (_controls != null)
+                if (disposing)
                 {
-                    foreach (Control control in _controls)
+                    checkBoxUnconfigured.ToggleStateChanged -= CheckBoxUnconfiguredToggleStateChanged;
+                    if (_controls != null)
                     {
-                        DetachEvents(control);
+                        foreach (Control control in _controls)
+                        {
+                            DetachEvents(control);
+                        }
                     }
-                }
 
-                DisposeMethodsClass.DisposeCollectionOfControls(Controls);
+                    DisposeMethodsClass.DisposeCollectionOfControls(Controls);
+                }
                 if (disposing && components != null)
                 {
                     components.Dispose();
