@@ -282,17 +282,20 @@ namespace BraviDor.UI.Controls
             // Teardown runs only on the first call. Later calls only set the flag again.
             if (!disposed)
             {
-                metaInfoDisplayTextBox.LinkClicked -= metaInfoDisplayTextBox_LinkClicked;
+                if (disposing)
+                {
+                    metaInfoDisplayTextBox.LinkClicked -= metaInfoDisplayTextBox_LinkClicked;
 
-                metaInfoDisplayTextBox.Dispose();
+                    metaInfoDisplayTextBox.Dispose();
 
-                DisposeMethodsClass.DisposeCollectionOfControls(panel2.Controls);
-                panel2.Dispose();
+                    DisposeMethodsClass.DisposeCollectionOfControls(panel2.Controls);
+                    panel2.Dispose();
 
-                DisposeMethodsClass.DisposeCollectionOfControls(panelHiding.Controls);
-                panelHiding.Dispose();
+                    DisposeMethodsClass.DisposeCollectionOfControls(panelHiding.Controls);
+                    panelHiding.Dispose();
 
-                DisposeMethodsClass.DisposeCollectionOfControls(Controls);
+                    DisposeMethodsClass.DisposeCollectionOfControls(Controls);
+                }
 
                 if (disposing && (components != null))
                 {
