@@ -289,14 +289,17 @@ namespace BraviDor.UI.Controls.AMWizards.DtapWizViews
         {
             if (!this.disposed)
             {
-                // remove postponed call
-                this.Load -= this.OnLoad;
+                if (disposing)
+                {
+                    // remove postponed call
+                    this.Load -= this.OnLoad;
 
-                // unbind all events !
-                this._controls?.ForEach(this.DetachEvents);
+                    // unbind all events !
+                    this._controls?.ForEach(this.DetachEvents);
 
-                // let's dispose of the controls as well
-                Entities.DisposeMethodsClass.DisposeCollectionOfControls(this.Controls);
+                    // let's dispose of the controls as well
+                    Entities.DisposeMethodsClass.DisposeCollectionOfControls(this.Controls);
+                }
 
                 if (disposing && this.components != null)
                 {
