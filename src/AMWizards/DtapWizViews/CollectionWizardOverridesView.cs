@@ -293,10 +293,13 @@ namespace BraviDor.UI.Controls.AMWizards.DtapWizViews
     {
       if (!disposed)
       {
-        // Handlers are detached before the child controls are disposed.
-        Load -= OnLoad;
-        _controls?.ForEach(DetachEvents);
-        DisposeMethodsClass.DisposeCollectionOfControls(Controls);
+        if (disposing)
+        {
+          // Handlers are detached before the child controls are disposed.
+          Load -= OnLoad;
+          _controls?.ForEach(DetachEvents);
+          DisposeMethodsClass.DisposeCollectionOfControls(Controls);
+        }
         if (disposing && components != null)
         {
           components.Dispose();
