@@ -158,11 +158,14 @@ namespace BraviDor.UI.Controls.SettingValueControls
             if (!disposed)
             {
 
-                // Only LostFocus is unhooked here. TextChanged and KeyDown stay attached to the
-                // text box being disposed.
-                textBoxValue.LostFocus -= TextBoxValueLostFocus;
+                if (disposing)
+                {
+                    // Only LostFocus is unhooked here. TextChanged and KeyDown stay attached to the
+                    // text box being disposed.
+                    textBoxValue.LostFocus -= TextBoxValueLostFocus;
 
-                DisposeMethodsClass.DisposeCollectionOfControls(Controls);
+                    DisposeMethodsClass.DisposeCollectionOfControls(Controls);
+                }
 
                 if (disposing)
                 {
