@@ -104,9 +104,11 @@ namespace BraviDor.UI.Controls.SettingValueControls
 		protected override void Dispose(bool disposing)
 		{
 			if (!this.disposed) {
-				this.radioButtonTrue.ToggleStateChanged -= RadioButtonTrueToggleStateChanged;
+				if(disposing) {
+					this.radioButtonTrue.ToggleStateChanged -= RadioButtonTrueToggleStateChanged;
 				
-				BraviDor.UI.Entities.DisposeMethodsClass.DisposeCollectionOfControls(this.Controls);
+					BraviDor.UI.Entities.DisposeMethodsClass.DisposeCollectionOfControls(this.Controls);
+				}
 				
 				if(disposing) {
 					// dispose managed components
