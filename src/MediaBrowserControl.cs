@@ -412,16 +412,19 @@ namespace BraviDor.UI.Controls
             
             if (!_disposed)
             {
-                revisionsListView.VisualItemFormatting -= RevisionsListViewOnVisualItemFormatting;
-                revisionsListView.SelectedItemChanged -= RevisionsListViewOnSelectedItemChanged;
-                mediaListView.SelectedItemChanged -= MediaListViewOnSelectedItemChanged;
-                mediaListView.KeyDown -= MediaListViewOnKeyDown;
-                mediaListView.ItemEdited -= MediaListViewOnItemEdited;
-                Load -= OnLoad;
-
-                if (filterTextBox != null)
+                if (disposing)
                 {
-                    filterTextBox.TextChanged -= FilterTextBoxOnTextChanged;
+                    revisionsListView.VisualItemFormatting -= RevisionsListViewOnVisualItemFormatting;
+                    revisionsListView.SelectedItemChanged -= RevisionsListViewOnSelectedItemChanged;
+                    mediaListView.SelectedItemChanged -= MediaListViewOnSelectedItemChanged;
+                    mediaListView.KeyDown -= MediaListViewOnKeyDown;
+                    mediaListView.ItemEdited -= MediaListViewOnItemEdited;
+                    Load -= OnLoad;
+
+                    if (filterTextBox != null)
+                    {
+                        filterTextBox.TextChanged -= FilterTextBoxOnTextChanged;
+                    }
                 }
 
                 if (disposing && (components != null))
