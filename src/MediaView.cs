@@ -55,10 +55,10 @@ namespace BraviDor.UI.Controls
 
         protected override void Dispose(bool disposing)
         {
-            if ((mediaBrowserControl!= null) && !mediaBrowserControl.IsDisposed)
+            if (disposing && (mediaBrowserControl!= null) && !mediaBrowserControl.IsDisposed)
             {
-                // Read the revision before base.Dispose disposes the browser. The IsDisposed check
-                // matters because a finalizer call may find it already disposed.
+                // Read the revision before base.Dispose disposes the browser. The finalizer path
+                // leaves the browser alone, so only an explicit Dispose remembers the revision.
                 _selectedRevision = mediaBrowserControl.SelectedRevision;
                 mediaBrowserControl.Loaded -= MediaBrowserControlOnLoaded;
                 mediaBrowserControl.SelectedMediaChanged -= MediaBrowserControlOnSelectedMediaChanged;
