@@ -557,9 +557,16 @@ namespace BraviDor.UI.Controls
 		{
 			if(!disposed)
 			{
-				// Runs for both disposing and finalizer paths, so it also touches managed controls
-				// when called from the finalizer.
-				DisposeControls();
+				// Managed controls are touched only when disposing is true; the finalizer path only
+				// releases the package lock, which DisposeControls also does.
+				if(disposing)
+				{
+					DisposeControls();
+				}
+				else
+				{
+					ReleaseLockOnDispose();
+				}
 
 				if(disposing)
 				{
