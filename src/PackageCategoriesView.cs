@@ -246,24 +246,27 @@ namespace BraviDor.UI.Controls
         }
 
         /// <summary>
-        /// Detaching handlers and disposing child controls runs on the finalizer path too; only the
-        /// component container is limited to explicit disposal.
+        /// Detaching handlers and disposing child controls run only when disposing is true, as does
+        /// disposing the component container.
         /// </summary>
         protected override void Dispose(bool disposing)
         {
             if (!_disposed)
             {
-                GridControl.CellClick -= PackageCategoriesViewCellClick;
-                GridControl.CellDoubleClick -= PackageCategoriesViewDoubleClick;
-                GridControl.CellMouseMove -= RootViewCellMouseMove;
-
-                if (_cell != null)
+                if (disposing)
                 {
-                    _cell.MouseLeave -= CellMouseLeave;
-                    _cell = null;
-                }
+                    GridControl.CellClick -= PackageCategoriesViewCellClick;
+                    GridControl.CellDoubleClick -= PackageCategoriesViewDoubleClick;
+                    GridControl.CellMouseMove -= RootViewCellMouseMove;
 
-                DisposeMethodsClass.DisposeCollectionOfControls(Controls);
+                    if (_cell != null)
+                    {
+                        _cell.MouseLeave -= CellMouseLeave;
+                        _cell = null;
+                    }
+
+                    DisposeMethodsClass.DisposeCollectionOfControls(Controls);
+                }
                 if (disposing)
                 {
                     components?.Dispose();
