@@ -295,23 +295,26 @@ namespace BraviDor.UI.Controls
         {
             if (!_disposed)
             {
-                Load -= PackageCategoryViewLoad;
-                GridControl.CellClick -= GridControlOnCellClick;
-                GridControl.CellDoubleClick -= GridControlOnCellDoubleClick;
-                GridControl.CellMouseMove -= RootViewCellMouseMove;
-
-                if (_cell != null)
+                if (disposing)
                 {
-                    _cell.MouseLeave -= CellMouseLeave;
-                    _cell = null;
+                    Load -= PackageCategoryViewLoad;
+                    GridControl.CellClick -= GridControlOnCellClick;
+                    GridControl.CellDoubleClick -= GridControlOnCellDoubleClick;
+                    GridControl.CellMouseMove -= RootViewCellMouseMove;
+
+                    if (_cell != null)
+                    {
+                        _cell.MouseLeave -= CellMouseLeave;
+                        _cell = null;
+                    }
+
+                    _packageCategory = null;
+
+                    // Buttons panel children are disposed separately, including labelCount which lives
+                    // there.
+                    DisposeMethodsClass.DisposeCollectionOfControls(ButtonsPanel.Controls);
+                    DisposeMethodsClass.DisposeCollectionOfControls(Controls);
                 }
-
-                _packageCategory = null;
-
-                // Buttons panel children are disposed separately, including labelCount which lives
-                // there.
-                DisposeMethodsClass.DisposeCollectionOfControls(ButtonsPanel.Controls);
-                DisposeMethodsClass.DisposeCollectionOfControls(Controls);
                 if (disposing)
                 {
                     components?.Dispose();
