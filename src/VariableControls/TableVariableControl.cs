@@ -93,9 +93,12 @@ namespace BraviDor.UI.Controls.VariableControls
         {
             if (!_disposed)
             {
-                this.tableSettingValueControl.Changed -= new System.EventHandler(this.TableSettingValueControlOnChanged);
-                this.panelContent.Controls.Clear();
-                DisposeMethodsClass.DisposeCollectionOfControls(this.Controls);
+                if (disposing)
+                {
+                    this.tableSettingValueControl.Changed -= new System.EventHandler(this.TableSettingValueControlOnChanged);
+                    this.panelContent.Controls.Clear();
+                    DisposeMethodsClass.DisposeCollectionOfControls(this.Controls);
+                }
                 if (disposing && (components != null))
                 {
                     components.Dispose();
