@@ -270,7 +270,10 @@ public class VariableGroupControl<T> : UserControl, IDisposable
         // Guards against double disposal, since the finaliser and both Dispose paths call here.
         if (!disposed)
         {
-            DisposeControls();
+            if (disposing)
+            {
+                DisposeControls();
+            }
 
             if (disposing && (components != null))
             {
