@@ -36,7 +36,10 @@ public partial class FolderVariableControl : IDisposable
 
 			base.Dispose(disposing);
 
-			DisposeMethodsClass.DisposeCollectionOfControls(base.Controls);
+			if (disposing)
+			{
+				DisposeMethodsClass.DisposeCollectionOfControls(base.Controls);
+			}
 
 		}
 
