@@ -425,12 +425,14 @@ namespace BraviDor.UI.Controls {
     }
 
     /// <summary>
-    /// The control cleanup runs on both the dispose path and the finalizer path. The components
-    /// container is disposed only when disposing.
+    /// The control cleanup and the components container disposal run only when disposing, not on
+    /// the finalizer path.
     /// </summary>
     protected override void Dispose(Boolean disposing) {
       if (!this.disposed) {
-        this.DisposeControls();
+        if (disposing) {
+          this.DisposeControls();
+        }
 
         if (disposing) {
           if (this.components != null) {
