@@ -159,7 +159,10 @@ namespace BraviDor.UI.Controls
         {
             if (!_disposed)
             {
-                gridControl.KeyDown -= GridControlKeyDown;
+                if (disposing)
+                {
+                    gridControl.KeyDown -= GridControlKeyDown;
+                }
 
                 if (disposing)
                 {
