@@ -440,13 +440,16 @@ namespace BraviDor.UI.Controls
 		/// </summary>
 		protected override void Dispose(bool disposing)
 		{
-			// The guard makes a second Dispose a no-op. It unregisters the observer, releases the
-			// lock and disposes the controls exactly once.
+			// The guard makes a second Dispose a no-op. It unregisters the observer and releases the
+			// lock exactly once; the controls are disposed only when disposing is true.
 			if (!_disposed)
 			{
 				AMMenuController.Controller.VersionObservable.UnregisterObserver(this);
 				ReleaseLockOnDispose();
-				DisposeControls();
+				if (disposing)
+				{
+					DisposeControls();
+				}
 
 				if (disposing && components != null)
 				{
