@@ -29,12 +29,15 @@ namespace BraviDor.UI.Controls {
 		{
 			if (!this._disposed)
 			{
-				this.listViewComputers.ListViewControl.ItemRemoved -= new Telerik.WinControls.UI.ListViewItemEventHandler(this.ListViewComputersItemRemoved);
+				if (disposing)
+				{
+					this.listViewComputers.ListViewControl.ItemRemoved -= new Telerik.WinControls.UI.ListViewItemEventHandler(this.ListViewComputersItemRemoved);
 
-				this.listViewComputers.ButtonAddClick -= new System.EventHandler(this.ButtonAddClick);
-				this.listViewComputers.ButtonRemoveClick -= new System.EventHandler(this.ButtonRemoveClick);
+					this.listViewComputers.ButtonAddClick -= new System.EventHandler(this.ButtonAddClick);
+					this.listViewComputers.ButtonRemoveClick -= new System.EventHandler(this.ButtonRemoveClick);
 
-				Entities.DisposeMethodsClass.DisposeCollectionOfControls(Controls);
+					Entities.DisposeMethodsClass.DisposeCollectionOfControls(Controls);
+				}
 
 				if (disposing && (components != null))
 				{
