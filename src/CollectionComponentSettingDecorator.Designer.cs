@@ -20,7 +20,10 @@ namespace BraviDor.UI.Controls
 		/// <param name="disposing">true if managed resources should be disposed; otherwise, false.</param>
 		protected override void Dispose(bool disposing)
 		{
-			DiposeControls();
+			if (disposing)
+			{
+				DiposeControls();
+			}
 
 			if (!disposed)
 			{
