@@ -29,11 +29,13 @@ namespace BraviDor.UI.Controls.Tests.Jobs
             var viewer = new Package { Name = "Viewer", PackageCategory = category };
             manager.AddPackage(editor);
             manager.AddPackage(viewer);
+            var reader = new Package { Name = "Reader", PackageCategory = category };
+            manager.AddPackage(reader);
             var layer = new Layer { Name = "Base", Packages = { new LayerPackage(editor, 1), new LayerPackage(viewer, 2) } };
             manager.AddLayer(layer);
             var port = new Variable(editor.Id) { Name = "Port", FriendlyName = "Port", Value = "80", OverrideRules = { Scope.Component } };
             manager.SaveVariable(port);
-            var site = new Collection { Name = "Site", EventMapId = new Guid("2dcd71be-e8c8-49ba-b72d-e2860ace470e"), Layers = { new CollectionLayer(layer, 1) } };
+            var site = new Collection { Name = "Site", EventMapId = new Guid("2dcd71be-e8c8-49ba-b72d-e2860ace470e"), Layers = { new CollectionLayer(layer, 1) }, Packages = { new CollectionPackage(reader, 2) } };
             manager.AddCollection(site);
             manager.SaveOverride(new OverriddenVariable(port) { Scope = Scope.Collection, ScopeElementId = site.Id, Value = "8080" });
             Exception failure = null;
@@ -44,6 +46,8 @@ namespace BraviDor.UI.Controls.Tests.Jobs
                 await Next<DtapContentsView>(wizard);
                 var tree = Shell.Find<RadTreeView>(Page<DtapContentsView>(wizard)).Single();
                 Shell.Nodes(tree.Nodes).Single(n => n.Text == "Viewer").Checked = false;
+                // A package the collection holds directly, not through a layer.
+                Shell.Nodes(tree.Nodes).Single(n => n.Text == "Reader").Checked = false;
                 await Next<CollectionPackageSettingsWizardPageView>(wizard);
                 await Shell.Until(() => Shell.Find<PackageSettingsView>(Page<CollectionPackageSettingsWizardPageView>(wizard)).Any());
                 await Next<CollectionPackageOverridesWizardView>(wizard);
