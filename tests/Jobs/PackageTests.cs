@@ -22,16 +22,18 @@ namespace BraviDor.UI.Controls.Tests.Jobs
         {
             Shell.Reset();
             var category = AddCategory("Tools");
+            // A package two categories below has the name typed first: the dialog refuses it and stays open.
+            AddPackage("Viewer", AddCategory("Word", AddCategory("Office", category)));
             Shell.Run(async () =>
             {
                 await Shell.Controller.RefreshMenu();
                 await Shell.Open(category.Id.ToString());
-                Shell.Answer<AMPackageDialog>(d => { NameBox(d).Text = "Editor"; Click(d, "Add"); });
+                Shell.Answer<AMPackageDialog>(d => { NameBox(d).Text = "viewer"; Click(d, "Add"); NameBox(d).Text = "Editor"; Click(d, "Add"); });
                 await Shell.ContextCommand("New Package");
-                Assert.NotNull(Shell.Item(UIDataController.Controller.Environment.Packages.Single().Id.ToString()));
+                Assert.NotNull(Shell.Item(UIDataController.Controller.Environment.Packages.Single(p => p.Name == "Editor").Id.ToString()));
             });
-            Assert.Empty(Shell.Seen);
-            var package = Shell.Environment.Read().Environment.Packages.Single();
+            Assert.Contains("already exists", Assert.Single(Shell.Seen));
+            var package = Shell.Environment.Read().Environment.Packages.Single(p => p.Name != "Viewer");
             Assert.Equal("Editor", package.Name);
             Assert.Equal(category.Id, package.PackageCategory.Id);
         }
@@ -638,11 +640,25 @@ namespace BraviDor.UI.Controls.Tests.Jobs
             var stored = manager.Environment.Packages.Single().ActionSets.Single();
             Assert.Equal(("Setup", "Domain = 'lab'"), (stored.Name, stored.FilterExpression));
             Assert.Equal(new[] { "Install MSI", "Run command" }, stored.ActionItems.OrderBy(i => i.OrderNumber).Select(i => i.ActionItemTemplate.Name));
+
+            // The set is removed with both its items.
+            Shell.Run(async () =>
+            {
+                var tree = Named<RadTreeView>(await Tab<ActionSetTreeView>("Deployment", "Actions"), "treeView");
+                tree.SelectedNode = tree.Nodes.Single();
+                ContextMenu(tree, "&Remove");
+                Save();
+                Assert.Empty(tree.Nodes);
+            });
+            Assert.Empty(Shell.Seen);
+            manager = Shell.Environment.Read();
+            manager.ReadActionItems(package.Id);
+            Assert.Empty(manager.Environment.Packages.Single().ActionSets);
         }
 
-        private static PackageCategory AddCategory(string name)
+        private static PackageCategory AddCategory(string name, PackageCategory parent = null)
         {
-            var category = new PackageCategory { Id = Guid.NewGuid(), Name = name };
+            var category = new PackageCategory { Id = Guid.NewGuid(), Name = name, Parent = parent };
             Manager.AddPackageCategory(category);
             return category;
         }
