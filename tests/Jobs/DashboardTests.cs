@@ -97,14 +97,20 @@ namespace BraviDor.UI.Controls.Tests.Jobs
         [Fact]
         public void AutomaticRefreshCanBeTurnedOffAndOnAgain()
         {
-            AddComputers(true, "localhost");
+            var localhost = AddComputers(true, "localhost")["localhost"];
             Shell.Run(async () =>
             {
-                await ShowDashboard();
+                var grid = await ShowDashboard();
                 Settings("Disable Automatic Refresh");
                 Assert.Equal("Automatic refreshing disabled", Shell.Form.BottomStatusStrip.Text);
                 Settings("Enable automatic refresh");
                 Assert.Equal("Refresh in: 30", Shell.Form.BottomStatusStrip.Text);
+                // One computer leaves and another joins; the refresh (its countdown cut short) shows both changes.
+                UIDataController.Controller.Manager.DeleteComputer(localhost.Id);
+                UIDataController.Controller.Manager.AddComputer(new Computer { Name = "nowhere.invalid", CollectionId = localhost.CollectionId });
+                Shell.Form.BottomStatusStrip.Text = "Refresh in: 1";
+                await Shell.Until(() => grid.Rows.SelectMany(r => r.ChildRows).Any(r => (string)r.Cells["ComputerName"].Value == "nowhere.invalid"));
+                Assert.Equal(new[] { "nowhere.invalid" }, grid.Rows.SelectMany(r => r.ChildRows).Select(r => (string)r.Cells["ComputerName"].Value));
             });
         }
 
