@@ -16,6 +16,10 @@ namespace BraviDor.UI.Controls.Tests.Jobs
         public void EnvironmentDefaultSettingsSaveOrUndoTheValuesOfTheSelectedPlugin()
         {
             Shell.Reset();
+            // No host is stored yet: the value is null, not an empty text.
+            var unset = (BraviDor.Data.Variable)UIDataController.Controller.Environment.GetVariables(packageId: Hypervisor).Single(v => v.Name == "HypervisorHost");
+            unset.Value = null;
+            UIDataController.Controller.Manager.SaveVariable(unset);
             Shell.Run(async () =>
             {
                 await Settings<PluginView>("Environment Default Settings");
@@ -28,6 +32,11 @@ namespace BraviDor.UI.Controls.Tests.Jobs
 
                 pages.SelectedPage = pages.Pages.Single(p => p.Text == "Hypervisor");
                 var host = Shell.Find<RadTextBox>(pages.SelectedPage).Single();
+                host.Text = "hv00";
+                ((RadButton)Shell.Form.UndoControl).PerformClick();
+                await Shell.Until(() => !Shell.Form.UndoControl.Enabled);
+                Assert.Equal("", Shell.Find<RadTextBox>(pages.SelectedPage).Single().Text);
+                host = Shell.Find<RadTextBox>(pages.SelectedPage).Single();
                 host.Text = "hv01";
                 Assert.True(Shell.Form.SaveControl.Enabled);
                 ((RadButton)Shell.Form.SaveControl).PerformClick();
