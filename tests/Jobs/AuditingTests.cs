@@ -5,8 +5,8 @@ using Xunit;
 namespace BraviDor.UI.Controls.Tests.Jobs
 {
     /// <summary>
-    /// Jobs of the settings pop-out: 73, the environment default (plugin) settings, and 110 and
-    /// 111, the auditing records and clearing them.
+    /// Jobs of the settings pop-out: the environment default (plugin) settings, and the auditing
+    /// records and clearing them.
     /// </summary>
     public class AuditingTests
     {

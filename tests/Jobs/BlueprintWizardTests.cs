@@ -16,7 +16,7 @@ using Xunit;
 namespace BraviDor.UI.Controls.Tests.Jobs
 {
     /// <summary>
-    /// Jobs 107-109: the blueprint wizards of the settings pop-out export collections to a
+    /// The blueprint wizards of the settings pop-out export collections to a
     /// blueprint file, edit one, and import one into the environment.
     /// </summary>
     public class BlueprintWizardTests

@@ -10,7 +10,7 @@ using WellKnown = AM.Data.WellKnown.WellKnown;
 namespace BraviDor.UI.Controls.Tests.Jobs
 {
     /// <summary>
-    /// Jobs 20-36 (section C): collections, run as a user runs them, from the tree's context menu,
+    /// Collections, run as a user runs them, from the tree's context menu,
     /// the action list and the tabs of the collection view.
     /// </summary>
     public class CollectionTests

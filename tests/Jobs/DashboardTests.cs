@@ -10,12 +10,12 @@ using Xunit;
 namespace BraviDor.UI.Controls.Tests.Jobs
 {
     /// <summary>
-    /// Jobs 81-104: the dashboard and the commands of its action list, on the computers of a
+    /// The dashboard and the commands of its action list, on the computers of a
     /// collection "Site": "localhost" (remote commands complete there) and "nowhere.invalid" (a
     /// name that does not resolve). Windows programs are the stand-ins of stubs/bin, reached
     /// through recording copies (see <see cref="Started"/>). Update metrics, Update Cache and
-    /// Invoke Maintenance (95, 100, 102) share a test; Run background config (98) takes the path
-    /// of the reboots (97). The dormant commands of job 105 have no test: nothing starts them.
+    /// Invoke Maintenance share a test; Run background config takes the path of the reboots. The
+    /// dormant dashboard commands have no test: nothing starts them.
     /// </summary>
     public sealed class DashboardTests : IDisposable
     {

@@ -12,7 +12,7 @@ using static BraviDor.UI.Controls.Tests.Jobs.BlueprintWizardTests;
 namespace BraviDor.UI.Controls.Tests.Jobs
 {
     /// <summary>
-    /// Job 106: "Send to..." on a collection, layer or package walks the DTAP wizard and writes
+    /// "Send to..." on a collection, layer or package walks the DTAP wizard and writes
     /// the object into another environment of the same version.
     /// </summary>
     public class DtapTests

@@ -9,7 +9,7 @@ using static BraviDor.UI.Controls.Tests.Jobs.RootListSteps;
 namespace BraviDor.UI.Controls.Tests.Jobs
 {
     /// <summary>
-    /// Jobs 37-44: the layers root list, new, import, rename, remove, export, copy, and editing a
+    /// The layers root list, new, import, rename, remove, export, copy, and editing a
     /// layer's packages.
     /// </summary>
     public class LayerTests

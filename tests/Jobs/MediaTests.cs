@@ -9,7 +9,7 @@ using Xunit;
 namespace BraviDor.UI.Controls.Tests.Jobs
 {
     /// <summary>
-    /// Jobs 65-72: the media library under the central folder's Media folder, its view and the
+    /// The media library under the central folder's Media folder, its view and the
     /// dialogs that import, edit and remove media and their revisions.
     /// </summary>
     public class MediaTests

@@ -10,7 +10,7 @@ using Xunit;
 namespace BraviDor.UI.Controls.Tests.Jobs
 {
     /// <summary>
-    /// Jobs 15-19: the navigation tree, its filter and Delete key, the action list and the grids of
+    /// The navigation tree, its filter and Delete key, the action list and the grids of
     /// the root lists.
     /// </summary>
     public class NavigationTests

@@ -11,7 +11,7 @@ using Xunit;
 namespace BraviDor.UI.Controls.Tests.Jobs
 {
     /// <summary>
-    /// Jobs 112-115: the notifications of background tasks in the toolbar's pop-out, their
+    /// The notifications of background tasks in the toolbar's pop-out, their
     /// details, read marks and clearing.
     /// </summary>
     public class NotificationTests

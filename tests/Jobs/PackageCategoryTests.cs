@@ -8,7 +8,7 @@ using static BraviDor.UI.Controls.Tests.Jobs.RootListSteps;
 namespace BraviDor.UI.Controls.Tests.Jobs
 {
     /// <summary>
-    /// Jobs 60-64: the package categories list, new, rename and remove a category, and a
+    /// The package categories list, new, rename and remove a category, and a
     /// category's package list with its "Move to..." and "New Category" for ticked packages.
     /// </summary>
     public class PackageCategoryTests

@@ -11,7 +11,7 @@ using Xunit;
 namespace BraviDor.UI.Controls.Tests.Jobs
 {
     /// <summary>
-    /// Jobs 45-59: packages, from the tree's context menu and the package view.
+    /// Packages, from the tree's context menu and the package view.
     /// </summary>
     public class PackageTests
     {

@@ -10,7 +10,7 @@ using Xunit;
 namespace BraviDor.UI.Controls.Tests.Jobs
 {
     /// <summary>
-    /// Jobs 1-14, 121 and 122: the console starts on the environment, its tree's roots open their
+    /// The console starts on the environment, its tree's roots open their
     /// views, the toolbar refreshes, saves and undoes, locks, the settings and help pop-outs, the
     /// metadata panel, the preferences and the licence.
     /// </summary>

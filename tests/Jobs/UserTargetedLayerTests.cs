@@ -9,7 +9,7 @@ using static BraviDor.UI.Controls.Tests.Jobs.RootListSteps;
 namespace BraviDor.UI.Controls.Tests.Jobs
 {
     /// <summary>
-    /// Jobs 116-120: the user-targeted layers list, new, rename, remove, and editing one.
+    /// The user-targeted layers list, new, rename, remove, and editing one.
     /// </summary>
     public class UserTargetedLayerTests
     {

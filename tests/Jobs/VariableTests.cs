@@ -10,7 +10,7 @@ using File = BraviDor.Data.Types.File;
 namespace BraviDor.UI.Controls.Tests.Jobs
 {
     /// <summary>
-    /// Jobs 74-80: editing setting values, here in a package's custom settings.
+    /// Editing setting values, here in a package's custom settings.
     /// </summary>
     public class VariableTests
     {
