@@ -364,7 +364,10 @@ namespace BraviDor.UI.Controls
             base.Dispose(disposing);
 
             // Dispose the child controls.
-            DisposeMethodsClass.DisposeCollectionOfControls(Controls);
+            if (disposing)
+            {
+                DisposeMethodsClass.DisposeCollectionOfControls(Controls);
+            }
             disposed = true;
         }
 
