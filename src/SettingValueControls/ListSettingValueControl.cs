@@ -228,20 +228,23 @@ namespace BraviDor.UI.Controls.SettingValueControls
             // The disposed flag makes later calls pass straight to the base.
             if (!disposed)
             {
-                buttonRemove.Click -= ButtonRemoveClick;
-                buttonAdd.Click -= ButtonAddClick;
-                comboBoxValue.SelectedIndexChanged -= ComboBoxValueSelectedIndexChanged;
-
-                foreach (var item in comboBoxValue.Items)
+                if (disposing)
                 {
-                    item.Dispose();
-                }
-                comboBoxValue.Items.Clear();
-                value = null;
-                comboBoxValue.DataSource = null;
-                comboBoxValue.Dispose();
+                    buttonRemove.Click -= ButtonRemoveClick;
+                    buttonAdd.Click -= ButtonAddClick;
+                    comboBoxValue.SelectedIndexChanged -= ComboBoxValueSelectedIndexChanged;
 
-                DisposeMethodsClass.DisposeCollectionOfControls(Controls);
+                    foreach (var item in comboBoxValue.Items)
+                    {
+                        item.Dispose();
+                    }
+                    comboBoxValue.Items.Clear();
+                    value = null;
+                    comboBoxValue.DataSource = null;
+                    comboBoxValue.Dispose();
+
+                    DisposeMethodsClass.DisposeCollectionOfControls(Controls);
+                }
                 if (disposing)
                 {
                     if (components != null)
