@@ -206,13 +206,16 @@ namespace BraviDor.UI.Controls.SettingValueControls
             {
                 value = null;
 
-                comboBoxValue.SelectedIndexChanged -= new PositionChangedEventHandler(this.ComboBoxValueSelectedIndexChanged);
-                prefixTextBox.TextChanged -= new EventHandler(this.GroupSettingValueControlTextChanged);
-                suffixTextBox.TextChanged -= new EventHandler(this.GroupSettingValueControlTextChanged);
-                nameTextBox.TextChanged -= new EventHandler(this.NameTextBoxTextChanged);
-                this.nameTextBox.KeyPress -= new KeyPressEventHandler(NameTextBoxKeyPress);
+                if (disposing)
+                {
+                    comboBoxValue.SelectedIndexChanged -= new PositionChangedEventHandler(this.ComboBoxValueSelectedIndexChanged);
+                    prefixTextBox.TextChanged -= new EventHandler(this.GroupSettingValueControlTextChanged);
+                    suffixTextBox.TextChanged -= new EventHandler(this.GroupSettingValueControlTextChanged);
+                    nameTextBox.TextChanged -= new EventHandler(this.NameTextBoxTextChanged);
+                    this.nameTextBox.KeyPress -= new KeyPressEventHandler(NameTextBoxKeyPress);
 
-                BraviDor.UI.Entities.DisposeMethodsClass.DisposeCollectionOfControls(Controls);
+                    BraviDor.UI.Entities.DisposeMethodsClass.DisposeCollectionOfControls(Controls);
+                }
 
                 if (disposing && (components != null))
                 {
