@@ -1098,34 +1098,37 @@ namespace BraviDor.UI.Controls
                 _refreshing = true;
                 try
                 {
-                    StopWorker();
-                    _dashboardTimer.Dispose();
-                    radListPackages.Items.Clear();
-                    radListPackages.ListViewElement.Columns.Clear();
-                    radListPackages.CellFormatting -= radListPackages_CellFormatting;
-                    radListPackages.Dispose();
-                    radListViewMetrics.Items.Clear();
-                    radListViewMetrics.ListViewElement.Columns.Clear();
-                    radListViewMetrics.Dispose();
-                    Load -= DashboardControlLoad;
-                    if (radDashboardGrid != null)
+                    if (disposing)
                     {
-                        radDashboardGrid.CellFormatting -= RadDashboardGridCellFormatting;
-                        radDashboardGrid.CellValueChanged -= RadDashboardGridCellValueChanged;
-                        radDashboardGrid.ToolTipTextNeeded -= RadDashboardGridToolTipTextNeeded;
-                        radDashboardGrid.CellClick -= radDashboardGrid_CellClick;
-                        radDashboardGrid.CellDoubleClick -= radDashboardGrid_CellDoubleClick;
-                        radDashboardGrid.RowFormatting -= radDashboardGrid_RowFormatting;
-                        radDashboardGrid.ChildViewExpanded -= radDashboardGrid_ChildViewExpanded;
-                        radDashboardGrid.ContextMenuOpening -= RadDashboardGridContextMenuOpening;
-                        radDashboardGrid.MouseUp -= radDashboardGrid_MouseUp;
-                        if (!radDashboardGrid.IsDisposed)
+                        StopWorker();
+                        _dashboardTimer.Dispose();
+                        radListPackages.Items.Clear();
+                        radListPackages.ListViewElement.Columns.Clear();
+                        radListPackages.CellFormatting -= radListPackages_CellFormatting;
+                        radListPackages.Dispose();
+                        radListViewMetrics.Items.Clear();
+                        radListViewMetrics.ListViewElement.Columns.Clear();
+                        radListViewMetrics.Dispose();
+                        Load -= DashboardControlLoad;
+                        if (radDashboardGrid != null)
                         {
-                            radDashboardGrid.Dispose();
+                            radDashboardGrid.CellFormatting -= RadDashboardGridCellFormatting;
+                            radDashboardGrid.CellValueChanged -= RadDashboardGridCellValueChanged;
+                            radDashboardGrid.ToolTipTextNeeded -= RadDashboardGridToolTipTextNeeded;
+                            radDashboardGrid.CellClick -= radDashboardGrid_CellClick;
+                            radDashboardGrid.CellDoubleClick -= radDashboardGrid_CellDoubleClick;
+                            radDashboardGrid.RowFormatting -= radDashboardGrid_RowFormatting;
+                            radDashboardGrid.ChildViewExpanded -= radDashboardGrid_ChildViewExpanded;
+                            radDashboardGrid.ContextMenuOpening -= RadDashboardGridContextMenuOpening;
+                            radDashboardGrid.MouseUp -= radDashboardGrid_MouseUp;
+                            if (!radDashboardGrid.IsDisposed)
+                            {
+                                radDashboardGrid.Dispose();
+                            }
                         }
+                        _collapsedIcon?.Dispose();
+                        _expandedIcon?.Dispose();
                     }
-                    _collapsedIcon?.Dispose();
-                    _expandedIcon?.Dispose();
                     if (disposing && (components != null))
                     {
                         components.Dispose();
