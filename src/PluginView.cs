@@ -260,9 +260,12 @@ namespace BraviDor.UI.Controls
             // detach and dispose children only once.
             if (!disposed)
             {
-                DetachEvents();
+                if (disposing)
+                {
+                    DetachEvents();
 
-                Controls.DisposeCollectionOfControls();
+                    Controls.DisposeCollectionOfControls();
+                }
 
                 if (disposing && components != null) components.Dispose();
                 base.Dispose(disposing);
