@@ -339,18 +339,22 @@ namespace BraviDor.UI.Controls
         }
 
         /// <summary>
-        /// The disposed flag makes repeated calls no-ops. Both the original and the current control
-        /// are unsubscribed and disposed; when they are the same object, it is disposed twice.
+        /// The disposed flag makes repeated calls no-ops. When disposing, both the original and the
+        /// current control are unsubscribed and disposed; when they are the same object, it is
+        /// disposed twice.
         /// </summary>
         protected override void Dispose(bool disposing)
         {
             if (!disposed)
             {
-                originalAbstractVariableControl.Changed -= OriginalAbstractVariableControlChanged;
-                originalAbstractVariableControl.Dispose();
-                currentVariableControl.Changed -= OriginalAbstractVariableControlChanged;
-                currentVariableControl.Dispose();
-                DisposeMethodsClass.DisposeCollectionOfControls(Controls);
+                if (disposing)
+                {
+                    originalAbstractVariableControl.Changed -= OriginalAbstractVariableControlChanged;
+                    originalAbstractVariableControl.Dispose();
+                    currentVariableControl.Changed -= OriginalAbstractVariableControlChanged;
+                    currentVariableControl.Dispose();
+                    DisposeMethodsClass.DisposeCollectionOfControls(Controls);
+                }
 
                 if (disposing && (components != null))
                 {
