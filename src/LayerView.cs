@@ -732,7 +732,10 @@ namespace BraviDor.UI.Controls
                 base.Dispose(disposing);
 
                 // Child controls are disposed after base.Dispose.
-                DisposeMethodsClass.DisposeCollectionOfControls(Controls);
+                if (disposing)
+                {
+                    DisposeMethodsClass.DisposeCollectionOfControls(Controls);
+                }
             }
 
             // A repeated Dispose call does nothing.
