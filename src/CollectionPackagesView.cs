@@ -587,12 +587,16 @@ namespace BraviDor.UI.Controls
 
         protected override void Dispose(bool disposing)
         {
-            // The observer and the double-click handler are removed only once, even if Dispose is
-            // called again or the finalizer runs.
+            // The observer is removed and the lock released only once, even if Dispose is called
+            // again or the finalizer runs; the double-click handler is removed and the child
+            // controls disposed only when disposing is true.
             if (!_disposed)
             {
                 AMMenuController.Controller.VersionObservable.UnregisterObserver(this);
-                amDataGridViewPackages.CellDoubleClick -= AmDataGridViewPackagesCellDoubleClick;
+                if (disposing)
+                {
+                    amDataGridViewPackages.CellDoubleClick -= AmDataGridViewPackagesCellDoubleClick;
+                }
                 ReleaseLockOnDispose();
 
                 if (disposing)
@@ -603,7 +607,10 @@ namespace BraviDor.UI.Controls
 
                 base.Dispose(disposing);
                 // Child controls are disposed after base.Dispose.
-                DisposeMethodsClass.DisposeCollectionOfControls(Controls);
+                if (disposing)
+                {
+                    DisposeMethodsClass.DisposeCollectionOfControls(Controls);
+                }
             }
             _disposed = true;
         }
