@@ -49,6 +49,9 @@ namespace BraviDor.UI.Controls.AMDialogs
             listViewNotifications.EnableKineticScrolling = true;
             listViewNotifications.ListViewElement.ViewElement.ViewElement.Margin = new Padding(0, 0, 0, 0);
             listViewNotifications.ListViewElement.ViewElement.Orientation = Orientation.Vertical;
+            // The handle is made now, on the UI thread, so that InvokeRequired marshals the adds
+            // and updates of worker threads even before the menu is first shown.
+            CreateHandle();
         }
         #endregion Constructor
 
