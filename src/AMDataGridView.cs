@@ -332,10 +332,7 @@ namespace BraviDor.UI.Controls
                     dataGridView.DataSource = null;
                     dataGridView.Dispose();
                     DisposeMethodsClass.DisposeCollectionOfControls(this.Controls);
-                }
 
-                if (disposing)
-                {
                     components?.Dispose();
                 }
 

@@ -162,10 +162,7 @@ namespace BraviDor.UI.Controls
                 if (disposing)
                 {
                     gridControl.KeyDown -= GridControlKeyDown;
-                }
 
-                if (disposing)
-                {
                     components?.Dispose();
                 }
 

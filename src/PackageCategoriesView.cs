@@ -266,9 +266,7 @@ namespace BraviDor.UI.Controls
                     }
 
                     DisposeMethodsClass.DisposeCollectionOfControls(Controls);
-                }
-                if (disposing)
-                {
+
                     components?.Dispose();
                 }
                 base.Dispose(disposing);

@@ -314,9 +314,7 @@ namespace BraviDor.UI.Controls
                     // there.
                     DisposeMethodsClass.DisposeCollectionOfControls(ButtonsPanel.Controls);
                     DisposeMethodsClass.DisposeCollectionOfControls(Controls);
-                }
-                if (disposing)
-                {
+
                     components?.Dispose();
                 }
                 base.Dispose(disposing);

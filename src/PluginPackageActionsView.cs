@@ -432,9 +432,7 @@ namespace BraviDor.UI.Controls {
       if (!this.disposed) {
         if (disposing) {
           this.DisposeControls();
-        }
 
-        if (disposing) {
           if (this.components != null) {
             this.components.Dispose();
           }

@@ -260,11 +260,10 @@ namespace BraviDor.UI.Controls.ActionSetControls
 
                     // Child controls are touched only when disposing is true.
                     base.Controls.DisposeCollectionOfControls();
-                }
 
-                if (disposing)
                     if (components != null)
                         components.Dispose();
+                }
 
                 base.Dispose(disposing);
             }

@@ -108,9 +108,7 @@ namespace BraviDor.UI.Controls.SettingValueControls
 					this.radioButtonTrue.ToggleStateChanged -= RadioButtonTrueToggleStateChanged;
 				
 					BraviDor.UI.Entities.DisposeMethodsClass.DisposeCollectionOfControls(this.Controls);
-				}
-				
-				if(disposing) {
+
 					// dispose managed components
 					if (this.components != null) {
 						this.components.Dispose();

@@ -244,9 +244,7 @@ namespace BraviDor.UI.Controls.SettingValueControls
                     comboBoxValue.Dispose();
 
                     DisposeMethodsClass.DisposeCollectionOfControls(Controls);
-                }
-                if (disposing)
-                {
+
                     if (components != null)
                     {
                         components.Dispose();

@@ -165,10 +165,7 @@ namespace BraviDor.UI.Controls.SettingValueControls
                     textBoxValue.LostFocus -= TextBoxValueLostFocus;
 
                     DisposeMethodsClass.DisposeCollectionOfControls(Controls);
-                }
 
-                if (disposing)
-                {
                     if (components != null)
                     {
                         components.Dispose();
