@@ -55,9 +55,7 @@ namespace BraviDor.UI.Controls
                     this.splitContainer.Panel2Collapsed = false;
                     // The old view is removed before the new one is built, so Panel2 never holds
                     // more than one MetaControl from this method.
-                    var oldControls = this.splitContainer.Panel2.Controls.Cast<Control>().ToArray();
-                    this.splitContainer.Panel2.Controls.Clear();
-                    foreach (var oldControl in oldControls) oldControl.Dispose();
+                    BraviDor.UI.Entities.DisposeMethodsClass.DisposeCollectionOfControls(this.splitContainer.Panel2.Controls);
 
                     var metaControl = new MetaControl
                     {
@@ -75,9 +73,7 @@ namespace BraviDor.UI.Controls
                 else
                 {
                     this.splitContainer.Panel2Collapsed = true;
-                    var oldControls = this.splitContainer.Panel2.Controls.Cast<Control>().ToArray();
-                    this.splitContainer.Panel2.Controls.Clear();
-                    foreach (var oldControl in oldControls) oldControl.Dispose();
+                    BraviDor.UI.Entities.DisposeMethodsClass.DisposeCollectionOfControls(this.splitContainer.Panel2.Controls);
                 }
             }
         }

@@ -50,10 +50,7 @@ namespace BraviDor.UI.Controls.ActionSetControls
                 BeginSetup();
 
                 this.value = value;
-                var oldControls = panelContent.Controls.Cast<Control>().ToList();
-                panelContent.Controls.Clear();
-                foreach (var oldControl in oldControls)
-                    oldControl.Dispose();
+                panelContent.Controls.DisposeCollectionOfControls();
 
                 var hasPending = false;
                 if (value != null)

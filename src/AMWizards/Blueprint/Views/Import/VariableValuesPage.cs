@@ -1,4 +1,3 @@
-using System.Linq;
 using System.Threading.Tasks;
 using System.Windows.Forms;
 using BraviDor.Data.Validation;
@@ -56,9 +55,7 @@ namespace BraviDor.UI.Controls.AMWizards.Blueprint.Views.Import
             // Layout stays suspended, and the panel stays empty, until the resolved view is added
             // below.
             contentsPanel.SuspendLayout();
-            var oldControls = contentsPanel.Controls.Cast<Control>().ToArray();
-            contentsPanel.Controls.Clear();
-            foreach (var oldControl in oldControls) oldControl.Dispose();
+            DisposeMethodsClass.DisposeCollectionOfControls(contentsPanel.Controls);
             this.ShowLoadingLabel("Resolving FQDN and IP address");
             // Name and address resolution can block, so it runs on a pool thread to keep the
             // wizard responsive.
