@@ -14,6 +14,7 @@ namespace BraviDor.UI.Controls.AMContextMenus.Commands.Dashboard
     /// </summary>
     class OpenRemoteShellCommand : GenericCommand
     {
+        private const string PasswordVariable = "AM_SHELL_PASSWORD";
 
         public  OpenRemoteShellCommand(string computerName, string commandNameToDisplay) :
             base(computerName, "", commandNameToDisplay) { }
@@ -52,7 +53,8 @@ namespace BraviDor.UI.Controls.AMContextMenus.Commands.Dashboard
                 // belongs to, not from the signed-in user.
                 var sa = UIDataController.Controller.Environment.GetServiceAccount(collectionId);
 
-                //Encode the password for passing it on the command line
+                //Encode the password for passing it to the shell in its environment, which other
+                //users cannot read, and not on the command line, which they can
                 var passwordUnObfuscated = Convert.ToBase64String(Encoding.Unicode.GetBytes(sa.Password));
 
                 //Create the process start info and start the shell
@@ -61,12 +63,13 @@ namespace BraviDor.UI.Controls.AMContextMenus.Commands.Dashboard
                     WorkingDirectory = System.Environment.GetFolderPath(System.Environment.SpecialFolder.MyDocuments),
                     FileName = @"powershell.exe",
                     Arguments =
-                        $@"-NoExit -Command $securePassword = ConvertTo-SecureString ([System.Text.Encoding]::Unicode.GetString([System.Convert]::FromBase64String('{passwordUnObfuscated}'))) -AsPlainText -Force;" +
+                        $@"-NoExit -Command $securePassword = ConvertTo-SecureString ([System.Text.Encoding]::Unicode.GetString([System.Convert]::FromBase64String($env:{PasswordVariable}))) -AsPlainText -Force;Remove-Item Env:{PasswordVariable};" +
                         $@"$username = '{sa.UserName?.Replace("'", "''")}';" +
                         "$myCredentials = New-Object System.Management.Automation.PSCredential($username, $securePassword);" +
                         $@"Enter-PSSession -ComputerName ""{ComputerName}"" -Credential $myCredentials -Port 5985 -Authentication Credssp -ErrorAction Stop",
                     UseShellExecute = false
                 };
+                ps.EnvironmentVariables[PasswordVariable] = passwordUnObfuscated;
                 // The shell runs in its own process and is not awaited. A successful status
                 // therefore only means powershell.exe started; it does not mean the remote session
                 // connected.
