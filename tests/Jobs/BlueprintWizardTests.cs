@@ -122,6 +122,10 @@ namespace BraviDor.UI.Controls.Tests.Jobs
                 Field<RadCheckBox>(Page<ReviewPage>(wizard), "checkBoxDeploy").Checked = false;
                 await Next<BlueprintProgressPage>(wizard);
                 await Next<FinishedPage>(wizard);
+                // No to the closing prompt keeps the wizard open.
+                Shell.AnswerMessage(DialogResult.No);
+                Click(wizard, "buttonFinish");
+                Assert.True(wizard.Visible);
                 Shell.AnswerMessage(DialogResult.Yes);
                 Click(wizard, "buttonFinish");
             }, e => failure = e));

@@ -100,8 +100,8 @@ public class BlueprintImportWizardController : BaseBlueprintWizardController, IB
     /// <inheritdoc />
     public override void OnClosing(CancelEventArgs e)
     {
-        // The confirmation prompt only sets DialogResult. It does not set e.Cancel, so the window
-        // closes whatever the user answers.
+        // When the prompt is shown, any answer but Yes keeps the window open.
         ShowConfirmationOfClosing();
+        e.Cancel = ShowConfirmationOnClose && DialogResult != DialogResult.OK;
     }
 }
