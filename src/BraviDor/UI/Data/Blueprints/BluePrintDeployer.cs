@@ -251,13 +251,14 @@ namespace BraviDor.UI.Data.Blueprints
             {
                 // DeployCollection is not awaited. The collections in a group run at the same
                 // time, and the loop below polls IsProcessed each second until all of them are
-                // done.
+                // done, the deployment is cancelled or one of them throws.
+                var deployments = new List<Task>();
                 foreach (var collection in collections)
                 {
                     _cancellationToken.ThrowIfCancellationRequested();
                     
                     var collection1 = collection;
-                    DeployCollection(collection1);
+                    deployments.Add(DeployCollection(collection1));
                 }
 
                 while (true)
@@ -265,6 +266,8 @@ namespace BraviDor.UI.Data.Blueprints
                     if (collections.All(c => c.IsProcessed))
                         break;
 
+                    _cancellationToken.ThrowIfCancellationRequested();
+                    deployments.FirstOrDefault(d => d.IsFaulted)?.GetAwaiter().GetResult();
                     Thread.Sleep(1000);
                 }
             });
@@ -327,6 +330,8 @@ namespace BraviDor.UI.Data.Blueprints
             if (uiComputer.DeploymentStatus == DeploymentStatus.Canceled) return;
 
             uiComputer.DeploymentStatus = DeploymentStatus.Processing;
+            // The timeout counts from here until the computer reports a status.
+            uiComputer.LastStatusTime = DateTime.UtcNow;
             UpdateComputerDeploymentStatus(uiComputer, WizardMessages.BpBluePrintDeployer_ComputerDeploymentStatus);
 
             var path = UIDataController.Controller.Environment.Path;
@@ -408,8 +413,8 @@ namespace BraviDor.UI.Data.Blueprints
                 var status = UIDataController.Controller.Manager.ReadComputerStatusOptimized(
                     uiComputer.Computer.Id).Status.Value;
 
-                // LastStatusTime only moves when the status text changes, so the timeout counts
-                // from the last change and not from when deployment began.
+                // After the deployment start, LastStatusTime only moves when the status text
+                // changes, so the timeout counts from the last change.
                 if (!string.Equals(uiComputer.LastStatusText, status))
                 {
                     uiComputer.LastStatusTime = DateTime.UtcNow;
@@ -435,7 +440,13 @@ namespace BraviDor.UI.Data.Blueprints
             }
             catch (Exception)
             {
-                // Ignore
+                // A status that cannot be read counts as unchanged, so it times out the same way.
+                if (uiComputer.LastStatusTime.Add(new TimeSpan(0, MaxTimeOutMin, 0)) < DateTime.UtcNow)
+                {
+                    uiComputer.DeploymentStatus = DeploymentStatus.Failed;
+                    UpdateComputerDeploymentStatus(uiComputer, string.Format("{0} ({1} {2})",
+                        WizardMessages.BpBluePrintDeployer_TimeOut, MaxTimeOutMin, Messages.MinutesAbbreviation));
+                }
             }
             finally
             {
