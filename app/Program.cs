@@ -1,7 +1,6 @@
 using BraviDor.Data;
 using BraviDor.UI.Controls;
 using BraviDor.UI.Controls.AMControllers;
-using BraviDor.UI.Data.Properties;
 
 namespace BraviDor.UI
 {
@@ -35,19 +34,7 @@ namespace BraviDor.UI
                 System.Console.Error.WriteLine(exception.Message);
                 return;
             }
-            var saving = new ManualResetEventSlim();
-            Settings.Default.SettingsSaving += (sender, e) => saving.Set();
             Application.Run(form);
-
-            // The window's closing starts saving the preferences on a pool thread. Mono writes
-            // the settings file in place, so a save cut off by the end of the process would leave
-            // it empty and no later start could read it: the save is let finish first.
-            if (saving.Wait(TimeSpan.FromSeconds(5)))
-            {
-                lock (Settings.Default)
-                {
-                }
-            }
         }
 
         /// <summary>

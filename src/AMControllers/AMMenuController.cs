@@ -307,8 +307,9 @@ namespace BraviDor.UI.Controls.AMControllers
 
         public async Task RefreshEnvironment()
         {
-            // A refresh counts as in progress until ShowContent's finally block clears the flag.
-            // Clicks that arrive before then are ignored.
+            // A refresh counts as in progress until ShowContent's finally block clears the flag,
+            // or until the end below when no view is shown. Clicks that arrive before then are
+            // ignored.
             if (_isRefreshInProgress) return;
             try
             {
@@ -336,6 +337,13 @@ namespace BraviDor.UI.Controls.AMControllers
                 }
                 CheckDataErrors();
                 CheckObsoleteVariableErrors();
+                // A refresh that shows no view (nothing was selected, the selected item is gone,
+                // or the save prompt was cancelled) never reaches ShowContent, so it ends here.
+                if (_contentControl.Controls.Count == 0)
+                {
+                    _refreshEnvironmentControl.Enabled = true;
+                    _isRefreshInProgress = false;
+                }
             }
             catch (Exception)
             {
@@ -784,15 +792,12 @@ namespace BraviDor.UI.Controls.AMControllers
         }
 
         /// <summary>
-        /// Settings are saved on a pool thread. The close is not delayed, so the write may still be
-        /// running while the form closes.
+        /// Settings are saved before the form closes, so the write is done before the process can
+        /// end.
         /// </summary>
-        private async void WindowClosing(object sender, FormClosingEventArgs formClosingEventArgs)
+        private void WindowClosing(object sender, FormClosingEventArgs formClosingEventArgs)
         {
-            await Task.Run(() =>
-            {
-                BraviDor.UI.Data.Properties.Settings.Default.Save();
-            });
+            BraviDor.UI.Data.Properties.Settings.Default.Save();
         }
 
         public void SaveChanges()

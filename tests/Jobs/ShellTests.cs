@@ -90,6 +90,13 @@ namespace BraviDor.UI.Controls.Tests.Jobs
                 await Shell.Until(() => Manager.GetCorruptedXmlFileList().Count == 0);
                 Assert.Equal("User Targeted Layers > Users", Shell.Form.DestinationControl.Text);
                 Assert.IsType<UserTargetedLayer_controls.UserTargetedLayerView>(Shell.Form.ContentControl.Controls.Cast<Control>().Single());
+                // The current item is deleted elsewhere: the refresh shows no view, and ends.
+                System.IO.File.Delete(broken);
+                Shell.Environment.Read().DeleteUserTargetedLayer(utl.Id);
+                ((RadButton)Shell.Form.RefreshEnvironmentControl).PerformClick();
+                await Shell.Until(() => Shell.Form.RefreshEnvironmentControl.Enabled);
+                Assert.Null(Shell.Item(utl.Id.ToString()));
+                Assert.Empty(Shell.Form.ContentControl.Controls);
             });
             Assert.Equal(broken, listed);
             Assert.Empty(Shell.Seen);
@@ -275,7 +282,9 @@ namespace BraviDor.UI.Controls.Tests.Jobs
                     settings.AutoDashboardRefresh = !before;
                     typeof(AMMenuController).GetMethod("WindowClosing", BindingFlags.NonPublic | BindingFlags.Instance)
                         .Invoke(Shell.Controller, new object[] { Shell.Form, new FormClosingEventArgs(CloseReason.UserClosing, false) });
-                    await Shell.Until(() => Saved(!before));
+                    // Written before the close goes on, as the process may end right after it.
+                    Assert.True(Saved(!before));
+                    await Task.CompletedTask;
                 });
             }
             finally
@@ -287,8 +296,7 @@ namespace BraviDor.UI.Controls.Tests.Jobs
 
         /// <summary>
         /// Whether the user settings file (local application data, in a folder named after this
-        /// program) holds that dashboard preference: the console saves it on a pool thread, and a
-        /// second save while that one writes the file leaves it empty.
+        /// program) holds that dashboard preference.
         /// </summary>
         private static bool Saved(bool autoRefresh)
         {
