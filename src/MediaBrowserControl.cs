@@ -319,12 +319,24 @@ namespace BraviDor.UI.Controls
         }
 
         /// <summary>
-        /// The returned task is not awaited, so the handler returns at once and the Loaded event
-        /// fires later when loading completes.
+        /// The handler returns at its first await, and the Loaded event fires later when loading
+        /// completes. If reading the media fails while the browser is still shown, the error is
+        /// shown, the empty list replaces the loading label and Loaded is still raised; a browser
+        /// closed meanwhile (its handle gone) has nothing left to update.
         /// </summary>
-        private void OnLoad(object sender, EventArgs eventArgs)
+        private async void OnLoad(object sender, EventArgs eventArgs)
         {
-            SetupMediaViewAsync();
+            try
+            {
+                await SetupMediaViewAsync();
+            }
+            catch (Exception exception)
+            {
+                if (!IsHandleCreated) return;
+                AMMessageBox.ShowErrorMessage(exception);
+                ShowLoadingLabel(false);
+                OnLoaded(new EventArgs());
+            }
         }
 
         private void RevisionsListViewOnVisualItemFormatting(object sender, ListViewVisualItemEventArgs e)
