@@ -54,8 +54,8 @@ namespace BraviDor.UI.Controls.AMContextMenus{
     public bool WorkComplete { get; set; }
     
     /// <summary>
-    /// Creates and shows its own progress dialog, then starts the worker straight away; properties
-    /// set after construction may race the worker.
+    /// Creates and shows its own progress dialog, then starts the worker once the caller's message
+    /// loop runs again, so properties set right after construction are in place.
     /// </summary>
     public AMRunRemotePowershellCommand( string computerName, string command ){
       Command = command;
@@ -66,7 +66,8 @@ namespace BraviDor.UI.Controls.AMContextMenus{
     }
 
     /// <summary>
-    /// Reuses a dialog owned by the caller. _dialog is assigned before the worker starts.
+    /// Reuses a dialog owned by the caller. _dialog is assigned before the worker starts, and the
+    /// command and computer can be set after construction, as above.
     /// </summary>
     public AMRunRemotePowershellCommand( AMProgressDialog dialog ){
 
@@ -85,7 +86,7 @@ namespace BraviDor.UI.Controls.AMContextMenus{
       worker.DoWork += WorkerDoWork;
       worker.RunWorkerCompleted += WorkerRunWorkerCompleted;
 
-      worker.RunWorkerAsync();
+      ( SynchronizationContext.Current ?? new SynchronizationContext() ).Post( state => worker.RunWorkerAsync(), null );
     }
 
     private void WorkerDoWork( object sender, DoWorkEventArgs e ){
