@@ -69,7 +69,7 @@ namespace BraviDor.UI.Controls.SettingValueControls
 		
 		private void DoBinding()
 		{
-			// Without a held object, typed text is not stored anywhere.
+			// Without a held object (until the user types) there is nothing to store the text in.
 			if (value != null) {
 				value.Password = textBoxPassValue.Text;
 				value.UserName = textBoxUserValue.Text;
@@ -84,6 +84,9 @@ namespace BraviDor.UI.Controls.SettingValueControls
 				VariableBrowserDialog.CheckForDialog(textBoxUserValue, selfControl);
 			}
 			OnChanged(e);
+			// Typing into a control that holds no credentials starts new ones to keep the text.
+			if (value == null)
+				value = new BraviDor.Data.Types.Credentials();
 			DoBinding();
 		}
 

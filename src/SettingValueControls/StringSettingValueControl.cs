@@ -43,9 +43,9 @@ namespace BraviDor.UI.Controls.SettingValueControls
         {
             get
             {
-                // The value stays null until one is assigned. For example, if Value was never set
-                // and "abc" is typed, Value still returns null.
-                if (value != null)
+                // A null value stays null only while the box is empty. For example, if Value was
+                // never set and "abc" is typed, Value returns "abc".
+                if (value != null || textBoxValue.Text.Length > 0)
                 {
                     DoBinding();
                 }
