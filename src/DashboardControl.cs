@@ -129,43 +129,39 @@ namespace BraviDor.UI.Controls
                 }
                 else
                 {
-                    // Without auto refresh the refresh path does nothing, and the timer is not
-                    // restarted.
-                    if (AutoRefresh)
+                    // A refresh reloads the data whether or not auto refresh is on; StartTimer
+                    // restarts the countdown only when it is. The timer is stopped so ticks do not
+                    // count down, or start a second load, while this one is awaited.
+                    _dashboardTimer.Stop();
+                    var oldDashboardDataset = (DataSet)radDashboardGrid.DataSource;
+                    var newDataset = await GetData();
+                    var collectionFields = new List<string>()
                     {
-                        // Stopped so ticks do not count down, or start a second load, while this
-                        // one is awaited.
-                        _dashboardTimer.Stop();
-                        var oldDashboardDataset = (DataSet)radDashboardGrid.DataSource;
-                        var newDataset = await GetData();
-                        var collectionFields = new List<string>()
-                        {
-                            "Collection",
-                            "Computers",
-                            "Computers ready",
-                            "Computers with errors",
-                            "Maintenance status"
-                        };
-                        // Collections are merged before computers because the computer rows hang
-                        // off the collection rows through the CollectionsAndComputers relation.
-                        await Task.Run(() =>
-                        {
-                            UpdateTable(oldDashboardDataset.Tables["tblCollections"], newDataset.Tables["tblCollections"], "CollectionId", collectionFields);
-                        });
-                        var computerFields = new List<string>()
-                        {
-                            "ComputerName",
-                            "Errors",
-                            "Status",
-                            "Computer maintenance status"
-                        };
-                        await Task.Run(() =>
-                        {
-                            UpdateTable(oldDashboardDataset.Tables["tblComputers"], newDataset.Tables["tblComputers"], "ComputerId", computerFields);
-                        });
-                        StartTimer();
-                        KeepRowSelected();
-                    }
+                        "Collection",
+                        "Computers",
+                        "Computers ready",
+                        "Computers with errors",
+                        "Maintenance status"
+                    };
+                    // Collections are merged before computers because the computer rows hang
+                    // off the collection rows through the CollectionsAndComputers relation.
+                    await Task.Run(() =>
+                    {
+                        UpdateTable(oldDashboardDataset.Tables["tblCollections"], newDataset.Tables["tblCollections"], "CollectionId", collectionFields);
+                    });
+                    var computerFields = new List<string>()
+                    {
+                        "ComputerName",
+                        "Errors",
+                        "Status",
+                        "Computer maintenance status"
+                    };
+                    await Task.Run(() =>
+                    {
+                        UpdateTable(oldDashboardDataset.Tables["tblComputers"], newDataset.Tables["tblComputers"], "ComputerId", computerFields);
+                    });
+                    StartTimer();
+                    KeepRowSelected();
                 }
             }
             catch (Exception ex)

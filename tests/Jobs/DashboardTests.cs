@@ -98,10 +98,17 @@ namespace BraviDor.UI.Controls.Tests.Jobs
         public void AutomaticRefreshCanBeTurnedOffAndOnAgain()
         {
             var localhost = AddComputers(true, "localhost")["localhost"];
+            Report(localhost, "errors", "Disk full");
             Shell.Run(async () =>
             {
                 var grid = await ShowDashboard();
                 Settings("Disable Automatic Refresh");
+                Assert.Equal("Automatic refreshing disabled", Shell.Form.BottomStatusStrip.Text);
+                // A command's own refresh still reloads the grid.
+                Tick(grid, "localhost");
+                Shell.AnswerMessage(DialogResult.Yes);
+                Shell.Action("Clear all errors");
+                await Shell.Until(() => (int)Row(grid, "localhost").Cells["Errors"].Value == 0);
                 Assert.Equal("Automatic refreshing disabled", Shell.Form.BottomStatusStrip.Text);
                 Settings("Enable automatic refresh");
                 Assert.Equal("Refresh in: 30", Shell.Form.BottomStatusStrip.Text);
@@ -202,6 +209,9 @@ namespace BraviDor.UI.Controls.Tests.Jobs
             var started = Started().Single();
             Assert.StartsWith("powershell.exe [-NoExit] [-Command] ", started);
             Assert.Contains("[DOMAIN\\deploy;", started);
+            // The password reaches the shell through its environment, not its command line.
+            Assert.DoesNotContain(Convert.ToBase64String(System.Text.Encoding.Unicode.GetBytes("s3cret")), started);
+            Assert.Contains("FromBase64String($env:AM_SHELL_PASSWORD)", started);
             Assert.EndsWith("Enter-PSSession] [-ComputerName] [localhost] [-Credential] [$myCredentials] [-Port] [5985] [-Authentication] [Credssp] [-ErrorAction] [Stop]", started);
         }
 
