@@ -27,6 +27,11 @@ namespace BraviDor.UI.Controls.SettingValueControls
         private void TextBoxPassValueOnTextChanged(object sender, EventArgs e)
         {
             OnChanged(e);
+            // Typing into a control that holds no password starts a new one to keep the text.
+            if (_amPassword == null)
+            {
+                _amPassword = new AMPassword();
+            }
             DoBinding();
         }
 
@@ -74,7 +79,7 @@ namespace BraviDor.UI.Controls.SettingValueControls
         }
 
         /// <summary>
-        /// Without an assigned value, typed text is not stored anywhere.
+        /// Without a held value (until the user types) there is nothing to store the text in.
         /// </summary>
         private void DoBinding()
         {
