@@ -277,14 +277,14 @@ namespace BraviDor.UI.Controls.Tests.Jobs
             var before = settings.AutoDashboardRefresh;
             try
             {
-                Shell.Run(async () =>
+                Shell.Run(() =>
                 {
                     settings.AutoDashboardRefresh = !before;
                     typeof(AMMenuController).GetMethod("WindowClosing", BindingFlags.NonPublic | BindingFlags.Instance)
                         .Invoke(Shell.Controller, new object[] { Shell.Form, new FormClosingEventArgs(CloseReason.UserClosing, false) });
                     // Written before the close goes on, as the process may end right after it.
                     Assert.True(Saved(!before));
-                    await Task.CompletedTask;
+                    return Task.CompletedTask;
                 });
             }
             finally

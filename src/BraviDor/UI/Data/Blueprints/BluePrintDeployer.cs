@@ -431,22 +431,15 @@ namespace BraviDor.UI.Data.Blueprints
                     UpdateComputerDeploymentStatus(uiComputer, string.Format("{0} {1}",
                         WizardMessages.BpBluePrintDeployer_NewStatusInfo, status));
                 }
-                else if (uiComputer.LastStatusTime.Add(new TimeSpan(0, MaxTimeOutMin, 0)) < DateTime.UtcNow)
+                else
                 {
-                    uiComputer.DeploymentStatus = DeploymentStatus.Failed;
-                    UpdateComputerDeploymentStatus(uiComputer, string.Format("{0} ({1} {2})",
-                        WizardMessages.BpBluePrintDeployer_TimeOut, MaxTimeOutMin, Messages.MinutesAbbreviation));
+                    FailIfTimedOut(uiComputer);
                 }
             }
             catch (Exception)
             {
                 // A status that cannot be read counts as unchanged, so it times out the same way.
-                if (uiComputer.LastStatusTime.Add(new TimeSpan(0, MaxTimeOutMin, 0)) < DateTime.UtcNow)
-                {
-                    uiComputer.DeploymentStatus = DeploymentStatus.Failed;
-                    UpdateComputerDeploymentStatus(uiComputer, string.Format("{0} ({1} {2})",
-                        WizardMessages.BpBluePrintDeployer_TimeOut, MaxTimeOutMin, Messages.MinutesAbbreviation));
-                }
+                FailIfTimedOut(uiComputer);
             }
             finally
             {
@@ -454,6 +447,19 @@ namespace BraviDor.UI.Data.Blueprints
                 {
                     CancelDeployment();
                 }
+            }
+        }
+
+        /// <summary>
+        /// Fails the computer when its status has not changed for MaxTimeOutMin minutes.
+        /// </summary>
+        private void FailIfTimedOut(UiComputer uiComputer)
+        {
+            if (uiComputer.LastStatusTime.Add(new TimeSpan(0, MaxTimeOutMin, 0)) < DateTime.UtcNow)
+            {
+                uiComputer.DeploymentStatus = DeploymentStatus.Failed;
+                UpdateComputerDeploymentStatus(uiComputer, string.Format("{0} ({1} {2})",
+                    WizardMessages.BpBluePrintDeployer_TimeOut, MaxTimeOutMin, Messages.MinutesAbbreviation));
             }
         }
 
