@@ -108,7 +108,8 @@ namespace BraviDor.UI.Controls.Tests.Jobs
                 Tick(grid, "localhost");
                 Shell.AnswerMessage(DialogResult.Yes);
                 Shell.Action("Clear all errors");
-                await Shell.Until(() => (int)Row(grid, "localhost").Cells["Errors"].Value == 0);
+                // The cell changes mid-refresh; the grid is enabled again once that refresh has ended.
+                await Shell.Until(() => grid.Enabled && (int)Row(grid, "localhost").Cells["Errors"].Value == 0);
                 Assert.Equal("Automatic refreshing disabled", Shell.Form.BottomStatusStrip.Text);
                 Settings("Enable automatic refresh");
                 Assert.Equal("Refresh in: 30", Shell.Form.BottomStatusStrip.Text);
